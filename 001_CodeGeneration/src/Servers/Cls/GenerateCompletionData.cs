@@ -1,0 +1,250 @@
+using CSharp.WpfEdit.CodeCompletion;
+using CSharp.WpfEdit.Document;
+using CSharp.WpfEdit.Editing;
+using DbModels;
+using SOLVARIAPrism.Helpers;
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace CodeGeneration.Servers.Cls
+{
+    /// <summary>
+    /// Entry in the template editor's completion list. FieldTypes picks both its icon and how
+    /// Complete rewrites the document.
+    /// </summary>
+    public class GenerateCompletionData : ICompletionData
+    {
+        public GenerateCompletionData(string text, CompletionFiledTypes fieldTypes)
+        {
+            Text = text;
+            FieldTypes = fieldTypes;
+        }
+        public GenerateCompletionData(string showText, string inputText, int curPos, CompletionFiledTypes fieldTypes)
+        {
+            Text = showText;
+            _InputText = inputText;
+            CurPos = curPos;
+            FieldTypes = fieldTypes;
+        }
+        /// <summary>
+        /// Icons are loaded once per type from pack resources of the CodeGeneration assembly. A
+        /// missing resource fails type initialization.
+        /// </summary>
+        static ImageSource Class = new BitmapImage(new Uri("pack://application:,,,/CodeGeneration;component/Images/lei.png", UriKind.RelativeOrAbsolute));
+        static ImageSource Method = new BitmapImage(new Uri("pack://application:,,,/CodeGeneration;component/Images/event.ico", UriKind.RelativeOrAbsolute));
+        static ImageSource Property = new BitmapImage(new Uri("pack://application:,,,/CodeGeneration;component/Images/and.ico.png", UriKind.RelativeOrAbsolute));
+        static ImageSource Html = new BitmapImage(new Uri("pack://application:,,,/CodeGeneration;component/Images/html.png", UriKind.RelativeOrAbsolute));
+        static ImageSource HtmlGreen = new BitmapImage(new Uri("pack://application:,,,/CodeGeneration;component/Images/html_green.png", UriKind.RelativeOrAbsolute));
+
+        static ImageSource Enum = new BitmapImage(new Uri("pack://application:,,,/CodeGeneration;component/Images/enum.png", UriKind.RelativeOrAbsolute));
+        readonly string _InputText;
+        int? _CurPos;
+        public ImageSource Image
+        {
+            get
+            {
+                return
+                    FieldTypes == CompletionFiledTypes.Method ? Method
+              : FieldTypes == CompletionFiledTypes.Props ? Property
+              : FieldTypes == CompletionFiledTypes.Class ? Class
+              : FieldTypes == CompletionFiledTypes.Html ? Html
+              : FieldTypes == CompletionFiledTypes.HtmlGreenAdd ? HtmlGreen
+              : FieldTypes == CompletionFiledTypes.Var ? Enum : null;
+            }
+        }
+
+        public string Text { get; private set; }
+
+        public string InputText
+        {
+            get
+            {
+                return _InputText;
+            }
+        }
+
+        public int? CurPos { get => _CurPos; set => _CurPos = value; }
+
+        public CompletionFiledTypes FieldTypes { get; }
+
+        // Use this property if you want to show a fancy UIElement in the list.
+        public object Content
+        {
+            get { return this.Text; }
+        }
+
+        object _Description;
+        public object Description
+        {
+            get
+            {
+                return _Description;
+            }
+            set
+            {
+                _Description = value;
+
+            }
+        }
+
+        public double Priority
+        {
+            get { return 0; }
+        }
+
+        /// <summary>
+        /// Shared across all instances. It carries the text built up by the previous Class or Html
+        /// completion into the next one.
+        /// </summary>
+        static string _LastStr;
+
+        public static string LastStr
+        {
+            get { return GenerateCompletionData._LastStr; }
+            set
+            {
+                _LastStr = value;
+            }
+        }
+
+        /// <summary>
+        /// Applies the completion. Method, Class/Html and Var entries replace the whole document
+        /// text rather than just the segment, and then move the caret.
+        /// </summary>
+        public void Complete(TextArea textArea, ISegment completionSegment,
+            EventArgs insertionRequestEventArgs)
+        {
+            var exds = textArea.Document.Text;
+            var textString = textArea.Document.Text;
+            var cstr = "";
+            Func<string, string[]> fun_z = (qu) =>
+            {
+                // Works on the text before the caret. The caret must be after at least one '@',
+                // otherwise LastIndexOf returns -1 and Substring throws.
+                textString = exds.Substring(0, textArea.Caret.Offset);
+                var kgds = textString.Substring(textString.LastIndexOf("@"));
+                textArea.Document.Replace(completionSegment, this.Text);
+                // Drops an indexer "[...]" that follows the last '@', so the split below sees only
+                // the name before the bracket.
+                if (textString.Contains("@") && textString.Contains("]"))
+                {
+                    var a1 = kgds.Substring(0, kgds.IndexOf("["));
+                    var a3 = kgds.Substring(kgds.IndexOf("]"));
+                    if (a3 != textString)
+                    {
+                        textString = textString.Replace(kgds, a1);
+                    }
+                }
+                return textString.Split(new[] { qu }, StringSplitOptions.RemoveEmptyEntries);
+
+            };
+            if (FieldTypes == CompletionFiledTypes.Method)
+            {
+                // Requires a '.' before the caret. When only one segment precedes the dot, the
+                // document becomes the chosen text plus "." plus whatever followed the caret.
+                var kss = textArea.Document.Text.Substring(0, textArea.Caret.Offset);
+                var kds = kss.Substring(0, kss.LastIndexOf("."));
+                var qus = textArea.Document.Text.Substring(textArea.Caret.Offset);
+                var zs = kds.Split(new[] { "." }, StringSplitOptions.RemoveEmptyEntries);
+                cstr = zs[zs.Length - 1];
+                if (zs.Length == 1)
+                {
+                    textArea.Document.Text = this.Text + '.' + qus;
+                    textArea.Caret.Offset = this.Text.Length;
+
+                }
+                else
+                {
+                    // Otherwise the method name up to '(' replaces the last dotted segment. The
+                    // entry text must contain '(' or Substring throws.
+                    var jik = this.Text.Substring(0, this.Text.IndexOf('('));
+                    textArea.Document.Text = kds.Replace(cstr, jik) + '(' + qus;
+                    textArea.Caret.Offset = this.Text.IndexOf('(');
+
+                }
+            }
+            else if (FieldTypes == CompletionFiledTypes.Props)
+            {
+                var zs = fun_z(".");
+            }
+            else if (FieldTypes == CompletionFiledTypes.Class || FieldTypes == CompletionFiledTypes.Html || FieldTypes == CompletionFiledTypes.HtmlGreenAdd)
+            {
+                var zs = fun_z("@");
+                // Only acts when the text before the caret ends with '@' and has at least two
+                // '@'-separated parts.
+                if (textString.LastIndexOf('@') == textString.Length - 1)
+                {
+                    if (zs.Length > 1)
+                    {
+                        var cstr11 = zs[zs.Length - 1];
+                        var nDs = LastStr;
+                        // A LastStr that ends with ')' but has no '(' is wrapped as "Subs(0...)".
+                        // For example, ",2)" becomes "Subs(0,2))".
+                        if (!LastStr.StartsWith("["))
+                        {
+                            if (!LastStr.Contains("(") && LastStr.EndsWith(")"))
+                            {
+                                nDs = "Subs(0" + LastStr + ")";
+                            }
+                        }
+
+                        // Single-quoted indexers are turned into double-quoted ones before reuse.
+                        _LastStr = _LastStr.Replace("['", "[\"");
+                        _LastStr = _LastStr.Replace("']", "\"]");
+                        if (!string.IsNullOrEmpty(LastStr))
+                        {
+                            // The remainder of Text after the last segment's length is checked
+                            // against the constant names of CodeTemplateLogicKeyValuePair. A match
+                            // replaces the chain instead of extending it.
+                            var cg_enm = Text.Substring(cstr11.Length);
+                            var has = false;
+                            foreach (var item in typeof(Enums.CodeTemplateLogicKeyValuePair).GetFields())
+                            {
+                                if (item.IsLiteral && !item.IsInitOnly)
+                                {
+                                    if (item.Name == cg_enm)
+                                    {
+                                        has = true;
+                                        break;
+                                    }
+                                }
+                            }
+                            if (has)
+                            {
+                                LastStr = Text;
+                            }
+                            else
+                            {
+                                // Class entries end the appended text with ';', but Html entries
+                                // do not.
+                                LastStr = nDs + (FieldTypes == CompletionFiledTypes.Class ? (Text + ";") : Text);
+                            }
+                        }
+                        textArea.Document.Text = textString.Replace(cstr11, "@(" + LastStr);
+                        textArea.Caret.Offset = textArea.Document.Text.Length;
+                    }
+                }
+            }
+            else if (FieldTypes == CompletionFiledTypes.Var)
+            {
+                var zs = fun_z("@");
+                // Removes the last '@' part and appends the entry text followed by ';'.
+                textArea.Document.Text = textString.Replace(zs[zs.Length - 1], "").Trim() + Text + ";";
+            }
+            else
+            {
+                textArea.Document.Replace(completionSegment, this.Text);
+            }
+        }
+
+
+
+
+
+
+
+    }
+}

@@ -1,0 +1,2166 @@
+using BindBase;
+using CodeGeneration.Views;
+using CodeGeneration.Models;
+using CodeGeneration.Tools;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using CodeGeneration.ViewModels;
+using CodeGeneration.ViewModels.Yun;
+using DbModels;
+using LYPrism;
+using Prism.Commands;
+using CodeGeneration.UserControls;
+using System.Xml.Linq;
+using Xceed.Wpf.AvalonDock.Layout;
+using Xceed.Wpf.AvalonDock.Layout.Serialization;
+using LmdFileTreeViewer;
+using Prism.Regions;
+using LYPUtilsExtends;
+using LYPUtils;
+using CodeGeneration.Views.Yun;
+using Xceed.Wpf.AvalonDock;
+using System.Windows.Controls.Primitives;
+using DbTables;
+using GalveLor;
+using GalveLor.RetModels;
+using DbModels.TemplateInfos;
+
+namespace CodeGeneration.ViewModels
+{
+    class MainWindowViewModel : BindBusyWinViewModel
+    {
+        List<DbInfoBase> LisAllHasDbInfoBases { get; set; }
+
+        void InitConnectionMenu()
+        {
+            var asm = Assembly.GetExecutingAssembly();
+            InitMenu(asm);
+        }
+
+        void InitMenuConnectorAndExpandAll()
+        {
+            MIConnectors.Header = "打开设置的连接器";
+            MIConnectors.RemoveAll();
+            miCollapseAll.IsEnabled = SaveInfoMation.DbInfoBases.Count > 0;
+            miExpandAll.IsEnabled = SaveInfoMation.DbInfoBases.Count > 0;
+            foreach (var item in SaveInfoMation.DbInfoBases)
+            {
+                var mmm = GetMenuItem(item);
+                MIConnectors.AddChild(mmm);
+            }
+        }
+
+        void InitMenu(Assembly asm)
+        {
+            // The handler list is built only once and then cached. It holds one instance of each
+            // type whose direct base is DbInfoBase. Types that derive through an intermediate
+            // class are not listed. Each listed type needs a public parameterless constructor for
+            // Activator.CreateInstance.
+            if (LisAllHasDbInfoBases == null)
+                LisAllHasDbInfoBases = asm.GetTypes().Where(s => s.BaseType == typeof(DbInfoBase)).Select(s => Activator.CreateInstance(s) as DbInfoBase).ToList();
+            miAddConnection.Header = "添加新的连接器";
+            miAddConnection.RemoveAll();
+            foreach (var item in LisAllHasDbInfoBases)
+            {
+                var mitem = GetMenuItem(item);
+                miAddConnection.AddChild(mitem);
+            }
+        }
+
+        MenuItem GetMenuItem(DbInfoBase dbInfo)
+        {
+            MenuItem mitem = null;
+            // A PlTabDbInfo entry gets a header and an icon but no command. Clicking it runs
+            // nothing, while every other kind opens the add-connection dialog.
+            if (dbInfo is PlTabDbInfo)
+            {
+                mitem = new MenuItem()
+                {
+                    Header = dbInfo.Name,
+                    Icon = dbInfo.Icon
+                };
+            }
+            else
+            {
+                mitem = new MenuItem()
+                {
+                    Command = this.CmdAddConn,
+                    CommandParameter = dbInfo,
+                    Header = dbInfo.Name,
+                    Icon = dbInfo.Icon
+                };
+            }
+            return mitem;
+        }
+
+        /// <summary>
+        /// 添加链接，各种
+        /// </summary>
+        DelegateCommand<DbInfoBase> cmdAddConn;
+
+        /// <summary>
+        /// 添加链接，各种
+        /// </summary>
+        public DelegateCommand<DbInfoBase> CmdAddConn =>
+            cmdAddConn ?? (cmdAddConn = new DelegateCommand<DbInfoBase>(ExecuteCmdAddConn));
+
+        /// <summary>
+        /// 添加链接，各种
+        /// </summary>
+        void ExecuteCmdAddConn(DbInfoBase parameter)
+        {
+            try
+            {
+                var win = AddConnInfomationWin.GetInstance();
+                var viewmodel = win.DataContext as AddConnInfomationWinViewModel;
+                viewmodel.IsModify = false;
+                viewmodel.IsEdit = true;
+                // Cloud options in the dialog are disabled when no user is logged in.
+                viewmodel.IsYunDisable = LYPrism.VipHelper.User == null;
+                // The dialog edits a clone. This leaves the prototype instance in
+                // LisAllHasDbInfoBases untouched, whether the user saves or cancels.
+                var dbinfo = parameter.Clone();
+                viewmodel.CurrentMenuItemInfo = dbinfo;
+                var ret = win.ShowD(dbinfo);
+                if (ret == true)
+                {
+                    // The order matters. The new connection is added and its data loaded before
+                    // SaveInfoMation is serialized. The menus and the connection tree are rebuilt
+                    // only after that, from the updated list.
+                    SaveInfoMation.DbInfoBases.Add(dbinfo);
+                    dbinfo.GetDbData();
+                    SaveInfoMation.DoSer();
+                    this.InitMenu(Assembly.GetExecutingAssembly());
+
+                    this.treeViewConns.RemoveAll();
+                    this.treeViewConns.BindingItems(SaveInfoMation.DbInfoBases);
+                    this.InitMenuConnectorAndExpandAll();
+                    // GetItem is expected to return the first tree item. That item only exists
+                    // once BindingItems has run just above.
+                    this.treeViewConns.GetItem().IsExpanded = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                MsgBox.Error(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 断开连接
+        /// </summary>
+        DelegateCommand cmdOutConnection;
+
+        /// <summary>
+        /// 断开连接
+        /// </summary>
+        public DelegateCommand CmdOutConnection =>
+            cmdOutConnection ?? (cmdOutConnection = new DelegateCommand(ExecuteCmdOutConnection, CanExecuteCmdOutConnection));
+
+        /// <summary>
+        /// 断开连接
+        /// </summary>
+        bool CanExecuteCmdOutConnection()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 断开连接
+        /// </summary>
+        void ExecuteCmdOutConnection()
+        {
+        }
+
+        /// <summary>
+        /// 连接
+        /// </summary>
+        DelegateCommand cmdInConnection;
+
+        /// <summary>
+        /// 连接
+        /// </summary>
+        public DelegateCommand CmdInConnection =>
+            cmdInConnection ?? (cmdInConnection = new DelegateCommand(ExecuteCmdInConnection));
+
+        void ExecuteCmdInConnection()
+        {
+
+        }
+
+        /// <summary>
+        /// 删除连接
+        /// </summary>
+        DelegateCommand cmdDeleteConn;
+
+        /// <summary>
+        /// 删除连接
+        /// </summary>
+        public DelegateCommand CmdDeleteConn =>
+            cmdDeleteConn ?? (cmdDeleteConn = new DelegateCommand(ExecuteCmdDeleteConn));
+
+        void ExecuteCmdDeleteConn()
+        {
+
+        }
+
+        /// <summary>
+        /// 修改连接
+        /// </summary>
+        DelegateCommand cmdModifyConn;
+
+        /// <summary>
+        /// 修改连接
+        /// </summary>
+        public DelegateCommand CmdModifyConn =>
+            cmdModifyConn ?? (cmdModifyConn = new DelegateCommand(ExecuteCmdModifyConn));
+
+        void ExecuteCmdModifyConn()
+        {
+
+        }
+
+        /// <summary>
+        /// 关于作者
+        /// </summary>
+        DelegateCommand cmdAbout;
+
+        /// <summary>
+        /// 关于作者
+        /// </summary>
+        public DelegateCommand CmdAbout =>
+            cmdAbout ?? (cmdAbout = new DelegateCommand(ExecuteCmdAbout));
+
+        /// <summary>
+        /// 关于作者
+        /// </summary>
+        void ExecuteCmdAbout()
+        {
+            About.GetInstance().ShowD();
+        }
+
+        /// <summary>
+        /// 帮助文档
+        /// </summary>
+        DelegateCommand cmdHelper;
+
+        /// <summary>
+        /// 帮助文档
+        /// </summary>
+        public DelegateCommand CmdHelper =>
+            cmdHelper ?? (cmdHelper = new DelegateCommand(ExecuteCmdHelper));
+
+        /// <summary>
+        /// 帮助文档
+        /// </summary>
+        void ExecuteCmdHelper()
+        {
+            var url = "https://docs.example/markdown/CodeGenerationHelper.md";
+            url.GoToWebBrowser();
+        }
+
+        /// <summary>
+        /// 检查更新
+        /// </summary>
+        void CheckUpdate()
+        {
+            // The checks run one after another. The signature update runs first, then the main
+            // update, then the app update. If UpdateSignTask returns null, the chain starts
+            // directly at the main update. A null main-update task ends the chain, and the app
+            // update is never checked.
+            Task task = null;
+
+            //更新数字签名
+            task = UpdateSignTask();
+            if (task != null)
+                task.GetAwaiter().OnCompleted(() =>
+                {
+                    task = CheckMainUpdate();
+                    if (task != null)
+                        task.GetAwaiter().OnCompleted(async () =>
+                        {
+                            await CheckAppUpdate();
+                        });
+                });
+            else
+            {
+                task = CheckMainUpdate();
+                if (task != null)
+                    task.GetAwaiter().OnCompleted(async () =>
+                    {
+                        await CheckAppUpdate();
+                    });
+            }
+        }
+
+        /// <summary>
+        /// 查看更新
+        /// </summary>
+        DelegateCommand cmdCheckUpdate;
+
+        /// <summary>
+        /// 查看更新
+        /// </summary>
+        public DelegateCommand CmdCheckUpdate =>
+            cmdCheckUpdate ?? (cmdCheckUpdate = new DelegateCommand(ExecuteCmdCheckUpdate));
+
+        UpdateWin updateWinInstance;
+
+        /// <summary>
+        /// The window is created lazily on first access and reused afterwards. Assigning null makes
+        /// the next access create a fresh window.
+        /// </summary>
+        UpdateWin updateWin { get => updateWinInstance = updateWinInstance ?? new UpdateWin();
+            set => updateWinInstance = value; }
+
+
+        /// <summary>
+        /// 查看更新
+        /// </summary>
+        void ExecuteCmdCheckUpdate()
+        {
+            var updatevm = updateWin.DataContext as UpdateWinViewModel;
+
+            updatevm.IsCheckedUpdate = false;
+            updatevm.DownLoad = false;
+            updatevm.IsDownloadSign = false;
+            updatevm.IsDownloadSrc = false;
+            updatevm.OpenHistory = true;
+            updatevm.BeginDownLoad = false;
+            ShowUpdateWinAndNew();
+        }
+
+        void ShowUpdateWinAndNew(Action<UpdateWinViewModel> callback = null)
+        {
+            // There are three mutually exclusive states. In the first, a main download is in
+            // progress. In the second, CountryUpdateValue is positive, so a newer version is
+            // known. In the third, nothing is pending. Each state sets the view model on the UI
+            // thread through ThreadHelper.Send and shows the window only if it is not already
+            // active.
+            if (Updater.Instance.IsDownloadMain)
+            {
+                ThreadHelper.Send((o) =>
+                {
+                    var updatevm = updateWin.DataContext as UpdateWinViewModel;
+                    updatevm.DownLoad = true;
+                    callback?.Invoke(updatevm);
+                    if (!updateWin.IsActive)
+                        updateWin.Show();
+                });
+            }
+            else if (Updater.Instance.CountryUpdateValue > 0)
+            {
+                ThreadHelper.Send((o) =>
+                {
+                    var updatevm = updateWin.DataContext as UpdateWinViewModel;
+                    updatevm.IsCheckedUpdate = true;
+                    updatevm.NewVersion = Updater.Instance.UpdateText;
+                    // The callback runs before the download flags and OpenHistory are set. Any
+                    // change it makes to those three values is overwritten.
+                    callback?.Invoke(updatevm);
+                    updatevm.IsDownloadSign = true;
+                    updatevm.IsDownloadSrc = true;
+                    updatevm.OpenHistory = false;
+                    if (!updateWin.IsActive)
+                        updateWin.Show();
+                });
+            }
+            else
+            {
+                ThreadHelper.Send((o) =>
+                {
+                    var updatevm = updateWin.DataContext as UpdateWinViewModel;
+                    updatevm.IsCheckedUpdate = false;
+                    callback?.Invoke(updatevm);
+                    if (!updateWin.IsActive)
+                        updateWin.Show();
+                });
+            }
+        }
+
+        /// <summary>
+        /// 助力会员
+        /// </summary>
+        DelegateCommand cmdBuyVip;
+
+        /// <summary>
+        /// 助力会员
+        /// </summary>
+        public DelegateCommand CmdBuyVip =>
+            cmdBuyVip ?? (cmdBuyVip = new DelegateCommand(ExecuteCmdBuyVip));
+
+        /// <summary>
+        /// 助力会员
+        /// </summary>
+        void ExecuteCmdBuyVip()
+        {
+            // A user who is not logged in is sent to the login window instead of the purchase
+            // window.
+            if (VipHelper.User == null)
+            {
+                var win = LoginWind.GetInstance();
+                win.ShowD();
+                return;
+            }
+            BuyVipWin.GetInstance().ShowD();
+        }
+
+        /// <summary>
+        /// 命令：切换目录
+        /// </summary>
+        DelegateCommand<string> cmdToggleWorkDir;
+
+        /// <summary>
+        /// 命令：切换目录
+        /// </summary>
+        public DelegateCommand<string> CmdToggleWorkDir =>
+            cmdToggleWorkDir ?? (cmdToggleWorkDir = new DelegateCommand<string>(ExecuteCmdToggleWorkDir));
+
+        /// <summary>
+        /// 切换目录
+        /// </summary>
+        void ExecuteCmdToggleWorkDir(string parameter)
+        {
+            var win = new System.Windows.Forms.FolderBrowserDialog();
+            win.Description = "选择目录";
+            if (win.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                var folder = win.SelectedPath;
+                if (!string.IsNullOrEmpty(folder))
+                {
+                    switch (parameter)
+                    {
+                        case "自定义模版目录": UserSetting.Instance.TemplateDir = folder; break;
+                        case "范围":
+                        {
+                            UserSetting.Instance.OutPutDir = folder;
+                            // Raising the User property change refreshes bindings that depend on
+                            // it after the output directory changes.
+                            RaisePropertyChanged(() => User);
+                        }
+                        break;
+                        case "项目分组添加"://以项目模式打开目录
+                            {
+                                // Each old node is deleted and the binding cleared before the new
+                                // root is bound. This keeps the old items from staying attached to
+                                // the tree.
+                                treeViewFiles.TreeRepeat(s => (s as TreeBase).Delete(), false);
+                                treeViewFiles.RemoveAll();
+                                BindingOperations.ClearBinding(treeViewFiles, TreeView.ItemsSourceProperty);
+                                this.RootDir = folder;
+                                treeViewFiles.BindingItems(this.TopItem);
+                                treeViewFiles.GetItem().IsExpanded = true;
+                            }
+                            break;
+                        default: break;
+                    }
+                }
+            }
+        }
+
+        void SaveOpenHis(string fileName)
+        {
+            List<string> hises;
+            if (LYPrism.UserSetting.Instance.LastOpenDir == null)
+            {
+                LYPrism.UserSetting.Instance.LastOpenDir = new List<string>();
+            }
+            hises = LYPrism.UserSetting.Instance.LastOpenDir;
+            SaveOpenHis(hises);
+        }
+
+        void SaveOpenHis(List<string> his)
+        {
+            var tolist = DpHis.DropDownHost.Items.ToObsList<string>().ToList();
+            // The list saved is taken from the drop-down items, not from his. Its length is capped
+            // at the smaller of 15 and his.Count. For example, 20 history entries with 20 items
+            // keep the first 15, and 4 entries keep 4.
+            LYPrism.UserSetting.Instance.LastOpenDir = tolist.Take(his.Count > 15 ? 15 : his.Count).ToList();
+            UserSetting.Instance.Save();
+        }
+
+        /// <summary>
+        /// 历史
+        /// </summary>
+        public DropDownControl DpHis { get; set; }
+
+        /// <summary>
+        /// 连接器
+        /// </summary>
+        public DropDownControl DpConnection { get; set; }
+
+        void InitOpenHis(List<string> hises = null)
+        {
+            // At most 25 entries are shown. A list of 30 shows its first 30 capped to 25, and a
+            // list of 8 shows all 8.
+            int v = 25;
+            if (hises == null)
+            {
+                hises = LYPrism.UserSetting.Instance.LastOpenDir ?? new List<string>();
+            }
+            if (hises.Count <= 25)
+                v = hises.Count;
+            // ItemsSource is cleared before RemoveAll because items cannot be removed directly
+            // while an ItemsSource is bound.
+            DpHis.DropDownHost.ItemsSource = null;
+            DpHis.DropDownHost.RemoveAll();
+            for (int i = 0; i < v; i++)
+            {
+                // his is declared inside the loop body, so each Click handler captures its own
+                // path rather than the last one.
+                var his = hises[i];
+                var header = GetHeader(his, v);
+                var item = new MenuItem()
+                {
+                    Header = header,
+                    Icon = new SResource() { Width = 20, ResourceName = "Direct16" }
+                };
+                item.Click += (s, e) =>
+                {
+                    this.RootDir = his;
+                    treeViewFiles.RemoveAll();
+                    treeViewFiles.BindingItems(this.TopItem);
+                    treeViewFiles.GetItem().IsExpanded = true;
+                };
+                DpHis.DropDownHost.AddChild(item);
+            }
+            // The items just added are rewrapped as an observable list and set as the source
+            // again.
+            DpHis.DropDownHost.ItemsSource = DpHis.DropDownHost.ItemsSource.ToObsList<MenuItem>();
+        }
+
+        object GetHeader(string his, int v)
+        {
+            StackPanel sp = new StackPanel() { Orientation = Orientation.Horizontal };
+            var img = new Image() { Width = 15, Source = "/CodeGeneration;component/Images/Direct16.png".ToImageSource() };
+            var tb = new TextBlock() { Text = his.SubTool(70) };
+            sp.Children.Add(img);
+            sp.Children.Add(tb);
+            return sp;
+        }
+
+        /// <summary>
+        /// 打开模板目录
+        /// </summary>
+        /// <param name="dir"></param>
+        private void OpenTemplateDir(string dir)
+        {
+            treeViewFiles.RemoveAll();
+            this.RootDir = dir;
+            // An empty directory resets the saved directory and layout path. It then rebuilds the
+            // history from an empty list, so the tree stays empty.
+            if (string.IsNullOrEmpty(dir))
+            {
+                userSetting.LastOpenDir = null;
+                userSetting.LastOpenLayoutPath = null;
+                userSetting.Save();
+                this.InitOpenHis();
+                return;
+            }
+            treeViewFiles.BindingItems(this.TopItem);
+            treeViewFiles.GetItem().IsExpanded = true;
+            userSetting.LastOpenDir = dir;
+            userSetting.Save();
+
+            List<string> his;
+            // LastOpenDirHis takes priority over the stored setting. A directory is appended only
+            // if it is not already present, so the history never holds duplicates.
+            if (LastOpenDirHis == null)
+                his = LYPrism.UserSetting.Instance.LastOpenDir;
+            else
+                his = LastOpenDirHis;
+            if (his == null)
+            {
+                his = new List<string>()
+                {
+                    dir
+                };
+            }
+            else if (!his.Contains(dir))
+            {
+                his.Add(dir);
+            }
+
+            InitOpenHis(his);
+        }
+
+        /// <summary>
+        /// 恢复上次打开的目录
+        /// </summary>
+        /// <param name="dir"></param>
+        private void ReStoreLastOpenFile(string dir)
+        {
+            OpenTemplateDir(dir);
+            OpenLast();
+        }
+
+        void SaveLastOpenFile()
+        {
+            userSetting.LastOpenDir = this.RootDir;
+            userSetting.Save();
+        }
+
+        /// <summary>
+        /// 关闭所有布局
+        /// </summary>
+        void CloseAllLayout()
+        {
+            var doclayouts = xLayoutRoot.RootPanel.Descendents().OfType<LayoutDocument>();
+            foreach (var item in doclayouts)
+            {
+                // Only the preview and edit documents trigger closing. Each match also closes
+                // every dockable layout in the same enumeration.
+                if (item.ContentId == "PreviewLayout" || item.ContentId == "EditLayout")
+                {
+                    item.Close();
+                    doclayouts.CloseAllDockableLayout();
+                }
+            }
+        }
+
+        internal void InitToobarDrops()
+        {
+            InitConnectionMenu();
+            DpHis = dpHis;
+            DpConnection = dpConnection;
+            InitOpenHis();
+        }
+        void InitDbConnetion()
+        {
+        }
+
+        /// <summary>
+        /// 登录云同步
+        /// </summary>
+        DelegateCommand cmdYunSync;
+
+        /// <summary>
+        /// 登录云同步
+        /// </summary>
+        public DelegateCommand CmdYunSync =>
+            cmdYunSync ?? (cmdYunSync = new DelegateCommand(ExecuteCmdYunSync));
+
+        void ExecuteCmdYunSync()
+        {
+            var win = LoginWind.GetInstance();
+            win.ShowD();
+        }
+
+        /// <summary>
+        /// 分享到我的云
+        /// </summary>
+        DelegateCommand cmdSharedYun;
+
+        /// <summary>
+        /// 分享到我的云
+        /// </summary>
+        public DelegateCommand CmdSharedYun =>
+            cmdSharedYun ?? (cmdSharedYun = new DelegateCommand(ExecuteCmdSharedYun));
+
+        /// <summary>
+        /// 分享到我的云
+        /// </summary>
+        void ExecuteCmdSharedYun()
+        {
+            // When the user is not logged in and confirms, the login window opens. In every other
+            // case nothing further happens.
+            if (LYPrism.VipHelper.User == null)
+            {
+                //未登录
+                var qm = MsgBox.Info("共享资料需要登录,是否登录后再次共享");
+                if (qm == true)
+                {
+                    var win = LoginWind.GetInstance();
+                    win.ShowD();
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 库房管理
+        /// </summary>
+        DelegateCommand cmdStroe;
+
+        /// <summary>
+        /// 库房管理
+        /// </summary>
+        public DelegateCommand CmdStroe =>
+            cmdStroe ?? (cmdStroe = new DelegateCommand(ExecuteCmdStroe));
+
+        void ExecuteCmdStroe()
+        {
+            //配置管理
+            var win = ShareManagerWin.GetInstance();
+            if (BtnYunSharedDescript == "登录")
+            {
+                win.ShowD();
+                return;
+            }
+            win.ShowD();
+        }
+
+        /// <summary>
+        /// 分享按钮
+        /// </summary>
+        public string BtnYunSharedDescript { get; set; }
+
+        /// <summary>
+        /// 目前仅作为时否是会员的标识
+        /// </summary>
+        public UserModel User
+        {
+            get => LYPrism.VipHelper.User;
+            set => LYPrism.VipHelper.User = value;
+        }
+
+        /// <summary>
+        /// 用户设置
+        /// </summary>
+        internal void SetUserInfo(UserModel value = null)
+        {
+            this.RaisePropertyChanged(() => User);
+            if (VipHelper.User != null)
+            {
+                //登录
+                this.LoginVisibility = Visibility.Collapsed;
+                this.VipIcon = "Images/auth_05.png";
+                // The label combines the display name and the user type. For example, ShowName
+                // "Li" with type VIP gives "Li(VIP)".
+                this.VipUserInfo = $"{VipHelper.User.ShowName}({VipHelper.UserType})";
+                this.VipDecript = $"你是尊贵的{VipHelper.UserType}";
+            }
+            else
+            {
+                //未登录
+                this.SetNoneLogin();
+            }
+        }
+
+        /// <summary>
+        /// 仅仅用作按钮是否隐藏，可用url做绑定
+        /// </summary>
+        public Visibility LoginVisibility { get; set; }
+
+        void SetNoneLogin()
+        {
+            this.LoginVisibility = Visibility.Visible;
+            this.VipIcon = "/CodeGeneration;component/Images/login.png";
+            this.VipDecript = $"未登录，重要功能受限";
+            this.VipUserInfo = $"登录后可随时随地使用";
+        }
+
+        /// <summary>
+        /// 用户图标
+        /// </summary>
+        public string VipIcon { get; set; }
+
+        /// <summary>
+        /// 描述
+        /// </summary>
+        public string VipDecript { get; set; }
+
+        /// <summary>
+        /// 用户信息
+        /// </summary>
+        public string VipUserInfo { get; set; }
+
+        void AutoLogin()
+        {
+
+        }
+
+        /// <summary>
+        /// 登录
+        /// </summary>
+        DelegateCommand cmdLogin;
+
+        /// <summary>
+        /// 登录
+        /// </summary>
+        public DelegateCommand CmdLogin =>
+            cmdLogin ?? (cmdLogin = new DelegateCommand(ExecuteCmdLogin));
+
+        void ExecuteCmdLogin()
+        {
+            if (VipHelper.User == null)
+            {
+                var win = LoginWind.GetInstance();
+                win.ShowD();
+            }
+        }
+
+        /// <summary>
+        /// 注册
+        /// </summary>
+        DelegateCommand cmdRegistor;
+
+        /// <summary>
+        /// 注册
+        /// </summary>
+        public DelegateCommand CmdRegistor =>
+            cmdRegistor ?? (cmdRegistor = new DelegateCommand(ExecuteCmdRegistor));
+
+        void ExecuteCmdRegistor()
+        {
+        }
+
+        /// <summary>
+        /// 退出登录
+        /// </summary>
+        DelegateCommand cmdUnLogin;
+
+        /// <summary>
+        /// 退出登录
+        /// </summary>
+        public DelegateCommand CmdUnLogin =>
+            cmdUnLogin ?? (cmdUnLogin = new DelegateCommand(ExecuteCmdUnLogin));
+
+        void ExecuteCmdUnLogin()
+        {
+            // The logout is recorded in three places: the helper's own logout, the in-memory user
+            // and the saved setting. The labels are then reset to the logged-out state.
+            VipHelper.DoUnLogin();
+            VipHelper.User = null;
+            UserSetting.Instance.User = null;
+            this.SetUserInfo(null);
+        }
+
+        /// <summary>
+        /// 修改个性签名
+        /// </summary>
+        DelegateCommand cmdModifyShowName;
+
+        /// <summary>
+        /// 修改个性签名
+        /// </summary>
+        public DelegateCommand CmdModifyShowName =>
+            cmdModifyShowName ?? (cmdModifyShowName = new DelegateCommand(ExecuteCmdModifyShowName));
+
+        void ExecuteCmdModifyShowName()
+        {
+
+        }
+
+        void InitFilterVisility()
+        {
+            this.FilterTextByDbVisibility = Visibility.Collapsed;
+            this.FilterTextTableVisibility = Visibility.Collapsed;
+            this.FilterTextFieldVisibility = Visibility.Collapsed;
+            // Every filter is collapsed first, so after this call only the database filter is
+            // visible.
+            this.FilterTextByDbVisibility = Visibility.Visible;
+        }
+
+        void SetAllHide()
+        {
+            this.FilterTextByDbVisibility = Visibility.Collapsed;
+            this.FilterTextTableVisibility = Visibility.Collapsed;
+            this.FilterTextFieldVisibility = Visibility.Collapsed;
+        }
+
+        public string FilterTextByDb { get; set; }
+
+        public Visibility FilterTextByDbVisibility { get; set; }
+
+        public string FilterTextTable { get; set; }
+
+        public Visibility FilterTextTableVisibility { get; set; }
+
+        public string FilterTextField { get; set; }
+
+        public Visibility FilterTextFieldVisibility { get; set; }
+
+        internal ContextMenu muFiles { get; set; }
+        internal MenuItem miMap1 { get; set; }
+        internal ContextMenu muAddRootFolder { get; set; }
+        internal MenuItem miMap2 { get; set; }
+
+        internal void InitAddNewMapMenus()
+        {
+            // Two separate MenuItems are built with the same factory. A WPF element can have only
+            // one logical parent, so one instance cannot sit in both context menus.
+            miMap1 = GetAddNewMapMenuItem(() => GetBlackFile(), "新建MAP(LmdMap)JSON文本文档", GetNewMapIcon());
+            miMap2 = GetAddNewMapMenuItem(() => GetBlackFile(), "新建MAP(LmdMap)JSON文本文档", GetNewMapIcon());
+            muFiles.AddChild(miMap1);
+            muAddRootFolder.AddChild(miMap2);
+        }
+
+        private byte[] GetBlackFile()
+        {
+            return s_data_mapnew.Instance.MapTextCommon.To_UTF8_ByteArray();
+        }
+
+        MenuItem GetAddNewMapMenuItem(Func<byte[]> FileBytesFunc, string filename, object icon)
+        {
+            var fm1 = new MenuItem() { Header = filename, Icon = icon };
+            fm1.Click += (s, e) =>
+            {
+                ThreadHelper.SomeTime(() =>
+                {
+                    var root = treeViewFiles.GetItem() as TreeBase;
+                    var find = GetSelectItem();
+                    var ok = true;
+                    // With nothing selected, the new map file goes under the tree root. ok records
+                    // that this fallback was taken.
+                    if (find == null)
+                    {
+                        find = root;
+                        ok = false;
+                    }
+
+                    var newfix = (FileBytesFunc as Func<byte[]>)();
+                    // The extension defaults to "lmd". It is taken from the name after the last
+                    // dot only when a file with that name exists on disk.
+                    var format = "lmd";
+                    if (File.Exists(filename))
+                    {
+                        format = filename.SubTool(filename.LastIndexOf('.') + 1);
+                    }
+                    // The new node stores the map template text as UTF-8 in its LmdMap config. It
+                    // is attached to find before its File path is known. The path is assigned
+                    // further down.
+                    var fileinfo = new FileInfomation()
+                    {
+                        Format = format,
+                        Base = find,
+                        Type = TemplateType.Custom,
+                        Children = new List<TreeBase>(),
+                        FileConfig = new LmdMap_Config_Class() { InTextLmd = newfix.ToUTF8Encoding() }
+                    };
+                    find.Children.Add(fileinfo);
+
+                    var filename2 = "新建文件";
+                    var Root = find;
+                    string FileName;
+                    if (find == null)
+                        find = FileOpts.Default.GetTreebaseByPath(this.RootDir);
+                    // When the target is a directory, the file is created inside it. Otherwise the
+                    // parent directory is used only when filename2 is empty.
+                    if (find is DirectoryInfomation)
+                    {
+                        Root = find as DirectoryInfomation;
+                    }
+                    else if (string.IsNullOrEmpty(filename2))
+                    {
+                        Root = find.Base;
+                    }
+                    var path = Root.GetPath();
+
+                    if (string.IsNullOrEmpty(filename2))
+                        FileName = $"{path}\\新建文件.txt";
+                    else
+                    {
+                        FileName = $"{path}\\{filename2}";
+                    }
+                    fileinfo.File = FileName;
+                    Root.Select = true;
+                    Root.IsExpanded = true;
+                    ThreadHelper.Send((o) => { treeViewFiles.BindingItems(this.TopItem); });
+
+                    //需要排除根節點搜索，否則會出现奇怪問題，因爲select是相通地
+                    TreeBase GetFocusTreeBase(TreeBase tree)
+                    {
+                        // This scans all descendants of the first item in the files tree and
+                        // returns the first one marked Select. If none is marked, it returns the
+                        // node passed in.
+                        var dd = (this.treeViewFiles.ItemsSource.GetItemSource()[0] as TreeBase).GetChildren(true);
+                        foreach (var item in dd)
+                        {
+                            if (item is TreeBase trub)
+                            {
+                                if (trub.Select == true)
+                                    return trub;
+                            }
+                        }
+                        return tree;
+                    }
+
+                    // Tree nodes are touched through ThreadHelper.Send because this handler body
+                    // runs through ThreadHelper.SomeTime rather than directly on the click.
+                    ThreadHelper.Send((o) =>
+                    {
+                        var mmm = GetFocusTreeBase(Root);
+                        mmm.IsExpanded = true;
+                    });
+
+                    // After adding the file, the same select-all rule as ExecuteCmdSelectAll is
+                    // applied to the nodes matched by the current filter.
+                    SetCallBack(node =>
+                    {
+                        var b = node as CanCheckTreeBase;
+                        if (b is FileInfomation)
+                        {
+                            var f = b as FileInfomation;
+                            f.CanCheck = true;
+                        }
+                        else if (b is DirectoryInfomation)
+                            b.IsChecked = true;
+                    });
+                }, 18);
+            };
+
+            return fm1;
+        }
+
+        object GetNewMapIcon()
+        {
+            return new SResource() { Width = 16, FillToResource = PathGeometryHelper.ResourceKey_Blue1BrushKey, Resource = PathGeometryHelper.TextToTextDocument };
+        }
+
+        internal bool EditMap(FileInfomation fileInfomation)
+        {
+            var webwin = WebWin.GetInstance() as WebWin;
+            var webview = webwin.DataContext as WebWinViewModel;
+            webview.CurrentFileInfo = fileInfomation;
+            // The map JSON text is wrapped in braces and embedded in a script call. For stored
+            // text "a":1, the call becomes LmdMap.SetMapFromJsonText({"a":1}).
+            webview.TemplateCode = $"LmdMap.SetMapFromJsonText({"{"}{webview.CurrentFileInfo.FileConfig.InTextLmd.ToStringByUTF8()}{"}"})";
+            webview.IsLoaded = false;
+            webwin.Show();
+            return true;
+        }
+
+        void SaveLastLayout()
+        {
+            var layout = new XmlLayoutSerializer(xLayoutRoot.Manager);
+            layout.Serialize(userSetting.LastOpenLayoutPath);
+        }
+
+        /// <summary>
+        /// 初始化符局
+        /// </summary>
+        public void InitLayout()
+        {
+            // Layout files are the *.wjbj files in the current directory. The menu shows each
+            // file's name without its extension.
+            var files = Utils.Default.FileHelper.GetFiles($"{Environment.CurrentDirectory}", "*.wjbj");
+            var list = files.ToObservable(s => s.FileHelper.FileName, Path.GetFileNameWithoutExtension);
+            miLayouts.ItemsSource = list;
+        }
+
+        void OpenLast()
+        {
+            // The stored directory is restored only if it is set and still exists on disk.
+            if (string.IsNullOrEmpty(userSetting.LastOpenDir))
+                return;
+            if (!Directory.Exists(userSetting.LastOpenDir))
+                return;
+
+            this.RootDir = userSetting.LastOpenDir;
+        }
+
+        /// <summary>
+        /// 布局命令
+        /// </summary>
+        DelegateCommand<string> cmdDefaultLayout;
+
+        /// <summary>
+        /// 布局命令
+        /// </summary>
+        public DelegateCommand<string> CmdDefaultLayout =>
+            cmdDefaultLayout ?? (cmdDefaultLayout = new DelegateCommand<string>(ExecuteCmdDefaultLayout));
+
+        void ExecuteCmdDefaultLayout(string pareters)
+        {
+            // Layout files are looked up under a 布局 folder relative to the working directory. For
+            // example, the parameter "默认" reads 布局\默认.wjbj.
+            userSetting.LastOpenLayoutPath = $"布局\\{pareters}.wjbj";
+            var layout = new XmlLayoutSerializer(xLayoutRoot.Manager);
+            layout.Deserialize(userSetting.LastOpenLayoutPath);
+            var layoutElements = xLayoutRoot.Descendents();
+            var topEditorLayouts = layoutElements.OfType<LayoutDocumentPane>().Where(s => s.ChildrenCount > 0);
+            // If no document pane has children after loading, the file is read again as XML. The
+            // first LayoutDocumentPane that has both attributes and child elements is picked. The
+            // top layout is updated from its first ExternalSave element, and the file is
+            // deserialized a second time.
+            if (topEditorLayouts == null || topEditorLayouts.Count() == 0)
+            {
+                //兼容
+                var layoutDocumentPanes = XDocument.Load(userSetting.LastOpenLayoutPath).Descendants().Where(s => s.Name == "LayoutDocumentPane");
+                var layoutDocumentPane = GetLayoutDocumentPane(layoutDocumentPanes);
+                var ExternalSaves = layoutDocumentPane?.Descendants().Where(s => s.Name == "ExternalSave");
+                if (ExternalSaves != null)
+                {
+                    LayoutHelper.UpdateTopLayout(ExternalSaves.FirstOrDefault());
+                    layout.Deserialize(userSetting.LastOpenLayoutPath);
+                }
+            }
+
+            Dispatcher.Invoke(new Action(() =>
+            {
+                foreach (var item in treeViewFiles.GetItemsHost().ItemContainer)
+                {
+                    // Collapsing and then re-expanding each root forces its children to be
+                    // regenerated after the layout change.
+                    item.Root.IsExpanded = false;
+                    item.Root.IsExpanded = true;
+                }
+            }));
+        }
+
+        static XElement GetLayoutDocumentPane(IEnumerable<XElement> LayoutDocumentPanes)
+        {
+            foreach (var item in LayoutDocumentPanes)
+            {
+                // A pane qualifies only if it has both attributes and child elements. If none
+                // qualifies, the method returns null.
+                if (item.HasAttributes && item.HasElements)
+                    return item;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 显示打开的文档布局
+        /// </summary>
+        internal void OpenOrActiveDocLayout()
+        {
+            var layout = GetActiveGridEditor();
+            if (layout == null)
+            {
+                MsgBox.Info("操作面板中无正在编辑的文件祢");
+                return;
+            }
+            // All anchorable panes are hidden so that the selected editor's document is the
+            // visible one.
+            foreach (var item in layoutRoot.Descendants())
+            {
+                if (item is LayoutAnchorablePane lad)
+                    lad.Hide();
+            }
+            layout.Parent.IsSelected = true;
+        }
+
+        /// <summary>
+        /// 枚举出布局面板文件
+        /// </summary>
+        /// <param name="callback"></param>
+        void ForeachAllEditorDocLayout(Action<LayoutDocument> callback)
+        {
+            if (callback == null)
+                return;
+            var layoutRootPanel = xLayoutRoot.RootPanel as LayoutPanel;
+            var doclayouts = layoutRootPanel.Descendents().OfType<LayoutDocument>();
+            foreach (var layout in doclayouts)
+            {
+                callback(layout);
+            }
+        }
+
+        internal GridEditor GetActiveGridEditor()
+        {
+            return layoutRoot.GetActiveEditorLayout().GetActivateChild() as GridEditor;
+        }
+
+        /// <summary>
+        /// 全选
+        /// </summary>
+        DelegateCommand cmdSelectAll;
+
+        /// <summary>
+        /// 全选
+        /// </summary>
+        public DelegateCommand CmdSelectAll =>
+            cmdSelectAll ?? (cmdSelectAll = new DelegateCommand(ExecuteCmdSelectAll));
+
+        void ExecuteCmdSelectAll()
+        {
+            SetCallBack(s =>
+            {
+                var b = s as CanCheckTreeBase;
+                if (b is FileInfomation)
+                {
+                    var f = b as FileInfomation;
+                    f.CanCheck = true;
+                }
+                else if (b is DirectoryInfomation)
+                    b.IsChecked = true;
+            });
+        }
+
+        /// <summary>
+        /// 全不选
+        /// </summary>
+        DelegateCommand cmdSelectNone;
+
+        /// <summary>
+        /// 全不选
+        /// </summary>
+        public DelegateCommand CmdSelectNone =>
+            cmdSelectNone ?? (cmdSelectNone = new DelegateCommand(ExecuteCmdSelectNone));
+
+        void ExecuteCmdSelectNone()
+        {
+            SetCallBack(s =>
+            {
+                var b = s as CanCheckTreeBase;
+                if (b is FileInfomation)
+                {
+                    var f = b as FileInfomation;
+                    f.CanCheck = false;
+                }
+                else
+                {
+                    // Every non-file node is cleared. This differs from select-all, which sets
+                    // only directories.
+                    b.IsChecked = false;
+                }
+            });
+        }
+
+        /// <summary>
+        /// 反选
+        /// </summary>
+        DelegateCommand cmdSelectInverse;
+
+        /// <summary>
+        /// 反选
+        /// </summary>
+        public DelegateCommand CmdSelectInverse =>
+            cmdSelectInverse ?? (cmdSelectInverse = new DelegateCommand(ExecuteCmdSelectInverse));
+
+        void ExecuteCmdSelectInverse()
+        {
+            SetCallBack(s =>
+            {
+                var b = s as CanCheckTreeBase;
+                if (b is FileInfomation)
+                {
+                    var f = b as FileInfomation;
+                    // A null CanCheck value is left as it is. Only true and false are swapped.
+                    if (f.CanCheck == true)
+                        f.CanCheck = false;
+                    else if (f.CanCheck == false)
+                        f.CanCheck = true;
+                }
+                else
+                {
+                    // An indeterminate null IsChecked stays null. Only true and false are swapped.
+                    if (b.IsChecked == true)
+                        b.IsChecked = false;
+                    else if (b.IsChecked == false)
+                        b.IsChecked = true;
+                }
+            });
+        }
+
+        /// <summary>
+        /// 未实现
+        /// </summary>
+        DelegateCommand cmdSelectFb;
+
+        /// <summary>
+        /// 未实现
+        /// </summary>
+        public DelegateCommand CmdSelectFb =>
+            cmdSelectFb ?? (cmdSelectFb = new DelegateCommand(ExecuteCmdSelectFb));
+
+        void ExecuteCmdSelectFb()
+        {
+
+        }
+
+        /// <summary>
+        /// 获取活动的树型节点用于进行后续操作
+        /// </summary>
+        /// <param name="callback"></param>
+        private void SetCallBack(Action<CanCheckTreeBase> callback)
+        {
+            // Assumes ObsFiles already holds at least one entry, because index 0 is the tree root.
+            // Only the root's children are visited, and each match is selected, expanded and then
+            // handed to the callback.
+            var root = this.ObsFiles[0];
+            foreach (var item in root.GetChildren())
+            {
+                // With no filter text, every child matches. With a filter chosen from the list, a
+                // child matches in one of two ways. If EntityDb.CanBeCheck accepts the collection,
+                // it matches on ContentId. Otherwise it matches on an exact file path, or on a
+                // file name that starts with the filter.
+                if (string.IsNullOrEmpty(cbForeignKey.Text))
+                {
+                    item.IsSelected = true;
+                    item.IsExpanded = true;
+                    callback(item);
+                }
+                else if (cbForeignKey.SelectedItem is string str)
+                {
+                    if (Yaml2CodeDb.EntityDb.CanBeCheck(this.ObsFiles, str))
+                    {
+                        if (item.ContentId == str)
+                        {
+                            item.IsSelected = true;
+                            item.IsExpanded = true;
+                            callback(item);
+                        }
+                    }
+                    else
+                    {
+                        if (item.File == str)
+                        {
+                            item.IsSelected = true;
+                            item.IsExpanded = true;
+                            callback(item);
+                        }
+                        else
+                        {
+                            // This is a prefix match on the bare file name. For example, the
+                            // filter "User" matches both "UserModel.cs" and "UserView.cs".
+                            if (GetFileName(item.File).StartsWith(str))
+                            {
+                                item.IsSelected = true;
+                                item.IsExpanded = true;
+                                callback(item);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 观察模板文件
+        /// </summary>
+        void InitObsFiles()
+        {
+            // No binding means nothing changes. A binding without a top item gives an empty
+            // collection. Otherwise the file list is flattened from the first bound item.
+            if (treeViewFiles.ItemsSource == null)
+                return;
+            if (topItem == null)
+            {
+                ObsFiles = new ObservableCollection<FileInfomation>();
+                return;
+            }
+            var obsfy = treeViewFiles.ItemsSource.GetItemSource();
+            var list = obsfy[0].ToFileInfoList(out _);
+            this.ObsFiles = list;
+        }
+
+        /// <summary>
+        /// 配置数据
+        /// </summary>
+        public DataGrid dgMain { get; set; }
+
+        /// <summary>
+        /// 主外键过滤某些文件
+        /// </summary>
+        public ComboBox cbForeignKey { get; set; }
+
+        /// <summary>
+        /// 连接器树
+        /// </summary>
+        internal TreeView treeViewConns { get; set; }
+
+        /// <summary>
+        /// 文档树
+        /// </summary>
+        internal TreeView treeViewFiles { get; set; }
+
+        protected override void OnViewLoaded()
+        {
+            base.OnViewLoaded();
+            this.InitHeart();
+            this.InitFilterVisility();
+            this.InitObsFiles();
+        }
+
+        private void InitHeart()
+        {
+            var timer = new System.Windows.Threading.DispatcherTimer();
+            timer.Tick += Timer_Tick;
+            // Every 5 seconds, filter visibility is reset to the database filter only. This undoes
+            // any other filter box made visible in the meantime.
+            timer.Interval = TimeSpan.FromSeconds(5);
+            timer.Start();
+        }
+
+        private void Timer_Tick(object sender, EventArgs e)
+        {
+            InitFilterVisility();
+        }
+
+        void InitCurrentAdapter()
+        {
+            // If the selected node maps to an entity, the adapter copies that entity's display
+            // flags and last config. It creates an empty EntityRm when none is stored. If the
+            // selected node only belongs to a database, the adapter carries just the database
+            // name.
+            var find = this.FindTreebaseByEntityRm(this.CurrentDbTreebase);
+            if (find != null)
+            {
+                AdapterInfo currentAdapterInfo = new AdapterInfo();
+                this.CurrentAdapterInfo = currentAdapterInfo;
+                currentAdapterInfo.Entity = find.EntityRm.Entity;
+                if (currentAdapterInfo.Entity == null)
+                {
+                    currentAdapterInfo.Entity = new EntityRm();
+                }
+
+                currentAdapterInfo.Entity.IsShowTable = find.EntityRm.IsShowTable;
+                currentAdapterInfo.Entity.IsOnlyView = find.EntityRm.IsOnlyView;
+                currentAdapterInfo.Entity.LastConfigInfo = find.EntityRm.LastConfigInfo;
+                // The database name comes from the nearest DatabaseInfo ancestor of the node that
+                // was found.
+                currentAdapterInfo.DbNameByFoldName = find.GetSuperTree<DatabaseInfo>().Name;
+            }
+            else if (CurrenrDatabaseInfo != null)
+            {
+                AdapterInfo currentAdapterInfo = new AdapterInfo();
+                this.CurrentAdapterInfo = currentAdapterInfo;
+                currentAdapterInfo.Entity = null;
+                currentAdapterInfo.DbNameByFoldName = CurrenrDatabaseInfo.Name;
+            }
+        }
+
+        protected override void OnViewClosing()
+        {
+            base.OnViewClosing();
+        }
+
+        void DeleteTempFiles()
+        {
+        }
+
+        /// <summary>
+        /// 连接信息
+        /// </summary>
+        public SaveConnInfo SaveInfoMation { get; set; }
+
+        /// <summary>
+        /// 当前适配器信息
+        /// </summary>
+        public AdapterInfo CurrentAdapterInfo { get; set; }
+
+        /// <summary>
+        /// 当前数据库文件夹
+        /// </summary>
+        public TreeBase CurrentDbTreebase { get; set; }
+
+        /// <summary>
+        /// 当前數據庫信息类
+        /// </summary>
+        public DatabaseInfo CurrenrDatabaseInfo { get; set; }
+
+        /// <summary>
+        /// 观察者
+        /// </summary>
+        public ObservableCollection<FileInfomation> ObsFiles { get; set; }
+
+        /// <summary>
+        /// 当前文件
+        /// </summary>
+        public FileInfomation CurrentFileInfomation { get; set; }
+
+        /// <summary>
+        /// 修改模板的命令
+        /// </summary>
+        DelegateCommand cmdModifyTemplate;
+
+        /// <summary>
+        /// 修改模板的命令
+        /// </summary>
+        public DelegateCommand CmdModifyTemplate =>
+            cmdModifyTemplate ?? (cmdModifyTemplate = new DelegateCommand(ExecuteCmdModifyTemplate));
+
+        void ExecuteCmdModifyTemplate()
+        {
+
+        }
+
+        void CheckIsHasFile(string basepath, string filename)
+        {
+            var file = Path.Combine(basepath, filename);
+            if (!File.Exists(file))
+            {
+                using (var stream = File.CreateText(file))
+                {
+                    // A missing template file is created with the default model template code. The
+                    // user is then offered the chance to open it in the associated application.
+                    stream.BaseStream.Write(FileOpts.Default.GetHulueceAssemberModelTemplateCode("Model Template"));
+                }
+                if (MsgBox.Question("模板文件" + file) == true)
+                {
+                    NativeMethords.OpenFileDefaultAppOpen(file);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 折叠全部
+        /// </summary>
+        DelegateCommand<string> cmdShrinkAll;
+
+        /// <summary>
+        /// 折叠全部
+        /// </summary>
+        public DelegateCommand<string> CmdShrinkAll =>
+            cmdShrinkAll ?? (cmdShrinkAll = new DelegateCommand<string>(ExecuteCmdShrinkAll));
+
+        void ExecuteCmdShrinkAll(string parameter)
+        {
+            ExpandTree(false);
+        }
+
+        /// <summary>
+        /// 折叠所选
+        /// </summary>
+        DelegateCommand<string> cmdShrinkCurrent;
+
+        /// <summary>
+        /// 折叠所选
+        /// </summary>
+        public DelegateCommand<string> CmdShrinkCurrent =>
+            cmdShrinkCurrent ?? (cmdShrinkCurrent = new DelegateCommand<string>(ExecuteCmdShrinkCurrent));
+
+        void ExecuteCmdShrinkCurrent(string parameter)
+        {
+            ExpandTree(false);
+        }
+
+        internal static void ExpandFile(FileInfomation fileInfomation, bool expanded)
+        {
+            fileInfomation.IsSelected = true;
+            fileInfomation.Select = true;
+            var root = fileInfomation.Base;
+            // This walks up the Base chain to the root. Every ancestor is expanded or collapsed to
+            // match, so the file's path through the tree becomes visible or hidden.
+            while (root != null)
+            {
+                if (root is TreeBase treb)
+                {
+                    if (!treb.IsExpanded && expanded)
+                        treb.IsExpanded = true;
+                    else if (treb.IsExpanded && !expanded)
+                        treb.IsExpanded = false;
+                }
+                if (root is FileInfomation file)
+                {
+                    // ToggleExpand is called only when the state differs, because it flips the
+                    // state rather than setting it.
+                    if (file.FileExpanded != expanded)
+                        file.ToggleExpand();
+                }
+                root = root.Base;
+            }
+        }
+
+        /// <summary>
+        /// 展开全部
+        /// </summary>
+        DelegateCommand<string> cmdExpandAll;
+
+        /// <summary>
+        /// 展开全部
+        /// </summary>
+        public DelegateCommand<string> CmdExpandAll =>
+            cmdExpandAll ?? (cmdExpandAll = new DelegateCommand<string>(ExecuteCmdExpandAll));
+
+        void ExecuteCmdExpandAll(string parameter)
+        {
+            ExpandTreeAll(true);
+        }
+
+        void ExpandTreeAll(bool expand)
+        {
+            ExpandTree(expand);
+        }
+
+        /// <summary>
+        /// 展开所选
+        /// </summary>
+        DelegateCommand<string> cmdExpandCurrent;
+
+        /// <summary>
+        /// 展开所选
+        /// </summary>
+        public DelegateCommand<string> CmdExpandCurrent =>
+            cmdExpandCurrent ?? (cmdExpandCurrent = new DelegateCommand<string>(ExecuteCmdExpandCurrent));
+
+        void ExecuteCmdExpandCurrent(string parameter)
+        {
+            ExpandTree(true);
+        }
+
+        /// <summary>
+        /// 展开树型
+        /// </summary>
+        void ExpandTree(bool expanded)
+        {
+            Action<ITreeModel> callback = v =>
+            {
+                if (v is TreeBase)
+                {
+                    v.IsExpanded = expanded;
+                }
+                else if (v is FileInfomation file)
+                {
+                    if (file.FileExpanded != expanded)
+                        file.ToggleExpand();
+                }
+            };
+            // Only the currently selected node is changed, not the whole tree. The "All" and
+            // "Current" commands therefore behave the same.
+            callback(this.FindTreeSelectd() as TreeBase);
+        }
+
+        /// <summary>
+        /// 关闭数据库连接
+        /// </summary>
+        DelegateCommand cmdCloseConenction;
+
+        /// <summary>
+        /// 关闭数据库连接
+        /// </summary>
+        public DelegateCommand CmdCloseConenction =>
+            cmdCloseConenction ?? (cmdCloseConenction = new DelegateCommand(ExecuteCmdCloseConenction));
+
+        void ExecuteCmdCloseConenction()
+        {
+
+        }
+
+        /// <summary>
+        /// 刷新
+        /// </summary>
+        DelegateCommand cmdRefresh;
+
+        /// <summary>
+        /// 刷新
+        /// </summary>
+        public DelegateCommand CmdRefresh =>
+            cmdRefresh ?? (cmdRefresh = new DelegateCommand(ExecuteCmdRefresh, CanExecuteCmdRefresh)
+                .ObservesProperty(() => IsRaiseFileSave));
+
+        /// <summary>
+        /// 刷新
+        /// </summary>
+        bool CanExecuteCmdRefresh()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 刷新
+        /// </summary>
+        void ExecuteCmdRefresh()
+        {
+            this.InitDbs();
+        }
+
+        /// <summary>
+        /// 打开文件夹
+        /// </summary>
+        DelegateCommand cmdOpenDb;
+
+        /// <summary>
+        /// 打开文件夹
+        /// </summary>
+        public DelegateCommand CmdOpenDb =>
+            cmdOpenDb ?? (cmdOpenDb = new DelegateCommand(ExecuteCmdOpenDb));
+
+        void ExecuteCmdOpenDb()
+        {
+
+        }
+
+        public void InitDbs()
+        {
+
+        }
+
+        /// <summary>
+        /// 打开文件
+        /// </summary>
+        public DelegateCommand<string> CmdOpenFile =>
+            cmdOpenFile ?? (cmdOpenFile = new DelegateCommand<string>(ExecuteCmdOpenFile, CanCmdOpenFile));
+
+        DelegateCommand<string> cmdOpenFile;
+
+        /// <summary>
+        /// 判断是否可以打开
+        /// </summary>
+        /// <param name="param"></param>
+        /// <returns></returns>
+        bool CanCmdOpenFile(string param)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 打开文件
+        /// </summary>
+        void ExecuteCmdOpenFile(string param)
+        {
+            //编辑文件
+            switch (param)
+            {
+                case "编辑模板":
+                    OpenFile(this.CurrentFileInfomation);
+                    break;
+                case "编辑JSON":
+                    // The file is marked for saving and given an empty map config if it has none,
+                    // so the map editor always has a config to read.
+                    CurrentFileInfomation.ToSave = true;
+                    CurrentFileInfomation.FileConfig = CurrentFileInfomation.FileConfig ?? new LmdMap_Config_Class() { InTextLmd = null };
+                    EditMap(CurrentFileInfomation);
+                    break;
+                default: break;
+            }
+        }
+
+        /// <summary>
+        /// 查看地图
+        /// </summary>
+        DelegateCommand cmdOpenMap;
+
+        /// <summary>
+        /// 查看地图
+        /// </summary>
+        public DelegateCommand CmdOpenMap =>
+            cmdOpenMap ?? (cmdOpenMap = new DelegateCommand(ExecuteCmdOpenMap, CanExecuteCmdOpenMap));
+
+        void ExecuteCmdOpenMap()
+        {
+
+        }
+
+        /// <summary>
+        /// 查看地图
+        /// </summary>
+        bool CanExecuteCmdOpenMap()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 打开文件夹
+        /// </summary>
+        DelegateCommand<string> cmdViewDir;
+
+        /// <summary>
+        /// 打开文件夹
+        /// </summary>
+        public DelegateCommand<string> CmdViewDir =>
+            cmdViewDir ?? (cmdViewDir = new DelegateCommand<string>(ExecuteCmdViewDir));
+
+        void ExecuteCmdViewDir(string parameter)
+        {
+            //检查文件存在性
+            //打开文件夹
+            switch (parameter)
+            {
+                case "范围":
+                    if (string.IsNullOrEmpty(UserSetting.Instance.OutPutDir))
+                        return;
+                    if (Directory.Exists(UserSetting.Instance.OutPutDir))
+                        ProcessHelper.DoStart(UserSetting.Instance.OutPutDir);
+                    break;
+                case "模板":
+                    {
+                        if (this.ObsFiles == null)
+                            return;
+                        var fileinfo = this.ObsFiles.FirstOrDefault();
+                        if (Directory.Exists(userSetting.LastOpenDir))
+                        {
+                            ProcessHelper.DoStart(userSetting.LastOpenDir);
+                        }
+                        else if (fileinfo != null)
+                        {
+                            // The first file's root folder is used only when the stored directory
+                            // no longer exists.
+                            if (Directory.Exists(fileinfo.Root.File))
+                            {
+                                ProcessHelper.DoStart(fileinfo.Root.File);
+                            }
+                        }
+                    }
+                    break;
+                default: break;
+            }
+        }
+
+        /// <summary>
+        /// 打开文件内容
+        /// </summary>
+        void OpenFile(FileInfomation currentFileInfomation)
+        {
+            currentFileInfomation.ToSave = true;
+            //检查是否已经打开文件
+            var layoutDocumentPanes = xLayoutRoot.RootPanel.Children.OfType<LayoutDocumentPane>().ToList();
+            // A file that is already open is activated in its pane and nothing new is created.
+            if (IsOpend(layoutDocumentPanes, currentFileInfomation))
+            {
+                return;
+            }
+            //打开布局 
+            var layout = layoutDocumentPanes[0];
+            GridEditor editor;
+            var find = layout.FindChildById("FileInfomationEditor" + currentFileInfomation.FilesId);
+            if (find != null)
+            {
+                if (find is GridEditor)
+                {
+                    // The editor type depends on the runtime type of FileConfig. A null FileConfig
+                    // reaches the default branch.
+                    switch (currentFileInfomation.FileConfig)
+                    {
+                        case TemplateEngine.TemplateConfig tem: editor = tem.InitlizeEditor(() => currentFileInfomation); break;
+                        case AvalonEditFileConfig aval: editor = aval.InitlizeEditor(() => currentFileInfomation); break;
+                        case LmdMap_Config_Class lmdmap: editor = lmdmap.InitlizeEditor(() => currentFileInfomation); break;
+                        default: editor = currentFileInfomation.FileConfig.InitlizeEditor(() => currentFileInfomation); break;
+                    }
+                    // The new editor's config is copied to every file matched by the current
+                    // filter, not only to the file being opened.
+                    this.SetCallBack(s =>
+                    {
+                        if (s is FileInfomation fileInfo)
+                        {
+                            fileInfo.ToSave = true;
+                            fileInfo.FileConfig = editor.CreateFileConfig(fileInfo, 0);
+                        }
+                    });
+                    editor.LayoutEditorChanged += (s, e) =>
+                    {
+                        RaisedCommand();
+                    };
+
+                    editor.IsActive = true;
+                    editor.IsSelected = true;
+                    layoutDocumentPanes[0].Children.Add(editor);
+                }
+            }
+            else
+            {
+                switch (currentFileInfomation.FileConfig)
+                {
+                    case TemplateEngine.TemplateConfig tem: editor = tem.InitlizeEditor(() => currentFileInfomation); break;
+                    case AvalonEditFileConfig aval: editor = aval.InitlizeEditor(() => currentFileInfomation); break;
+                    case LmdMap_Config_Class lmdmap: editor = lmdmap.InitlizeEditor(() => currentFileInfomation); break;
+                    default: editor = currentFileInfomation.FileConfig.InitlizeEditor(() => currentFileInfomation); break;
+                }
+                editor.LayoutEditorChanged += (s, e) =>
+                {
+                    RaisedCommand();
+                };
+
+                this.SetCallBack(s =>
+                {
+                    if (s is FileInfomation fileInfo)
+                    {
+                        fileInfo.ToSave = true;
+                        fileInfo.FileConfig = editor.CreateFileConfig(fileInfo, 0);
+                    }
+                });
+                editor.IsActive = true;
+                editor.IsSelected = true;
+                layoutDocumentPanes[0].Children.Add(editor);
+            }
+        }
+
+        private bool IsOpend(List<LayoutDocumentPane> layoutDocumentPanes, FileInfomation fileinfo)
+        {
+            foreach (var item in layoutDocumentPanes)
+            {
+                if (item.Children == null)
+                    continue;
+                if (item.Children.Count == 0)
+                    continue;
+                // Only the first child of each pane is compared. An editor at a later position is
+                // not found as already open.
+                var editor = item.Children[0];
+                if (editor is GridEditor grid)
+                {
+                    // Open editors are matched by reference. The editor's Tag must be the same
+                    // FileInfomation instance.
+                    if (grid.Tag == fileinfo)
+                    {
+                        grid.IsActive = true;
+                        grid.IsSelected = true;
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 新建模板 
+        /// </summary>
+        DelegateCommand cmdAddTemlpateFile;
+
+        /// <summary>
+        /// 新建模板 
+        /// </summary>
+        public DelegateCommand CmdAddTemlpateFile =>
+            cmdAddTemlpateFile ?? (cmdAddTemlpateFile = new DelegateCommand(ExecuteCmdAddTemlpateFile, CanExecuteCmdAddTemlpateFile));
+
+        void ExecuteCmdAddTemlpateFile()
+        {
+
+        }
+
+        /// <summary>
+        /// 新建模板 
+        /// </summary>
+        bool CanExecuteCmdAddTemlpateFile()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 修改文件属性
+        /// </summary>
+        DelegateCommand<string> cmdAddFolder;
+
+        /// <summary>
+        /// 修改文件属性
+        /// </summary>
+        public DelegateCommand<string> CmdAddFolder =>
+            cmdAddFolder ?? (cmdAddFolder = new DelegateCommand<string>(ExecuteCmdAddFolder));
+
+        void ExecuteCmdAddFolder(string parameter)
+        {
+
+        }
+
+        /// <summary>
+        /// 修改文件属性
+        /// </summary>
+        DelegateCommand<string> cmdModifyName;
+
+        /// <summary>
+        /// 修改文件属性
+        /// </summary>
+        public DelegateCommand<string> CmdModifyName =>
+            cmdModifyName ?? (cmdModifyName = new DelegateCommand<string>(ExecuteCmdModifyName));
+
+        void ExecuteCmdModifyName(string parameter)
+        {
+
+        }
+
+        /// <summary>
+        /// 删除文件
+        /// </summary>
+        DelegateCommand cmdDeleteFile;
+
+        /// <summary>
+        /// 删除文件
+        /// </summary>
+        public DelegateCommand CmdDeleteFile =>
+            cmdDeleteFile ?? (cmdDeleteFile = new DelegateCommand(ExecuteCmdDeleteFile, CanExecuteCmdDeleteFile));
+
+        void ExecuteCmdDeleteFile()
+        {
+
+        }
+
+        /// <summary>
+        /// 删除文件
+        /// </summary>
+        internal bool DeleteFile(Window win, FileInfomation fileInfomation, bool isTiXi = true)
+        {
+            if (fileInfomation == null)
+                return false;
+            var result = MsgBox.Question("确定删除当前文件么？", win);
+            if (result == true)
+            {
+                var path = fileInfomation.File;
+                // The file on disk is deleted only if it exists. The tree node is removed either
+                // way once the user confirms.
+                if (File.Exists(path))
+                    File.Delete(path);
+                //遍歷父節點的子節點，將自已排除
+                fileInfomation.DeleteFile();
+                RaiseFileCommand();
+
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        internal void RaiseFileCommand()
+        {
+            // Commands are routed to the tree the context menu was opened on. If there is none,
+            // the item's existing command target is kept.
+            var dpFile = (this.miAddTemlpateFile.Parent as ContextMenu).PlacementTarget as TreeView;
+            IInputElement target;
+            if (dpFile == null)
+            {
+                target = this.miAddTemlpateFile.CommandTarget;
+            }
+            else
+            {
+                target = dpFile;
+            }
+            this.CmdTemFile.RaiseCanExecuteChanged();
+            this.miAddTemlpateFile.Command = this.CmdTemFile;
+            this.miAddTemlpateFile.CommandTarget = target;
+
+            this.CmdDeleteFile.RaiseCanExecuteChanged();
+            miDelFile.Command = this.CmdDeleteFile;
+            miDelFile.CommandTarget = target;
+
+            this.CmdModifyName.RaiseCanExecuteChanged();
+
+            this.CmdEditTemplate.RaiseCanExecuteChanged();
+            this.CmdEditJson.RaiseCanExecuteChanged();
+
+            this.CmdClear.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
+        /// 删除文件
+        /// </summary>
+        bool CanExecuteCmdDeleteFile()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 执行生成代码
+        /// </summary>
+        DelegateCommand cmdPlGenerateCode;
+
+        /// <summary>
+        /// 执行生成代码
+        /// </summary>
+        public DelegateCommand CmdPlGenerateCode =>
+            cmdPlGenerateCode ?? (cmdPlGenerateCode = new DelegateCommand(ExecuteCmdPlGenerateCode, CanExecuteCmdPlGenerateCode));
+
+        /// <summary>
+        /// 执行生成代码
+        /// </summary>
+        void ExecuteCmdPlGenerateCode()
+        {
+            // Generation requires at least one observed file.
+            if (this.ObsFiles == null || this.ObsFiles.Count == 0)
+            {
+                MsgBox.Warn("没有文件");
+                return;
+            }
+            var viewModel = PlGeneratorCodeWinViewModel.GetInstance();
+            viewModel.Win.ShowD();
+            // The selected node and its database are resolved before the adapter is built, because
+            // InitCurrentAdapter reads both.
+            this.InitCurrentDbTreebase();
+            this.InitCurrentAdapter();
+            InitCurrentDbTreebase(viewModel);
+            if (CurrentDbTreebase != null)
+                viewModel.ConnetionName = CurrentDbTreebase.GetSuperTree<DbInfoBase>().Name;
+            viewModel.AfterShow();
+        }
+
+        void InitCurrentDbTreebase(PlGeneratorCodeWinViewModel viewModel)
+        {
+            // Nothing is filled in unless the selection has an entity.
+            if (this.CurrentDbTreebase == null)
+                return;
+
+            if (this.CurrentDbTreebase.EntityRm == null)
+            {
+                return;
+            }
+            TreeBase modelTreebase = this.CurrentDbTreebase;
+            viewModel.ModelTable = modelTreebase.EntityRm.DataModel;
+            viewModel.ModelView = modelTreebase.EntityRm.ViewModel;
+            viewModel.HasModelView = modelTreebase.EntityRm.HasView;
+            viewModel.EntityModel = modelTreebase.EntityRm.Entity;
+            // With a view, the data table comes from the view's model. Otherwise it comes from an
+            // unfiltered Select(null) on the entity.
+            if (modelTreebase.EntityRm.HasView)
+            {
+                viewModel.DataTable = modelTreebase.EntityRm.ViewModel.DataModel;
+            }
+            else
+            {
+                viewModel.DataTable = modelTreebase.EntityRm.Select(null).To<DataTable>();
+            }
+
+            // The display name is "database.node". For example, database Shop and table Orders
+            // give "Shop.Orders".
+            viewModel.DbName = CurrenrDatabaseInfo.Name + "." + this.CurrentDbTreebase.PopName;
+        }
+
+        void InitCurrentDbTreebase()
+        {
+            this.CurrentDbTreebase = FindTreeSelectd() as TreeBase;
+            CurrenrDatabaseInfo = CurrentDbTreebase?.GetSuperTree<DatabaseInfo>();
+        }
+
+        bool CanExecuteCmdPlGenerateCode()
+        {
+            return true;
+        }
+
+        DelegateCommand cmdRefreshFolder;
+
+        public DelegateCommand CmdRefreshFolder =>
+            cmdRefreshFolder ?? (cmdRefreshFolder = new DelegateCommand(ExecuteCmdRefreshFolder));
+
+        void ExecuteCmdRefreshFolder()
+        {
+            ReStoreLastOpenFile(userSetting.LastOpenDir);
+        }
+
+        private void RefreshFolder()
+        {
+
+        }
+
+        /// <summary>
+        /// 清除
+        /// </summary>
+        DelegateCommand cmdClearForeignKey;
+
+        /// <summary>
+        /// 清除
+        /// </summary>
+        public DelegateCommand CmdClearForeignKey =>
+            cmdClearForeignKey ?? (cmdClearForeignKey = new DelegateCommand(ExecuteCmdClearForeignKey));
+
+        void ExecuteCmdClearForeignKey()
+        {
+            // An index of -1 clears the selection in the foreign-key filter box.
+            cbForeignKey.SelectedIndex = -1;
+        }
+
+        /// <summary>
+        /// 复制布局路径
+        /// </summary>
+        DelegateCommand cmdCopyLayoutPath;
+
+        /// <summary>
+        /// 复制布局路径
+        /// </summary>
+        public DelegateCommand CmdCopyLayoutPath =>
+            cmdCopyLayoutPath ?? (cmdCopyLayoutPath = new DelegateCommand(ExecuteCmdCopyLayoutPath, CanExecuteCmdCopyLayoutPath));
+
+        bool CanExecuteCmdCopyLayoutPath()
+        {
+            return true;
+        }
+
+        void ExecuteCmdCopyLayoutPath()
+        {
+            if (this.LastOpenDirHis == null)
+                return;
+            // History paths are joined with commas. For example, C:\a and D:\b are copied as
+            // "C:\a,D:\b".
+            var res = string.Join(",", this.LastOpenDirHis);
+            res.ToClipboard();
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using LYPUtilsExtends.Ui;
+using LYPUtils;
+using LYPUtils.Conf;
+using LYPUtils.Messages;
+using SaveData;
+using System;
+using System.Windows;
+using System.Windows.Input;
+using renlalia;
+using CodeGeneration.ui.user;
+using CodeGeneration.Model;
+using DbModels;
+using GalveLor.RetModels;
+using NetStandardService.Models.RetModels;
+using GalveLor;
+using renlalia.Entity;
+
+namespace CodeGeneration.ViewModels.User
+{
+    class ModifyShowNameWinViewModel : BindBusyWinViewModel
+    {
+        protected override void OnViewLoaded()
+        {
+            // Ctrl+Enter in the name box confirms without using the button.
+            TxtShowName.KeyUp += TxtShowName_KeyUp;
+        }
+
+
+        private void TxtShowName_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter && e.KeyboardDevice.Modifiers == ModifierKeys.Control)
+            {
+                ExecuteCmdConfirm();
+                e.Handled = true;
+            }
+        }
+        public string ShowName { get; set; } = null;
+
+        public Prism.Commands.DelegateCommand CmdConfirm { get => new Lazy<Prism.Commands.DelegateCommand>(() => new Prism.Commands.DelegateCommand(ExecuteCmdConfirm)).Value; }
+
+        /// <summary>
+        /// Both the login name and the new display name must be 3 to 10 characters long.
+        /// </summary>
+        private void ExecuteCmdConfirm()
+        {
+            string name = ClUtils.GetNullDefault(null, () => UserConfInfo.UserConf.UserName);
+            if (string.IsNullOrEmpty(name) || name.Length < 3 || name.Length > 10)
+            {
+                MessageUtils.ShowWarning("请检查你的登录用户名不能为空,且必须是3-10长度");
+                return;
+            }
+            if (string.IsNullOrEmpty(ShowName) || ShowName.Length < 3 || ShowName.Length > 10)
+            {
+                MessageUtils.ShowWarning("同志,起昵称别那么吝啬,起码3-10长度留着");
+                return;
+            }
+            UpStatusWarning(() => CmdHandle(), HandleConfirmFailed, HandleConfirmOk, HandleNoRowChanged);
+        }
+
+        /// <summary>
+        /// When signed out, only the local database and config are updated, and OK is always
+        /// returned. When signed in, the local config is updated only after the remote update
+        /// succeeds.
+        /// </summary>
+        private RetCode CmdHandle()
+        {
+
+            if (UserConfInfo.UserConf.LoginState.Value == false)
+            {
+                var cmd = StrCmdUtils.GetUpdateLocalShowName(ShowName); ;
+                GalveLorHandleUtils.GetIDbModel().SqlIExecuteNonQuery(cmd);
+                var conf = WYUserConfigXml.GetTConfInfo(ShowName, renlalia.Resources.StrConfig.Attribute_Name_ShowName);
+                conf.SetValue(ShowName);
+                SaveHelper.GetHandle().UserSupport.SaveToLocal();
+                RetCode retCode = new RetCode();
+                retCode.Ret = EmumRetCode.OK;
+                return retCode;
+            }
+            else
+            {
+                var cmd = StrCmdUtils.GetUpdateShowName(ShowName); ;
+                var retCode = GalveLorHandleUtils.GetIDbModel().ExceptionSql(cmd);
+                if (retCode.Ret == EmumRetCode.OK)
+                {
+                    var conf = WYUserConfigXml.GetTConfInfo(ShowName, renlalia.Resources.StrConfig.Attribute_Name_ShowName);
+                    conf.SetValue(ShowName);
+                    SaveHelper.GetHandle().UserSupport.SaveToLocal();
+                }
+
+                return retCode;
+            }
+        }
+
+        private void HandleConfirmFailed(RetCode retcode)
+        {
+            MessageUtils.ShowError("显示昵称修改修败");
+        }
+
+        /// <summary>
+        /// The success toast is shown only when at least one row changed. The window always closes.
+        /// </summary>
+        private void HandleConfirmOk(RetCode retcode)
+        {
+            if (retcode.Retdata > 0)
+            {
+                ToastMessage.Toast.ShowDialogIconSuccess("亲爱的<<" + UserConfInfo.UserConf.UserName + ">>,你已经成功修改展示为<<" + ShowName + ">>,下次重新登录时才能,生效", "操作成功");
+            }
+
+            Window.Close();
+        }
+
+        private void HandleNoRowChanged(RetCode retcode)
+        {
+            MessageUtils.ShowDialog($"没有返回改变的行:{retcode.Retdata}");
+        }
+    }
+}

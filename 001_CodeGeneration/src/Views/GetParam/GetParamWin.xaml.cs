@@ -1,0 +1,63 @@
+using CodeGeneration.ViewModels.GetParam;
+using MahApps.Metro.Controls;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace CodeGeneration.Views.GetParam
+{
+    /// <summary>
+    /// GetParamWin.xaml 的交互逻辑
+    /// </summary>
+    public partial class GetParamWin : MetroWindow
+    {
+        private GetParamWinViewModel viewModel;
+
+        public GetParamWin()
+        {
+            InitializeComponent();
+        }
+        internal GetParamWinViewModel ViewModel
+        {
+            get { return viewModel; }
+            // Setting the view model also makes it the data context, so bindings always follow
+            // this property.
+            set { viewModel = value; DataContext = value; }
+        }
+        /// <summary>
+        /// 移动光标到方法选择框
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void ListBox_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            // Marking the press handled stops the list from changing selection, so a click only
+            // moves focus between the list and the search button.
+            e.Handled = true;
+            if (sender == lisBox)
+            {
+                this.btnSearch.Focus();
+            }
+            else
+            {
+                this.lisBox.Focus();
+            }
+        }
+
+        private void MetroWindow_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            // Widths follow the window by a fixed 30 per event, not by the real size change, so
+            // many small resize events can push the boxes away from the window width.
+            if (e.PreviousSize.Width < e.NewSize.Width)
+            {
+                this.tbTitle.Width+=30;
+                this.tbDescription.Width+=30;
+            }
+            else if (e.PreviousSize.Width > e.NewSize.Width)
+            {
+                this.tbTitle.Width-=30;
+                this.tbDescription.Width-=30;
+            }
+        }
+    }
+}

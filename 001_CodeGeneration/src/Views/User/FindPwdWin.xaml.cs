@@ -1,0 +1,43 @@
+using CodeGeneration.ViewModels.User;
+using MahApps.Metro.Controls;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace CodeGeneration.Views.User
+{
+    /// <summary>
+    /// FindPwdWin.xaml 的交互逻辑
+    /// </summary>
+    public partial class FindPwdWin : MetroWindow
+    {
+        /// <summary>
+        /// Password recovery window.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public FindPwdWin()
+        {
+
+        }
+
+        /// <summary>
+        /// View model for password recovery; null unless assigned.
+        /// </summary>
+        private CodeGeneration.ViewModels.User.FindPwdWinViewModel ViewModel
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Left-button release on an image, caught at the tunnelling stage.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Image_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using CodeGeneration.ViewModels.Config;
+using CodeGeneration.ViewModels.User;
+using MahApps.Metro.Controls;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace CodeGeneration.Views.User
+{
+    /// <summary>
+    /// LoginWin.xaml 的交互逻辑
+    /// </summary>
+    public partial class LoginWin : MetroWindow
+    {
+        /// <summary>
+        /// Login window.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public LoginWin()
+        {
+
+        }
+        /// <summary>
+        /// View model for login; null unless assigned.
+        /// </summary>
+        private CodeGeneration.ViewModels.User.LoginWinViewModel ViewModel
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Left-button release on an image in the login window.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Image_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+
+
+
+        /// <summary>
+        /// Left-button release on a text block, used as a clickable link.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void TextBlock_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+
+        }
+    }
+}

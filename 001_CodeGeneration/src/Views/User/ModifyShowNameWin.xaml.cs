@@ -1,0 +1,48 @@
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using CodeGeneration.Common;
+using CodeGeneration.ViewModels.User;
+using MahApps.Metro.Controls;
+
+namespace CodeGeneration.Views.User
+{
+    public partial class ModifyShowNameWin : MetroWindow
+    {
+        /// <summary>
+        /// Window for changing the display name.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ModifyShowNameWin()
+        {
+        }
+
+        /// <summary>
+        /// Runs once the window has loaded.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ModifyShowNameWin_Loaded(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// View model for the display name window; null unless assigned.
+        /// </summary>
+        private ModifyShowNameWinViewModel ViewModel
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Private helper with no callers in this class.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ff()
+        {
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using CodeGeneration.ViewModels.FilesManage;
+using CodeGeneration.ViewModels.Yun;
+using System;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Data;
+
+namespace CodeGeneration.Views.Yun
+{
+    /// <summary>
+    /// Binding converter that maps a StartStus value to a Visibility, configured through the
+    /// properties below.
+    /// </summary>
+    public class ConvertStatusShow : IValueConverter
+    {
+        /// <summary>
+        /// Visibility meant for a bound value equal to EqualStatus; set from XAML when the
+        /// converter is declared.
+        /// </summary>
+        public Visibility EqualVisibility
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Visibility meant for a bound value that differs from EqualStatus.
+        /// </summary>
+        public Visibility NotEqualVisibility
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// The status compared against the bound value.
+        /// </summary>
+        public StartStus EqualStatus
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Returns null whatever the input, so the three properties above have no effect on the
+        /// result.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Returns null, so a two-way binding writes null back to its source.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public object ConvertBack( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
+        {
+            return null;
+        }
+    }
+}

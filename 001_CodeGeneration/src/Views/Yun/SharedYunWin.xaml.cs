@@ -1,0 +1,63 @@
+using CodeGeneration.ViewModels.Config;
+using CodeGeneration.ViewModels.FilesManage;
+using CodeGeneration.ViewModels.Yun;
+using MahApps.Metro.Controls;
+using MahApps.Metro.Controls.Dialogs;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace CodeGeneration.Views.Yun
+{
+    /// <summary>
+    /// SharedYunWin.xaml 的交互逻辑
+    /// </summary>
+    public partial class SharedYunWin : MetroWindow
+    {
+        /// <summary>
+        /// NoInlining keeps this constructor as its own frame in stack traces and reflection-based
+        /// lookups; the same attribute recurs on every member below.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public SharedYunWin()
+        {
+
+        }
+
+        /// <summary>
+        /// Run before a tree item's check takes effect; returning true allows every check.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool SelectFileinfomationTreeViewUserControl_CanCheckRunAfter()
+        {
+            return true ;
+        }
+
+        /// <summary>
+        /// Receives the item that was just checked; nothing is done with it here.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SelectFileinfomationTreeViewUserControl_CheckAfter(DbModels.TemplateInfos.FileInfomation obj)
+        {
+
+        }
+
+        /// <summary>
+        /// Receives the item that was just unchecked; checking and unchecking are handled
+        /// separately.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SelectFileinfomationTreeViewUserControl_UnCheckAfter(DbModels.TemplateInfos.FileInfomation obj)
+        {
+
+        }
+
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void MetroWindow_Checked(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using CodeGeneration.ViewModels.Config;
+using CodeGeneration.ViewModels.Yun;
+using MahApps.Metro.Controls;
+using MahApps.Metro.Controls.Dialogs;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace CodeGeneration.Views.Yun
+{
+    /// <summary>
+    /// YunStoreWin.xaml 的交互逻辑
+    /// </summary>
+    public partial class YunStoreWin : MetroWindow
+    {
+        /// <summary>
+        /// Builds the cloud template store window; no XAML content is loaded here.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public YunStoreWin()
+        {
+
+        }
+
+        /// <summary>
+        /// Backing view model for the store window; it stays null unless something assigns it.
+        /// </summary>
+        private CodeGeneration.ViewModels.Yun.YunStoreWinViewModel ViewModel
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Handles Checked events bubbling up from the controls inside the panel.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void StackPanel_Checked(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        /// <summary>
+        /// Runs after each key release in the watermark text box, at the tunnelling stage before
+        /// the box handles it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void WatermarkTextBox_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+
+        }
+
+    }
+}

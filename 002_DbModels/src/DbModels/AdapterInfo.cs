@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace DbModels
+{
+    using LYPUtils;
+    using System.Collections.ObjectModel;
+    using System.Data.SqlClient;
+    using DbModels.Connectoin;
+    using DbModels.Util;
+    using Newtonsoft.Json;
+    using Sugar;
+    using static LYPUtils.Common.WmControlBase;
+
+    /// <summary>
+    /// A saved connection and its loaded databases. Only Connectoin and NameSpace are serialized.
+    /// </summary>
+    public class AdapterInfo : TreeBase
+    {
+        private ConnectoinBase _Connectoin;
+
+        private string _NameSpace;
+
+        private bool _IsBusy;
+
+        /// <summary>
+        /// 数据库信息
+        /// </summary>
+        private DbInfoBase _DbInfoBase;
+
+        /// <summary>
+        /// Static and shared by all adapters.
+        /// </summary>
+        [JsonIgnore]
+        public static Dictionary<string, bool> DicIsBusy = new Dictionary<string, bool>();
+
+        /// <summary>
+        /// 数据库连接信息
+        /// </summary>
+        public ConnectoinBase Connectoin
+        {
+            get { return _Connectoin; }
+            set { _Connectoin = value; }
+        }
+
+        public string NameSpace
+        {
+            get
+            {
+                // If no namespace is set, it falls back to the connection's own namespace;
+                // Connectoin must not be null.
+                if (string.IsNullOrWhiteSpace(_NameSpace))
+                {
+                    _NameSpace = Connectoin.NameSpace;
+                }
+                return _NameSpace;
+            }
+            set { _NameSpace = value; }
+        }
+
+
+        [JsonIgnore]
+        public bool IsBusy
+        {
+            // When DbInfoBase exists, its busy flag wins over the local field.
+            get
+            {
+                if (DbInfoBase != null)
+                    _IsBusy = DbInfoBase.IsBusy;
+                return _IsBusy;
+            }
+            set
+            {
+                _IsBusy = value;
+                if (DbInfoBase != null)
+                    DbInfoBase.IsBusy = value;
+            }
+        }
+
+        [JsonIgnore]
+        public DbInfoBase DbInfoBase
+        {
+            get
+            {
+                return _DbInfoBase;
+            }
+            set
+            {
+                _DbInfoBase = value;
+            }
+        }
+
+        public AdapterInfo(ConnectoinBase connectoin)
+        {
+            this.Connectoin = connectoin;
+        }
+
+        /// <summary>
+        /// 数据库与对应的表
+        /// </summary>
+        ObservableCollection<DatabaseInfo> dbInfos;
+
+        /// <summary>
+        /// 初始化数据库
+        /// </summary>
+        /// <returns></returns>
+        public bool InitDbs(Action<DbInfoBase> initAfter = null)
+        {
+            // Returns false when a load is already running, so no second load starts.
+            if (this.IsBusy)
+            {
+                return false;
+            }
+
+            this.IsBusy = true;
+            // Task.Run is started from the UI thread, but the loading itself runs on a worker
+            // thread.
+            Commons.WmInvoke(() =>
+            {
+                Task.Run(() =>
+                {
+                    //加载数据库列表
+                    DbInfoBase = DbInfoResolveFactory.GetDbInfo(Connectoin);
+                    // When the callback gets null, IsBusy is left true, so later InitDbs calls
+                    // return false.
+                    DbInfoBase.GetDbs((dbInfo) =>
+                    {
+                        if (dbInfo == null)
+                        {
+                            initAfter?.Invoke(null);
+                            return;
+                        }
+
+                        // Collection changes are moved to the UI thread, since bound collections
+                        // must change there.
+                        Commons.WmInvoke(() =>
+                        {
+                            this.IsBusy = false;
+                            var dbModels = DbInfoBase.InitDbByCfg(this, initAfter);
+
+                            foreach (var item in DbInfoBase.GetDbsByCfg())
+                            {
+                                item.DbTables.Clear();
+                            }
+
+                            // DbAllInfos must already be set, since dbInfos is never created here.
+                            DbAllInfos.ClearAndAddRange(dbModels);
+                            UtilHelp.DbHelp.InvokeDataChange();
+                        });
+
+                        IsBusy = false;
+                        DbInfoBase.InitTables(dbInfo);
+                    });
+
+
+                    // May run before the GetDbs callback, depending on whether GetDbs is
+                    // asynchronous.
+                    initAfter?.Invoke(DbInfoBase);
+                });
+            });
+            return true;
+        }
+
+        /// <summary>
+        /// 关闭数据库
+        /// </summary>
+        /// <returns></returns>
+        public void CloseDb()
+        {
+        }
+
+        /// <summary>
+        /// Changes to this flag raise a change notification.
+        /// </summary>
+        bool _IsOpend;
+
+        /// <summary>
+        /// 是否已经打开
+        /// </summary>
+        [JsonIgnore]
+        public bool IsOpened
+        {
+            get { return _IsOpend; }
+            set
+            {
+                _IsOpend = value;
+                this.NotifyPorpertyChanged("IsOpened");
+            }
+        }
+
+        [JsonIgnore]
+        public ObservableCollection<DatabaseInfo> DbAllInfos
+        {
+            get { return dbInfos; }
+            set
+            {
+                dbInfos = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace DbModels
+{
+    using LYPUtils.Common;
+    using LYPUtils;
+
+    /// <summary>
+    /// Tree node that adds a selectable checkbox column.
+    /// </summary>
+    public abstract class CanCheckTreeBase : TreeBase
+    {
+        private bool _IsChecked;
+
+        public CanCheckTreeBase()
+        {
+        }
+
+        [DataGridChecked(HeaderName = "选择", ElementStyle = "stDataGridCheckbox")]
+        public bool IsChecked
+        {
+            get { return _IsChecked; }
+            // Raises no change notification, so bound views do not refresh on their own.
+            set
+            {
+                _IsChecked = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,262 @@
+using DbModels.Actions;
+using DbModels.Applications;
+using DbModels.Connectoin;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows;
+
+namespace DbModels
+{
+    /// <summary>
+    /// Base for database adapters: subclasses supply the queries and symbols for one database type,
+    /// and this class handles ordering the database list and filling in foreign keys.
+    /// </summary>
+    public abstract class DbInfoBase
+    {
+        /// <summary>
+        /// 是否正在初始化数据库
+        /// </summary>
+        [JsonIgnore]
+        public bool IsBusyInitDb = true;
+
+        /// <summary>
+        /// Implementations are expected to call InitDb with the database names; the callback runs
+        /// after every database has been read.
+        /// </summary>
+        public abstract void InitDbs(System.Action InitDbAfter);
+
+        /// <summary>
+        /// 查询数据库下所有的数据表控制传输，以及视图
+        /// </summary>
+        /// <param name="dbname"></param>
+        /// <returns></returns>
+        protected abstract void InitTableInfo(string dbname);
+
+        /// <summary>
+        /// 获取字段类型
+        /// </summary>
+        /// <param name="fieldInfo"></param>
+        /// <returns></returns>
+        public abstract DbField2CSharpInfo GetFiledType(FieldInfo fieldInfo);
+
+        /// <summary>
+        /// 测试连接
+        /// </summary>
+        public abstract bool TestConn();
+
+        /// <summary>
+        /// 获取所有数据库名称
+        /// </summary>
+        public abstract string[] GetDbNames(bool IsTestAfter);
+
+        /// <summary>
+        /// 获取或生成连接信息类
+        /// </summary>
+        /// <returns></returns>
+        public abstract ConnectoinBase GetConnecionInfo();
+
+        /// <summary>
+        /// 获取编辑数据库连接窗体
+        /// </summary>
+        /// <returns></returns>
+        public abstract FrameworkElement GetEditConnectionElement();
+
+        /// <summary>
+        /// 获取数据库图标
+        /// </summary>
+        /// <returns></returns>
+        public abstract FrameworkElement GetIcon();
+
+        /// <summary>
+        /// 获取数据库对应的参数化标识
+        /// </summary>
+        public abstract string SqlParameter { get; }
+        /// <summary>
+        ///  获取localdb下的Symbol符号
+        /// </summary>
+        /// <returns></returns>
+        public abstract string GetLocalSymbol(string fieldName);
+        /// <summary>获取localdb下的Sql符号
+        /// 
+        /// </summary>
+        /// <returns></returns>
+        public abstract string GetLocalSqlField(string fieldName);
+        /// <summary>
+        /// Display name of the database type.
+        /// </summary>
+        public abstract string DbTypeName { get; }
+        /// <summary>
+        /// 生成时初始化此字段的外键
+        /// </summary>
+        /// <param name="fieldInfo"></param>
+        /// <param name="databaseInfo"></param>
+        /// <param name="tableInfo"></param>
+        protected abstract void InitForeignKey(FieldInfo fieldInfo,
+            DatabaseInfo databaseInfo,
+            TableInfo tableInfo);
+
+        /// <summary>
+        /// 获取添加的默认字段映射
+        /// </summary>
+        /// <returns></returns>
+        public abstract Dictionary<string, Func<byte[]>> GetAddNewMaps();
+
+        /// <summary>
+        /// 数据库列表初始化
+        /// </summary>
+        /// <param name="dbs"></param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected void InitDb(string[] dbs, System.Action InitDbAfter)
+        {
+            // The first database is loaded synchronously on the calling thread; the rest are
+            // loaded in the background only when reading all databases is enabled.
+            IsBusyInitDb = true;
+            InitTableInfo(dbs[0]);
+            // The first database is added here directly, so it skips the ordering and foreign-key
+            // pass that AddDbToAdapter applies to the others.
+            AdapterInfoMation.LisDatabaseInfos.Add(AdapterInfoMation.DatabaseInfo);
+            Progress<object> progress = null;
+            Action<DatabaseInfo> cls = AddDbToAdapter;
+            if (progress is null)
+            {
+                // The Progress is created on the current thread, so each report is posted back to
+                // that thread's context before AddDbToAdapter runs.
+                progress = new Progress<object>((m) => cls((DatabaseInfo)m));
+            }
+            GlobalContext.GlobalDisPatcher.Invoke(new Action(() =>
+            {
+                if (SettingConfig.Instance.ConnectionSetting.IsReadAllDbsGenerator)
+                {
+                    // Starts at index 1 because index 0 was already loaded above.
+                    for (int index = 1; index < dbs.Length; index++)
+                    {
+                        // The name is copied into a local so that each task captures its own
+                        // database name.
+                        string dbname = dbs[index];
+                        GlobalContext.TaskFactory.StartNew(new Action(() =>
+                        {
+                            InitTableInfo(dbname);
+                            ((IProgress<object>)progress).Report(AdapterInfoMation.DatabaseInfo);
+                        }));
+                    }
+                    // The callback and the busy reset happen only on this branch; otherwise
+                    // IsBusyInitDb stays true.
+                    if (InitDbAfter != null)
+                    {
+                        GlobalContext.TaskFactory.StartNew(new Action(() =>
+                        {
+                            while (AdapterInfoMation.LisDatabaseInfos.Count != dbs.Length - 1) GlobalContext.GlobalDisPatcher.Invoke(new Action(() => { }), System.Windows.Threading.DispatcherPriority.SystemIdle);
+
+                            // The wait loop above yields to the dispatcher at idle priority until
+                            // the list count reaches the expected total.
+                            InitDbAfter();
+                            IsBusyInitDb = false;
+                        }));
+                    }
+                }
+            }), System.Windows.Threading.DispatcherPriority.SystemIdle);
+        }
+
+        /// <summary>
+        /// 顺序排序
+        /// </summary>
+        /// <param name="databaseInfo"></param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Order(DatabaseInfo databaseInfo)
+        {
+            // Tables are sorted by FullChName only when ordering is enabled, and only for the
+            // first database entry with the same name.
+            if (SettingConfig.Instance.ConnectionSetting.IsOrder)
+            {
+                var item = AdapterInfoMation.LisDatabaseInfos.FirstOrDefault(a => a.Name == databaseInfo.Name);
+                if (item != null)
+                {
+                    item.LisTableInfos = item.LisTableInfos.OrderBy(a => a.FullChName).ToList();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 初始化主键和索引
+        /// </summary>
+        /// <param name="databaseInfo"></param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitPrimayKeyAndKeyIndex(DatabaseInfo databaseInfo)
+        {
+            // Foreign keys are resolved on the UI thread because adapters may touch bound objects.
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                foreach (TableInfo tableitem in databaseInfo.LisTableInfos)
+                {
+                    foreach (FieldInfo fieldinfo in tableitem.LisFieldInfos)
+                    {
+                        this.InitForeignKey(fieldinfo, databaseInfo, tableitem);
+                    }
+                }
+            }));
+        }
+
+        /// <summary>
+        /// 检查数据库连接
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected void CheckIsOpened()
+        {
+            // The check goes through the global connection object rather than this instance.
+            if (!GlobalContext._.TestConn()) throw new ArgumentException("无法连接不到目标数据库！");
+        }
+
+        /// <summary>
+        /// 向列表添加数据表
+        /// </summary>
+        /// <param name="databaseInfo"></param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected void AddDbToAdapter(DatabaseInfo databaseInfo)
+        {
+            // The order matters: the database is added, then sorted, then has its foreign keys
+            // filled in.
+            AdapterInfoMation.LisDatabaseInfos.Add(databaseInfo);
+            Order(databaseInfo);
+            InitPrimayKeyAndKeyIndex(databaseInfo);
+        }
+
+        /// <summary>
+        /// 拷贝连接信息
+        /// </summary>
+        /// <returns></returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected ConnectoinBase CopyConnectoinBaseNotDatabase()
+        {
+            // The copy has its database name cleared so it can connect at server level; the
+            // current connection settings are saved as a side effect.
+            ConnectoinBase srcConnectionBase = AdapterInfoMation._ConnectionBase.CloneEx();
+            srcConnectionBase.DbName = string.Empty;
+            SettingConfig.Instance.ConnectionSetting.SaveConnect();
+            return srcConnectionBase;
+        }
+        #region 配置    
+        /// <summary>
+        /// 适配器信息
+        /// </summary>
+        /// <returns></returns>
+        public AdapterInfo AdapterInfoMation
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return _Dbinfo;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _Dbinfo = value;
+            }
+        }
+        private AdapterInfo _Dbinfo = null;
+
+        #endregion
+    }
+}

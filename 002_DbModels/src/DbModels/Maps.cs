@@ -1,0 +1,165 @@
+using LYPUtils.Common;
+using Newtonsoft.Json;
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace DbModels
+{
+    /// <summary>
+    /// <para>映射对象</para>
+    /// </summary>
+    /// <example>
+    /// 
+    /// <para>编写单个映射文件，进行映射操作的例子 》a.map</para>
+    /// <code>
+    /// {
+    ///  "MapItems": [
+    ///    {"Key": "int", "Value": "int"}
+    ///  ],
+    ///  "Description": "基础的类型映射"
+    ///}
+    /// </code>
+    /// 
+    /// </example>
+    [Serializable]
+    public class Map
+    {
+        ObservableCollection<MapItem> _MapItems;
+        private string _Description;
+
+        /// <summary>
+        /// 映射列表定义
+        /// </summary>
+        public ObservableCollection<MapItem> MapItems
+        {
+            get
+            {
+                return _MapItems;
+            }
+
+            set
+            {
+                _MapItems = value;
+            }
+        }
+        /// <summary>
+        /// 描述
+        /// </summary>
+        public string Description
+        {
+            get
+            {
+                return _Description;
+            }
+
+            set
+            {
+                _Description = value;
+            }
+        }
+        /// <summary>
+        /// 返回所有键名
+        /// </summary>
+        [JsonIgnore]
+        public string[] Names
+        {
+            get
+            {
+                // Items with a null key are left out of Names.
+                var ret = from m in this.MapItems
+                          where m.Key != null
+                          select m.Key;
+                return ret.ToArray();
+            }
+        }
+        /// <summary>
+        /// 根据键名返回值
+        /// </summary>
+        /// <param name="name"></param>
+        /// <param name="notFoundReturnName"></param>
+        /// <returns></returns>
+        public string this[string name, bool notFoundReturnName = false]
+        {
+            get
+            {
+                // A linear scan returns the first match, so with duplicate keys the earlier item
+                // wins.
+                foreach (var item in this.MapItems)
+                {
+                    if (item.Key == name)
+                    {
+                        return item.Value;
+                    }
+                }
+                // With notFoundReturnName the key passes through unchanged. For example, "int"
+                // with no entry gives "int"; otherwise the result is null.
+                if (notFoundReturnName)
+                {
+                    return name;
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+        /// <summary>
+        /// 根据名称从Map映射表中查找对应的值，如果找不到则返回默认值
+        /// </summary>
+        /// <param name="name">查找的键</param>
+        /// <param name="defaultValue">默认值</param>
+        /// <returns>返回找到的值或者默认值</returns>
+        public string this[string name, string defaultValue]
+        {
+            get
+            {
+                foreach (var item in this.MapItems)
+                {
+                    if (item.Key == name)
+                    {
+                        return item.Value;
+                    }
+                }
+                // defaultValue is returned only when no key matches. A matching key whose value is
+                // null still returns null.
+                return defaultValue;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 代表从一种类型映射为另一种类型的键值对
+    /// </summary>
+    [Serializable]
+    public class MapItem
+    {
+        string _Key;
+        string _Value;
+
+        /// <summary>
+        /// 需要映射的类型
+        /// </summary>
+        public string Key
+        {
+            get
+            {
+                return _Key;
+            }
+
+            set
+            {
+                _Key = value;
+            }
+        }
+
+        /// <summary>
+        /// 映射成功的类型
+        /// </summary>
+        public string Value
+        {
+            get { return _Value; }
+            set { _Value = value; }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using DbModels.NetWorks.Models.Yun;
+using Newtonsoft.Json;
+using GalveLor;
+using GalveLor.Entity;
+using GalveLor.RetModels;
+
+namespace DbModels.NetWorks.Clients
+{
+    public class YunStoreClient
+    {
+        /// <summary>
+        /// currentPage and orderby are passed through as the service expects them; language filters
+        /// the results.
+        /// </summary>
+        public static GalveLor.RetModels.RetCode GetList(string searchText, int currentPage, int orderby, string language)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.YunGetList(searchText, currentPage, orderby, language);
+            return ret;
+        }
+
+        /// <summary>
+        /// xi is passed as the vote value on the given shared entity.
+        /// </summary>
+        public static GalveLor.RetModels.RetCode TouPiao(SharesEntity model, int xi)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.YunTouPiao(model, xi);
+
+            return ret;
+        }
+
+        /// <summary>
+        /// The result's Data carries what the service returns for the download.
+        /// </summary>
+        public static GalveLor.RetModels.RetCode Download(SharesEntity model)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.YunDownload(model);
+
+            return ret;
+        }
+
+        /// <summary>
+        /// 审核
+        /// </summary>
+        /// <param name="isValid">是否合法：true为合法，false为敏感</param>
+        public static GalveLor.RetModels.RetCode Vertify(SharesEntity model, bool isValid, string sendEmailContent)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.YunVertify(model, isValid, sendEmailContent);
+
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using DbModels.MainWinCls;
+using DbModels.NetWorks.Models;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using GalveLor;
+using GalveLor.EntityConverter;
+using GalveLor.RetModels;
+
+namespace DbModels.NetWorks
+{
+    /// <summary>
+    /// Static wrappers over the cloud API; each call builds a fresh ApiClient against the
+    /// configured base URL plus "Api/".
+    /// </summary>
+    public class YunSyncClient
+    {
+        public static GalveLor.RetModels.RetCode GetServieTemplateList()
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.GetServieTemplateList();
+            return ret;
+        }
+
+        /// <summary>
+        /// A parentId of 0 is the default target folder for the upload.
+        /// </summary>
+        public static GalveLor.RetModels.RetCode Upload(GalveLor.RetTemplateList retTemplateList,int parentId = 0)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.Upload(retTemplateList,parentId);
+            return ret;
+        }
+
+        /// <summary>
+        /// IsFile is passed through unchanged to tell the service whether the id names a file or a
+        /// folder.
+        /// </summary>
+        public static GalveLor.RetModels.RetCode Delete(int parentId, bool IsFile)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.Delete(parentId, IsFile);
+            return ret;
+        }
+
+        public static GalveLor.RetModels.RetCode AddDir(int ParentId, string DirName)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.AddDir(ParentId, DirName);
+            return ret;
+        }
+
+        public static GalveLor.RetModels.RetCode ReName(int Id, string DirName)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.ReName(Id, DirName);
+            return ret;
+        }
+
+        /// <summary>
+        /// Always returns null; callers must handle a null RetCode.
+        /// </summary>
+        public static GalveLor.RetModels.RetCode Download(HashSet<string> lisNeedDownloadMd5s)
+        {
+            return null;
+        }
+    }
+}

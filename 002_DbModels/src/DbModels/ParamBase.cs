@@ -1,0 +1,79 @@
+using Newtonsoft.Json.Linq;
+using LYPUtils.Common;
+
+namespace DbModels
+{
+    /// <summary>
+    /// 代表一个参数项
+    /// </summary>
+    public abstract class ParamBase : BindBase
+    {
+        /// <summary>
+        /// ParamType and ParamTitle are the keys Param uses to detect duplicates and to pair stored
+        /// items with live ones.
+        /// </summary>
+        ParamType m_ParamType;
+        string m_ParamTitle;
+        string m_Description;
+
+        /// <summary>
+        /// 参数类型
+        /// </summary>
+        public ParamType ParamType
+        {
+            get
+            {
+                return m_ParamType;
+            }
+
+            set
+            {
+                m_ParamType = value;
+            }
+        }
+
+        /// <summary>
+        /// 参数名
+        /// </summary>
+        public string ParamTitle
+        {
+            get
+            {
+                return m_ParamTitle;
+            }
+
+            set
+            {
+                m_ParamTitle = value;
+            }
+        }
+
+        /// <summary>
+        /// 描述
+        /// </summary>
+        public string Description
+        {
+            get
+            {
+                return m_Description;
+            }
+
+            set
+            {
+                m_Description = value;
+            }
+        }
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="paramType">参数类型</param>
+        public ParamBase(ParamType paramType)
+        {
+            // Each subclass sets its type here. Param.CopyTo casts items by this value, so it must
+            // match the concrete class.
+            this.ParamType = paramType;
+        }
+    }
+
+}

@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Diagnostics;
+using System.IO;
+
+namespace DbModels
+{
+    using LYPUtils.Common;
+    using LYPUtils;
+    using System.Collections.ObjectModel;
+    using SaveData;
+    using SaveData.Model;
+    using System.Reflection;
+    using DbModels.Util;
+    using Newtonsoft.Json;
+
+    /// <summary>
+    /// Holds saved connections and window layouts, backed by UtilHelp.DbContext.
+    /// </summary>
+    public class SaveConnInfo : BindBase
+    {
+        private ObservableCollection<AdapterInfo> obsCons;
+
+        public ObservableCollection<AdapterInfo> ObsCons
+        {
+            get { return obsCons; }
+            set
+            {
+                obsCons = value;
+            }
+        }
+
+        /// <summary>
+        /// Static, so it is shared by every instance.
+        /// </summary>
+        public static string SoftName = DbModels.AllConsts.ConstYmAppname;
+        HashSet<SaveDockMangerInfo> _SaveDockManager;
+
+        public HashSet<SaveDockMangerInfo> SaveDockManager
+        {
+            get { return _SaveDockManager; }
+            set { _SaveDockManager = value; }
+        }
+
+        /// <summary>
+        /// Replaces the collection before loading, so calling this again drops the earlier items
+        /// rather than duplicating them.
+        /// </summary>
+        public void Init()
+        {
+            ObsCons = new ObservableCollection<AdapterInfo>();
+            InitByDb();
+        }
+
+        public static string GetSavePath(string filename)
+        {
+            // Example: "conn.json" becomes "_DBACfyj_conn.json".
+            return "_DBACfyj_" + filename;
+        }
+
+
+        /// <summary>
+        /// 备份
+        /// </summary>
+        /// <param name="path"></param>
+        /// <returns></returns>
+        public bool Backup(string path)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 保存到文件
+        /// </summary>
+        /// <param name="file"></param>
+        /// <param name="isSaveConnectoion">是否保存连接</param>
+        public void SaveToFile(string file, bool isSaveConnectoion = true)
+        {
+            // Copied to a list so later changes to the collection do not affect the export.
+            var lisAdapter = ObsCons.ToList();
+
+            OutConnectionInfos outConnectionInfos = new OutConnectionInfos();
+            foreach (var item in lisAdapter)
+            {
+                outConnectionInfos.LisAdpaters.Add(item);
+            }
+            foreach (var adapter in lisAdapter)
+            {
+                // One query per adapter; the dictionaries are matched by DatabaseId equal to the
+                // adapter Id.
+                var dics = UtilHelp.DbContext.DicsModels.Where(x => x.DatabaseId == adapter.Id).ToList();
+                outConnectionInfos.LisDicModels.AddRange(dics);
+            }
+
+            File.WriteAllText(file, JsonConvert.SerializeObject(outConnectionInfos));
+        }
+
+        /// <summary>
+        /// 导入
+        /// </summary>
+        public void Import()
+        {
+            // Configure open file dialog box 
+            Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
+            dlg.Filter = "Connect File|*.txt;*.json"; // Filter files by extension 
+
+            // Show open file dialog box 
+            bool? result = dlg.ShowDialog();
+
+            // Process open file dialog box results 
+            if (result == true)
+            {
+                // Open document 
+                string filename = dlg.FileName;
+                if (!string.IsNullOrWhiteSpace(filename))
+                {
+                    ImportByFile(filename);
+                }
+            }
+        }
+
+        private void ImportByFile(string file)
+        {
+            // The converter picks the concrete connection type from the DbType field in each
+            // entry.
+            var outConnectionInfos = JsonConvert.DeserializeObject<OutConnectionInfos>(File.ReadAllText(file), new JsonConnectoinBaseConverter());
+
+            // Only dictionary entries are written; imported adapters are not added to ObsCons or
+            // ConnModels.
+            AddDicsToDb(outConnectionInfos);
+
+        }
+
+        /// <summary>
+        /// 添加字典字典到数据库
+        /// </summary>
+        /// <param name="outConnectionInfos"></param>
+        private void AddDicsToDb(OutConnectionInfos outConnectionInfos)
+        {
+            foreach (var adapter in outConnectionInfos.LisAdpaters)
+            {
+                AddDicsToDb(outConnectionInfos, adapter);
+            }
+        }
+
+        private void AddDicsToDb(OutConnectionInfos outConnectionInfos, AdapterInfo con)
+        {
+            // Only dictionary entries whose DatabaseId matches this adapter are taken; the rest
+            // are ignored.
+            foreach (var dic in outConnectionInfos.LisDicModels.Where(x => x.DatabaseId == con.Id))
+            {
+                // An entry is identified by DatabaseId plus FieldId, not by its own Id.
+                var oldDic = UtilHelp.DbContext.DicsModels.FirstOrDefault(x => x.DatabaseId == dic.DatabaseId && x.FieldId == dic.FieldId);
+                if (oldDic == null)
+                {
+                    UtilHelp.DbContext.DicsModels.Add(dic);
+                }
+                else
+                {
+                    // Keeps the stored Id so the copy below never overwrites the key.
+                    dic.Id = oldDic.Id;
+                    foreach (var itm in dic.GetType().GetProperties())
+                    {
+                        var value = itm.GetValue(dic);
+                        // Null values are skipped, so a null in the file never clears an existing
+                        // value.
+                        if (value != null)
+                            oldDic.SetValue(itm.Name, value);
+                    }
+                }
+                // Saves after each entry, so a failure part way leaves the earlier entries stored.
+                UtilHelp.DbContext.SaveChanges();
+            }
+        }
+
+
+        /// <summary>
+        /// 从数据库获取连接
+        /// </summary>
+        private void InitByDb()
+        {
+            var allcons = UtilHelp.DbContext.ConnModels.ToList();
+            // Rows are told apart by BaseData: the type name marks connections, "_WindowLayout_"
+            // marks the layout row.
+            var tblCons = allcons.Where(x => x.BaseData == typeof(AdapterInfo).Name);
+            var obsCons = tblCons.Select(x => x.GetValue<AdapterInfo>()).ToList();
+            this.ObsCons.AddRange(obsCons);
+
+
+            var tblWinLayout = allcons.FirstOrDefault(x => x.BaseData == "_WindowLayout_");
+            if (tblWinLayout == null)
+            {
+                // The change notification is raised only on this branch; when a layout row exists
+                // it is not raised.
+                this.NotifyPorpertyChanged("ObsCons");
+                return;
+            }
+
+            var obsWinLayout = tblWinLayout.GetValue<HashSet<SaveDockMangerInfo>>();
+
+            this.SaveDockManager = obsWinLayout;
+        }
+
+        public static void AddOrUpdateConnDb(AdapterInfo adapterInfo)
+        {
+            // SingleOrDefault throws if more than one row has this Id.
+            var con = UtilHelp.DbContext.ConnModels.SingleOrDefault(x => x.Id == adapterInfo.Id);
+            if (con == null)
+            {
+                // A new row's type tag comes from the runtime type name, which InitByDb matches
+                // against the AdapterInfo name.
+                con = new ConnsModel()
+                {
+                    BaseData = adapterInfo.GetType().Name,
+                    AddTime = DateTime.Now,
+                };
+
+                UtilHelp.DbContext.ConnModels.Add(con);
+            }
+
+            con.SetValue(adapterInfo);
+
+            UtilHelp.DbContext.SaveChanges();
+        }
+
+        public static void DeleteConn(AdapterInfo adapterInfo)
+        {
+            // An Id of 0 means the connection was never stored, so nothing is removed.
+            if (adapterInfo.Id != 0)
+            {
+                var cfg = UtilHelp.DbContext.ConnModels.FirstOrDefault(x => x.Id == adapterInfo.Id);
+                UtilHelp.DbContext.ConnModels.Remove(cfg);
+            }
+            UtilHelp.DbContext.SaveChanges();
+        }
+
+
+        #region 窗口布局
+        /// <summary>
+        /// 保存布局到数据库
+        /// </summary>
+        public void SaveDockManagerToDb()
+        {
+            if (SaveDockManager == null)
+            {
+                SaveDockManager = new HashSet<SaveDockMangerInfo>();
+            }
+
+            // One layout is kept per process name; SingleOrDefault throws if two share it.
+            var saveDockMangerInfo = SaveDockManager.SingleOrDefault(x => x.ProcessName == Commons.ProcessName);
+            if (saveDockMangerInfo == null)
+            {
+                saveDockMangerInfo = new SaveDockMangerInfo(Commons.ProcessName);
+                SaveDockManager.Add(saveDockMangerInfo);
+            }
+
+            // The current version is stored so RestoreDockManager can ignore layouts saved by
+            // another version.
+            saveDockMangerInfo.Version = Commons.Ver;
+
+            var tblWinLayout = UtilHelp.DbContext.ConnModels.FirstOrDefault(x => x.BaseData == "_WindowLayout_");
+            if (tblWinLayout == null)
+            {
+                tblWinLayout = new ConnsModel()
+                {
+                    BaseData = "_WindowLayout_",
+                    AddTime = DateTime.Now,
+                };
+
+                UtilHelp.DbContext.ConnModels.Add(tblWinLayout);
+            }
+
+            // The whole set, for all process names, is written into the single "_WindowLayout_"
+            // row.
+            tblWinLayout.SetValue(SaveDockManager);
+
+            UtilHelp.DbContext.SaveChanges();
+        }
+
+
+        /// <summary>
+        /// 还原界面布局
+        /// </summary>
+        public void RestoreDockManager()
+        {
+            var saveDockMangerInfo = SaveDockManager?.SingleOrDefault(x => x.ProcessName == Commons.ProcessName);
+            if (saveDockMangerInfo == null)
+            {
+                return;
+            }
+
+            // A layout saved under a different version is skipped.
+            if (saveDockMangerInfo.Version != Commons.Ver)
+            {
+                return;
+            }
+
+            var textString = saveDockMangerInfo.Layout;
+
+            // The layout text is logged before the empty check, so an empty layout is logged too.
+            LogHelp.WriteLine($"{DateTime.Now.ToString(BindHelp.DateTimeFormat)}:{MethodBase.GetCurrentMethod().ToString()} {textString}");
+            if (string.IsNullOrWhiteSpace(textString))
+            {
+                return;
+            }
+        }
+        #endregion
+    }
+}

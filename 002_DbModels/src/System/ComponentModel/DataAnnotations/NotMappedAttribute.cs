@@ -1,0 +1,13 @@
+namespace System.ComponentModel.DataAnnotations
+{
+    /// <summary>
+    /// Marker attribute with no data.
+    /// </summary>
+    public class NotMappedAttribute : Attribute
+    {
+        public NotMappedAttribute()
+        {
+
+        }
+    }
+}

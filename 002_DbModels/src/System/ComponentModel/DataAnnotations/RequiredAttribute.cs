@@ -1,0 +1,12 @@
+namespace System.ComponentModel.DataAnnotations
+{
+    /// <summary>
+    /// Marker attribute with no data.
+    /// </summary>
+    public class RequiredAttribute : Attribute
+    {
+        public RequiredAttribute()
+        {
+        }
+    }
+}
