@@ -1,6 +1,5 @@
 using System.Data.SQLite;
 using System.Runtime.CompilerServices;
-using System.Windows;
 
 namespace SaveData.Helpers
 {
