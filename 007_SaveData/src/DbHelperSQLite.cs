@@ -1,3 +1,4 @@
+using System;
 using System.Data.SQLite;
 using System.Collections;
 using System.Data;
@@ -18,7 +19,11 @@ namespace SaveData
         /// <summary>
         /// 默认实例
         /// </summary>
-        public static DbHelperSQLite Default { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public static DbHelperSQLite Default
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _Default ?? (_Default = new Helpers.InitDb().GetConn()); }
+        }
         /// <summary>
         /// Stored as given. The constructor performs no validation or connection attempt.
         /// </summary>
@@ -43,7 +48,8 @@ namespace SaveData
             // The summary describes producing the next id as the maximum plus one, in place of
             // SQLite auto-increment. Two callers taking the same value before either inserts would
             // produce duplicate ids.
-            return 0;
+            object obj = GetSingle("select max(" + FieldName + ")+1 from " + TableName);
+            return obj == null ? 1 : Convert.ToInt32(obj);
         }
 
         /// <summary>
@@ -54,7 +60,8 @@ namespace SaveData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Exists(string strSql)
         {
-            return true;
+            object obj = GetSingle(strSql);
+            return obj != null && Convert.ToInt64(obj) != 0;
         }
         /// <summary>
         /// This overload takes SQLiteParameter values, so values are bound rather than spliced into
@@ -63,17 +70,29 @@ namespace SaveData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Exists(string strSql, params SQLiteParameter[] cmdParms)
         {
-            return true;
+            object obj = GetSingle(strSql, cmdParms);
+            return obj != null && Convert.ToInt64(obj) != 0;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool TestConnection()
         {
-            return true;
+            using (SQLiteConnection connection = new SQLiteConnection(connectionString))
+            {
+                try
+                {
+                    connection.Open();
+                    return true;
+                }
+                catch (SQLiteException)
+                {
+                    return false;
+                }
+            }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSql(string SQLString)
         {
-            return 0;
+            return ExecuteSql(SQLString, new SQLiteParameter[0]);
         }
         /// <summary>
         /// Takes a list of SQL strings meant to run as a group inside one transaction.
@@ -81,11 +100,17 @@ namespace SaveData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ExecuteSqlTran(ArrayList SQLStringList)
         {
+            Hashtable sqls = new Hashtable();
+            foreach (string sql in SQLStringList)
+            {
+                sqls[sql] = new SQLiteParameter[0];
+            }
+            ExecuteSqlTran(sqls);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSql(string SQLString, string content)
         {
-            return 0;
+            return ExecuteSql(SQLString, new SQLiteParameter("@content", DbType.String) { Value = content });
         }
         /// <summary>
         /// The byte array is the payload for the insert, separate from the SQL text.
@@ -93,22 +118,22 @@ namespace SaveData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSqlInsertImg(string strSQL, byte[] fs)
         {
-            return 0;
+            return ExecuteSql(strSQL, new SQLiteParameter("@fs", DbType.Binary) { Value = fs });
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetSingle(string SQLString)
         {
-            return null;
+            return GetSingle(SQLString, new SQLiteParameter[0]);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SQLiteDataReader ExecuteReader(string strSQL)
         {
-            return null;
+            return ExecuteReader(strSQL, new SQLiteParameter[0]);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataSet Query(string SQLString)
         {
-            return null;
+            return Query(SQLString, new SQLiteParameter[0]);
         }
         /// <summary>
         /// Parameterized form of ExecuteSql. Values in cmdParms are bound, not concatenated.
@@ -116,7 +141,12 @@ namespace SaveData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSql(string SQLString, params SQLiteParameter[] cmdParms)
         {
-            return 0;
+            using (SQLiteConnection connection = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = new SQLiteCommand())
+            {
+                PrepareCommand(cmd, connection, null, SQLString, cmdParms);
+                return cmd.ExecuteNonQuery();
+            }
         }
         /// <summary>
         /// The Hashtable form pairs each SQL string with its parameters.
@@ -124,25 +154,73 @@ namespace SaveData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ExecuteSqlTran(Hashtable SQLStringList)
         {
+            using (SQLiteConnection conn = new SQLiteConnection(connectionString))
+            {
+                conn.Open();
+                using (SQLiteTransaction trans = conn.BeginTransaction())
+                {
+                    foreach (DictionaryEntry entry in SQLStringList)
+                    {
+                        using (SQLiteCommand cmd = new SQLiteCommand())
+                        {
+                            PrepareCommand(cmd, conn, trans, entry.Key.ToString(), (SQLiteParameter[])entry.Value);
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+                    trans.Commit();
+                }
+            }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetSingle(string SQLString, params SQLiteParameter[] cmdParms)
         {
-            return null;
+            using (SQLiteConnection connection = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = new SQLiteCommand())
+            {
+                PrepareCommand(cmd, connection, null, SQLString, cmdParms);
+                object obj = cmd.ExecuteScalar();
+                return obj == DBNull.Value ? null : obj;
+            }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SQLiteDataReader ExecuteReader(string SQLString, params SQLiteParameter[] cmdParms)
         {
-            return null;
+            // The connection stays open for the reader and closes with it.
+            SQLiteConnection connection = new SQLiteConnection(connectionString);
+            SQLiteCommand cmd = new SQLiteCommand();
+            PrepareCommand(cmd, connection, null, SQLString, cmdParms);
+            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataSet Query(string SQLString, params SQLiteParameter[] cmdParms)
         {
-            return null;
+            using (SQLiteConnection connection = new SQLiteConnection(connectionString))
+            using (SQLiteCommand cmd = new SQLiteCommand())
+            {
+                PrepareCommand(cmd, connection, null, SQLString, cmdParms);
+                DataSet ds = new DataSet();
+                using (SQLiteDataAdapter da = new SQLiteDataAdapter(cmd))
+                {
+                    da.Fill(ds, "ds");
+                }
+                return ds;
+            }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareCommand(SQLiteCommand cmd, SQLiteConnection conn, SQLiteTransaction trans, string cmdText, SQLiteParameter[] cmdParms)
         {
+            if (conn.State != ConnectionState.Open)
+            {
+                conn.Open();
+            }
+            cmd.Connection = conn;
+            cmd.CommandText = cmdText;
+            cmd.Transaction = trans;
+            cmd.CommandType = CommandType.Text;
+            if (cmdParms != null)
+            {
+                cmd.Parameters.AddRange(cmdParms);
+            }
         }
         #endregion
     }

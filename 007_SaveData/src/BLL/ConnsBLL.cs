@@ -15,7 +15,7 @@ namespace SaveData.BLL
         /// Readonly, so it can only be assigned in a constructor or initializer. The GetList
         /// methods dereference it directly.
         /// </summary>
-        readonly ConnsDAL dal;
+        readonly ConnsDAL dal = new ConnsDAL();
         /// <summary>
         /// 是否存在该记录
         /// 检查数据库中是否有这个key,然后进行增加或者修改
@@ -23,7 +23,7 @@ namespace SaveData.BLL
         public bool Exists(string Uid)
         {
             // Called before deciding whether to add or update a connection record.
-            return true;
+            return dal.Exists(Uid);
         }
 
 
@@ -32,7 +32,7 @@ namespace SaveData.BLL
         /// </summary>
         public int Add(ConnsModel model)
         {
-            return 0;
+            return dal.Add(model);
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace SaveData.BLL
         /// </summary>
         public bool Update(ConnsModel model)
         {
-            return true;
+            return dal.Update(model);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace SaveData.BLL
         /// </summary>
         public ConnsModel GetModel(string Uid)
         {
-            return null;
+            return dal.GetModel(Uid);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace SaveData.BLL
         /// </summary>
         public bool Delete(string Uid)
         {
-            return true;
+            return dal.Delete(Uid);
         }
         /// <summary>
         /// 获得数据列表
@@ -85,7 +85,7 @@ namespace SaveData.BLL
         public List<ConnsModel> GetModelList(string strWhere)
         {
             // Typed form of GetList(strWhere).
-            return null;
+            return GetList(strWhere).Tables[0].ToModel<ConnsModel>();
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace SaveData.BLL
         {
             // selectionArgs is string[] here, while the data access layer takes object[]. A string
             // array converts to it implicitly.
-            return null;
+            return GetList(selection, selectionArgs, columns, orderBy, currentPage, pageSize).Tables[0].ToModel<ConnsModel>(columns);
         }
     }
 }

@@ -14,13 +14,13 @@ namespace SaveData.BLL
         /// Public, so callers can reach the Data1-keyed methods of DicsDAL that this class does not
         /// wrap.
         /// </summary>
-        public readonly DicsDAL dal;
+        public readonly DicsDAL dal = new DicsDAL();
         /// <summary>
         /// 是否存在该记录
         /// </summary>
         public bool Exists(string SaveName)
         {
-            return true;
+            return dal.Exists(SaveName);
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace SaveData.BLL
         public int Add(DicsModel model)
         {
             // Returns an int, unlike Update and Delete, which return bool.
-            return 0;
+            return dal.Add(model);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace SaveData.BLL
         /// </summary>
         public bool Update(DicsModel model)
         {
-            return true;
+            return dal.Update(model);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace SaveData.BLL
         {
             // Looks up by SaveName. If several connections share a save name, the name alone does
             // not identify one entry.
-            return null;
+            return dal.GetModel(SaveName);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace SaveData.BLL
         public bool Delete(int Id)
         {
             // Deletes by numeric Id.
-            return true;
+            return dal.Delete(Id);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace SaveData.BLL
         /// <returns></returns>
         public List<DicsModel> GetModelList(string strWhere)
         {
-            return null;
+            return GetList(strWhere).Tables[0].ToModel<DicsModel>();
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace SaveData.BLL
         {
             // selectionArgs is string[] here but object[] in DicsDAL. The array converts
             // implicitly.
-            return null;
+            return GetList(selection, selectionArgs, columns, orderBy, currentPage, pageSize).Tables[0].ToModel<DicsModel>(columns);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace SaveData.DAL
         public bool Exists(string Uid)
         {
             // Reports whether a connection row with this Uid is present.
-            return true;
+            return DbHelperSQLite.Default.Exists("select count(1) from FILE_SAVES where Uid=@Uid", new SQLiteParameter("@Uid", Uid));
         }
 
 
@@ -24,7 +24,8 @@ namespace SaveData.DAL
         /// </summary>
         public int Add(ConnsModel model)
         {
-            return 0;
+            return DbHelperSQLite.Default.ExecuteSql("insert into FILE_SAVES (Uid, Conn) values (@Uid, @Conn)",
+                new SQLiteParameter("@Uid", model.Uid), new SQLiteParameter("@Conn", model.Conn));
         }
 
         /// <summary>
@@ -32,7 +33,8 @@ namespace SaveData.DAL
         /// </summary>
         public bool Update(ConnsModel model)
         {
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("update FILE_SAVES set Conn=@Conn where Uid=@Uid",
+                new SQLiteParameter("@Uid", model.Uid), new SQLiteParameter("@Conn", model.Conn)) > 0;
         }
 
 
@@ -42,7 +44,8 @@ namespace SaveData.DAL
         public ConnsModel GetModel(string Uid)
         {
             // Returns null when no row matches the Uid.
-            return null;
+            DataSet ds = DbHelperSQLite.Default.Query("select Uid, Conn from FILE_SAVES where Uid=@Uid", new SQLiteParameter("@Uid", Uid));
+            return ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0].ToModel<ConnsModel>() : null;
         }
 
         /// <summary>
@@ -50,7 +53,7 @@ namespace SaveData.DAL
         /// </summary>
         public bool Delete(string Uid)
         {
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("delete from FILE_SAVES where Uid=@Uid", new SQLiteParameter("@Uid", Uid)) > 0;
         }
 
         /// <summary>
@@ -58,12 +61,14 @@ namespace SaveData.DAL
         /// </summary>
         public DataSet GetList(string strWhere)
         {
-            return null;
+            return GetList("FILE_SAVES", strWhere);
         }
         /// <summary>
         /// 获得数据列表
         /// </summary>
         public DataSet GetList(string selection = null, object[] selectionArgs = null, string[] columns = null, string orderBy = null, int currentPage = 0, int pageSize = 0)
-        { return null; }
+        {
+            return GetList("FILE_SAVES", selection, selectionArgs, columns, orderBy, currentPage, pageSize);
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace SaveData.DAL
         public bool Exists(string SaveName)
         {
             // Despite the parameter name, the summary says the value passed is a ConnsUid.
-            return true;
+            return DbHelperSQLite.Default.Exists("select count(1) from FILE_SHOUDCC where SaveName=@SaveName", new SQLiteParameter("@SaveName", SaveName));
         }
 
 
@@ -27,7 +27,8 @@ namespace SaveData.DAL
         /// </summary>
         public int Add(DicsModel model)
         {
-            return 0;
+            model.Id = DbHelperSQLite.Default.GetMaxID("Id", "FILE_SHOUDCC");
+            return DbHelperSQLite.Default.ExecuteSql("insert into FILE_SHOUDCC (Id, ConnsUid, SaveName, SaveContent, Data1, Data2, Remark) values (@Id, @ConnsUid, @SaveName, @SaveContent, @Data1, @Data2, @Remark)", Parameters(model));
         }
 
         /// <summary>
@@ -35,7 +36,7 @@ namespace SaveData.DAL
         /// </summary>
         public bool Update(DicsModel model)
         {
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("update FILE_SHOUDCC set ConnsUid=@ConnsUid, SaveName=@SaveName, SaveContent=@SaveContent, Data1=@Data1, Data2=@Data2, Remark=@Remark where Id=@Id", Parameters(model)) > 0;
         }
 
         /// <summary>
@@ -43,7 +44,7 @@ namespace SaveData.DAL
         /// </summary>
         public DicsModel GetModel(string SaveName)
         {
-            return null;
+            return GetFirst("SaveName=@SaveName", new SQLiteParameter("@SaveName", SaveName));
         }
 
         /// <summary>
@@ -52,7 +53,7 @@ namespace SaveData.DAL
         public bool Delete(int Id)
         {
             // Deletes by numeric Id, while the other lookups key on SaveName.
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("delete from FILE_SHOUDCC where Id=@Id", new SQLiteParameter("@Id", Id)) > 0;
         }
 
         /// <summary>
@@ -60,11 +61,39 @@ namespace SaveData.DAL
         /// </summary>
         public DataSet GetList(string strWhere)
         {
-            return null;
+            return GetList("FILE_SHOUDCC", strWhere);
         }
 
         public DataSet GetList(string selection = null, object[] selectionArgs = null, string[] columns = null, string orderBy = null, int currentPage = 0, int pageSize = 0)
-        { return null; }
+        {
+            return GetList("FILE_SHOUDCC", selection, selectionArgs, columns, orderBy, currentPage, pageSize);
+        }
+
+        /// <summary>
+        /// 一条记录的全部参数
+        /// </summary>
+        private static SQLiteParameter[] Parameters(DicsModel model)
+        {
+            return new[]
+            {
+                new SQLiteParameter("@Id", model.Id),
+                new SQLiteParameter("@ConnsUid", model.ConnsUid),
+                new SQLiteParameter("@SaveName", model.SaveName),
+                new SQLiteParameter("@SaveContent", model.SaveContent),
+                new SQLiteParameter("@Data1", model.Data1),
+                new SQLiteParameter("@Data2", model.Data2),
+                new SQLiteParameter("@Remark", model.Remark)
+            };
+        }
+
+        /// <summary>
+        /// 满足条件的最新一条记录，没有时返回null
+        /// </summary>
+        private static DicsModel GetFirst(string where, params SQLiteParameter[] cmdParms)
+        {
+            DataSet ds = DbHelperSQLite.Default.Query("select * from FILE_SHOUDCC where " + where + " order by Id desc limit 1", cmdParms);
+            return ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0].ToModel<DicsModel>() : null;
+        }
 
         #region 外加方法
         /// <summary>
@@ -74,7 +103,11 @@ namespace SaveData.DAL
         /// <returns></returns>
         public bool UpdateOrAddBySaveName(DicsModel dicsModel)
         {
-            return true;
+            if (Exists(dicsModel.SaveName))
+            {
+                return DbHelperSQLite.Default.ExecuteSql("update FILE_SHOUDCC set SaveContent=@SaveContent where Id=(select max(Id) from FILE_SHOUDCC where SaveName=@SaveName)", Parameters(dicsModel)) > 0;
+            }
+            return Add(dicsModel) > 0;
         }
 
 
@@ -86,7 +119,11 @@ namespace SaveData.DAL
         public bool UpdateOrAddByConnUidAndSaveName(DicsModel dicsModel)
         {
             // The key is the pair ConnsUid plus SaveName.
-            return true;
+            if (ExistByUidAndSaveName(dicsModel.SaveName, dicsModel.ConnsUid))
+            {
+                return UpdateByUidAndSaveName(dicsModel);
+            }
+            return Add(dicsModel) > 0;
         }
 
         /// <summary>
@@ -98,7 +135,11 @@ namespace SaveData.DAL
         {
             // The key is the triple ConnsUid, SaveName and Data1, so the same file name can hold
             // one file entry and one folder entry.
-            return true;
+            if (ExistByUidAndSaveNameAndData1(dicsModel.SaveName, dicsModel.ConnsUid, dicsModel.Data1))
+            {
+                return UpdateByUidAndSaveNameAndData1(dicsModel);
+            }
+            return Add(dicsModel) > 0;
         }
 
         /// <summary>
@@ -108,12 +149,12 @@ namespace SaveData.DAL
         /// <returns></returns>
         private bool UpdateByUidAndSaveName(DicsModel model)
         {
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("update FILE_SHOUDCC set SaveContent=@SaveContent, Data1=@Data1, Data2=@Data2, Remark=@Remark where ConnsUid=@ConnsUid and SaveName=@SaveName", Parameters(model)) > 0;
         }
 
         private bool UpdateByUidAndSaveNameAndData1(DicsModel model)
         {
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("update FILE_SHOUDCC set SaveContent=@SaveContent, Data2=@Data2, Remark=@Remark where ConnsUid=@ConnsUid and SaveName=@SaveName and Data1=@Data1", Parameters(model)) > 0;
         }
 
 
@@ -126,7 +167,7 @@ namespace SaveData.DAL
         public bool DeleteByConnUid(string ConnsUid)
         {
             // Removes every saved entry belonging to the connection.
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("delete from FILE_SHOUDCC where ConnsUid=@ConnsUid", new SQLiteParameter("@ConnsUid", ConnsUid)) > 0;
         }
 
 
@@ -137,7 +178,7 @@ namespace SaveData.DAL
         /// <returns></returns>
         public bool DeleteBySaveName(string SaveName)
         {
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("delete from FILE_SHOUDCC where SaveName=@SaveName", new SQLiteParameter("@SaveName", SaveName)) > 0;
         }
 
         /// <summary>
@@ -147,7 +188,8 @@ namespace SaveData.DAL
         {
             // All three values must match, so a file entry and a folder entry with the same name
             // are removed separately.
-            return true;
+            return DbHelperSQLite.Default.ExecuteSql("delete from FILE_SHOUDCC where SaveName=@SaveName and ConnsUid=@ConnsUid and Data1=@Data1",
+                new SQLiteParameter("@SaveName", SaveName), new SQLiteParameter("@ConnsUid", ConnsUid), new SQLiteParameter("@Data1", Data1)) > 0;
         }
 
         /// <summary>
@@ -156,7 +198,7 @@ namespace SaveData.DAL
         /// <returns></returns>
         public bool ExistByUidAndSaveName(string SaveName, string ConnsUid)
         {
-            return true;
+            return GetModelByUidAndSaveName(SaveName, ConnsUid) != null;
         }
 
         /// <summary>
@@ -164,7 +206,7 @@ namespace SaveData.DAL
         /// </summary>
         public bool ExistByUidAndSaveNameAndData1(string SaveName, string ConnsUid, string Data1)
         {
-            return true;
+            return GetModelByUidAndSaveNameAndData1(SaveName, ConnsUid, Data1) != null;
         }
 
 
@@ -173,12 +215,13 @@ namespace SaveData.DAL
         /// </summary>
         public DicsModel GetModelByUidAndSaveName(string SaveName, string ConnsUid)
         {
-            return null;
+            return GetFirst("SaveName=@SaveName and ConnsUid=@ConnsUid", new SQLiteParameter("@SaveName", SaveName), new SQLiteParameter("@ConnsUid", ConnsUid));
         }
 
         public DicsModel GetModelByUidAndSaveNameAndData1(string SaveName, string ConnsUid, string Data1)
         {
-            return null;
+            return GetFirst("SaveName=@SaveName and ConnsUid=@ConnsUid and Data1=@Data1",
+                new SQLiteParameter("@SaveName", SaveName), new SQLiteParameter("@ConnsUid", ConnsUid), new SQLiteParameter("@Data1", Data1));
         }
         #endregion
     }

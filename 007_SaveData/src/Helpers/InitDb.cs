@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Data.SQLite;
+using System.IO;
 using System.Runtime.CompilerServices;
 
 namespace SaveData.Helpers
@@ -12,6 +14,9 @@ namespace SaveData.Helpers
         // 使用的数据库名字
         public static string SoftName = "SoftName";
 
+        // 当前数据库版本，和文件里保存的不同时重建数据库
+        public static int Ver = 1;
+
         // 数据库文件
         readonly string dbFilePath = "";
         /// <summary>
@@ -21,13 +26,16 @@ namespace SaveData.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public InitDb()
         {
+            dbFilePath = GetSavePath(SoftName + ".db");
+            dbHelper = new DbHelperSQLite("Data Source=" + dbFilePath);
+            CheckVer();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal DbHelperSQLite GetConn()
         {
             // Gives the data access layer its DbHelperSQLite.
-            return null;
+            return dbHelper;
         }
 
         /// <summary>
@@ -36,6 +44,17 @@ namespace SaveData.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckVer()
         {
+            if (GetCurrentVer() == Ver)
+            {
+                return;
+            }
+            if (File.Exists(dbFilePath))
+            {
+                SQLiteConnection.ClearAllPools();
+                File.Delete(dbFilePath);
+            }
+            InitDefaultDb();
+            UpdateCurrentVer(Ver);
         }
 
         /// <summary>
@@ -45,6 +64,8 @@ namespace SaveData.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateCurrentVer(int ver)
         {
+            dbHelper.ExecuteSql("delete from DbVersion");
+            dbHelper.ExecuteSql("insert into DbVersion (Ver) values (@Ver)", new SQLiteParameter("@Ver", ver));
         }
 
         /// <summary>
@@ -55,8 +76,13 @@ namespace SaveData.Helpers
         private int GetCurrentVer()
         {
             // The stored schema version. CheckVer compares it to decide whether the database file
-            // is rebuilt.
-            return 0;
+            // is rebuilt. A missing file or version table counts as version 0.
+            if (!File.Exists(dbFilePath) || !dbHelper.Exists("select count(1) from sqlite_master where type='table' and name='DbVersion'"))
+            {
+                return 0;
+            }
+            object ver = dbHelper.GetSingle("select Ver from DbVersion");
+            return ver == null ? 0 : System.Convert.ToInt32(ver);
         }
 
         /// <summary>
@@ -65,12 +91,19 @@ namespace SaveData.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitDefaultDb()
         {
+            // Id is a plain INT key: DicsDAL.Add takes its value from GetMaxID.
+            dbHelper.ExecuteSqlTran(new ArrayList
+            {
+                "create table if not exists FILE_SAVES (Uid TEXT PRIMARY KEY NOT NULL, Conn TEXT)",
+                "create table if not exists FILE_SHOUDCC (Id INT PRIMARY KEY NOT NULL, ConnsUid TEXT, SaveName TEXT, SaveContent TEXT, Data1 TEXT, Data2 TEXT, Remark TEXT)",
+                "create table if not exists DbVersion (Ver INT)"
+            });
         }
 
         // 数据库文件路径
-        public string DbFilePath { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public string DbFilePath { [MethodImpl(MethodImplOptions.NoInlining)] get { return dbFilePath; } }
 
-        public DbHelperSQLite DbHelper { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+        public DbHelperSQLite DbHelper { [MethodImpl(MethodImplOptions.NoInlining)] get { return dbHelper; } }
 
         /// <summary>
         /// Builds a path for a file name in the application's save location.
@@ -78,7 +111,9 @@ namespace SaveData.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSavePath(string filename)
         {
-            return null;
+            string dir = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), SoftName);
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, filename);
         }
     }
 }
