@@ -1,0 +1,24 @@
+// Stand-in for the editor's DocumentChangeEventArgs (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
+using System;
+
+namespace CSharp.WpfEdit.Document
+{
+    /// <summary>
+    /// One change of a document: at Offset, RemovalLength characters became InsertionLength characters.
+    /// </summary>
+    internal sealed class DocumentChangeEventArgs : EventArgs
+    {
+        public DocumentChangeEventArgs(int offset, int removalLength, int insertionLength)
+        {
+            Offset = offset;
+            RemovalLength = removalLength;
+            InsertionLength = insertionLength;
+        }
+
+        public int Offset { get; }
+
+        public int RemovalLength { get; }
+
+        public int InsertionLength { get; }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the editor's ISegment (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
+namespace CSharp.WpfEdit.Document
+{
+    /// <summary>
+    /// A stretch of a document's text.
+    /// </summary>
+    public interface ISegment
+    {
+        /// <summary>
+        /// Where the stretch starts.
+        /// </summary>
+        int Offset { get; }
+
+        /// <summary>
+        /// How many characters it has.
+        /// </summary>
+        int Length { get; }
+
+        /// <summary>
+        /// Offset just past its end.
+        /// </summary>
+        int EndOffset { get; }
+    }
+}

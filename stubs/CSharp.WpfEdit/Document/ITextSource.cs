@@ -1,0 +1,24 @@
+// Stand-in for the editor's ITextSource (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
+namespace CSharp.WpfEdit.Document
+{
+    /// <summary>
+    /// Read access to a text.
+    /// </summary>
+    public interface ITextSource
+    {
+        /// <summary>
+        /// The whole text.
+        /// </summary>
+        string Text { get; }
+
+        /// <summary>
+        /// Length of the text.
+        /// </summary>
+        int TextLength { get; }
+
+        /// <summary>
+        /// The text of length characters from offset.
+        /// </summary>
+        string GetText(int offset, int length);
+    }
+}

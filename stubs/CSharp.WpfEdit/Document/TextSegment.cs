@@ -1,0 +1,27 @@
+// Stand-in for the editor's TextSegment (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
+namespace CSharp.WpfEdit.Document
+{
+    /// <summary>
+    /// A fixed stretch of text, as handed to completion data.
+    /// </summary>
+    internal sealed class TextSegment : ISegment
+    {
+        public TextSegment(int offset, int length)
+        {
+            Offset = offset;
+            Length = length;
+        }
+
+        public int Offset { get; }
+
+        public int Length { get; }
+
+        public int EndOffset
+        {
+            get
+            {
+                return Offset + Length;
+            }
+        }
+    }
+}

@@ -1,0 +1,241 @@
+// Stand-in for the editor's TextEditor (CSharp.WpfEdit, AvalonEdit's layout); not the real library.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using CSharp.WpfEdit.Document;
+using CSharp.WpfEdit.Editing;
+using CSharp.WpfEdit.Highlighting;
+
+namespace CSharp.WpfEdit
+{
+    /// <summary>
+    /// Code editor control. A plain control holding a TextDocument: the text, caret and selection
+    /// work, typed text goes in at the caret, but the text is not drawn.
+    /// </summary>
+    public class TextEditor : Control
+    {
+        /// <summary>
+        /// The text as a dependency property. Setting it (SetValue, SetCurrentValue, a binding)
+        /// replaces the document's text without raising TextChanged.
+        /// </summary>
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register(
+            nameof(Text), typeof(string), typeof(TextEditor), new PropertyMetadata(string.Empty, OnTextPropertyChanged));
+
+        /// <summary>
+        /// Whether typing is refused.
+        /// </summary>
+        public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
+            nameof(IsReadOnly), typeof(bool), typeof(TextEditor), new PropertyMetadata(false));
+
+        /// <summary>
+        /// Whether line numbers are shown.
+        /// </summary>
+        public static readonly DependencyProperty ShowLineNumbersProperty = DependencyProperty.Register(
+            nameof(ShowLineNumbers), typeof(bool), typeof(TextEditor), new PropertyMetadata(false));
+
+        /// <summary>
+        /// The syntax highlighting in use.
+        /// </summary>
+        public static readonly DependencyProperty SyntaxHighlightingProperty = DependencyProperty.Register(
+            nameof(SyntaxHighlighting), typeof(IHighlightingDefinition), typeof(TextEditor), new PropertyMetadata(null));
+
+        private bool _copyingToProperty;
+        private bool _settingFromProperty;
+        private int _selectionStart;
+        private int _selectionLength;
+
+        /// <summary>
+        /// Creates an editor with an empty document.
+        /// </summary>
+        public TextEditor()
+        {
+            Document = new TextDocument();
+            TextArea = new TextArea(Document);
+            Document.Changed += OnDocumentChanged;
+        }
+
+        /// <summary>
+        /// Raised after the text changed, except when it was set through TextProperty.
+        /// </summary>
+        public event EventHandler TextChanged;
+
+        /// <summary>
+        /// The document edited.
+        /// </summary>
+        public TextDocument Document { get; }
+
+        /// <summary>
+        /// The editing part: document, caret and typed-text event.
+        /// </summary>
+        public TextArea TextArea { get; }
+
+        /// <summary>
+        /// The whole text; setting it replaces the document's text and raises TextChanged.
+        /// </summary>
+        public string Text
+        {
+            get
+            {
+                return Document.Text;
+            }
+            set
+            {
+                Document.Text = value;
+            }
+        }
+
+        /// <summary>
+        /// Offset of the caret.
+        /// </summary>
+        public int CaretOffset
+        {
+            get
+            {
+                return TextArea.Caret.Offset;
+            }
+            set
+            {
+                TextArea.Caret.Offset = value;
+            }
+        }
+
+        /// <summary>
+        /// Length of the selection; with nothing selected, setting it selects from the caret on.
+        /// </summary>
+        public int SelectionLength
+        {
+            get
+            {
+                return _selectionLength;
+            }
+            set
+            {
+                if (_selectionLength == 0)
+                {
+                    _selectionStart = CaretOffset;
+                }
+                _selectionLength = Math.Max(0, Math.Min(value, Document.TextLength - _selectionStart));
+            }
+        }
+
+        /// <summary>
+        /// The selected text, empty when nothing is selected.
+        /// </summary>
+        public string SelectedText
+        {
+            get
+            {
+                return Document.GetText(_selectionStart, _selectionLength);
+            }
+        }
+
+        /// <summary>
+        /// Whether typing is refused.
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get
+            {
+                return (bool)GetValue(IsReadOnlyProperty);
+            }
+            set
+            {
+                SetValue(IsReadOnlyProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Whether line numbers are shown.
+        /// </summary>
+        public bool ShowLineNumbers
+        {
+            get
+            {
+                return (bool)GetValue(ShowLineNumbersProperty);
+            }
+            set
+            {
+                SetValue(ShowLineNumbersProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// The syntax highlighting in use.
+        /// </summary>
+        public IHighlightingDefinition SyntaxHighlighting
+        {
+            get
+            {
+                return (IHighlightingDefinition)GetValue(SyntaxHighlightingProperty);
+            }
+            set
+            {
+                SetValue(SyntaxHighlightingProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Typed text replaces the selection or goes in at the caret, then TextArea.TextEntered is raised.
+        /// </summary>
+        protected override void OnTextInput(TextCompositionEventArgs e)
+        {
+            base.OnTextInput(e);
+            if (e.Handled || IsReadOnly || string.IsNullOrEmpty(e.Text))
+            {
+                return;
+            }
+            if (_selectionLength > 0)
+            {
+                Document.Replace(new TextSegment(_selectionStart, _selectionLength), e.Text);
+            }
+            else
+            {
+                Document.Insert(CaretOffset, e.Text);
+            }
+            e.Handled = true;
+            TextArea.RaiseTextEntered(e);
+        }
+
+        private static void OnTextPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var editor = (TextEditor)d;
+            if (editor._copyingToProperty)
+            {
+                return;
+            }
+            editor._settingFromProperty = true;
+            try
+            {
+                editor.Document.Text = (string)e.NewValue;
+            }
+            finally
+            {
+                editor._settingFromProperty = false;
+            }
+        }
+
+        /// <summary>
+        /// Clears the selection, copies the text to TextProperty and raises TextChanged.
+        /// </summary>
+        private void OnDocumentChanged(object sender, DocumentChangeEventArgs e)
+        {
+            _selectionStart = 0;
+            _selectionLength = 0;
+            if (_settingFromProperty)
+            {
+                return;
+            }
+            _copyingToProperty = true;
+            try
+            {
+                SetCurrentValue(TextProperty, Document.Text);
+            }
+            finally
+            {
+                _copyingToProperty = false;
+            }
+            TextChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
