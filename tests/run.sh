@@ -31,6 +31,6 @@ done
 mariadb --no-defaults --socket="$dir/mariadb.sock" -uroot -e \
     "CREATE USER 'codegen'@'127.0.0.1' IDENTIFIED BY 'codegen'; GRANT ALL ON *.* TO 'codegen'@'127.0.0.1';"
 
-export CODEGEN_MYSQL="Server=127.0.0.1;Port=$port;Uid=codegen;Pwd=codegen;SslMode=None;AllowPublicKeyRetrieval=true"
+export CODEGEN_MYSQL="Server=127.0.0.1;Port=$port;Uid=codegen;Pwd=codegen;SslMode=Disabled;AllowPublicKeyRetrieval=true"
 dotnet build CodeGeneration.sln
 dotnet test CodeGeneration.sln --no-build

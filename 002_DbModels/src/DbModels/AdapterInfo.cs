@@ -4,14 +4,9 @@ using System.Threading.Tasks;
 
 namespace DbModels
 {
-    using LYPUtils;
     using System.Collections.ObjectModel;
-    using System.Data.SqlClient;
     using DbModels.Connectoin;
-    using DbModels.Util;
     using Newtonsoft.Json;
-    using Sugar;
-    using static LYPUtils.Common.WmControlBase;
 
     /// <summary>
     /// A saved connection and its loaded databases. Only Connectoin and NameSpace are serialized.
@@ -44,6 +39,11 @@ namespace DbModels
             set { _Connectoin = value; }
         }
 
+        /// <summary>
+        /// 保存到本地数据库的编号，0表示还没有保存
+        /// </summary>
+        public int Id { get; set; }
+
         public string NameSpace
         {
             get
@@ -67,14 +67,14 @@ namespace DbModels
             get
             {
                 if (DbInfoBase != null)
-                    _IsBusy = DbInfoBase.IsBusy;
+                    _IsBusy = DbInfoBase.IsBusyInitDb;
                 return _IsBusy;
             }
             set
             {
                 _IsBusy = value;
                 if (DbInfoBase != null)
-                    DbInfoBase.IsBusy = value;
+                    DbInfoBase.IsBusyInitDb = value;
             }
         }
 
@@ -99,7 +99,7 @@ namespace DbModels
         /// <summary>
         /// 数据库与对应的表
         /// </summary>
-        ObservableCollection<DatabaseInfo> dbInfos;
+        ObservableCollection<DatabaseInfo> dbInfos = new ObservableCollection<DatabaseInfo>();
 
         /// <summary>
         /// 初始化数据库
@@ -122,41 +122,13 @@ namespace DbModels
                 {
                     //加载数据库列表
                     DbInfoBase = DbInfoResolveFactory.GetDbInfo(Connectoin);
-                    // When the callback gets null, IsBusy is left true, so later InitDbs calls
-                    // return false.
-                    DbInfoBase.GetDbs((dbInfo) =>
-                    {
-                        if (dbInfo == null)
-                        {
-                            initAfter?.Invoke(null);
-                            return;
-                        }
-
-                        // Collection changes are moved to the UI thread, since bound collections
-                        // must change there.
-                        Commons.WmInvoke(() =>
-                        {
-                            this.IsBusy = false;
-                            var dbModels = DbInfoBase.InitDbByCfg(this, initAfter);
-
-                            foreach (var item in DbInfoBase.GetDbsByCfg())
-                            {
-                                item.DbTables.Clear();
-                            }
-
-                            // DbAllInfos must already be set, since dbInfos is never created here.
-                            DbAllInfos.ClearAndAddRange(dbModels);
-                            UtilHelp.DbHelp.InvokeDataChange();
-                        });
-
-                        IsBusy = false;
-                        DbInfoBase.InitTables(dbInfo);
-                    });
-
-
-                    // May run before the GetDbs callback, depending on whether GetDbs is
-                    // asynchronous.
-                    initAfter?.Invoke(DbInfoBase);
+                    DbInfoBase.AdapterInfoMation = this;
+                    // Collection changes are moved to the UI thread, since bound collections
+                    // must change there.
+                    Commons.WmInvoke(() => DbAllInfos.Clear());
+                    // The reader adds each database to DbAllInfos; the callback runs after the
+                    // last one, and the reader's busy flag is cleared with it.
+                    DbInfoBase.InitDbs(() => initAfter?.Invoke(DbInfoBase));
                 });
             });
             return true;
@@ -168,6 +140,9 @@ namespace DbModels
         /// <returns></returns>
         public void CloseDb()
         {
+            // The loaded databases are dropped; InitDbs reads them again.
+            DbAllInfos.Clear();
+            IsOpened = false;
         }
 
         /// <summary>
@@ -185,9 +160,15 @@ namespace DbModels
             set
             {
                 _IsOpend = value;
-                this.NotifyPorpertyChanged("IsOpened");
+                this.Raise("IsOpened");
             }
         }
+
+        /// <summary>
+        /// 读取类刚读取完的数据库，由 InitTableInfo 设置
+        /// </summary>
+        [JsonIgnore]
+        public DatabaseInfo DatabaseInfo { get; set; }
 
         [JsonIgnore]
         public ObservableCollection<DatabaseInfo> DbAllInfos

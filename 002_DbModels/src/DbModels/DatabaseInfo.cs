@@ -1,6 +1,9 @@
 namespace DbModels
 {
+    using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Linq;
+    using Newtonsoft.Json;
 
     /// <summary>
     /// A database node holding its name and table types.
@@ -15,12 +18,21 @@ namespace DbModels
             set { _DbName = value; }
         }
 
-        private ObservableCollection<TableType> obsTables;
+        private ObservableCollection<TableType> obsTables = new ObservableCollection<TableType>();
 
         public ObservableCollection<TableType> ObsTableTypes
         {
             get { return obsTables; }
             set { obsTables = value; }
+        }
+
+        /// <summary>
+        /// 全部表和视图
+        /// </summary>
+        [JsonIgnore]
+        public List<TableInfo> LisTableInfos
+        {
+            get { return ObsTableTypes.SelectMany(t => t.ObsTables).ToList(); }
         }
     }
 }

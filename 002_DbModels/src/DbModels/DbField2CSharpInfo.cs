@@ -33,6 +33,15 @@ namespace DbModels
             set { cSharpFiled = value; }
         }
 
+        /// <summary>
+        /// C#可空字段，值类型加上?
+        /// </summary>
+        [Complation(CompletionFieldTypes.PROPERTY, Description = "C#可空字段")]
+        public string CSharpCanNullableField
+        {
+            get { return CSharpType != null && CSharpType.IsValueType ? cSharpFiled + "?" : cSharpFiled; }
+        }
+
         string dbField;
         /// <summary>
         /// 数据库的字段

@@ -1,4 +1,3 @@
-using DbModels.Actions;
 using DbModels.Applications;
 using DbModels.Connectoin;
 using Newtonsoft.Json;
@@ -115,9 +114,7 @@ namespace DbModels
             // loaded in the background only when reading all databases is enabled.
             IsBusyInitDb = true;
             InitTableInfo(dbs[0]);
-            // The first database is added here directly, so it skips the ordering and foreign-key
-            // pass that AddDbToAdapter applies to the others.
-            AdapterInfoMation.LisDatabaseInfos.Add(AdapterInfoMation.DatabaseInfo);
+            AddDbToAdapter(AdapterInfoMation.DatabaseInfo);
             Progress<object> progress = null;
             Action<DatabaseInfo> cls = AddDbToAdapter;
             if (progress is null)
@@ -128,34 +125,33 @@ namespace DbModels
             }
             GlobalContext.GlobalDisPatcher.Invoke(new Action(() =>
             {
+                int dbCount = 1;
                 if (SettingConfig.Instance.ConnectionSetting.IsReadAllDbsGenerator)
                 {
-                    // Starts at index 1 because index 0 was already loaded above.
-                    for (int index = 1; index < dbs.Length; index++)
+                    dbCount = dbs.Length;
+                    // One task reads the other databases in turn, so each report carries the
+                    // DatabaseInfo that InitTableInfo has just filled.
+                    GlobalContext.TaskFactory.StartNew(new Action(() =>
                     {
-                        // The name is copied into a local so that each task captures its own
-                        // database name.
-                        string dbname = dbs[index];
-                        GlobalContext.TaskFactory.StartNew(new Action(() =>
+                        // Starts at index 1 because index 0 was already loaded above.
+                        for (int index = 1; index < dbs.Length; index++)
                         {
-                            InitTableInfo(dbname);
+                            InitTableInfo(dbs[index]);
                             ((IProgress<object>)progress).Report(AdapterInfoMation.DatabaseInfo);
-                        }));
-                    }
-                    // The callback and the busy reset happen only on this branch; otherwise
-                    // IsBusyInitDb stays true.
-                    if (InitDbAfter != null)
+                        }
+                    }));
+                }
+                if (InitDbAfter != null)
+                {
+                    GlobalContext.TaskFactory.StartNew(new Action(() =>
                     {
-                        GlobalContext.TaskFactory.StartNew(new Action(() =>
-                        {
-                            while (AdapterInfoMation.LisDatabaseInfos.Count != dbs.Length - 1) GlobalContext.GlobalDisPatcher.Invoke(new Action(() => { }), System.Windows.Threading.DispatcherPriority.SystemIdle);
+                        while (AdapterInfoMation.DbAllInfos.Count != dbCount) GlobalContext.GlobalDisPatcher.Invoke(new Action(() => { }), System.Windows.Threading.DispatcherPriority.SystemIdle);
 
-                            // The wait loop above yields to the dispatcher at idle priority until
-                            // the list count reaches the expected total.
-                            InitDbAfter();
-                            IsBusyInitDb = false;
-                        }));
-                    }
+                        // The wait loop above yields to the dispatcher at idle priority until
+                        // the list count reaches the expected total.
+                        InitDbAfter();
+                        IsBusyInitDb = false;
+                    }));
                 }
             }), System.Windows.Threading.DispatcherPriority.SystemIdle);
         }
@@ -167,14 +163,17 @@ namespace DbModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Order(DatabaseInfo databaseInfo)
         {
-            // Tables are sorted by FullChName only when ordering is enabled, and only for the
-            // first database entry with the same name.
+            // Tables are sorted by TableName within each table type only when ordering is
+            // enabled, and only for the first database entry with the same name.
             if (SettingConfig.Instance.ConnectionSetting.IsOrder)
             {
-                var item = AdapterInfoMation.LisDatabaseInfos.FirstOrDefault(a => a.Name == databaseInfo.Name);
+                var item = AdapterInfoMation.DbAllInfos.FirstOrDefault(a => a.DbName == databaseInfo.DbName);
                 if (item != null)
                 {
-                    item.LisTableInfos = item.LisTableInfos.OrderBy(a => a.FullChName).ToList();
+                    foreach (var tableType in item.ObsTableTypes)
+                    {
+                        tableType.ObsTables = new System.Collections.ObjectModel.ObservableCollection<TableInfo>(tableType.ObsTables.OrderBy(a => a.TableName));
+                    }
                 }
             }
         }
@@ -191,7 +190,7 @@ namespace DbModels
             {
                 foreach (TableInfo tableitem in databaseInfo.LisTableInfos)
                 {
-                    foreach (FieldInfo fieldinfo in tableitem.LisFieldInfos)
+                    foreach (FieldInfo fieldinfo in tableitem.LisFields)
                     {
                         this.InitForeignKey(fieldinfo, databaseInfo, tableitem);
                     }
@@ -205,8 +204,7 @@ namespace DbModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void CheckIsOpened()
         {
-            // The check goes through the global connection object rather than this instance.
-            if (!GlobalContext._.TestConn()) throw new ArgumentException("无法连接不到目标数据库！");
+            if (!this.TestConn()) throw new ArgumentException("无法连接不到目标数据库！");
         }
 
         /// <summary>
@@ -217,10 +215,15 @@ namespace DbModels
         protected void AddDbToAdapter(DatabaseInfo databaseInfo)
         {
             // The order matters: the database is added, then sorted, then has its foreign keys
-            // filled in.
-            AdapterInfoMation.LisDatabaseInfos.Add(databaseInfo);
-            Order(databaseInfo);
-            InitPrimayKeyAndKeyIndex(databaseInfo);
+            // filled in, and last the remembered foreign keys are restored. All of it runs on the
+            // UI thread, where the bound collections must change.
+            GlobalContext.GlobalDisPatcher.Invoke(new Action(() =>
+            {
+                AdapterInfoMation.DbAllInfos.Add(databaseInfo);
+                Order(databaseInfo);
+                InitPrimayKeyAndKeyIndex(databaseInfo);
+                SaveLastForeignKeyHelper.InitForeignKeys(databaseInfo, AdapterInfoMation);
+            }));
         }
 
         /// <summary>
@@ -232,7 +235,7 @@ namespace DbModels
         {
             // The copy has its database name cleared so it can connect at server level; the
             // current connection settings are saved as a side effect.
-            ConnectoinBase srcConnectionBase = AdapterInfoMation._ConnectionBase.CloneEx();
+            ConnectoinBase srcConnectionBase = AdapterInfoMation.Connectoin.Clone();
             srcConnectionBase.DbName = string.Empty;
             SettingConfig.Instance.ConnectionSetting.SaveConnect();
             return srcConnectionBase;

@@ -287,7 +287,7 @@ namespace DbModels
         {
             // Looks up the column name in the map that UseFieldMap injects. If the name is not
             // found, the result is empty.
-            get { return _map.GetValue(this.ColName); }
+            get { return _map[this.ColName]; }
         }
 
         /// <summary>
@@ -297,7 +297,7 @@ namespace DbModels
         public string MapValueNotFoundRetunName
         {
             // Same lookup, but an unmatched name comes back as the column name itself.
-            get { return _map.GetValue(this.ColName, true); }
+            get { return _map[this.ColName, true]; }
         }
 
         /// <summary>
@@ -305,5 +305,32 @@ namespace DbModels
         /// </summary>
         [JsonIgnore]
         internal Map _map = new Map();
+
+        /// <summary>
+        /// 小写的列名，用于匹配映射
+        /// </summary>
+        [JsonIgnore]
+        public string _FieldNameLower
+        {
+            get { return ColName?.ToLower(); }
+        }
+
+        /// <summary>
+        /// 映射后的属性名
+        /// </summary>
+        [JsonIgnore]
+        public string _FieldName { get; set; }
+
+        /// <summary>
+        /// 映射后的属性是标识
+        /// </summary>
+        [JsonIgnore]
+        public bool _IsIdentificationProperty { get; set; }
+
+        /// <summary>
+        /// 映射后的属性可为空
+        /// </summary>
+        [JsonIgnore]
+        public bool _IsNullableProperty { get; set; }
     }
 }

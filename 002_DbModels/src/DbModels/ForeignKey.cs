@@ -33,6 +33,18 @@ namespace DbModels
         }
 
         /// <summary>
+        /// 外键约束名
+        /// </summary>
+        [Complation(CompletionFieldTypes.PROPERTY, Description = "外键约束名")]
+        public string ID { get; set; }
+
+        /// <summary>
+        /// 外键参考表的模式名（数据库）
+        /// </summary>
+        [Complation(CompletionFieldTypes.PROPERTY, Description = "外键参考表的模式名")]
+        public string SchemaName { get; set; }
+
+        /// <summary>
         /// Starts as true, so a new foreign key counts as not manually specified until a caller
         /// clears it.
         /// </summary>

@@ -1,4 +1,3 @@
-using CommomLib.HelpUtils;
 using DbModels.Applications;
 using DbModels.Connectoin;
 using DbModels.TemplateInfos;
@@ -52,13 +51,24 @@ namespace DbModels
         /// 参数列表对象
         /// </summary>
         [JsonIgnore]
-        public List<List<ParamBase>> _LisSaveParams { get; set; }
+        public List<List<ParamBase>> _LisSaveParams { get; set; } = new List<List<ParamBase>>();
 
         /// <summary>
         /// 当前参数位置
         /// </summary>
         [JsonIgnore]
         public int _CurrentParamsPos { get; set; }
+
+        /// <summary>
+        /// 模板文件的标识，按它恢复项目保存的参数
+        /// </summary>
+        public string Identification { get; set; }
+
+        /// <summary>
+        /// 保存的参数
+        /// </summary>
+        [JsonIgnore]
+        public Documentation Documentation { get; set; } = new Documentation();
 
         #region WebApi专用
 
@@ -74,7 +84,7 @@ namespace DbModels
         /// 定义配置
         /// </summary>
         [Complation(CompletionFieldTypes.CLASS, Description = "定义配置")]
-        public Config Config { get; private set; }
+        public Config Config { get; private set; } = new Config();
 
         /// <summary>
         /// 顶级命名空间，此处指定，则使用此处命名空间，
@@ -135,7 +145,7 @@ namespace DbModels
         /// 当前数据表信息
         /// </summary>
         [Complation(CompletionFieldTypes.CLASS, Description = "当前数据表信息")]
-        public TableInfomation TableInfo { get; set; }
+        public TableInfo TableInfo { get; set; }
 
         /// <summary>
         /// 数据库类型
@@ -147,13 +157,13 @@ namespace DbModels
         /// 数据库下所有的表及视图信息
         /// </summary>
         [Complation(CompletionFieldTypes.CLASS, Description = "数据库下所有的表及视图信息")]
-        public List<TableInfomation> LisAllTableInfos { get; set; }
+        public List<TableInfo> LisAllTableInfos { get; set; }
 
         /// <summary>
         /// 选择的数据库表或视图信息
         /// </summary>
         [Complation(CompletionFieldTypes.CLASS, Description = "选择的数据库表或视图信息")]
-        public List<TableInfomation> LisSelectTableInfos { get; set; }
+        public List<TableInfo> LisSelectTableInfos { get; set; }
 
         /// <summary>
         /// 获取Parameter字段表示形式，如Oracle为：,Mysql为@
@@ -165,7 +175,7 @@ namespace DbModels
         {
             // The parameter name passed on is the raw column name from GetParameterField, so any
             // renaming done by UseFieldMap does not change the SQL parameter name.
-            return _conninfo.GetAdapterInfo(AdapterProperty.DbAdapters).Value.GetLocalSymbol(GetParameterField(fieldInfo));
+            return _dbInfo.GetLocalSymbol(GetParameterField(fieldInfo));
         }
 
         /// <summary>
@@ -178,7 +188,7 @@ namespace DbModels
         {
             // Quoting is left to the active database adapter; this class only passes the column
             // name through.
-            return _conninfo.GetAdapterInfo(AdapterProperty.DbAdapters).Value.GetLocalSqlField(fieldInfo.ColumnName);
+            return _dbInfo.GetLocalSqlField(fieldInfo.ColName);
         }
 
         /// <summary>
@@ -235,7 +245,7 @@ namespace DbModels
         [Complation(CompletionFieldTypes.METHOD, Description = "得到数据库对应的DbParameter字符串")]
         public string GetDbParameter()
         {
-            return _conninfo.GetAdapterInfo(AdapterProperty.DbAdapters).Value.SqlParameter;
+            return _dbInfo.SqlParameter;
         }
 
         /// <summary>
@@ -288,9 +298,7 @@ namespace DbModels
             // does not update it.
             if (!_IsHasIdentification.HasValue)
             {
-                // This checks IdentificationMode rather than IsIdentification, so the two flags
-                // are not interchangeable here.
-                _IsHasIdentification = LisFields.FirstOrDefault(a => a.IdentificationMode != TableIdentificationModes.NONE) != null;
+                _IsHasIdentification = LisFields.FirstOrDefault(a => a.IsIdentification) != null;
             }
             return _IsHasIdentification.Value;
         }
@@ -388,18 +396,12 @@ namespace DbModels
             {
                 IsNeedShowDialog = true;
             }
-            ParamsControl paramsControl = new ParamsControl();
-            paramsControl._IdentificationName = identification;
-            // The position is read and then advanced, so _LisSaveParams must hold at least one
-            // entry or the index is out of range.
-            paramsControl.Init(title, _LisSaveParams[_CurrentParamsPos++], IsProject, paramBases);
-            paramsControl.visulSwitch.Visibility = Visibility.Collapsed;
-            // A non-zero width of the third column also forces the dialog, even when the earlier
-            // checks did not ask for it.
-            if (IsNeedShowDialog || paramsControl.Column3.Width.Value != 0)
+            // The dialog restores the stored values, shows the parameters and stores what the
+            // user confirms.
+            if (IsNeedShowDialog)
             {
                 _isNeedDialog = true;
-                paramsControl.ApplyOrCancel();
+                new Param(title, this, paramBases).ShowDialog(identification, IsProject);
             }
         }
 
@@ -415,6 +417,8 @@ namespace DbModels
             Map map = _GetMap(mapPath, _templateInfo);
             ProcessMap(fieldinfo =>
             {
+                // Every field gets the map, which MapValue reads.
+                fieldinfo._map = map;
                 foreach (Actions.MapInfo item in map._Maps)
                 {
                     // Names are compared lower-cased; only the first matching map entry is applied
@@ -465,7 +469,7 @@ namespace DbModels
         private string GetParameterField(FieldInfo item)
         {
             // The column name is returned as it stands, with no renaming or casing change.
-            return item.ColumnName;
+            return item.ColName;
         }
         #endregion
         #region 生成器相关工具
@@ -542,9 +546,9 @@ namespace DbModels
             }
             finally
             {
-                // Config is cleared even when rendering throws, so a value set by one render does
+                // Config is replaced even when rendering throws, so a value set by one render does
                 // not leak into the next.
-                Config = null;
+                Config = new Config();
             }
         }
         #endregion
@@ -557,9 +561,13 @@ namespace DbModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GenerateModel _Clone()
         {
-            // The copy is built from the template path through the application setting, not by
-            // copying this object's field values.
-            return _templateInfo._applicationSetting.GetApplicationBase(this).CreateModel(_templateInfo.TempPath);
+            // The copy is a JSON round trip; the members kept out of JSON are carried over by
+            // reference.
+            GenerateModel model = this.Clone();
+            model._dbInfo = _dbInfo;
+            model._conninfo = _conninfo;
+            model._templateInfo = _templateInfo;
+            return model;
         }
         #endregion
         #region 缓存控制
@@ -573,9 +581,8 @@ namespace DbModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void _ClearAllMap()
         {
-            // The adapter's maps are cleared only when an adapter set is present; the parameter
-            // cache is always cleared.
-            _conninfo.GetAdapterInfo(AdapterProperty.Set).Value?.ClearAllMap();
+            // The maps read so far and the parameter cache are both cleared.
+            MapHelper.ClearAllMap();
             _ClearCahce();
         }
 

@@ -8,28 +8,20 @@ namespace DbModels
     using Newtonsoft.Json.Linq;
 
     /// <summary>
-    /// Chooses the concrete ConnectoinBase from the "DbType" value during deserialization.
+    /// Chooses the concrete ConnectoinBase from the "DbTypes" value during deserialization.
     /// </summary>
     public class JsonConnectoinBaseConverter : JsonCreationConverter<ConnectoinBase>
     {
         protected override ConnectoinBase Create(Type objectType, JObject jsonObject)
         {
-            var dbType = jsonObject.Value<string>("DbType");
-            // Values are compared with each enum's description text, and the comparison is
-            // case-sensitive.
-            if (dbType == Sugar.EnumerationExtensions.GetDescription(EnumDbType.MySql))
+            var dbType = jsonObject["DbTypes"].ToObject<DbTypes>();
+            // The class is the one registered for the value in ConnectoinBase.DicTypes; an
+            // unregistered value returns null.
+            Type type;
+            if (ConnectoinBase.DicTypes.TryGetValue(dbType, out type))
             {
-                return new MysqlConnection();
+                return (ConnectoinBase)Activator.CreateInstance(type);
             }
-            else if (dbType == Sugar.EnumerationExtensions.GetDescription(EnumDbType.SqlServer))
-            {
-                return new SqlServerConnection();
-            }
-            else if (dbType == Sugar.EnumerationExtensions.GetDescription(EnumDbType.Sqlite))
-            {
-                return new SqliteConnection();
-            }
-            // An unknown or missing DbType returns null.
             return null;
         }
     }

@@ -11,42 +11,39 @@ namespace DbModels
     {
         /// <summary>
         /// Picks the concrete ParamBase subclass from the "ParamType" field so Newtonsoft.Json can
-        /// fill it. The instances start with empty arguments, and deserialization sets their
-        /// values.
+        /// fill it. The instances start empty, and deserialization sets their values.
         /// </summary>
         protected override ParamBase Create(Type objectType, JObject jsonObject)
         {
-            var combParam = new CombParam("");
-            var checkedParam = new CheckedParam("", false);
-            var radioParams = new RadioParams("");
-            var errorParam = new ErrorParam("", "");
-            var radioParam = new RadioParam("", "", 0);
-            var valueParam = new ValueParam("", "");
             string s_paramType = jsonObject["ParamType"].ToString();
             ParamType paramType;
 
             // An unparsable ParamType leaves the enum at its default value. Any value the switch
-            // does not handle falls back to CombParam.
+            // does not handle falls back to StringParam.
             Enum.TryParse(s_paramType, out paramType);
             switch (paramType)
             {
-                case ParamType.ValueParam:
-                    return valueParam;
-                case ParamType.RadioParam:
-                    return radioParam;
-                case ParamType.CheckedParam:
-                    return checkedParam;
-                case ParamType.CombParam:
-                    return combParam;
-                case ParamType.RadioParams:
-                    return radioParams;
-                case ParamType.ErrorParam:
-                    return errorParam;
+                case ParamType.Bool:
+                    return new BoolParam();
+                case ParamType.Select:
+                    return new SelectParam();
+                case ParamType.MSelect:
+                    return new MSelectParam();
+                case ParamType.Dir:
+                    return new DirParam();
+                case ParamType.File:
+                    return new FileParam();
+                case ParamType.SaveFile:
+                    return new SaveFileParam();
+                case ParamType.Int:
+                    return new IntParam();
+                case ParamType.Double:
+                    return new DoubleParam();
                 default:
                     break;
             }
 
-            return combParam;
+            return new StringParam();
         }
     }
 }

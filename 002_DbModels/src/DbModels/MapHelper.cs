@@ -23,8 +23,17 @@ namespace DbModels
         /// <param name="map"></param>
         public static void Save(FileInfomation fileInfomation, Map map)
         {
-            // Only the cache is updated; nothing is written to disk here.
+            // The file and the cache are both updated, so a later ReadMap returns this map.
+            LYPUtils.Common.TxtOpert.WriteToFile(fileInfomation.GetFullName, JsonConvert.SerializeObject(map, Formatting.Indented));
             DicMaps[fileInfomation.GetFullName] = map;
+        }
+
+        /// <summary>
+        /// 清除读取过的Map，之后重新从文件读取
+        /// </summary>
+        public static void ClearAllMap()
+        {
+            DicMaps.Clear();
         }
 
         /// <summary>

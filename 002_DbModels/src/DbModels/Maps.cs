@@ -1,6 +1,7 @@
 using LYPUtils.Common;
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
@@ -25,7 +26,7 @@ namespace DbModels
     [Serializable]
     public class Map
     {
-        ObservableCollection<MapItem> _MapItems;
+        ObservableCollection<MapItem> _MapItems = new ObservableCollection<MapItem>();
         private string _Description;
 
         /// <summary>
@@ -58,6 +59,21 @@ namespace DbModels
                 _Description = value;
             }
         }
+        /// <summary>
+        /// 字段映射，由 Parse 从 MapItems 得到
+        /// </summary>
+        [JsonIgnore]
+        public List<Actions.MapInfo> _Maps { get; private set; } = new List<Actions.MapInfo>();
+
+        /// <summary>
+        /// 由映射列表生成字段映射：键为数据库中的名称，值为映射后的名称
+        /// </summary>
+        public static Map Parse(Map map)
+        {
+            map._Maps = map.MapItems.Select(m => new Actions.MapInfo { OldName = m.Key, NewName = m.Value }).ToList();
+            return map;
+        }
+
         /// <summary>
         /// 返回所有键名
         /// </summary>

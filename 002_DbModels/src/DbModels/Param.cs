@@ -172,29 +172,22 @@ namespace DbModels
                 {
                     switch (param.ParamType)
                     {
-                        case ParamType.ValueParam:
-                            ((ValueParam)item).Value = ((ValueParam)param).Value;
-                            ((ValueParam)item).DefaultValue = ((ValueParam)param).DefaultValue;
+                        case ParamType.Bool:
+                            ((BoolParam)item).Value = ((BoolParam)param).Value;
+                            ((BoolParam)item).DefaultValue = ((BoolParam)param).DefaultValue;
                             break;
-                        case ParamType.RadioParam:
-                            ((RadioParam)item).Value = ((RadioParam)param).Value;
+                        case ParamType.Int:
+                            ((IntParam)item).Value = ((IntParam)param).Value;
+                            ((IntParam)item).DefaultValue = ((IntParam)param).DefaultValue;
                             break;
-                        case ParamType.CheckedParam:
-                            ((CheckedParam)item).Value = ((CheckedParam)param).Value;
-                            ((CheckedParam)item).DefaultValue = ((CheckedParam)param).DefaultValue;
+                        case ParamType.Double:
+                            ((DoubleParam)item).Value = ((DoubleParam)param).Value;
+                            ((DoubleParam)item).DefaultValue = ((DoubleParam)param).DefaultValue;
                             break;
-                        case ParamType.CombParam:
-                            ((CombParam)item).SelectedIndex = ((CombParam)param).SelectedIndex;
-                            break;
-                        // RadioParams copies through its own CopyTo, called on the target with the
-                        // source as argument.
-                        case ParamType.RadioParams:
-                            ((RadioParams)item).CopyTo((RadioParams)param);
-                            break;
-                        // ErrorParam carries no value to copy.
-                        case ParamType.ErrorParam:
-                            break;
+                        // String, Dir, File, SaveFile, Select and MSelect all hold text.
                         default:
+                            ((ValueBase<string>)item).Value = ((ValueBase<string>)param).Value;
+                            ((ValueBase<string>)item).DefaultValue = ((ValueBase<string>)param).DefaultValue;
                             break;
                     }
                 }

@@ -65,6 +65,19 @@ namespace DbModels
         }
 
         /// <summary>
+        /// 有保存的值时也显示对话框
+        /// </summary>
+        public bool IsNeedDialog { get; set; }
+
+        /// <summary>
+        /// 是否同一个参数：类型和参数名相同
+        /// </summary>
+        public bool IsSame(ParamBase paramBase)
+        {
+            return ParamType == paramBase.ParamType && ParamTitle == paramBase.ParamTitle;
+        }
+
+        /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="paramType">参数类型</param>

@@ -13,22 +13,4 @@ namespace DbModels
         HTMLGreen,
         ENUM
     }
-
-
-    public class DoubleParam : ValueBase<double> { }
-    public class FileParam : ValueBase<string>
-    {
-        /// <summary>
-        /// Filter applies only to file choice.
-        /// </summary>
-        public string Filter { get; set; }
-    }
-    public class DirParam : ValueBase<string> { }
-    public class IntParam : ValueBase<int> { }
-    public class StringParam : ValueBase<string> { }
-    public class SelectParam : ValueBase<string>
-    {
-        public string[] Selects { get; set; }
-    }
-    public class BoolParam : ValueBase<bool> { }
 }

@@ -34,7 +34,7 @@ namespace DbModels
         /// <summary>
         /// Static, so it is shared by every instance.
         /// </summary>
-        public static string SoftName = DbModels.AllConsts.ConstYmAppname;
+        public static string SoftName = SaveData.Helpers.InitDb.SoftName;
         HashSet<SaveDockMangerInfo> _SaveDockManager;
 
         public HashSet<SaveDockMangerInfo> SaveDockManager
@@ -67,6 +67,8 @@ namespace DbModels
         /// <returns></returns>
         public bool Backup(string path)
         {
+            // The backup is the same file SaveToFile writes: connections with their dictionaries.
+            SaveToFile(path);
             return true;
         }
 
@@ -87,9 +89,9 @@ namespace DbModels
             }
             foreach (var adapter in lisAdapter)
             {
-                // One query per adapter; the dictionaries are matched by DatabaseId equal to the
+                // One query per adapter; the dictionaries are matched by ConnsUid equal to the
                 // adapter Id.
-                var dics = UtilHelp.DbContext.DicsModels.Where(x => x.DatabaseId == adapter.Id).ToList();
+                var dics = UtilHelp.DbContext.DicsModels.Where(x => x.ConnsUid == adapter.Id.ToString()).ToList();
                 outConnectionInfos.LisDicModels.AddRange(dics);
             }
 
@@ -146,12 +148,12 @@ namespace DbModels
 
         private void AddDicsToDb(OutConnectionInfos outConnectionInfos, AdapterInfo con)
         {
-            // Only dictionary entries whose DatabaseId matches this adapter are taken; the rest
+            // Only dictionary entries whose ConnsUid matches this adapter are taken; the rest
             // are ignored.
-            foreach (var dic in outConnectionInfos.LisDicModels.Where(x => x.DatabaseId == con.Id))
+            foreach (var dic in outConnectionInfos.LisDicModels.Where(x => x.ConnsUid == con.Id.ToString()))
             {
-                // An entry is identified by DatabaseId plus FieldId, not by its own Id.
-                var oldDic = UtilHelp.DbContext.DicsModels.FirstOrDefault(x => x.DatabaseId == dic.DatabaseId && x.FieldId == dic.FieldId);
+                // An entry is identified by ConnsUid plus SaveName, not by its own Id.
+                var oldDic = UtilHelp.DbContext.DicsModels.FirstOrDefault(x => x.ConnsUid == dic.ConnsUid && x.SaveName == dic.SaveName);
                 if (oldDic == null)
                 {
                     UtilHelp.DbContext.DicsModels.Add(dic);
@@ -217,6 +219,9 @@ namespace DbModels
                 };
 
                 UtilHelp.DbContext.ConnModels.Add(con);
+                // Saving gives the new row its Id, which the adapter keeps as its own.
+                UtilHelp.DbContext.SaveChanges();
+                adapterInfo.Id = con.Id;
             }
 
             con.SetValue(adapterInfo);
@@ -299,7 +304,7 @@ namespace DbModels
             var textString = saveDockMangerInfo.Layout;
 
             // The layout text is logged before the empty check, so an empty layout is logged too.
-            LogHelp.WriteLine($"{DateTime.Now.ToString(BindHelp.DateTimeFormat)}:{MethodBase.GetCurrentMethod().ToString()} {textString}");
+            LogHelper.WriteLog($"{MethodBase.GetCurrentMethod().ToString()} {textString}");
             if (string.IsNullOrWhiteSpace(textString))
             {
                 return;

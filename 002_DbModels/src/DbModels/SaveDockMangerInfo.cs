@@ -5,6 +5,26 @@ namespace DbModels
     /// </summary>
     public class SaveDockMangerInfo
     {
+        public SaveDockMangerInfo(string processName)
+        {
+            ProcessName = processName;
+        }
+
+        /// <summary>
+        /// 进程名，每个进程保存一个布局
+        /// </summary>
+        public string ProcessName { get; set; }
+
+        /// <summary>
+        /// 保存布局时的程序版本
+        /// </summary>
+        public string Version { get; set; }
+
+        /// <summary>
+        /// 布局内容
+        /// </summary>
+        public string Layout { get; set; }
+
         /// <summary>
         /// File path used to reopen the view's content.
         /// </summary>

@@ -64,6 +64,35 @@ namespace DbModels
                 _ForeignKey = value;
             }
         }
+
+        /// <summary>
+        /// The table's columns id, RefSchema, RefTable and RefColumn are read into ForeignKey.
+        /// </summary>
+        public string id
+        {
+            get { return ForeignKey?.ID; }
+            set { GetForeignKey().ID = value; }
+        }
+        public string RefSchema
+        {
+            get { return ForeignKey?.SchemaName; }
+            set { GetForeignKey().SchemaName = value; }
+        }
+        public string RefTable
+        {
+            get { return ForeignKey?.ReferencedTableVame; }
+            set { GetForeignKey().ReferencedTableVame = value; }
+        }
+        public string RefColumn
+        {
+            get { return ForeignKey?.ColName; }
+            set { GetForeignKey().ColName = value; }
+        }
+
+        ForeignKey GetForeignKey()
+        {
+            return _ForeignKey ?? (_ForeignKey = new ForeignKey());
+        }
     }
     public static class SaveLastForeignKeyHelper
     {
@@ -92,34 +121,34 @@ namespace DbModels
             // Only checked tables and checked fields whose foreign key names a table are stored.
             // An existing row for the same database, table and field is updated; otherwise a new
             // row is inserted.
-            foreach (var item in adapterInfo.AdapterInfomation.DatabaseInfos)
+            foreach (var item in adapterInfo.DbAllInfos)
             {
-                var tables = item.TableInfos.FindAll(m => m.IsChecked == true);
+                var tables = item.LisTableInfos.FindAll(m => m.IsChecked == true);
                 foreach (var table in tables)
                 {
                     var fields = table.LisFields.FindAll(m => m.IsChecked == true);
                     foreach (var field in fields)
                     {
-                        if (field.ForeignKey == null || string.IsNullOrEmpty(field.ForeignKey.TableName))
+                        if (field.ForeignKey == null || string.IsNullOrEmpty(field.ForeignKey.ReferencedTableVame))
                         {
                             continue;
                         }
                         // The table is queried again for each field, so a row inserted earlier in
                         // this loop is seen and updated rather than inserted twice.
                         var lastForeignKey = SaveLastModel.SystemData.Query<SaveLastForeignKey>("Select * from SaveLastForeignKey") ?? new System.Collections.Generic.List<SaveLastForeignKey>();
-                        if (lastForeignKey.Exists(m => m.DbName == item.DatabaseName && m.TableName == table.TableName && m.FieldName == field.FieldName))
+                        if (lastForeignKey.Exists(m => m.DbName == item.DbName && m.TableName == table.TableName && m.FieldName == field.ColName))
                         {
                             SaveLastModel.SystemData.Update("Update SaveLastForeignKey Set DbName = '{0}' , TableName = '{1}', id = '{2}', FieldName = '{3}', RefSchema = '{4}', RefTable = '{5}', RefColumn = '{6}' Where DbName = '{0}' and TableName = '{1}' and FieldName = '{3}'",
-                                Escape(item.DatabaseName), Escape(table.TableName),
-                                Escape(field.ForeignKey.ID), Escape(field.FieldName), Escape(field.ForeignKey.SchemaName),
-                                Escape(field.ForeignKey.TableName), Escape(field.ForeignKey.FieldDisplayName));
+                                Escape(item.DbName), Escape(table.TableName),
+                                Escape(field.ForeignKey.ID), Escape(field.ColName), Escape(field.ForeignKey.SchemaName),
+                                Escape(field.ForeignKey.ReferencedTableVame), Escape(field.ForeignKey.ColName));
                         }
                         else
                         {
                             SaveLastModel.SystemData.Insert("Insert into SaveLastForeignKey ( DbName, TableName, FieldName,id, RefSchema, RefTable, RefColumn) values ('{0}','{1}','{2}','{3}','{4}','{5}','{6}')",
-                                Escape(item.DatabaseName), Escape(table.TableName), Escape(field.FieldName),
+                                Escape(item.DbName), Escape(table.TableName), Escape(field.ColName),
                                 Escape(field.ForeignKey.ID), Escape(field.ForeignKey.SchemaName),
-                                Escape(field.ForeignKey.TableName), Escape(field.ForeignKey.FieldDisplayName));
+                                Escape(field.ForeignKey.ReferencedTableVame), Escape(field.ForeignKey.ColName));
                         }
                     }
                 }
@@ -143,26 +172,25 @@ namespace DbModels
         /// </summary>
         internal static void InitForeignKeys(DatabaseInfo databaseInfo, AdapterInfo adapterInfoMation)
         {
-            foreach (var table in databaseInfo.TableInfos)
+            foreach (var table in databaseInfo.LisTableInfos)
             {
                 foreach (var field in table.LisFields)
                 {
                     if (field.ForeignKey != null)
                         continue;
                     var lastForeignKey = (SaveLastModel.SystemData.Query<SaveLastForeignKey>("Select * from SaveLastForeignKey") ?? new System.Collections.Generic.List<SaveLastForeignKey>())
-                        .Find(m => m.DbName == databaseInfo.DatabaseName && m.TableName == table.TableName && m.FieldName == field.FieldName);
-                    if (lastForeignKey == null || lastForeignKey.ForeignKey == null || string.IsNullOrEmpty(lastForeignKey.ForeignKey.TableName))
+                        .Find(m => m.DbName == databaseInfo.DbName && m.TableName == table.TableName && m.FieldName == field.ColName);
+                    if (lastForeignKey == null || lastForeignKey.ForeignKey == null || string.IsNullOrEmpty(lastForeignKey.ForeignKey.ReferencedTableVame))
                         continue;
 
-                    var fianlpos = LYPUtils.Extends.StringE.GetWholePos(lastForeignKey.ForeignKey.TableName, '.', '.', 2).OrderByDescending(x => x).Where(m => m.Item1 == 1 && m.Item2 == 0);
-                    // With no qualifying dot position, the referenced table is looked up by its
-                    // plain name in the same database.
-                    if (fianlpos.Count() == 0)
+                    // Without a dot, the referenced table is looked up by its plain name in the
+                    // same database.
+                    if (!lastForeignKey.ForeignKey.ReferencedTableVame.Contains("."))
                     {
-                        var refTable = databaseInfo.TableInfos.Find(m => m.TableName == lastForeignKey.ForeignKey.TableName);
+                        var refTable = databaseInfo.LisTableInfos.Find(m => m.TableName == lastForeignKey.ForeignKey.ReferencedTableVame);
                         if (refTable == null)
                             continue;
-                        var refField = refTable.LisFields.Find(m => m.FieldName == lastForeignKey.ForeignKey.FieldDisplayName);
+                        var refField = refTable.LisFields.Find(m => m.ColName == lastForeignKey.ForeignKey.ColName);
                         if (refField == null)
                             continue;
                         field.ForeignKey = lastForeignKey.ForeignKey;
@@ -170,26 +198,15 @@ namespace DbModels
                         field.IsChecked = true;
                         continue;
                     }
-                    AdapterInfomation adapter;
-                    // When the first position's third value is 0, the current adapter is searched;
-                    // otherwise its master adapter is.
-                    if (fianlpos.First().Item3 == 0)
-                    {
-                        adapter = adapterInfoMation.AdapterInfomation;
-                    }
-                    else
-                    {
-                        adapter = adapterInfoMation.AdapterInfomation.Adapter.MasterAdapter;
-                    }
-                    // Text before the first dot names the database and text after it the table.
-                    // For example, "db1.orders" gives "db1" and "orders".
-                    var refdb = adapter.DatabaseInfos.Find(m => m.DatabaseName == lastForeignKey.ForeignKey.TableName.Substring(0, lastForeignKey.ForeignKey.TableName.IndexOf(".")));
+                    // Text before the first dot names a database of this adapter and text after it
+                    // the table. For example, "db1.orders" gives "db1" and "orders".
+                    var refdb = adapterInfoMation.DbAllInfos.FirstOrDefault(m => m.DbName == lastForeignKey.ForeignKey.ReferencedTableVame.Substring(0, lastForeignKey.ForeignKey.ReferencedTableVame.IndexOf(".")));
                     if (refdb == null)
                         continue;
-                    var reftable = refdb.TableInfos.Find(m => m.TableName == lastForeignKey.ForeignKey.TableName.Substring(lastForeignKey.ForeignKey.TableName.IndexOf(".") + 1));
+                    var reftable = refdb.LisTableInfos.Find(m => m.TableName == lastForeignKey.ForeignKey.ReferencedTableVame.Substring(lastForeignKey.ForeignKey.ReferencedTableVame.IndexOf(".") + 1));
                     if (reftable == null)
                         continue;
-                    var reffield = reftable.LisFields.Find(m => m.FieldName == lastForeignKey.ForeignKey.FieldDisplayName);
+                    var reffield = reftable.LisFields.Find(m => m.ColName == lastForeignKey.ForeignKey.ColName);
                     if (reffield == null)
                         continue;
                     field.ForeignKey = lastForeignKey.ForeignKey;

@@ -9,9 +9,7 @@ using System.Text;
 using System.Windows;
 using Convert = System.Convert;
 using MessageBox = System.Windows.MessageBox;
-using CommonUtils;
-using SOLVARIAUtils;
-using SOLVARIAUtils.TreeShow;
+using LYPUtils;
 using SOLVARIAUtilsExtends;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -20,7 +18,6 @@ using Newtonsoft.Json.Serialization;
 using RazorEngine;
 using RazorEngine.Configuration;
 using RazorEngine.Templating;
-using SaveCommon.CommonInterface;
 using GalveLor;
 using GalveLor.Entity;
 namespace DbModels
@@ -44,25 +41,33 @@ namespace DbModels
         /// 表类型
         /// </summary>
         [DataGridEnum(HeaderName = "表类型", ElementStyle = "dgComboBoxCenter", EnumString = "0# |1#表|2#视图")]
+        [Complation(CompletionFieldTypes.ENUM, Description = "表类型")]
         public TableTypes TableTypes { get; set; }
 
         /// <summary>
         /// 表名
         /// </summary>
         [DataGridText(HeaderName = "表名", ElementStyle = "dgText")]
+        [Complation(CompletionFieldTypes.PROPERTY, Description = "表名")]
         public string TableName { get; set; }
 
         /// <summary>
         /// 字段数量
         /// </summary>
         [DataGridText(HeaderName = "总字段数量", ElementStyle = "dgTextCenter")]
-        public int FiledCount { get; } = 0;
+        public int FiledCount
+        {
+            get { return LisFields == null ? 0 : LisFields.Count; }
+        }
 
         /// <summary>
         /// 已选中字段数量
         /// </summary>
         [DataGridText(HeaderName = "已选字段数量", ElementStyle = "dgTextCenter")]
-        public int FiledSelectCount { get; } = 0;
+        public int FiledSelectCount
+        {
+            get { return LisFields == null ? 0 : LisFields.Count(f => f.IsChecked); }
+        }
 
 
         /// <summary>
@@ -75,24 +80,28 @@ namespace DbModels
         /// 引擎
         /// </summary>
         [DataGridText(HeaderName = "引擎", ElementStyle = "dgTextCenter")]
+        [Complation(CompletionFieldTypes.PROPERTY, Description = "引擎")]
         public string Engine { get; set; }
 
         /// <summary>
         /// 模式名
         /// </summary>
         [DataGridText(HeaderName = "模式名", ElementStyle = "dgText")]
+        [Complation(CompletionFieldTypes.PROPERTY, Description = "模式名")]
         public string SchemaName { get; set; }
 
         /// <summary>
         /// 备注
         /// </summary>
         [DataGridText(HeaderName = "备注", ElementStyle = "dgText")]
+        [Complation(CompletionFieldTypes.PROPERTY, Description = "表备注")]
         public string Remark { get; set; }
 
 
         /// <summary>
         /// 字段列表
         /// </summary>
+        [Complation(CompletionFieldTypes.CLASS, Description = "字段列表")]
         public List<FieldInfo> LisFields { get; set; }
     }
 
@@ -112,7 +121,7 @@ namespace DbModels
         /// <summary>
         /// 表信息列表
         /// </summary>
-        public ObservableCollection<TableInfo> ObsTables { get; set; }
+        public ObservableCollection<TableInfo> ObsTables { get; set; } = new ObservableCollection<TableInfo>();
 
         /// <summary>
         /// 表类型

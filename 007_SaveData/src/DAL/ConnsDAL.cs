@@ -24,8 +24,7 @@ namespace SaveData.DAL
         /// </summary>
         public int Add(ConnsModel model)
         {
-            return DbHelperSQLite.Default.ExecuteSql("insert into FILE_SAVES (Uid, Conn) values (@Uid, @Conn)",
-                new SQLiteParameter("@Uid", model.Uid), new SQLiteParameter("@Conn", model.Conn));
+            return DbHelperSQLite.Default.ExecuteSql("insert into FILE_SAVES (Uid, Conn, BaseData, AddTime) values (@Uid, @Conn, @BaseData, @AddTime)", Parameters(model));
         }
 
         /// <summary>
@@ -33,8 +32,21 @@ namespace SaveData.DAL
         /// </summary>
         public bool Update(ConnsModel model)
         {
-            return DbHelperSQLite.Default.ExecuteSql("update FILE_SAVES set Conn=@Conn where Uid=@Uid",
-                new SQLiteParameter("@Uid", model.Uid), new SQLiteParameter("@Conn", model.Conn)) > 0;
+            return DbHelperSQLite.Default.ExecuteSql("update FILE_SAVES set Conn=@Conn, BaseData=@BaseData, AddTime=@AddTime where Uid=@Uid", Parameters(model)) > 0;
+        }
+
+        /// <summary>
+        /// 一条记录的全部参数
+        /// </summary>
+        private static SQLiteParameter[] Parameters(ConnsModel model)
+        {
+            return new[]
+            {
+                new SQLiteParameter("@Uid", model.Uid),
+                new SQLiteParameter("@Conn", model.Conn),
+                new SQLiteParameter("@BaseData", model.BaseData),
+                new SQLiteParameter("@AddTime", model.AddTime)
+            };
         }
 
 
@@ -44,7 +56,7 @@ namespace SaveData.DAL
         public ConnsModel GetModel(string Uid)
         {
             // Returns null when no row matches the Uid.
-            DataSet ds = DbHelperSQLite.Default.Query("select Uid, Conn from FILE_SAVES where Uid=@Uid", new SQLiteParameter("@Uid", Uid));
+            DataSet ds = DbHelperSQLite.Default.Query("select * from FILE_SAVES where Uid=@Uid", new SQLiteParameter("@Uid", Uid));
             return ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0].ToModel<ConnsModel>() : null;
         }
 

@@ -94,8 +94,9 @@ namespace SaveData.Helpers
             // Id is a plain INT key: DicsDAL.Add takes its value from GetMaxID.
             dbHelper.ExecuteSqlTran(new ArrayList
             {
-                "create table if not exists FILE_SAVES (Uid TEXT PRIMARY KEY NOT NULL, Conn TEXT)",
+                "create table if not exists FILE_SAVES (Uid TEXT PRIMARY KEY NOT NULL, Conn TEXT, BaseData TEXT, AddTime DATETIME)",
                 "create table if not exists FILE_SHOUDCC (Id INT PRIMARY KEY NOT NULL, ConnsUid TEXT, SaveName TEXT, SaveContent TEXT, Data1 TEXT, Data2 TEXT, Remark TEXT)",
+                "create table if not exists SaveLastForeignKey (DbName TEXT, TableName TEXT, FieldName TEXT, id TEXT, RefSchema TEXT, RefTable TEXT, RefColumn TEXT)",
                 "create table if not exists DbVersion (Ver INT)"
             });
         }

@@ -1,3 +1,5 @@
+using System;
+
 namespace SaveData.Model
 {
     /// <summary>
@@ -31,6 +33,22 @@ namespace SaveData.Model
             set { _Conn = value; }
             get { return _Conn; }
         }
+        /// <summary>
+        /// 数字编号，保存在Uid中，0表示还没有保存
+        /// </summary>
+        public int Id
+        {
+            set { _Uid = value.ToString(); }
+            get { int id; int.TryParse(_Uid, out id); return id; }
+        }
+        /// <summary>
+        /// 保存内容的类型名
+        /// </summary>
+        public string BaseData { get; set; }
+        /// <summary>
+        /// 添加时间
+        /// </summary>
+        public DateTime AddTime { get; set; }
     }
 
 }

@@ -11,8 +11,10 @@ namespace DbModels.Connectoin
 {
     /// <summary>
     /// Base for one saved database connection; the edit fields raise change notifications through
-    /// SetProperty so bound WPF views refresh.
+    /// SetProperty so bound WPF views refresh. JSON reads come back as the class registered for
+    /// the saved DbTypes.
     /// </summary>
+    [JsonConverter(typeof(JsonConnectoinBaseConverter))]
     public abstract class ConnectoinBase : BindBase
     {
         /// <summary>
@@ -34,6 +36,7 @@ namespace DbModels.Connectoin
         string _UserName;
         string _Pwd;
         string _DbName;
+        string _NameSpace;
         string _UnicodeIconText;
         SolidColorBrush _ForeColor;
 
@@ -76,6 +79,10 @@ namespace DbModels.Connectoin
         public string UserName { get => _UserName; set => SetProperty(ref _UserName, value); }
         public string Pwd { get => _Pwd; set => SetProperty(ref _Pwd, value); }
         public string DbName { get => _DbName; set => SetProperty(ref _DbName, value); }
+        /// <summary>
+        /// 生成代码的命名空间
+        /// </summary>
+        public string NameSpace { get => _NameSpace; set => SetProperty(ref _NameSpace, value); }
         /// <summary>
         /// Plain setter with no change notification, so the UI will not refresh when this is
         /// reassigned.

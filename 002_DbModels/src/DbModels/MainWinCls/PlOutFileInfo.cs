@@ -20,14 +20,18 @@ namespace DbModels.MainWinCls
         }
 
         /// <summary>
-        /// The argument is ignored, so every field stays null.
+        /// Shows the file by its name, with the full path as tooltip.
         /// </summary>
         public PlOutFileInfo(FileInfomation fileInfomation)
         {
+            FileInfomation = fileInfomation;
+            ShowName = fileInfomation.FileName;
+            InitShowTooltip();
         }
 
         private void InitShowTooltip()
         {
+            ShowTootip = FileInfomation.GetFullName;
         }
 
         [JsonIgnore]

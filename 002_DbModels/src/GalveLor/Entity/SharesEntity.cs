@@ -30,8 +30,8 @@ namespace GalveLor.Entity
         string _ProjectName;
         string _Description;
         /// <summary>
-        /// Star is kept separately from the per-rating counts Star1 to Star5 and is not derived
-        /// from them here.
+        /// Star is kept separately from the per-rating counts Star1 to Star5; InitStar derives it
+        /// from them.
         /// </summary>
         double _Star;
         int _Star1;
@@ -47,10 +47,12 @@ namespace GalveLor.Entity
         string _JianRon;
 
         /// <summary>
-        /// Has an empty body, so calling it changes no field.
+        /// Sets Star to the average rating from the counts Star1 to Star5, or 0 with no rating.
         /// </summary>
         public void InitStar()
         {
+            int count = Star1 + Star2 + Star3 + Star4 + Star5;
+            Star = count == 0 ? 0 : (Star1 + 2.0 * Star2 + 3.0 * Star3 + 4.0 * Star4 + 5.0 * Star5) / count;
         }
 
         /// <summary>
