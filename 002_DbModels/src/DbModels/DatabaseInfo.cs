@@ -27,6 +27,20 @@ namespace DbModels
         }
 
         /// <summary>
+        /// 按表类型加入表或视图，没有这个类型的节点时新建
+        /// </summary>
+        public void AddTable(TableInfo tableInfo)
+        {
+            var tableType = ObsTableTypes.FirstOrDefault(t => t.TableTypes == tableInfo.TableTypes);
+            if (tableType == null)
+            {
+                tableType = new TableType(tableInfo.TableTypes);
+                ObsTableTypes.Add(tableType);
+            }
+            tableType.ObsTables.Add(tableInfo);
+        }
+
+        /// <summary>
         /// 全部表和视图
         /// </summary>
         [JsonIgnore]
