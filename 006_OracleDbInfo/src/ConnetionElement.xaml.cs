@@ -15,6 +15,22 @@ namespace OracleDbInfo
         public ConnectionEelement()
         {
             InitializeComponent();
+            // The password box cannot bind, so the saved password is shown when the connection
+            // is set.
+            DataContextChanged += (o, e) =>
+            {
+                ConnectoinBase conn = DataContext as ConnectoinBase;
+                if (conn != null) pwd.Password = conn.Pwd ?? string.Empty;
+            };
+        }
+
+        /// <summary>
+        /// 密码框不能绑定，输入的密码写入连接信息
+        /// </summary>
+        private void pwd_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ConnectoinBase conn = DataContext as ConnectoinBase;
+            if (conn != null) conn.Pwd = pwd.Password;
         }
     }
 }

@@ -18,11 +18,23 @@ namespace OracleDbInfo
             // Only stores the string; nothing is opened or validated until a query method runs.
             ConnectionString = connectionString;
         }
+        /// <summary>
+        /// 测试连接，能打开连接返回true
+        /// </summary>
         public bool TestConnection()
         {
-            // Returns true without contacting the server, so callers learn nothing about
-            // reachability from this result.
-            return true;
+            try
+            {
+                using (OracleConnection connection = new OracleConnection(ConnectionString))
+                {
+                    connection.Open();
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                return false;
+            }
         }
         /// <summary>
         /// 执行SQL语句，返回影响的记录数
@@ -132,6 +144,9 @@ namespace OracleDbInfo
             // Oracle binds by position by default, so without this the named ":owner" and
             // ":tableName" parameters would match on order alone.
             cmd.BindByName = true;
+            // LONG columns (such as DATA_DEFAULT in the dictionary views) are fetched whole, which
+            // needs no ROWID or key in the select list.
+            cmd.InitialLONGFetchSize = -1;
 
             if (trans != null)
                 cmd.Transaction = trans;
@@ -197,8 +212,9 @@ namespace OracleDbInfo
         /// <returns>是否存在记录</returns>
         public bool Exists(string strOracle)
         {
-            // Always returns true and never runs strOracle.
-            return true;
+            // GetSingle gives null on an error or an empty result, which counts as not existing.
+            object obj = GetSingle(strOracle);
+            return obj != null && Convert.ToInt64(obj) != 0;
         }
 
         /// <summary>
@@ -251,10 +267,26 @@ namespace OracleDbInfo
             return ExecuteNonQuery(CommandType.Text, cmdText, null);
         }
 
+        /// <summary>
+        /// 执行SQL语句，返回OracleDataReader，关闭reader时关闭连接
+        /// </summary>
         public OracleDataReader ExecuteReader(CommandType cmdType, string cmdText, params OracleParameter[] commandParameters)
         {
-            // Always returns null, so callers must not rely on a reader from this method.
-            return null;
+            OracleCommand cmd = new OracleCommand();
+            OracleConnection conn = new OracleConnection(ConnectionString);
+            try
+            {
+                PrepareCommand(cmd, conn, null, cmdType, cmdText, commandParameters);
+                OracleDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                cmd.Parameters.Clear();
+                return reader;
+            }
+            catch
+            {
+                // The reader never took the connection over, so it is closed here before rethrowing.
+                conn.Close();
+                throw;
+            }
         }
 
         /// <summary>

@@ -5,83 +5,36 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
 
 namespace OracleDbInfo
 {
     public partial class OracleDbInfomation : DbInfoBase
     {
         /// <summary>
-        /// 引用字段名称
+        /// 读到的外键，键为"数据库/表/列"
         /// </summary>
-        Dictionary<string, List<FieldInfo>> DicSaveForeginKey = new Dictionary<string, List<FieldInfo>>();
+        Dictionary<string, ForeignKey> DicSaveForeginKey = new Dictionary<string, ForeignKey>();
         /// <summary>
-        /// Builds one tree node per database name on worker tasks, then resolves foreign keys once
-        /// all tasks finish and calls InitDbAfter.
+        /// Reads the login user's schema as the one database and hands it to InitDb, which reads
+        /// its tables, resolves foreign keys and calls InitDbAfter.
         /// </summary>
         public override void InitDbs(Action InitDbAfter)
         {
             string[] Dbs = this.GetDbNames(false);
 
-            List<Task> ManyTask = new List<Task>();
-            foreach (string dbName in Dbs)
+            if (Dbs.Length > 0)
             {
-                ManyTask.Add(Task.Factory.StartNew(delegate ()
-                {
-                    // Several tasks may add to dbInfo.Tables at the same time; the shown code
-                    // takes no lock around this.
-                    this.dbInfo.Tables.Add(new DatabaseInfo.TableInfos()
-                    {
-                        PKKeyGroup = this.DbOwnner + TableSplitFlag + dbName,
-                        DataContent = Ico_Database,
-                        Name = dbName,
-                        SetName = dbName,
-                        Nick = dbName,
-                        TableType = TableTypes.Database,
-                        templateInfo = currTempl
-                    });
-                    this.InitTableInfo(dbName);
-                }));
+                this.InitDb(Dbs, InitDbAfter);
+                return;
             }
-            // Foreign-key resolution must wait until every table is loaded, because it looks up
-            // target tables by name across the whole tree.
-            Task.Factory.ContinueWhenAll(ManyTask.ToArray(), delegate (Task[] tasks)
+            // No schema could be read (the server cannot be reached): nothing to load.
+            IsBusyInitDb = false;
+            if (InitDbAfter != null)
             {
-                this.InitForeignKey();
-                if (InitDbAfter != null)
-                {
-                    InitDbAfter();
-                }
-            });
-        }
-
-        private void InitForeignKey()
-        {
-            // Replaces each recorded foreign-key field's ValueObject, which holds "db +
-            // TableSplitFlag + table", with the target table's TableKeyID.
-            this.DicSaveForeginKey.ForEach(delegate (string dbName, List<FieldInfo> lisFields)
-            {
-                // Find returns null when no database matches, and reading .dInfo on it would then
-                // throw before the null check below.
-                DatabaseInfo databaseInfo = this.DbInfo.Find((editItem) =>
-                {
-                    return editItem.dInfo.Name == dbName;
-                }).dInfo;
-                if (databaseInfo != null)
-                {
-                    lisFields.ForEach(delegate (FieldInfo _item)
-                    {
-                        TableInfo _tableInfo = databaseInfo.Tables.Find((_editItem) =>
-                        {
-                            return (string.Format("{0}{1}{2}", _editItem.DbName, this.TableSplitFlag, _editItem.Nick)) == _item.ValueObject.ToString();
-                        });
-                        if (_tableInfo != null)
-                        {
-                            _item.ForeginKeyID = _tableInfo.TableKeyID;
-                            _item.ValueObject = _tableInfo.TableKeyID;
-                        }
-                    });
-                }
-            });
+                InitDbAfter();
+            }
         }
 
         public override string DbTypeName
@@ -94,14 +47,14 @@ namespace OracleDbInfo
             get
             {
 
-                // Always returns an empty string.
-                return "";
+                // Oracle的参数以冒号开头
+                return ":";
             }
         }
 
         public override ConnectoinBase GetConnecionInfo()
         {
-            OracleConnectionInfo oracleConnectoinInfo = tempConnectionInfo as OracleConnectionInfo;
+            OracleConnectionInfo oracleConnectoinInfo = (AdapterInfoMation?.Connectoin as OracleConnectionInfo) ?? new OracleConnectionInfo();
 
 
             return oracleConnectoinInfo;
@@ -109,29 +62,38 @@ namespace OracleDbInfo
 
         public override string[] GetDbNames(bool IsTestAfter)
         {
-            // The only database name is "ORACLE", so the tree gets one database node, and that
-            // name is also passed on as the owner in queries.
-            return new string[] { this.DbTypeName.ToUpper() };
+            // The login user's schema is the only database, so the tree gets one database node,
+            // and that name is also passed on as the owner in queries.
+            string owner = this.DbOwnner;
+            return owner == null ? new string[0] : new string[] { owner };
+        }
+
+        /// <summary>
+        /// 登录用户的模式名（表的所有者），连不上时为null
+        /// </summary>
+        private string DbOwnner
+        {
+            get { return this.GetDbHelperOracle().GetSingle("select user from dual") as string; }
         }
 
         public override System.Windows.FrameworkElement GetEditConnectionElement()
         {
             ConnectionEelement editElement = new ConnectionEelement();
-            // Edits tempConnectionInfo directly through binding, so changes apply before any save
-            // or cancel.
-            editElement.DataContext = tempConnectionInfo;
+            // Edits the connection directly through binding, so changes apply before any save or
+            // cancel.
+            editElement.DataContext = GetConnecionInfo();
             return editElement;
         }
 
         public override FrameworkElement GetIcon()
         {
-            return null;
+            return new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/OracleDbInfo;component/img/Oracle.png")) };
         }
 
         public override bool TestConn()
         {
             DbHelperOracle dbHelperOracle = this.GetDbHelperOracle();
-            // Always reports success, because TestConnection does not contact the server.
+            // Opens a connection with the connection's settings.
             return dbHelperOracle.TestConnection();
         }
     }

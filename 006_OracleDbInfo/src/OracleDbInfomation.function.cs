@@ -13,426 +13,108 @@ namespace OracleDbInfo
     {
         protected override void InitTableInfo(string dbName)
         {
-            // Throws if dbName has no matching entry, since .dInfo is read on the Find result
-            // without a null check.
-            DatabaseInfo databaseInfo = this.DbInfo.Find(delegate (DatabaseInfo.TableInfos eDbinfo) { return eDbinfo.dInfo.Name == dbName; }).dInfo;
+            // One new DatabaseInfo per call; the base reads it from AdapterInfoMation right after.
+            DatabaseInfo databaseInfo = new DatabaseInfo() { DbName = dbName };
 
-            TableInfo baseTable = null;
-            baseTable = this.GetTableInfo(databaseInfo, null, TableTypes.Tables);
-            baseTable.Name = "数据表";
-            baseTable.DataContent = this.Ico_Tables; ;
-            TableInfo viewTable = null;
-            viewTable = this.GetTableInfo(databaseInfo, null, TableTypes.Views);
-            viewTable.DataContent = Ico_Views;
-            viewTable.Name = "视图";
-
-            TableInfo indexTable = null;
-            indexTable = this.GetTableInfo(databaseInfo, null, TableTypes.Index);
-            indexTable.DataContent = this.Ico_Indexes;
-            indexTable.Name = "索引";
-
-            TableInfo sequenceTable = null;
-            sequenceTable = this.GetTableInfo(databaseInfo, null, TableTypes.Sequence);
-            sequenceTable.DataContent = this.Ico_Sequence;
-            sequenceTable.Name = "序列值";
-
-            TableInfo triggerTable = null;
-            triggerTable = this.GetTableInfo(databaseInfo, null, TableTypes.Trigger);
-            triggerTable.DataContent = this.Ico_Trigger;
-            triggerTable.Name = "触发器";
             List<Task> ManyTask = new List<Task>();
 
-            ManyTask.Add(Task.Factory.StartNew(() =>
-            {
-                // Views, indexes, sequences and triggers are only cleared here; nothing in this
-                // method refills them.
-                viewTable.Childrens.next.Clear();
-            }));
+            // The owner's columns are read once per database, before the table tasks start;
+            // each table then picks its own rows.
+            this.TempDatafiledTalbe = this.GetDbFields(dbName)?.Tables[0] ?? new DataTable();
+            this.ReadForeignKeys(dbName);
 
-            ManyTask.Add(Task.Factory.StartNew(() =>
-            {
-                indexTable.Childrens.next.Clear();
-                sequenceTable.Childrens.next.Clear();
-                triggerTable.Childrens.next.Clear();
-
-            }));
-
-            // Each table found for the owner gets its own task, which loads its columns, identity
-            // data and foreign-key links.
-            DataTable tables = this.GetDbHelperOracle().Query(@"select table_name from all_all_tables where owner=:owner", new OracleParameter("owner", dbName)).Tables[0];
+            // Each table and view found for the owner gets its own task, which loads its columns
+            // and identity data.
+            DataTable tables = this.GetDbHelperOracle().Query(@"select t.owner, t.table_name, 'TABLE' table_type, c.comments from all_all_tables t left join all_tab_comments c on c.owner = t.owner and c.table_name = t.table_name where t.owner=:owner
+ union all select v.owner, v.view_name, 'VIEW', c.comments from all_views v left join all_tab_comments c on c.owner = v.owner and c.table_name = v.view_name where v.owner=:owner", new OracleParameter("owner", dbName))?.Tables[0] ?? new DataTable();
 
             foreach (DataRow tabreader in tables.Rows)
             {
-                TableInfo table = this.GetTableInfo(databaseInfo, tabreader, TableTypes.Tables);
-                baseTable.Childrens.next.Add(table);
+                TableInfo table = this.GetTableInfo(databaseInfo, tabreader, tabreader.Field<string>("TABLE_TYPE") == "VIEW" ? TableTypes.View : TableTypes.Table);
+                databaseInfo.AddTable(table);
 
                 ManyTask.Add(Task.Factory.StartNew(delegate ()
                 {
                     List<FieldInfo> listfield = this.GetListInfo(databaseInfo, table);
-                    List<FieldInfo> listIndexFields = new List<FieldInfo>();
-                    foreach (FieldInfo item in listfield)
-                    {
-
-                        if (item.Identify == true)
-                        {
-                            if (item.Identity == null)
-                            {
-                                item.Identity = new Identity();
-                                item.Identity.Increment = 1;
-                                item.Identity.Seed = 1;
-                            }
-                        }
-                        // These tasks are added to ManyTask from inside another task while the
-                        // list may be read by WaitAll; a task added after a WaitAll snapshot is
-                        // not waited for.
-                        ManyTask.Add(Task.Factory.StartNew((feildState) =>
-                        {
-                            this.InitForeignKey(item as FieldInfo, databaseInfo, feildState as TableInfo);
-                        }, table));
-                        if (item.PKTableName != null)
-                        {
-                            table.PK.fields.Add(item);
-                        }
-                        // A null ForeginKeyID counts as -1, so only positive IDs are recorded for
-                        // resolution after loading.
-                        if ((item.ForeginKeyID ?? -1) > 0)
-                        {
-                            // Several table tasks can reach this check-then-add at once on a plain
-                            // Dictionary and List.
-                            if (!this.DicSaveForeginKey.ContainsKey(dbName))
-                            {
-                                this.DicSaveForeginKey.Add(dbName, new List<FieldInfo>());
-                            }
-                            this.DicSaveForeginKey[dbName].Add(item);
-                        }
-                    }
-                    table.Childrens.next.AddRange(listfield);
-                    foreach (DataRow data in this.IdentityTable.Rows)
-                    {
-                        if (data.Field<string>(3) == table.TableName)
-                        {
-                            listfield.ForEach(delegate (FieldInfo feild)
-                            {
-                                if (feild.Name == data.Field<string>(1))
-                                {
-                                    feild.Identity = new Identity();
-                                    // Seed and increment come from columns 4 and 5 of the identity
-                                    // row as strings; a non-numeric value throws FormatException
-                                    // and faults the task.
-                                    feild.Identity.Seed = int.Parse(data.Field<string>(4));
-                                    feild.Identity.Increment = feild.Identity.IdentSeed = int.Parse(data.Field<string>(5));
-                                }
-                            });
-                        }
-                    }
+                    table.LisFields = listfield;
                 })); ;
             }
-            // The second WaitAll also covers tasks that were appended while the first one was
-            // waiting.
             Task.WaitAll(ManyTask.ToArray());
-            Task.WaitAll(ManyTask.ToArray());
+            AdapterInfoMation.DatabaseInfo = databaseInfo;
         }
 
         private TableInfo GetTableInfo(DatabaseInfo databaseInfo, DataRow row, TableTypes tableTypes)
         {
-            TableInfo tableInfo = new TableInfo();
-            try
-            {
-
-                // The key joins the zero-padded parts, for example Id 1, row values 12 and 345
-                // give "01" + "000012" + "000345" = 1000012000345; this exceeds int, so the parse
-                // fails and the catch leaves TableKeyID at its default. A null row also lands in
-                // the catch.
-                tableInfo.TableKeyID = int.Parse(databaseInfo.Id.ToString().PadLeft(2, '0') + row[0].ToString().PadLeft(6, '0') + row[1].ToString().PadLeft(6, '0'));
-            }
-            catch { }
-            tableInfo.ParentDbInfo = databaseInfo;
-            tableInfo.TableType = tableTypes;
+            TableInfo tableInfo = new TableInfo(tableTypes);
             if (row != null)
             {
-                // Reads columns named TableName and DbName; the all_all_tables query returns only
-                // table_name, so a row from it throws here.
-                tableInfo.Name = row["TableName"].ToString();
-                tableInfo.DbName = row["DbName"].ToString();
-                tableInfo.Nick = row["TableName"].ToString();
-            }
-            tableInfo.SetName = string.Format("{0}", tableInfo.Nick);
-            // This key has the same format the foreign-key lookup builds ("db + TableSplitFlag +
-            // Nick"), so both must change together.
-            tableInfo.PKKeyGroup = string.Format("{0}{1}{2}", databaseInfo.dInfo.Name, this.TableSplitFlag, tableInfo.Nick);
-
-            switch (tableTypes)
-            {
-                case TableTypes.Tables:
-                    {
-                        // Ordinary tables get the index icon here.
-                        tableInfo.DataContent = this.Ico_Indexes;
-                        break;
-                    }
-                case TableTypes.SysTables:
-                    {
-                        break;
-                    }
-                case TableTypes.Index:
-                    {
-                        tableInfo.DataContent = this.Ico_Indexes;
-                        break;
-                    }
-                case TableTypes.Group:
-                    {
-                        tableInfo.DataContent = this.Ico_Tables;
-                        break;
-                    }
-                case TableTypes.Views:
-                    {
-                        tableInfo.DataContent = this.Ico_Views;
-                        break;
-                    }
-                case TableTypes.Database:
-                    {
-                        tableInfo.DataContent = this.Ico_Database;
-                        break;
-                    }
-                default:
-                    {
-                        break;
-                    }
+                tableInfo.TableName = row["TABLE_NAME"].ToString();
+                tableInfo.SchemaName = row["OWNER"].ToString();
+                tableInfo.Remark = row.Field<string>("COMMENTS");
             }
 
             return tableInfo;
 
         }
         DataTable TempDatafiledTalbe { get; set; }
-        DataTable TempDataKeyTalbe { get; set; }
         private List<FieldInfo> GetListInfo(DatabaseInfo databaseInfo, TableInfo tableInfo)
         {
             List<FieldInfo> LisFields = new List<FieldInfo>();
-            // Columns are fetched once and cached on the instance; later tables, and other
-            // databases, reuse the first result.
-            if (this.TempDatafiledTalbe == null)
-            {
-                this.TempDatafiledTalbe = this.GetDbFields(databaseInfo.dInfo.Name).Tables[0];
-            }
-
-            if (this.TempDataKeyTalbe == null)
-            {
-                // Fills the key cache with the same column query as the field cache, not a
-                // separate key query.
-                this.TempDataKeyTalbe = this.GetDbFields(databaseInfo.dInfo.Name).Tables[0];
-            }
-            if (tableInfo.TableType == TableTypes.Tables)
-            {
-                this.TempDatafiledTalbe.Rows.ForEach(
-                    delegate (DataRow item)
+            this.TempDatafiledTalbe.Rows.ForEach(
+                delegate (DataRow item)
+                {
+                    // Only rows of the current table are kept; others return false and the
+                    // loop moves on.
+                    if (item.Field<string>("TABLE_NAME") != tableInfo.TableName)
                     {
-                        // The name is put straight into a DataTable filter, so a quote in the
-                        // column name breaks the expression.
-                        DataRow[] identityRows = this.IdentityTable.Select("FeildName ='" + item["Name"] + "'");
-                        DataRow _identityRow = null;
-                        if (identityRows.Length > 0)
-                        {
-                            _identityRow = identityRows[0];
-                        }
-
-                        string feildName = item.Field<string>("TableName").ToString();
-
-
-                        // NUMERIC is renamed INT so that GetFiledType maps it to int rather than
-                        // double.
-                        string systemTypeName = item.Field<string>("TYPE_NAME") == "NUMERIC" ? "INT" : item.Field<string>("TYPE_NAME");
-                        FieldInfo filed = new FieldInfo()
-                        {
-                            Name = item.Field<string>("NickName"),
-                            PKTableName = (DataHeplper.GetStringValue(item, "PK_NAME").LogicalIsNul(null)),
-                            IsView = tableInfo.TableType == TableTypes.Views,
-                            DataType = systemTypeName,
-                            Discription = (DataHeplper.GetStringValue(item, "NickName").LogicalIsNul("")),
-                            TABLE_NAME =null,
-                            PKTableHaveCodeCount =0,
-                            Size = StringHelper.GetNumberFromString((item.Field<string>("DataLength")).LogicalIsNul("3000")),
-                            CanBeNull = (item.Field<string>("Nullable").LogicalIsNul("Y") != "N"),
-                            Identify = _identityRow == null ? false : true,
-                            ForeginKeyID = this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TABLE_NAME") + "'").IsNullOrEmpty() == true ? -1 : this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TABLE_NAME") + "'")[0].Field<int>("TableKeyID"),
-                            ValueObject = this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TABLE_NAME") + "'").IsNullOrEmpty() == true ? "" : (DataHeplper.GetStringValue(this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TABLE_NAME") + "'")[0], this.TempDatafiledTalbe.Columns[0].ColumnName)),
-                            Identity = _identityRow == null ? null : new Identity()
-                            {
-                                Seed = this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TABLE_NAME") + "'").IsNullOrEmpty() == true ? 0 : this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TABLE_NAME") + "'")[0].Field<int>("IdentSeed"),
-                                Increment = this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TABLE_NAME") + "'").IsNullOrEmpty() == true ? 0 : this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TABLE_NAME") + "'")[0].Field<int>("IdentIncr"),
-                            },
-                            DefaultValue = item.Field<string>("DefaultValue"),
-                            ds = tableInfo.ds
-                        };
-                        // As with TableKeyID, the three padded parts add up to 14 digits, more
-                        // than int can hold, so int.Parse throws for any database Id of 1 or more.
-                        filed.FieldKeyId = int.Parse(databaseInfo.Id.ToString().PadLeft(2, '0')
-                                            + tableInfo.TableKeyID.ToString().PadLeft(6, '0')
-                                            + this.TempDatafiledTalbe.Select("TableName = '" + item.Field<string>("TableName") + "'")[0].Field<int>("TableKeyID").ToString().PadLeft(6, '0'));
-                        DbField2CSharpInfo dbField2CSharpInfo = GetFiledType(filed);
-                        if (dbField2CSharpInfo != null)
-                        {
-                            filed.DBfieldType = dbField2CSharpInfo;
-                        }
-
-                        LisFields.Add(filed);
-
-                        // Returning false from the ForEach callback keeps the loop running over
-                        // every row.
-                        return false;
-
-
-                    }
-                );
-            }
-            else if (tableInfo.TableType == TableTypes.Sequence)
-            {
-                this.TempDatafiledTalbe.Rows.ForEach(
-                    delegate (DataRow _item)
-                    {
-                        DataRow[] identityRows = this.IdentityTable.Select("FeildName ='" + _item["Name"] + "'");
-                        DataRow _identityRow = null;
-                        if (identityRows.Length > 0)
-                        {
-                            _identityRow = identityRows[0];
-                        }
-                        string feildName = _item.Field<string>("type");
-
-                        string systemTypeName = _item.Field<string>("PROPERTY_NLS_SORT") == "NUMERIC" ? "INT" : _item.Field<string>("PROPERTY_NLS_SORT");
-                        FieldInfo filed = new FieldInfo()
-                        {
-                            Name = _item.Field<string>("NickName"),
-                            PKTableName = (DataHeplper.GetStringValue(_item, "PK_NAME").LogicalIsNul(null)),
-                            IsView = tableInfo.TableType == TableTypes.Views,
-                            DataType = systemTypeName,
-                            Discription = (DataHeplper.GetStringValue(_item, "NickName").LogicalIsNul("")),
-                            Size = StringHelper.GetNumberFromString((_item.Field<string>("DataLength")).LogicalIsNul("3000")),
-                            CanBeNull = (_item.Field<int?>("Nullable").LogicalIsNul(1) == 1),
-                            Identify = (_item.Field<int?>("IsIdentity").LogicalIsNul(0) == 1),
-                            DefaultValue = _item.Field<string>("DefaultValue"),
-                            ds = tableInfo.ds
-                        };
-                        if (filed.Identify == true)
-                        {
-                            if (_identityRow != null)
-                            {
-                                filed.Identity = new Identity();
-                                filed.Identity.Seed = int.Parse(_identityRow.Field<string>("Seed"));
-                                filed.Identity.Increment = int.Parse(_identityRow.Field<string>("Increment")); ;
-                            }
-                        }
-
-                        filed.FieldKeyId = int.Parse(databaseInfo.Id.ToString().PadLeft(2, '0') + this.TempDatafiledTalbe.Select("TableName = '" + _item.Field<string>("TableName") + "'")[0].Field<int>("TableKeyID").ToString().PadLeft(6, '0'));
-                        DbField2CSharpInfo dbField2CSharpInfo = GetFiledType(filed);
-                        if (dbField2CSharpInfo != null)
-                        {
-                            filed.DBfieldType = dbField2CSharpInfo;
-                        }
-                        LisFields.Add(filed);
-
                         return false;
                     }
-                );
-            }
-            else
-            {
-                this.TempDatafiledTalbe.Rows.ForEach(
-                    delegate (DataRow _item)
+                    FieldInfo filed = new FieldInfo()
                     {
-                        // Only rows of the current table are kept; others return false and the
-                        // loop moves on.
-                        if (
-                           _item.Field<string>("TableName").ToString() != tableInfo.Nick.ToString())
-                        {
-                            return false;
-                        }
-                        DataRow[] identityRows = this.IdentityTable.Select("FeildName ='" + _item["Name"] + "'");
-                        DataRow _identityRow = null;
-                        if (identityRows.Length > 0)
-                        {
-                            _identityRow = identityRows[0];
-                        }
-                        string feildName = _item.Field<int>("colorder") == 1 ? tableInfo.Nick : _item.Field<string>("NickName");
-
-                        // Identity, single-PK and single-FK columns are forced to INT so they map
-                        // to an integer type.
-                        string systemTypeName = _item.Field<int?>("IsIdentity") == 1 || _item.Field<int>("PK_COUNT") == 1 || _item.Field<int>("" +
-                                                "FK_COUNT") == 1 == true ? "INT" : _item.Field<string>("PROPERTY_NLS_SORT");
-                        FieldInfo filed = new FieldInfo()
-                        {
-                            Name = _item.Field<int>("colorder") == 1 ? tableInfo.Nick : _item.Field<string>("NickName"),
-                            PKTableName = (DataHeplper.GetStringValue(_item, "PK_NAME").LogicalIsNul(null)),
-                            IsView = tableInfo.TableType == TableTypes.Views,
-                            DataType = systemTypeName,
-                            Discription = (DataHeplper.GetStringValue(_item, "NickName").LogicalIsNul("")),
-                            PKTableHaveCodeCount = (_item.Field<int?>("FK_COUNT")),
-                            NaveToSql = feildName,
-                            Size = StringHelper.GetNumberFromString((_item.Field<string>("DataLength")).LogicalIsNul("3000")),
-                            CanBeNull = (_item.Field<int?>("Nullable").LogicalIsNul(1) == 1),
-                            Identify = (_item.Field<int?>("IsIdentity").LogicalIsNul(0) == 1),
-                            DefaultValue = _item.Field<string>("DefaultValue"),
-                            ds = tableInfo.ds
-                        };
-                        if (filed.Identify == true)
-                        {
-                            if (_identityRow != null)
-                            {
-                                filed.Identity = new Identity();
-                                filed.Identity.Seed = int.Parse(_identityRow.Field<string>("Seed"));
-                                filed.Identity.IdentSeed = int.Parse(_identityRow.Field<string>("IdentSeed"));
-                                filed.Identity.Increment = int.Parse(_identityRow.Field<string>("Increment")); ;
-                            }
-                        }
-
-                        filed.FieldKeyId = int.Parse(databaseInfo.Id.ToString().PadLeft(2, '0')
-                                            + tableInfo.TableKeyID.ToString().PadLeft(6, '0')
-                                            + this.TempDatafiledTalbe.Select("TableName = '" + _item.Field<string>("TableName") + "'")[0].Field<int>("TableKeyID").ToString().PadLeft(6, '0'));
-                        DbField2CSharpInfo dbField2CSharpInfo = GetFiledType(filed);
-                        if (dbField2CSharpInfo != null)
-                        {
-                            filed.DBfieldType = dbField2CSharpInfo;
-                        }
-                        LisFields.Add(filed);
-
-                        return false;
+                        ColName = item.Field<string>("COLUMN_NAME"),
+                        IsKey = Convert.ToInt32(item["KEY_INDEX"]) > 0,
+                        KeyIndex = Convert.ToInt32(item["KEY_INDEX"]),
+                        FieldType = item.Field<string>("DATA_TYPE"),
+                        Remark = item.Field<string>("COMMENTS"),
+                        Length = Convert.ToInt32(item["DATA_LENGTH"]),
+                        Precision = Convert.ToInt32(item["DATA_SCALE"]),
+                        IsNotNull = item.Field<string>("NULLABLE") == "N",
+                        Default = item.Field<string>("DATA_DEFAULT")?.Trim()
+                    };
+                    DbField2CSharpInfo dbField2CSharpInfo = GetFiledType(filed);
+                    if (dbField2CSharpInfo != null)
+                    {
+                        filed.DbField2CSharp = dbField2CSharpInfo;
                     }
-                );
-            }
 
-            // Runs only when no column was marked as identity from the cached data, then queries
-            // the table's identity columns directly.
-            if (LisFields.Count(k => k.Identify) == 0)
-            {
-                string iden = "select table_name from  user_tab_identity_cols where  TABLESPACE_NAME='XX' AND TABLE_NAME=:tableName";
-                DataTable dtIden = this.GetDbHelperOracle().Query(iden, new OracleParameter("tableName", tableInfo.Name)).Tables[0];
-                // IdentityTable is one instance-wide property that parallel table tasks overwrite,
-                // so its rows can belong to another table.
-                this.IdentityTable = dtIden;
-                InitIdentityId(LisFields, tableInfo);
-            }
+                    LisFields.Add(filed);
+
+                    // Returning false from the ForEach callback keeps the loop running over
+                    // every row.
+                    return false;
+                }
+            );
+
+            InitIdentityId(LisFields, tableInfo);
 
             return LisFields;
         }
-        DataTable IdentityTable { get; set; }
         private void InitIdentityId(List<FieldInfo> lisFields, TableInfo tableInfo)
         {
 
-            // Needs a result with columns FeildName, Seed, IdentSeed and Increment; int.Parse
-            // below throws if any is empty or non-numeric.
-            string iden = "SELECT OBJECT_NAME = OBJECT_NAME(F.parent_object_id),[TableName] =F.parent_object_id,Component= F.identity_column_id,Increment = F.increment_value,Seed = F.seed_value,IdentSeed = F.last_value,FeildName=M.name FROM SYS.COLUMNS M WITH(NOLOCK) INNER JOIN SYS.identity_columns F WITH(NOLOCK) ON M.object_id = F.parent_object_id AND M.column_id = F.column_id WHERE  object_name(m.object_id) =:tableName";
-            DataTable dtIden = this.GetDbHelperOracle().Query(iden, new OracleParameter("tableName", tableInfo.Nick)).Tables[0];
+            // Identity columns exist from Oracle 12c on; on an older server the view is missing,
+            // Query gives null and no column is marked.
+            string iden = "select column_name FeildName from all_tab_identity_cols where owner=:owner and table_name=:tableName";
+            DataTable dtIden = this.GetDbHelperOracle().Query(iden, new OracleParameter("owner", tableInfo.SchemaName), new OracleParameter("tableName", tableInfo.TableName))?.Tables[0] ?? new DataTable();
 
-            this.IdentityTable = dtIden;
             lisFields.ForEach(delegate (FieldInfo feild)
             {
                 dtIden.Rows.ForEach(delegate (DataRow _item)
                 {
                     // Matching is by exact, case-sensitive column name.
-                    if (feild.Name == _item["FeildName"].ToString())
+                    if (feild.ColName == _item["FeildName"].ToString())
                     {
-                        feild.Identify = true;
-                        feild.Identity = new Identity();
-                        feild.Identity.Seed = int.Parse(_item["Seed"].ToString());
-                        feild.Identity.IdentSeed = int.Parse(_item["IdentSeed"].ToString());
-                        feild.Identity.Increment = int.Parse(_item["Increment"].ToString());
+                        feild.IsIdentification = true;
                     }
                     return false;
                 });
@@ -441,15 +123,44 @@ namespace OracleDbInfo
 
         private DataSet GetDbFields(string dbName)
         {
-            // Filters by table name, but InitTableInfo passes the database name here.
-            return this.GetDbHelperOracle().Query("select * from user_tab_columns where  Table_name=:tableName", new OracleParameter("tableName", dbName));
+            // All columns of the owner's tables and views with their comments and their place in
+            // the primary key (0 when not part of it). DATA_DEFAULT is a LONG, fetched whole by
+            // the helper.
+            return this.GetDbHelperOracle().Query(@"select c.table_name, c.column_name, c.data_type, c.data_length, nvl(c.data_scale, 0) data_scale, c.nullable, c.data_default, m.comments, nvl(pk.position, 0) key_index
+ from all_tab_columns c left join all_col_comments m on m.owner = c.owner and m.table_name = c.table_name and m.column_name = c.column_name
+ left join (select k.table_name, k.column_name, k.position from all_constraints p join all_cons_columns k on k.owner = p.owner and k.constraint_name = p.constraint_name where p.owner = :owner and p.constraint_type = 'P') pk on pk.table_name = c.table_name and pk.column_name = c.column_name
+ where c.owner = :owner order by c.table_name, c.column_id", new OracleParameter("owner", dbName));
+        }
+
+        /// <summary>
+        /// 读取所有者下各表的外键，按"数据库/表/列"记下参考的所有者、表和列
+        /// </summary>
+        private void ReadForeignKeys(string dbName)
+        {
+            // A foreign key (type R) names the key it refers to through R_OWNER and
+            // R_CONSTRAINT_NAME; the columns of the two keys pair up by POSITION.
+            DataTable keys = this.GetDbHelperOracle().Query(@"select c.constraint_name, k.table_name, k.column_name, r.owner r_owner, r.table_name r_table_name, rk.column_name r_column_name
+ from all_constraints c join all_cons_columns k on k.owner = c.owner and k.constraint_name = c.constraint_name
+ join all_constraints r on r.owner = c.r_owner and r.constraint_name = c.r_constraint_name
+ join all_cons_columns rk on rk.owner = r.owner and rk.constraint_name = r.constraint_name and rk.position = k.position
+ where c.owner = :owner and c.constraint_type = 'R'", new OracleParameter("owner", dbName))?.Tables[0] ?? new DataTable();
+            foreach (DataRow key in keys.Rows)
+            {
+                this.DicSaveForeginKey[dbName + "/" + key["TABLE_NAME"] + "/" + key["COLUMN_NAME"]] = new ForeignKey()
+                {
+                    ID = key.Field<string>("CONSTRAINT_NAME"),
+                    SchemaName = key.Field<string>("R_OWNER"),
+                    ReferencedTableVame = key.Field<string>("R_TABLE_NAME"),
+                    ColName = key.Field<string>("R_COLUMN_NAME")
+                };
+            }
         }
 
         private DbHelperOracle GetDbHelperOracle()
         {
             // Creates a new helper on each call; each query then opens and closes its own
             // connection.
-            DbHelperOracle dbHelper = new DbHelperOracle(OracleDbInfomation.connnetString);
+            DbHelperOracle dbHelper = new DbHelperOracle(this.GetConnecionInfo().GetConnectoinString());
             return dbHelper;
         }
 
@@ -461,8 +172,8 @@ namespace OracleDbInfo
         public override DbField2CSharpInfo GetFiledType(FieldInfo field)
         {
             DbField2CSharpInfo result = null;
-            // Matching ignores case; a null DataType throws here.
-            switch (field.DataType.ToLower())
+            // Matching ignores case; a column without a type falls to string.
+            switch (field.FieldType?.ToLower())
             {
                 case "varchar2":
                 case "nvarchar":
@@ -480,12 +191,6 @@ namespace OracleDbInfo
                 case "int":
                     {
                         result = this.GetValueByFILEDType("int");
-                        // Only the integer family keeps the identity flag; identity columns of
-                        // other types lose it.
-                        if (field.Identify)
-                        {
-                            result.IsIdentity = true;
-                        }
                         break;
                     }
                 case "date":
@@ -510,88 +215,50 @@ namespace OracleDbInfo
                         break;
                     }
             }
+            result.DbField = field.FieldType;
             return result;
         }
 
         /// <summary>
-        /// Returns long for a single-column identity primary key, fkint for an identity column with
-        /// a key, and int otherwise.
+        /// 按C#类型名生成字段类型信息，每次调用新建
         /// </summary>
-        private DbField2CSharpInfo GetNumberByField(FieldInfo field)
+        private DbField2CSharpInfo GetValueByFILEDType(string cSharpFiled)
         {
-            FieldInfo fieldInfo = this.TempDataKeyTalbe.Media<FieldInfo>(delegate (DataRow _item)
+            switch (cSharpFiled)
             {
-                return new FieldInfo()
-                {
-                    IsPrimaryKey =
-                     _item.Field<int>("colorder") == 1
-                     && _item.Field<int>("PK_COUNT") == 1
-                     && (_item.Field<int?>("IsIdentity") == 1 == true ? Boolean.TrueString : Boolean.FalseString) == Boolean.TrueString
-                     && _item.Field<string>("type") == field.DataType ? Boolean.TrueString : Boolean.FalseString,
-                    ForeginKeyID = _item.Field<int>("FK_COUNT") >= 1 == true ? 1 : -1,
-                    IsIdentity = (_item.Field<int?>("IsIdentity") == 1 == true ? Boolean.TrueString : Boolean.FalseString)
-                };
-            }, (fieldTemp) =>
-            {
-                return fieldTemp.IsPrimaryKey == Boolean.TrueString && fieldTemp.IsIdentity == Boolean.TrueString;
-            });
-            if (fieldInfo != null)
-            {
-                return this.GetValueByFILEDType("long");
+                case "int":
+                    return new DbField2CSharpInfo(null, cSharpFiled, typeof(int), "OracleDbType.Int32");
+                case "DateTime":
+                    return new DbField2CSharpInfo(null, cSharpFiled, typeof(DateTime), "OracleDbType.Date");
+                case "double":
+                    return new DbField2CSharpInfo(null, cSharpFiled, typeof(double), "OracleDbType.Double");
+                default:
+                    return new DbField2CSharpInfo(null, cSharpFiled, typeof(string), "OracleDbType.Varchar2");
             }
-
-            if (field.PKTableName != null && field.IsIdentity == Boolean.TrueString)
-            {
-                return this.GetValueByFILEDType("fkint");
-            }
-            return this.GetValueByFILEDType("int");
         }
 
 
         public override string GetLocalSymbol(string fieldName)
         {
-            // Both Replace calls look for the same double-quote; after the first one none are
-            // left, so the second never changes anything.
-            fieldName = fieldName.Replace("\"", "@_@");
-            fieldName = fieldName.Replace("\"", "#_#");
-            // Doubling each underscore keeps an original "_" apart from the markers added above,
-            // for example "A_B" becomes "A__B".
-            fieldName = fieldName.Replace("_", "__");
-            return fieldName;
+            // The parameter marker that goes before the field name, as GenerateModel builds
+            // "col=:col".
+            return SqlParameter;
         }
         public override string GetLocalSqlField(string fieldName)
         {
-            fieldName = this.GetLocalSymbol(fieldName);
-            // Wraps the escaped name in square brackets.
-            return "[" + fieldName + "]";
+            // Oracle quotes identifiers with double quotes; a quote inside is doubled.
+            return "\"" + fieldName.Replace("\"", "\"\"") + "\"";
         }
 
         protected override void InitForeignKey(DbModels.FieldInfo fieldInfo, DatabaseInfo databaseInfo, TableInfo tableInfo)
         {
-
-            this.TempDataKeyTalbe.Rows.ForEach(
-                delegate (DataRow _item)
-                {
-                    // Marks the field as a foreign key when another table has a first column with
-                    // the same name as this field.
-                    if (_item.Field<int>("colorder") == 1
-                        && _item.Field<string>("TableName") != tableInfo.Nick
-                        && _item.Field<string>("NickName") == fieldInfo.Name)
-                    {
-                        // Uses the same 14-digit key as FieldKeyId, which overflows int when
-                        // parsed.
-                        fieldInfo.ForeginKeyID = int.Parse(databaseInfo.Id.ToString().PadLeft(2, '0')
-                                            + tableInfo.TableKeyID.ToString().PadLeft(6, '0')
-                                            + this.TempDatafiledTalbe.Select("TableName = '" + _item.Field<string>("TableName")  + "'")[0].Field<int>("TableKeyID").ToString().PadLeft(6, '0'));
-
-                        // ValueObject holds the numeric key as text; the later foreign-key pass
-                        // compares it with "db + flag + table" strings, so these entries never
-                        // match there.
-                        fieldInfo.ValueObject = fieldInfo.ForeginKeyID.ToString();
-                    }
-                    return false;
-                }
-            );
+            ForeignKey foreignKey;
+            // The key this column refers to, as ReadForeignKeys read it; without one the field
+            // keeps none.
+            if (this.DicSaveForeginKey.TryGetValue(databaseInfo.DbName + "/" + tableInfo.TableName + "/" + fieldInfo.ColName, out foreignKey))
+            {
+                fieldInfo.ForeignKey = foreignKey;
+            }
         }
 
         private static Dictionary<string, Func<byte[]>> NewMaps
@@ -609,7 +276,7 @@ namespace OracleDbInfo
             // locked, so two first calls at once could both add and throw on a duplicate key.
             if (OracleDbInfomation.NewMaps == null)
             {
-                OracleDbInfomation.NewMaps = base.GetAddNewMaps();
+                OracleDbInfomation.NewMaps = new Dictionary<string, Func<byte[]>>();
 
                 OracleDbInfomation.NewMaps.Add("Add.cs", () =>
                 {

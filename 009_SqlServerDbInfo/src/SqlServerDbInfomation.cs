@@ -1,11 +1,14 @@
 using DbModels;
+using DbModels.Applications;
 using DbModels.Connectoin;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Windows;
-using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace SqlServerDbInfo
 {
@@ -20,20 +23,57 @@ namespace SqlServerDbInfo
         public override string DbTypeName => "SqlServer";
 
         /// <summary>
-        /// Database name, then table name, mapped to FieldInfo entries that carry the referenced
-        /// table in SourceTableName and the referenced column in SourceName.
+        /// Database name, then table name, then column name, mapped to the foreign key read for
+        /// that column. Filled while a database is read and read on the UI thread, so the outer
+        /// map is concurrent.
         /// </summary>
-        private Dictionary<string, Dictionary<string, List<FieldInfo>>> DicSaveForeginKey;
+        private ConcurrentDictionary<string, Dictionary<string, Dictionary<string, ForeignKey>>> DicSaveForeginKey = new ConcurrentDictionary<string, Dictionary<string, Dictionary<string, ForeignKey>>>();
         /// <summary>
-        /// Database name, then table name, then column name, mapped to the column's ordinal
-        /// position. The position is negated when IsP counts a matching '%PK' key constraint, so
+        /// Database name, then table name, then column name, mapped to the column's position in
+        /// the unique index key. The position is negated when the index is the primary key, so
         /// position 3 is stored as -3.
         /// </summary>
-        private Dictionary<string, Dictionary<string, Dictionary<string, int>>> DicIndex;
+        private Dictionary<string, Dictionary<string, Dictionary<string, int>>> DicIndex = new Dictionary<string, Dictionary<string, Dictionary<string, int>>>();
+
+        /// <summary>
+        /// 表：架构名、表名、表说明（MS_Description）
+        /// </summary>
+        private const string tableSql = @"select SCHEMA_NAME(t.schema_id) as owner, t.name as name, cast(ep.value as nvarchar(4000)) as KOREF, 'U' as Type
+from sys.tables t
+left join sys.extended_properties ep on ep.class = 1 and ep.major_id = t.object_id and ep.minor_id = 0 and ep.name = 'MS_Description'
+where t.is_ms_shipped = 0
+order by t.name";
+
+        /// <summary>
+        /// 视图：架构名、视图名、视图说明（MS_Description）
+        /// </summary>
+        private const string viewSql = @"select SCHEMA_NAME(v.schema_id) as owner, v.name as name, cast(ep.value as nvarchar(4000)) as KOREF, 'V' as Type
+from sys.views v
+left join sys.extended_properties ep on ep.class = 1 and ep.major_id = v.object_id and ep.minor_id = 0 and ep.name = 'MS_Description'
+where v.is_ms_shipped = 0
+order by v.name";
+
+        /// <summary>
+        /// 当前数据库全部表和视图的字段：类型为基础类型名，长度为字符数或数字精度
+        /// </summary>
+        private const string fileSql = @"select SCHEMA_NAME(o.schema_id) as owner, o.name as TableName, RTRIM(o.type) as Type,
+    c.column_id as COL_ID, c.name as COL_NAME, ISNULL(TYPE_NAME(c.system_type_id), ty.name) as TYPENAME,
+    ISNULL(COLUMNPROPERTY(c.object_id, c.name, 'PRECISION'), c.max_length) as LENGTH, c.scale as SCALE,
+    CAST(c.is_identity as int) as ISIDENTITY, CAST(c.is_nullable as int) as NULLABLE,
+    case when exists (select 1 from sys.indexes i
+        inner join sys.index_columns ic on ic.object_id = i.object_id and ic.index_id = i.index_id
+        where i.object_id = c.object_id and i.is_primary_key = 1 and ic.column_id = c.column_id) then 1 else 0 end as [KEY],
+    dc.definition as DEFVAL, cast(ep.value as nvarchar(4000)) as REMARK
+from sys.columns c
+inner join sys.objects o on o.object_id = c.object_id and o.type in ('U', 'V') and o.is_ms_shipped = 0
+inner join sys.types ty on ty.user_type_id = c.user_type_id
+left join sys.default_constraints dc on dc.object_id = c.default_object_id
+left join sys.extended_properties ep on ep.class = 1 and ep.major_id = c.object_id and ep.minor_id = c.column_id and ep.name = 'MS_Description'
+order by o.name, c.column_id";
 
         public override ConnectoinBase GetConnecionInfo()
         {
-            return myCon;
+            return AdapterInfoMation?.Connectoin ?? new SqlConnectionInfo();
         }
 
         public override string[] GetDbNames(bool IsTestAfter)
@@ -56,52 +96,47 @@ namespace SqlServerDbInfo
         public override FrameworkElement GetEditConnectionElement()
         {
             ConnectionEelement element = new ConnectionEelement();
+            element.DataContext = GetConnecionInfo();
             return element;
         }
 
         public override FrameworkElement GetIcon()
         {
-            // FindResource throws if "MssqlIcon" is not in the application's resources.
-            FrameworkElement element = new System.Windows.Controls.Image { Source = Application.Current.FindResource("MssqlIcon") as DrawingImage };
+            // The icon is this assembly's own resource, so it does not depend on the application's
+            // resources.
+            FrameworkElement element = new System.Windows.Controls.Image { Source = new BitmapImage(new Uri("pack://application:,,,/SqlServerDbInfo;component/img/MssqlIcon.png")) };
             return element;
         }
         public override void InitDbs(Action InitDbAfter)
         {
             string[] tmp = GetDbNames(true);
-            // OptDbs is cleared before the null check, so a failed connection leaves an empty
-            // list.
-            myCon.OptDbs = new List<DatabaseInfo> { };
             if (tmp == null)
             {
-                System.Windows.MessageBox.Show("连接数据库不成功!");
+                // InitDbs runs on a worker thread, so the message is shown through the UI
+                // dispatcher.
+                GlobalContext.GlobalDisPatcher.Invoke(new Action(() => System.Windows.MessageBox.Show("连接数据库不成功!")));
+                IsBusyInitDb = false;
                 return;
             }
-            foreach (var t in tmp)
+            if (tmp.Length == 0)
             {
-                myCon.OptDbs.Add(new DatabaseInfo
-                {
-                    Name = t,
-                    IsSelect = false,
-                    ChangeAliaName = ""
-                });
+                IsBusyInitDb = false;
+                InitDbAfter?.Invoke();
+                return;
             }
+            InitDb(tmp, InitDbAfter);
         }
         private void InitForeignKey(string[] Dbs)
         {
-            // InitKeyIndex adds to DicIndex without creating it, so this method must run first.
-            // InitFieldKeyIndex indexes both dictionaries by database name unchecked, so every
-            // database must have entries before fields are read.
-            DicSaveForeginKey = new Dictionary<string, Dictionary<string, List<FieldInfo>>>();
-            DicIndex = new Dictionary<string, Dictionary<string, Dictionary<string, int>>>();
             foreach (string dbname in Dbs)
             {
-                Dictionary<string, List<FieldInfo>> TempDicForeignKey = new Dictionary<string, List<FieldInfo>>();
+                Dictionary<string, Dictionary<string, ForeignKey>> TempDicForeignKey = new Dictionary<string, Dictionary<string, ForeignKey>>();
                 DbHelperSQL SqlHelper = GetDbHelperSqlByDbName(dbname);
                 // One row per foreign key column in the dbo schema, ordered by constraint and then
                 // by column position.
                 DataTable ds = SqlHelper.Query(@"  with FK as
 (
-select name,constraint_object_id,constraint_column_id,parent_column_id,referenced_column_id,parent_object_id,referenced_object_id from sys.foreign_key_columns
+select constraint_object_id,constraint_column_id,parent_column_id,referenced_column_id,parent_object_id,referenced_object_id from sys.foreign_key_columns
 )
 select
    (SELECT name
@@ -111,14 +146,13 @@ select
     FROM sys.default_constraints
     WHERE parent_column_id = COL.parent_column_id AND parent_object_id = COL.parent_object_id)  AS Defalut,
    OBJECT_NAME(OBJ.object_id) AS ForeignKeyName
-   , COL.name AS FkColumn
-   ,(Select DB_NAME() + '.' + SCHEMA_NAME()) AS Fk_Owner
+   ,(Select DB_NAME() + '.' + OBJECT_SCHEMA_NAME(OBJ.parent_object_id)) AS Fk_Owner
    , OBJECT_NAME(OBJ.parent_object_id) AS Fk_TableName
-   ,(SELECT OBJECT_NAME(constraint_object_id)
+   ,(SELECT TOP 1 name
     FROM sys.check_constraints
     WHERE parent_column_id = COL.parent_column_id AND parent_object_id = COL.parent_object_id) AS Check_Constrait
-  ,(SELECT DB_NAME() + '.' + SCHEMA_NAME())  AS Pk_Owner
-, OBJECT_NAME(OBJ.referenced_object_id) AS Pk_TableName
+  ,(SELECT DB_NAME() + '.' + OBJECT_SCHEMA_NAME(COL.referenced_object_id))  AS Pk_Owner
+, OBJECT_NAME(COL.referenced_object_id) AS Pk_TableName
 , (SELECT name
     FROM sys.all_columns c
     WHERE c.column_id = COL.referenced_column_id AND c.object_id = COL.referenced_object_id) AS Primary_Constraint
@@ -128,11 +162,12 @@ INNER JOIN sys.objects AS OBJ
   ON (OBJ.object_id = COL.constraint_object_id)
   WHERE OBJ.schema_id = SCHEMA_ID('dbo')  ORDER BY OBJ.object_id, COL.constraint_column_id;");
 
+                if (ds == null)
+                    continue;
                 string tablename;
                 for (int i = 0; i < ds.Rows.Count; i++)
                 {
-                    // A row that throws, for example when no other table is found below, is
-                    // skipped and the loop continues.
+                    // A row that throws is skipped and the loop continues.
                     try
                     {
                         DataRow dr = ds.Rows[i];
@@ -146,41 +181,32 @@ INNER JOIN sys.objects AS OBJ
                         // Keeps the text after the last dot, so "dbo.Orders" gives "Orders". With
                         // no dot, LastIndexOf is -1 and nothing is removed.
                         datas2 = datas2.Remove(0, datas2.LastIndexOf(".") + 1);
-                        // If the referenced table has unique indexes recorded, it is the grouping
-                        // key. Otherwise the key comes from another row of the same constraint
-                        // whose table name differs, ignoring case.
-                        if (DicIndex[dbname].ContainsKey(datas2))
+                        // The grouping key is the table that holds the foreign key column, then
+                        // that column.
+                        tablename = dr["Fk_TableName"].ToString();
+                        string colname = dr["ParentColumn"].ToString();
+                        ForeignKey foreignKey = new ForeignKey
                         {
-                            tablename = datas2;
-                        }
-                        else
-                        {
-                            // Single quotes are doubled so that the name cannot break the
-                            // DataTable filter expression.
-                            var datass = ds.Select("ForeignKeyName='" + datas4.Replace("'", "''") + "'").Select(item => item["Pk_TableName"].ToString()).Where(t => t.Remove(0, t.LastIndexOf(".") + 1).ToLower() != datas2.ToLower()).ToList();
-                            tablename = datass[0];
-                            tablename = tablename.Remove(0, tablename.LastIndexOf(".") + 1);
-                        }
-                        FieldInfo fileInfo = new FieldInfo
-                        {
-                            SourceTableName = datas2,
-                            SourceName = datas1
+                            ReferencedTableVame = datas2,
+                            ColName = datas1,
+                            ID = datas4,
+                            SchemaName = dr["Pk_Owner"].ToString()
                         };
-                        if (TempDicForeignKey.ContainsKey(tablename))
+                        if (!TempDicForeignKey.ContainsKey(tablename))
                         {
-                            TempDicForeignKey[tablename].Add(fileInfo);
+                            TempDicForeignKey.Add(tablename, new Dictionary<string, ForeignKey>());
                         }
-                        else
+                        // When a column is in several foreign keys, the first one is kept.
+                        if (!TempDicForeignKey[tablename].ContainsKey(colname))
                         {
-                            TempDicForeignKey.Add(tablename, new List<FieldInfo> { fileInfo });
+                            TempDicForeignKey[tablename].Add(colname, foreignKey);
                         }
                     }
                     catch (Exception ex)
                     {
                     }
                 }
-                // Add throws if the same database name appears twice in Dbs.
-                DicSaveForeginKey.Add(dbname, TempDicForeignKey);
+                DicSaveForeginKey[dbname] = TempDicForeignKey;
             }
         }
         /// <summary>
@@ -188,9 +214,17 @@ INNER JOIN sys.objects AS OBJ
         /// </summary>
         private DbHelperSQL GetDbHelperSqlByDbName(string dbname)
         {
-            var str = ((SqlConnectionInfo)GetConnecionInfo()).ConnectionString(dbname);
-            DbHelperSQL dbHelper = DbHelperSQL.CreateDbHelperSQLByConnection(str);
-            return dbHelper;
+            return GetDbHelperSqlByDbName(GetConnecionInfo(), dbname);
+        }
+
+        /// <summary>
+        /// 按连接和数据库名获取DbHelperSql对象，数据库名为空时连到服务器
+        /// </summary>
+        internal static DbHelperSQL GetDbHelperSqlByDbName(ConnectoinBase connectoin, string dbname)
+        {
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(connectoin.GetConnectoinString());
+            builder.InitialCatalog = dbname;
+            return DbHelperSQL.CreateDbHelperSQLByConnection(builder.ConnectionString);
         }
 
 
@@ -204,49 +238,40 @@ INNER JOIN sys.objects AS OBJ
             {
                 DataTable dt = GetDbHelperSqlByDbName(dbname).Query(@" with FK as 
 (
-select object_id,parent_object_id, parent_column_id,is_unique from sys.indexess where OBJECT_NAME(object_id) not like 'sys%'
-and OBJECT_NAME(object_id) not like 'hibernat%'
-and OBJECT_NAME(object_id) not like 'aspnet%'
-and OBJECT_NAME(object_id) not like 'fk%'
-and OBJECT_NAME(object_id) not like '%TMP%'
-and OBJECT_NAME(object_id) not like '%BAK%'
-and OBJECT_NAME(object_id) not like '%OLD%'
+select i.name,i.object_id,ic.column_id,ic.key_ordinal,i.is_unique,i.is_unique_constraint,i.is_primary_key from sys.indexes i
+inner join sys.index_columns ic on ic.object_id = i.object_id and ic.index_id = i.index_id and ic.is_included_column = 0
+where OBJECT_NAME(i.object_id) not like 'sys%'
+and OBJECT_NAME(i.object_id) not like 'hibernat%'
+and OBJECT_NAME(i.object_id) not like 'aspnet%'
+and OBJECT_NAME(i.object_id) not like 'fk%'
+and OBJECT_NAME(i.object_id) not like '%TMP%'
+and OBJECT_NAME(i.object_id) not like '%BAK%'
+and OBJECT_NAME(i.object_id) not like '%OLD%'
 
 ) SELECT
-   OBJECT_NAME(OBJ.object_id) as KeyName
-   ,OBJECT_NAME(OBJ.parent_object_id) AS sTableName
+   OBJ.name as KeyName
+   ,OBJECT_NAME(OBJ.object_id) AS sTableName
    ,
    (
    SELECT name
-    FROM all_columns c
-    WHERE c.column_id = OBJ.parent_column_id AND c.object_id = OBJ.parent_object_id) 
+    FROM sys.all_columns c
+    WHERE c.column_id = OBJ.column_id AND c.object_id = OBJ.object_id) 
     AS sName
-    ,(
-        SELECT       ORDINAL_POSITION FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME=OBJECT_NAME(OBJ.parent_object_id) AND COLUMN_NAME
-        =(SELECT name
-    FROM all_columns c
-    WHERE c.column_id = OBJ.parent_column_id AND c.object_id = OBJ.parent_object_id)) AS Nums,IsP=
-       (SELECT count(*)
-       FROM sys.objects as o
-       INNER JOIN sys.key_constraints as k  
-       ON k.parent_object_id = o.object_id 
-       WHERE name like '%PK' AND k.unique_index_id= OBJ.object_id 
-       )
+    ,OBJ.key_ordinal AS Nums,IsP=
+       CAST(OBJ.is_primary_key AS int)
 FROM FK as OBJ
   
   WHERE OBJ.is_unique_constraint=1 or OBJ.is_unique=1");
 
-                // A null result adds no entry, so later DicIndex lookups for that database throw
-                // KeyNotFoundException.
+                // A null result adds no entry; InitFieldKeyIndex then finds no key positions for
+                // that database.
                 if (dt != null)
                 {
-                    DicIndex.Add(dbname, new Dictionary<string, Dictionary<string, int>>());
+                    DicIndex[dbname] = new Dictionary<string, Dictionary<string, int>>();
                     foreach (DataRow dr in dt.Rows)
                     {
                         var t1 = dr["sTableName"].ToString();
                         var t2 = dr["sName"].ToString();
-                        // Convert.ToInt32 throws on DBNull, which Nums returns when
-                        // INFORMATION_SCHEMA has no matching column.
                         var t3 = Convert.ToInt32(dr["Nums"]);
                         var t4 = Convert.ToInt32(dr["IsP"]);
                         if (t4 > 0)
@@ -261,8 +286,11 @@ FROM FK as OBJ
                             {
 
                                 // A column listed under several indexes keeps the value of the
-                                // last row.
-                                DicIndex[dbname][t1][t2] = t3;
+                                // last row, but a primary key position is never replaced.
+                                if (DicIndex[dbname][t1][t2] > 0)
+                                {
+                                    DicIndex[dbname][t1][t2] = t3;
+                                }
                             }
                             else
                             {
@@ -280,53 +308,50 @@ FROM FK as OBJ
 
         public override bool TestConn()
         {
-            return true;
+            return DbHelperSQL.CreateDbHelperSQLByConnection(GetConnecionInfo().GetConnectoinString()).TestConnection();
         }
 
+        /// <summary>
+        /// 服务器级的DbHelperSql对象（不指定数据库）
+        /// </summary>
         private DbHelperSQL GetDbHelperSQL()
         {
-            var str = ((SqlConnectionInfo)GetConnecionInfo()).ConnectionStringOpted;
-            return DbHelperSQL.CreateDbHelperSQLByConnection(str);
+            return GetDbHelperSqlByDbName(string.Empty);
         }
 
         protected override void InitTableInfo(string dbName)
         {
+            DatabaseInfo databaseInfo = new DatabaseInfo { DbName = dbName };
+            DbHelperSQL dbHelperSQL = GetDbHelperSqlByDbName(dbName);
+            // The foreign keys and key positions of this database are read before its fields.
+            InitForeignKey(new[] { dbName });
+            InitKeyIndex(new[] { dbName });
             // GetListInfo reads dicTableFields, so the field cache has to be loaded before any
             // table is built.
-            initTableField(databaseInfo, GetDbHelperSQL());
-            var dt = GetDbHelperSQL().Query(tableSql);
-            var viewDt = GetDbHelperSQL().Query(viewSql);
-            dt.Merge(viewDt);
-            databaseInfo.TableInfos = new List<TableInfo> { };
-            // OptTables is ';'-separated and empty parts are dropped, so "A;B;" gives A and B.
-            var dbs = databaseInfo.OptTables.Split(';').Where(p => p != "").ToArray();
-            foreach (DataRow row in dt.Rows)
+            initTableField(databaseInfo, dbHelperSQL);
+            var dt = dbHelperSQL.Query(tableSql);
+            var viewDt = dbHelperSQL.Query(viewSql);
+            // A database that cannot be read (no rights, offline) is added without tables.
+            if (dt != null && viewDt != null && dicTableFields[dbName] != null)
             {
-                TableInfo info = GetTableInfo(databaseInfo, row, TableTypes.Tables, GetDbHelperSQL());
-                if (dbs.Contains(info.TableName))
+                dt.Merge(viewDt);
+                foreach (DataRow row in dt.Rows)
                 {
-                    databaseInfo.TableInfos.Add(info);
+                    databaseInfo.AddTable(GetTableInfo(databaseInfo, row, row["Type"].ToString() == "V" ? TableTypes.View : TableTypes.Table, dbHelperSQL));
                 }
             }
-            // When exactly one table is chosen, it is selected automatically.
-            if (dbs.Length == 1)
-            {
-                databaseInfo.TableInfos.ForEach(t => t.IsSelect = true);
-            }
+            AdapterInfoMation.DatabaseInfo = databaseInfo;
         }
 
         private TableInfo GetTableInfo(DatabaseInfo databaseInfo, DataRow row, TableTypes tableTypes, DbHelperSQL dbHelperSQl)
         {
-            TableInfo tableInfo = new TableInfo
+            TableInfo tableInfo = new TableInfo(tableTypes)
             {
-                Credit = row["owner"].ToString(),
-                DbName = row["name"].ToString(),
-                TableName = row["NAME"].ToString(),
-                ChangeName = row["NAME"].ToString(),
-                Koref = row["KOREF"].ToString()
+                SchemaName = row["owner"].ToString(),
+                TableName = row["name"].ToString(),
+                Remark = row["KOREF"].ToString()
             };
-            tableInfo.TableType = tableTypes;
-            tableInfo.ListFieldInfos = GetListInfo(databaseInfo, tableInfo, dbHelperSQl);
+            tableInfo.LisFields = GetListInfo(databaseInfo, tableInfo, dbHelperSQl);
             return tableInfo;
 
         }
@@ -337,57 +362,44 @@ FROM FK as OBJ
         }
         private List<FieldInfo> GetListInfo(DatabaseInfo databaseInfo, TableInfo tableInfo, DbHelperSQL dbHelperSQl)
         {
-            DataTable dt = dicTableFields[databaseInfo.Name];
-            // Only field rows with Type 'U' whose Name and TableName match this table are used.
-            var drs = dt.Select("Name='" + tableInfo.DbName.Replace("'", "''") + "' AND TableName='" + tableInfo.TableName.Replace("'", "''") + "' AND Type='U'");
+            DataTable dt = dicTableFields[databaseInfo.DbName];
+            // Only field rows of this table (its schema, its name, and type 'U' for a table or
+            // 'V' for a view) are used, in column order.
+            var drs = dt.Select("owner='" + tableInfo.SchemaName.Replace("'", "''") + "' AND TableName='" + tableInfo.TableName.Replace("'", "''") + "' AND Type='" + (tableInfo.TableTypes == TableTypes.View ? "V" : "U") + "'", "COL_ID");
             var field = drs.Select(row =>
                 new FieldInfo
                 {
-                    TableInfo = tableInfo,
-                    Name = row["COL_NAME"].ToString(),
-                    ChangeName = row["COL_NAME"].ToString(),
-                    Credit = tableInfo.Credit,
-                    DbName = tableInfo.DbName,
-                    MaxLength = Convert.ToInt32(row["LENGTH"]),
-                    OtherData = row["DEFVAL"].ToString(),
-                    TableName = tableInfo.TableName,
-                    TypeName = row["TYPENAME"].ToString().ToLower(),
-                    ID = Convert.ToInt32(row["COL_ID"]) + 1,
-                    Radio = Convert.ToInt32(row["SCALE"]),
-                    Precision = Convert.ToInt32(row["PRECISION"]),
-                    IsIdentity = row["SYSSTAT"].ToString() == "1073747472",
-                    IsNullAble = row["NULLABLE"].ToString() == "1",
-                    IsPrimary_key = row["KEY"].ToString() == "1",
-                    DefValue = row["DEFVAL"].ToString()
+                    ColName = row["COL_NAME"].ToString(),
+                    Length = Convert.ToInt32(row["LENGTH"]),
+                    FieldType = row["TYPENAME"].ToString().ToLower(),
+                    Precision = Convert.ToInt32(row["SCALE"]),
+                    IsIdentification = row["ISIDENTITY"].ToString() == "1",
+                    IsNotNull = row["NULLABLE"].ToString() == "0",
+                    IsKey = row["KEY"].ToString() == "1",
+                    Default = row["DEFVAL"].ToString(),
+                    Remark = row["REMARK"].ToString()
                 }).ToList();
-            // Foreign key and index flags depend on DicSaveForeginKey and DicIndex already holding
-            // this database.
-            field.ForEach(t => InitFieldKeyIndex(t, databaseInfo, t.TableInfo));
+            // The key positions depend on DicIndex already holding this database.
+            field.ForEach(t =>
+            {
+                t.DbField2CSharp = GetFiledType(t);
+                InitFieldKeyIndex(t, databaseInfo, tableInfo);
+            });
             return field;
         }
 
         private void InitFieldKeyIndex(FieldInfo fieldInfo, DatabaseInfo databaseInfo, TableInfo tableInfo)
         {
-            if (DicSaveForeginKey[databaseInfo.Name].ContainsKey(tableInfo.TableName))
+            Dictionary<string, Dictionary<string, int>> tables;
+            Dictionary<string, int> list;
+            int index;
+            if (DicIndex.TryGetValue(databaseInfo.DbName, out tables) && tables.TryGetValue(tableInfo.TableName, out list))
             {
-                List<FieldInfo> list = DicSaveForeginKey[databaseInfo.Name][tableInfo.TableName];
-                var l = list.Where(items => items.SourceName == fieldInfo.Name).ToList();
-                if (l.Count > 0)
+                // Only primary key positions are stored negated; they give the field's place in
+                // the key.
+                if (list.TryGetValue(fieldInfo.ColName, out index) && index < 0)
                 {
-                    fieldInfo.HasForeignKey = true;
-                    // When several entries match, the first one's table name is used.
-                    fieldInfo.UChangeName = l[0].SourceTableName;
-                    fieldInfo.IsForeignKey = true;
-                }
-            }
-            if (DicIndex[databaseInfo.Name].ContainsKey(tableInfo.TableName))
-            {
-                Dictionary<string, int> list = DicIndex[databaseInfo.Name][tableInfo.TableName];
-                // Primary key columns are never flagged as indexes, even when a unique index
-                // covers them.
-                if( (!fieldInfo.IsPrimary_key) && list.ContainsKey(fieldInfo.Name))
-                {                    
-                    fieldInfo.IsIndex = true;
+                    fieldInfo.KeyIndex = -index;
                 }
             }
         }
@@ -397,52 +409,60 @@ FROM FK as OBJ
             // The cache is replaced on each call and holds only the current database.
             dicTableFields = new Dictionary<string, System.Data.DataTable>
             {
-                { databaseInfo.Name, GetDbHelperSQL().Query(fileSql) }
+                { databaseInfo.DbName, dbHelperSQl.Query(fileSql) }
             };
         }
 
 
         public override DbField2CSharpInfo GetFiledType(FieldInfo fieldInfo)
         {
-            if (ConstString.SqlTypes.ContainsKey(fieldInfo.TypeName))
+            if (ConstString.SqlTypes.ContainsKey(fieldInfo.FieldType))
             {
-                var item = ConstString.SqlTypes[fieldInfo.TypeName];
+                var item = ConstString.SqlTypes[fieldInfo.FieldType];
+                string type2Name = item.CSharpFiled;
+                Type cSharpType = item.CSharpType;
                 // A decimal with scale 0, such as decimal(10,0), maps to int.
-                if (item.Type2Name == "decimal" && fieldInfo.Radio == 0)
+                if (type2Name == "decimal" && fieldInfo.Precision == 0)
                 {
-                    item.Type2Name = "int";
+                    type2Name = "int";
+                    cSharpType = typeof(int);
                 }
-                if (item.Type2Name == "decimal" && fieldInfo.Radio > 0)
-                {
-                    item.Type2Name = "decimal";
-                }
-                return item;
+                // A new object for each field, so the shared map is never changed.
+                return new DbField2CSharpInfo(item.DbField, type2Name, cSharpType, item.SqlDbTypeStr);
             }
             else
             {
-                // TypeName is lower-cased in GetListInfo, so SqlTypes keys must be lower case to
+                // FieldType is lower-cased in GetListInfo, so SqlTypes keys must be lower case to
                 // match.
-                throw new Exception("类型" + fieldInfo.TypeName + "在配置中没有找到!");
+                throw new Exception("类型" + fieldInfo.FieldType + "在配置中没有找到!");
             }
 
         }
 
         public override string GetLocalSymbol(string fieldName)
         {
-            return FHInfo;
+            return SqlParameter;
         }
 
         public override string GetLocalSqlField(string fieldName)
         {
-            // Wraps the name in FHInfo on both sides: "Name" becomes FHInfo + "Name" + FHInfo.
-            return FHInfo + fieldName + FHInfo;
+            // Wraps the name in brackets: "Name" becomes "[Name]".
+            return "[" + fieldName.Replace("]", "]]") + "]";
         }
 
         /// <summary>
-        /// Foreign keys for fields are set in InitFieldKeyIndex instead.
+        /// Sets the field's foreign key from the ones InitForeignKey(string[]) read, or leaves it
+        /// null.
         /// </summary>
         protected override void InitForeignKey(FieldInfo fieldInfo, DatabaseInfo databaseInfo, TableInfo tableInfo)
         {
+            Dictionary<string, Dictionary<string, ForeignKey>> tables;
+            Dictionary<string, ForeignKey> columns;
+            ForeignKey foreignKey;
+            if (DicSaveForeginKey.TryGetValue(databaseInfo.DbName, out tables) && tables.TryGetValue(tableInfo.TableName, out columns) && columns.TryGetValue(fieldInfo.ColName, out foreignKey))
+            {
+                fieldInfo.ForeignKey = foreignKey;
+            }
         }
 
         private static Dictionary<string, Func<byte[]>> NewMaps { get; set; }
@@ -454,11 +474,11 @@ FROM FK as OBJ
             NewMaps = new Dictionary<string, Func<byte[]>>
             {
                 {"TFSQLApp.Data.User.View.LoginView.xaml", () => {
-                    string baseuri = (AppDomain.CurrentDomain.BaseDirectory).TrimEnd('\\');
+                    string baseuri = (AppDomain.CurrentDomain.BaseDirectory).TrimEnd(System.IO.Path.DirectorySeparatorChar);
                     // Goes up two folders from the base directory. X\bin\Debug\ becomes X\bin and
                     // then X, and the file path is appended to that.
-                    baseuri = baseuri.Remove(baseuri.LastIndexOf("\\"));
-                    baseuri = baseuri.Remove(baseuri.LastIndexOf("\\")) + "\\SqlServerDbInfo\\ConnectionEelement.xaml.cs";
+                    baseuri = System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(baseuri));
+                    baseuri = System.IO.Path.Combine(baseuri, "SqlServerDbInfo", "ConnectionEelement.xaml.cs");
                     return System.IO.File.ReadAllBytes(baseuri);
                         } }
             };

@@ -1,35 +1,60 @@
+using System.Runtime.CompilerServices;
 using DbModels.Connectoin;
+using DbModels;
+using MySql.Data;
 using MySql.Data.MySqlClient;
-using System.Xml.Serialization;
+using MysqlDbInfo;
 
-// ReSharper disable once CheckNamespace
 namespace DbModels.Connectoin
 {
-    /// <summary>
-    /// Mysql数据库操作类
-    /// </summary>
-    public class Mysql : ConnectoinBase
+  /// <summary>
+  /// Mysql数据库操作类
+  /// Connection type for MySQL databases, looked up through ConnectoinBase.DicTypes.
+  /// </summary>
+  public class Mysql : ConnectoinBase
+  {
+    //构造函数中添加注册类型到数据中
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    static Mysql()
     {
-        //构造函数中添加注册类型到数据中
-        static Mysql()
-        {
-            // The indexer overwrites any existing MySql entry instead of throwing, and this runs
-            // only once, when the Mysql type is first accessed, not at startup.
-            DicTypes[DbTypes.MySql] = typeof(Mysql);
-        }
-
-        /// <summary>
-        /// 组织连接字符串
-        /// </summary>
-        /// <returns></returns>
-        public override string GetConnectoinString()
-        {
-            return null;
-        }
-
-        public override string GetConnectoinStringForTemplate()
-        {
-            return null;
-        }
+      // Registration happens only when this static constructor runs, on first use of Mysql; the
+      // indexer assignment replaces any type already registered for DbTypes.Mysql.
+      ConnectoinBase.DicTypes[DbTypes.Mysql] = typeof (Mysql);
     }
+
+    /// <summary>
+    /// 构造函数
+    /// </summary>
+    public Mysql() : base(typeof (MysqlDbInfomation), DbTypes.Mysql)
+    {
+    }
+
+    /// <summary>
+    /// 获取连接字符串
+    /// 组织连接字符串
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override string GetConnectoinString()
+    {
+      MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder();
+      builder.Server = Host;
+      uint port;
+      if (uint.TryParse(Port, out port))
+        builder.Port = port;
+      builder.UserID = UserName;
+      builder.Password = Pwd;
+      if (!string.IsNullOrEmpty(DbName))
+        builder.Database = DbName;
+      return builder.ConnectionString;
+    }
+
+    /// <summary>
+    /// 获取连接字符串
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override string GetConnectoinStringForTemplate()
+    {
+      return GetConnectoinString();
+    }
+  }
 }

@@ -1,5 +1,4 @@
 using DbModels.Connectoin;
-using SOLVARIAUtils;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
@@ -23,11 +22,20 @@ namespace SqliteDbInfo
 
             // ShowDialog returns a nullable bool, and only true means a file was picked, so
             // cancelling or closing keeps the current path.
-            var result = ofd.ShowDialog(this.GetWindow());
+            var result = ofd.ShowDialog(Window.GetWindow(this));
             if (result == true)
             {
                 this.tbPosition.Text = ofd.FileName;
             }
+        }
+
+        /// <summary>
+        /// 密码框不能绑定，改动时写入连接的 Pwd
+        /// </summary>
+        private void pwdPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            var connectoin = DataContext as ConnectoinBase;
+            if (connectoin != null) connectoin.Pwd = this.pwd.Password;
         }
     }
 }
