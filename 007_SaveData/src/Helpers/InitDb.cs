@@ -112,7 +112,7 @@ namespace SaveData.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSavePath(string filename)
         {
-            string dir = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), SoftName);
+            string dir = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData, System.Environment.SpecialFolderOption.Create), SoftName);
             Directory.CreateDirectory(dir);
             return Path.Combine(dir, filename);
         }
