@@ -172,14 +172,16 @@ namespace DbModels
         /// </summary>
         internal static void InitForeignKeys(DatabaseInfo databaseInfo, AdapterInfo adapterInfoMation)
         {
+            // Read once per database: nothing is stored while the keys are restored, and this
+            // runs on every database load.
+            var lastForeignKeys = SaveLastModel.SystemData.Query<SaveLastForeignKey>("Select * from SaveLastForeignKey") ?? new System.Collections.Generic.List<SaveLastForeignKey>();
             foreach (var table in databaseInfo.LisTableInfos)
             {
                 foreach (var field in table.LisFields)
                 {
                     if (field.ForeignKey != null)
                         continue;
-                    var lastForeignKey = (SaveLastModel.SystemData.Query<SaveLastForeignKey>("Select * from SaveLastForeignKey") ?? new System.Collections.Generic.List<SaveLastForeignKey>())
-                        .Find(m => m.DbName == databaseInfo.DbName && m.TableName == table.TableName && m.FieldName == field.ColName);
+                    var lastForeignKey = lastForeignKeys.Find(m => m.DbName == databaseInfo.DbName && m.TableName == table.TableName && m.FieldName == field.ColName);
                     if (lastForeignKey == null || lastForeignKey.ForeignKey == null || string.IsNullOrEmpty(lastForeignKey.ForeignKey.ReferencedTableVame))
                         continue;
 
