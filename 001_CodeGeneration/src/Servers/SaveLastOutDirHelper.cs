@@ -93,7 +93,7 @@ namespace CodeGeneration.Servers
     /// Bindable holder for a template's last output folder and overwrite choice. It is serialized
     /// to JSON as a value in LastOutDir.json.
     /// </summary>
-    public class SaveLastOutDirInfo : SOLVARIAUtils.Common.BindBase
+    public class SaveLastOutDirInfo : LYPUtils.Common.BindBase
     {
         string _DirPath;
         public string DirPath

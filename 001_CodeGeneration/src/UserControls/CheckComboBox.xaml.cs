@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using SOLVARIAUtils.Common;
+using LYPUtils.Common;
 
 namespace CodeGeneration.UserControls
 {

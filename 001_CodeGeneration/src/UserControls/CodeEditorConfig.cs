@@ -51,7 +51,7 @@ namespace CodeGeneration.UserControls
     /// <summary>
     /// 代码编辑器配置字段
     /// </summary>
-    public class CodeEditorSave : SOLVARIAUtils.Common.BindBase
+    public class CodeEditorSave : LYPUtils.Common.BindBase
     {
         /// <summary>
         /// 编辑器上一次字体大小

@@ -1,4 +1,3 @@
-using BindBase;
 using CodeGeneration.Views;
 using CodeGeneration.Models;
 using CodeGeneration.Tools;

@@ -20,6 +20,22 @@ namespace LYPUtils.Common
         }
 
         /// <summary>
+        /// 通知属性已修改，默认为调用者自己
+        /// </summary>
+        public void RaisePropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            NotifyPorpertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// 通知属性已修改，默认为调用者自己
+        /// </summary>
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            NotifyPorpertyChanged(propertyName);
+        }
+
+        /// <summary>
         /// 值不同时赋值并通知
         /// </summary>
         protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)

@@ -1,0 +1,6 @@
+namespace DbModels.ApplicationFunctionSetting
+{
+    public static class FunctionSetting
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CodeGeneration
+{
+    public class DealconfigService
+    {
+        public static class ModelHelper
+        {
+        }
+    }
+}

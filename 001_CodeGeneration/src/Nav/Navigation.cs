@@ -1,0 +1,6 @@
+namespace Nav
+{
+    public class Navigation
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CodeGeneration.UserControls.YunShareDirTree
+{
+    public class YunShareModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CodeGeneration.ViewModels
+{
+    public class BindCanNitoficationBusyWinViewModelBase : BindBusyWinViewModel
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace CodeGeneration.ViewModels.Yun
+{
+    public enum StartStus
+    {
+        NoStart,
+        Runing,
+        Complete,
+        Haved
+    }
+}

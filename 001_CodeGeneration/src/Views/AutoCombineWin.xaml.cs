@@ -1,0 +1,8 @@
+using MahApps.Metro.Controls;
+
+namespace CodeGeneration.Views
+{
+    public partial class AutoCombineWin : MetroWindow
+    {
+    }
+}

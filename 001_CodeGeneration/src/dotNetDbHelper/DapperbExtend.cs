@@ -1,0 +1,6 @@
+namespace dotNetDbHelper
+{
+    public static class DapperbExtend
+    {
+    }
+}
