@@ -1,0 +1,25 @@
+using LYPrism;
+using SaveData.Helpers;
+
+namespace DbModels
+{
+    /// <summary>
+    /// 启动时设置的全局信息，原先由配置文件设置
+    /// </summary>
+    public static class MysqlExInfos
+    {
+        /// <summary>
+        /// 读取保存的状态：本地数据库、用户设置、保存的连接
+        /// </summary>
+        public static void InitConfig()
+        {
+        }
+
+        /// <summary>
+        /// 设置各部分的回调
+        /// </summary>
+        public static void InitCallBack()
+        {
+        }
+    }
+}
