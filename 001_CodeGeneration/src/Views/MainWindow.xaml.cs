@@ -34,8 +34,6 @@ namespace CodeGeneration.Views
     public partial class MainWindow : MahApps.Metro.Controls.MetroWindow
     {
         #region Members
-        private TreeView _scTreeViewFiles;
-        private TreeView _scTreeViewConnections;
         bool isbusy = false;
 
         private TreeView treeViewConns { get { return _scTreeViewConnections; } set { _scTreeViewConnections = value; } }
