@@ -4,7 +4,6 @@
 namespace CodeGeneration.CodeTemplate { }
 namespace CodeGeneration.CodeTemplate.DbManage { }
 namespace CodeGeneration.Common { }
-namespace CodeGeneration.Commons { }
 namespace CodeGeneration.Data { }
 namespace CodeGeneration.Extentions { }
 namespace CodeGeneration.FilesOP { }
@@ -39,7 +38,6 @@ namespace LYPUtils.Converts.Encodings { }
 namespace LYPUtils.Cryptos.Algorithms { }
 namespace LYPUtils.Extends { }
 namespace LYPUtils.JsonData { }
-namespace LYPUtils.Messages { }
 namespace LYPUtils.Ui { }
 
 namespace LYPUtilsExtends.ConfExtends { }

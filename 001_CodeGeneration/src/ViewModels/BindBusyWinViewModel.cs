@@ -30,5 +30,21 @@ namespace CodeGeneration.ViewModels
         {
             Dispatcher.Invoke(() => MessageBox.Show(message, "错误", MessageBoxButton.OK, MessageBoxImage.Error));
         }
+
+        /// <summary>
+        /// 所属窗体，即ViewFromView
+        /// </summary>
+        public Window Window
+        {
+            get { return ViewFromView; }
+        }
+
+        /// <summary>
+        /// 在界面线程执行
+        /// </summary>
+        public void dispatcherInUiThread<T>(Action<T> action, T arg)
+        {
+            Dispatcher.Invoke(() => action(arg));
+        }
     }
 }

@@ -37,13 +37,36 @@ namespace CodeGeneration.ViewModels.User
         {
             Action t = () =>
             {
-                XYM = LYPUtils.LYPValidateCodeHelper.RndXYZ(4);
-                YZMImg = LYPUtils.LYPValidateCodeHelper.GetValidateCnCode(XYM).ToBitmapImage(ImageFormat.Bmp);
+                XYM = null;
+                YZMImg = DbModels.NetWorks.ValidClient.GetValidImg(DbModels.StaticURI.UriValidImg).ToBitmapImage();
             };
 
             // The result and error callbacks are empty, so a failed image build leaves the
             // previous captcha in place.
             t.GoTaskInvokeInBeginInvoke(((object ret) => { }), ((object err) => { }));
+        }
+
+        /// <summary>
+        /// 忙碌时的提示
+        /// </summary>
+        public string BusyMessage { get; set; }
+
+        /// <summary>
+        /// 显示忙碌提示并在后台执行work；work没有异常时在界面线程执行succcallback，否则执行errcallback（参数为异常）
+        /// </summary>
+        internal void ProductShowBusyMessage(Action work, string busyMessage, Action<object> succcallback, Action<object> errcallback)
+        {
+            BusyMessage = busyMessage;
+            SetBusy(true);
+            work.GoTaskInvokeInBeginInvoke(ret => { SetBusy(false); succcallback(ret); }, err => { SetBusy(false); errcallback(err); });
+        }
+
+        /// <summary>
+        /// 确定并关闭窗体
+        /// </summary>
+        internal void CloseWindow()
+        {
+            CloseWinByOk();
         }
         #endregion 
     }

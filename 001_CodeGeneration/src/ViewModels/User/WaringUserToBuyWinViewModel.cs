@@ -16,7 +16,7 @@ namespace CodeGeneration.ViewModels.User
             RegistorVisibility = Visibility.Collapsed;
             TobuyVisibility = Visibility.Collapsed;
 
-            NeedUserTypes = GalveLor.UserTypes.Free;
+            NeedUserTypes = GalveLor.UserTypes.Normal;
         }
 
         string _TxContent;
@@ -76,6 +76,11 @@ namespace CodeGeneration.ViewModels.User
             set { SetProperty(ref _user, value); }
         }
 
+        /// <summary>
+        /// 按下的按钮的命令，窗体关闭后调用者据此处理
+        /// </summary>
+        public DelegateCommand PressedCmd { get; private set; }
+
         DelegateCommand _CmdLogin;
         /// <summary>
         /// 【登录】
@@ -90,6 +95,7 @@ namespace CodeGeneration.ViewModels.User
 
         void ExecuteCmdLogin()
         {
+            PressedCmd = CmdLogin;
             CloseWinByOk();
         }
 
@@ -107,6 +113,7 @@ namespace CodeGeneration.ViewModels.User
 
         void ExecuteCmdRegistor()
         {
+            PressedCmd = CmdRegistor;
             CloseWinByOk();
         }
 
@@ -124,6 +131,7 @@ namespace CodeGeneration.ViewModels.User
 
         void ExecuteCmdToBuy()
         {
+            PressedCmd = CmdToBuy;
             CloseWinByOk();
         }
     }

@@ -18,7 +18,10 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         public FindPwdWin()
         {
-
+            InitializeComponent();
+            ViewModel = new FindPwdWinViewModel();
+            ViewModel.SetView(this);
+            ViewModel.InitXYMImg();
         }
 
         /// <summary>
@@ -37,7 +40,7 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Image_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-
+            ViewModel.InitXYMImg();
         }
     }
 }

@@ -19,7 +19,23 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         public LoginWin()
         {
+            InitializeComponent();
+            ViewModel = new LoginWinViewModel();
+            ViewModel.SetView(this);
+            ViewModel.InitXYMImg();
+        }
 
+        public static LoginWin GetInstance()
+        {
+            return new LoginWin();
+        }
+
+        /// <summary>
+        /// 密码框不能绑定，输入时交给视图模型
+        /// </summary>
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ViewModel.Pwd = ((PasswordBox)sender).Password;
         }
         /// <summary>
         /// View model for login; null unless assigned.
@@ -37,7 +53,7 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Image_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-
+            ViewModel.InitXYMImg();
         }
 
 
@@ -48,7 +64,7 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TextBlock_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-
+            new FindPwdWin { Owner = this }.ShowDialog();
         }
     }
 }

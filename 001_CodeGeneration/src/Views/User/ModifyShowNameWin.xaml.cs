@@ -16,6 +16,15 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ModifyShowNameWin()
         {
+            InitializeComponent();
+            ViewModel = new ModifyShowNameWinViewModel();
+            ViewModel.SetView(this);
+            ViewModel.TxtShowName = TxtShowName;
+        }
+
+        public static ModifyShowNameWin GetInstance()
+        {
+            return new ModifyShowNameWin();
         }
 
         /// <summary>
@@ -24,6 +33,8 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ModifyShowNameWin_Loaded(object sender, RoutedEventArgs e)
         {
+            ViewModel.ShowName = LYPrism.VipHelper.User?.ShowName;
+            TxtShowName.Focus();
         }
 
         /// <summary>

@@ -18,7 +18,25 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         public RegistorWin()
         {
+            InitializeComponent();
+            ViewModel = new RegistorWinViewModel();
+            ViewModel.SetView(this);
+        }
 
+        public static RegistorWin GetInstance()
+        {
+            return new RegistorWin();
+        }
+
+        /// <summary>
+        /// 密码框不能绑定，输入时交给视图模型
+        /// </summary>
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            if (sender == txtPwd)
+                ViewModel.Model.Pwd = txtPwd.Password;
+            else
+                ViewModel.Model.RepeatPwd = txtRepeatPwd.Password;
         }
 
         /// <summary>
@@ -37,7 +55,7 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Registor_Loaded(object sender, RoutedEventArgs e)
         {
-
+            ViewModel.InitXYMImg();
         }
 
         /// <summary>
@@ -46,6 +64,7 @@ namespace CodeGeneration.Views.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Image_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            ViewModel.InitXYMImg();
         }
 
         /// <summary>
