@@ -51,7 +51,6 @@ namespace LYPUtilsExtends.RetModelExtends { }
 namespace LYPUtilsExtends.Ui { }
 namespace LYPUtilsExtends.Winforms { }
 namespace LYPrism { }
-namespace LmdFileTreeViewer { }
 
 namespace NetStandardService.Models.RetModels { }
 namespace ProviderServices { }

@@ -1364,6 +1364,87 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         internal TreeView treeViewFiles { get; set; }
 
+        internal MenuItem miAddConnection { get; set; }
+        internal MenuItem MIConnectors { get; set; }
+        internal MenuItem miCollapseAll { get; set; }
+        internal MenuItem miExpandAll { get; set; }
+        internal MenuItem miLayouts { get; set; }
+        internal MenuItem miAddTemlpateFile { get; set; }
+        internal MenuItem miDelFile { get; set; }
+        internal DropDownControl dpHis { get; set; }
+        internal DropDownControl dpConnection { get; set; }
+
+        /// <summary>
+        /// 停靠布局
+        /// </summary>
+        internal LayoutRoot xLayoutRoot { get; set; }
+
+        internal LayoutRoot layoutRoot
+        {
+            get { return xLayoutRoot; }
+        }
+
+        UserSetting userSetting
+        {
+            get { return UserSetting.Instance; }
+        }
+
+        /// <summary>
+        /// 打开过的模板目录
+        /// </summary>
+        List<string> LastOpenDirHis
+        {
+            get { return userSetting.LastOpenDirHis; }
+        }
+
+        string rootDir;
+
+        /// <summary>
+        /// 打开的模板目录，改变时重新建立模板树
+        /// </summary>
+        public string RootDir
+        {
+            get { return rootDir; }
+            set
+            {
+                if (rootDir == value)
+                    return;
+                rootDir = value;
+                topItem = string.IsNullOrEmpty(value) ? null : FileOpts.Default.GetTreebaseByPath(value) as FileInfomation;
+            }
+        }
+
+        FileInfomation topItem;
+
+        /// <summary>
+        /// 模板树的根
+        /// </summary>
+        public FileInfomation TopItem
+        {
+            get { return topItem; }
+        }
+
+        /// <summary>
+        /// 连接树中选中的节点
+        /// </summary>
+        object FindTreeSelectd()
+        {
+            return treeViewConns.SelectedItem;
+        }
+
+        /// <summary>
+        /// 模板树中选中的节点
+        /// </summary>
+        TreeBase GetSelectItem()
+        {
+            return treeViewFiles.SelectedItem as TreeBase;
+        }
+
+        static string GetFileName(string file)
+        {
+            return Path.GetFileName(file);
+        }
+
         protected override void OnViewLoaded()
         {
             base.OnViewLoaded();

@@ -97,6 +97,15 @@ namespace DbModels
         }
 
         /// <summary>
+        /// 连接和它的数据库读取类
+        /// </summary>
+        public AdapterInfo(ConnectoinBase connectoin, DbInfoBase dbInfoBase) : this(connectoin)
+        {
+            DbInfoBase = dbInfoBase;
+            dbInfoBase.AdapterInfoMation = this;
+        }
+
+        /// <summary>
         /// 数据库与对应的表
         /// </summary>
         ObservableCollection<DatabaseInfo> dbInfos = new ObservableCollection<DatabaseInfo>();
@@ -121,7 +130,7 @@ namespace DbModels
                 Task.Run(() =>
                 {
                     //加载数据库列表
-                    DbInfoBase = DbInfoResolveFactory.GetDbInfo(Connectoin);
+                    DbInfoBase = DbInfoBase ?? DbInfoResolveFactory.GetDbInfo(Connectoin);
                     DbInfoBase.AdapterInfoMation = this;
                     // Collection changes are moved to the UI thread, since bound collections
                     // must change there.

@@ -20,10 +20,10 @@ namespace DbModels
         public bool IsChecked
         {
             get { return _IsChecked; }
-            // Raises no change notification, so bound views do not refresh on their own.
             set
             {
                 _IsChecked = value;
+                Raise("IsChecked");
             }
         }
     }

@@ -34,9 +34,10 @@ namespace DbModels
             var tableType = ObsTableTypes.FirstOrDefault(t => t.TableTypes == tableInfo.TableTypes);
             if (tableType == null)
             {
-                tableType = new TableType(tableInfo.TableTypes);
+                tableType = new TableType(tableInfo.TableTypes) { Base = this };
                 ObsTableTypes.Add(tableType);
             }
+            tableInfo.Base = tableType;
             tableType.ObsTables.Add(tableInfo);
         }
 

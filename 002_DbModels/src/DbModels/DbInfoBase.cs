@@ -13,7 +13,7 @@ namespace DbModels
     /// Base for database adapters: subclasses supply the queries and symbols for one database type,
     /// and this class handles ordering the database list and filling in foreign keys.
     /// </summary>
-    public abstract class DbInfoBase
+    public abstract class DbInfoBase : TreeBase
     {
         /// <summary>
         /// 是否正在初始化数据库
@@ -219,6 +219,7 @@ namespace DbModels
             // UI thread, where the bound collections must change.
             GlobalContext.GlobalDisPatcher.Invoke(new Action(() =>
             {
+                databaseInfo.Base = this;
                 AdapterInfoMation.DbAllInfos.Add(databaseInfo);
                 Order(databaseInfo);
                 InitPrimayKeyAndKeyIndex(databaseInfo);
@@ -240,6 +241,42 @@ namespace DbModels
             SettingConfig.Instance.ConnectionSetting.SaveConnect();
             return srcConnectionBase;
         }
+        /// <summary>
+        /// 名称：连接的名称，没有连接时为数据库类型
+        /// </summary>
+        public string Name
+        {
+            get
+            {
+                var name = AdapterInfoMation?.Connectoin?.Name;
+                return string.IsNullOrEmpty(name) ? DbTypeName : name;
+            }
+        }
+
+        /// <summary>
+        /// 图标
+        /// </summary>
+        public FrameworkElement Icon
+        {
+            get { return GetIcon(); }
+        }
+
+        /// <summary>
+        /// 读取连接的数据库
+        /// </summary>
+        public bool GetDbData()
+        {
+            return AdapterInfoMation.InitDbs();
+        }
+
+        /// <summary>
+        /// 同类型的新读取类
+        /// </summary>
+        public DbInfoBase Clone()
+        {
+            return (DbInfoBase)Activator.CreateInstance(GetType());
+        }
+
         #region 配置    
         /// <summary>
         /// 适配器信息

@@ -51,6 +51,31 @@ namespace DbModels
         {
             ObsCons = new ObservableCollection<AdapterInfo>();
             InitByDb();
+            DbInfoBases = new ObservableCollection<DbInfoBase>();
+            foreach (var adapter in ObsCons)
+            {
+                adapter.DbInfoBase = DbInfoResolveFactory.GetDbInfo(adapter.Connectoin);
+                adapter.DbInfoBase.AdapterInfoMation = adapter;
+                DbInfoBases.Add(adapter.DbInfoBase);
+            }
+        }
+
+        /// <summary>
+        /// 保存的连接的数据库读取类，每个连接一个
+        /// </summary>
+        public ObservableCollection<DbInfoBase> DbInfoBases { get; private set; }
+
+        /// <summary>
+        /// 保存连接：新加的连接写入本地数据库并加入ObsCons，已有的更新
+        /// </summary>
+        public void DoSer()
+        {
+            foreach (var adapter in DbInfoBases.Select(x => x.AdapterInfoMation))
+            {
+                AddOrUpdateConnDb(adapter);
+                if (!ObsCons.Contains(adapter))
+                    ObsCons.Add(adapter);
+            }
         }
 
         public static string GetSavePath(string filename)

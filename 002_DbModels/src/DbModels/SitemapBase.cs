@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -176,6 +177,75 @@ namespace DbModels
                 _IsSelected = value;
                 Raise("IsSelected");
             }
+        }
+
+        /// <summary>
+        /// 父节点
+        /// </summary>
+        [JsonIgnore]
+        public TreeBase Base { get; set; }
+
+        /// <summary>
+        /// 子节点
+        /// </summary>
+        [JsonIgnore]
+        public IList Children { get; set; }
+
+        /// <summary>
+        /// 界面选中的节点
+        /// </summary>
+        [JsonIgnore]
+        public bool Select
+        {
+            get { return IsSelected; }
+            set { IsSelected = value; }
+        }
+
+        /// <summary>
+        /// 显示名称
+        /// </summary>
+        [JsonIgnore]
+        public virtual string PopName
+        {
+            get { return ToString(); }
+        }
+
+        /// <summary>
+        /// 子节点，all为true时含全部后代
+        /// </summary>
+        public IEnumerable<TreeBase> GetChildren(bool all = false)
+        {
+            if (Children == null)
+                yield break;
+            foreach (var child in Children.OfType<TreeBase>())
+            {
+                yield return child;
+                if (all)
+                {
+                    foreach (var sub in child.GetChildren(true))
+                        yield return sub;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 自己或最近的T类型的上级节点
+        /// </summary>
+        public T GetSuperTree<T>() where T : class
+        {
+            var node = this;
+            while (node != null && !(node is T))
+                node = node.Base;
+            return node as T;
+        }
+
+        /// <summary>
+        /// 从父节点中移除
+        /// </summary>
+        public virtual void Delete()
+        {
+            Base?.Children?.Remove(this);
+            Base = null;
         }
 
         /// <summary>

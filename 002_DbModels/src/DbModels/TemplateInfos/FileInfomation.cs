@@ -1,6 +1,9 @@
+using LmdFileTreeViewer;
 using LYPUtils;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 
 namespace DbModels.TemplateInfos
 {
@@ -9,6 +12,38 @@ namespace DbModels.TemplateInfos
     /// </summary>
     public class FileInfomation : CanCheckTreeBase
     {
+        public FileInfomation()
+        {
+            Children = SubFileInfomations;
+        }
+
+        /// <summary>
+        /// 按磁盘上的文件或目录建立节点，目录连同它的子节点
+        /// </summary>
+        public static FileInfomation Create(string path, FileInfomation parent = null)
+        {
+            var node = Directory.Exists(path) ? new DirectoryInfomation() : new FileInfomation();
+            node.FullPath = path;
+            node.FileName = Path.GetFileName(path);
+            node.FilePath = Path.GetDirectoryName(path);
+            node.Base = parent;
+            if (node.Type == FileType.Directory)
+                node.RenderChildItems(node, path);
+            return node;
+        }
+
+        /// <summary>
+        /// 按磁盘重新建立target的子节点：先目录后文件，各按名称排序
+        /// </summary>
+        public void RenderChildItems(FileInfomation target, string path)
+        {
+            target.SubFileInfomations.Clear();
+            var dir = new DirectoryInfo(path);
+            foreach (var sub in dir.GetDirectories().OrderBy(d => d.Name))
+                target.SubFileInfomations.Add(Create(sub.FullName, target));
+            foreach (var file in dir.GetFiles().OrderBy(f => f.Name))
+                target.SubFileInfomations.Add(Create(file.FullName, target));
+        }
         /// <summary>
         /// 文件名
         /// </summary>
@@ -35,12 +70,22 @@ namespace DbModels.TemplateInfos
         /// <summary>
         /// 文件或目录
         /// </summary>
-        public FileType Type { get; set; }
+        public FileType Type
+        {
+            get { return this is DirectoryInfomation ? FileType.Directory : _Type; }
+            set { _Type = value; }
+        }
+
+        FileType _Type;
 
         /// <summary>
         /// 所在目录的节点
         /// </summary>
-        public FileInfomation ParentItem { get; set; }
+        public FileInfomation ParentItem
+        {
+            get { return Base as FileInfomation; }
+            set { Base = value; }
+        }
 
         /// <summary>
         /// 子文件和子目录
@@ -53,6 +98,106 @@ namespace DbModels.TemplateInfos
         public string Name
         {
             get { return Path.GetFileName(FullPath); }
+        }
+
+        /// <summary>
+        /// 完整路径
+        /// </summary>
+        public string File
+        {
+            get { return FullPath; }
+            set { FullPath = value; }
+        }
+
+        /// <summary>
+        /// 扩展名
+        /// </summary>
+        public string Format { get; set; }
+
+        /// <summary>
+        /// 是否有子节点
+        /// </summary>
+        public bool HasChildren
+        {
+            get { return SubFileInfomations.Count > 0; }
+        }
+
+        /// <summary>
+        /// 所在目录：文件的父目录，目录自己
+        /// </summary>
+        public FileInfomation FindParentFolder()
+        {
+            return Type == FileType.File ? ParentItem : this;
+        }
+
+        /// <summary>
+        /// 根节点
+        /// </summary>
+        public FileInfomation Root
+        {
+            get { return Base is FileInfomation parent ? parent.Root : this; }
+        }
+
+        /// <summary>
+        /// 勾选状态，即IsChecked
+        /// </summary>
+        public bool? CanCheck
+        {
+            get { return IsChecked; }
+            set { IsChecked = value == true; }
+        }
+
+        /// <summary>
+        /// 是否展开
+        /// </summary>
+        public bool FileExpanded
+        {
+            get { return IsExpanded; }
+        }
+
+        /// <summary>
+        /// 展开或折叠
+        /// </summary>
+        public void ToggleExpand()
+        {
+            IsExpanded = !IsExpanded;
+        }
+
+        /// <summary>
+        /// 编辑器中标识文件
+        /// </summary>
+        public string FilesId
+        {
+            get { return FullPath; }
+        }
+
+        /// <summary>
+        /// 标识内容，即完整路径
+        /// </summary>
+        public string ContentId
+        {
+            get { return FullPath; }
+        }
+
+        /// <summary>
+        /// 打开编辑时标记为需要保存
+        /// </summary>
+        public bool ToSave { get; set; }
+
+        /// <summary>
+        /// 子节点，all为true时含全部后代
+        /// </summary>
+        public new IEnumerable<FileInfomation> GetChildren(bool all = false)
+        {
+            return base.GetChildren(all).OfType<FileInfomation>();
+        }
+
+        /// <summary>
+        /// 从父节点的子节点中移除自己
+        /// </summary>
+        public void DeleteFile()
+        {
+            Delete();
         }
     }
 }
