@@ -13,6 +13,14 @@ using System.Windows;
 
 namespace CodeGeneration.ViewModels
 {
+    using MysqlConnectoin = DbModels.Connectoin.Mysql;
+    using SqlserverConnectoin = DbModels.Connectoin.SqlConnectionInfo;
+    using OracleConnectoin = DbModels.Connectoin.OracleConnectionInfo;
+    using MysqlDbInfo = MysqlDbInfo.MysqlDbInfomation;
+    using SqlserverDbInfo = SqlServerDbInfo.SqlServerDbInfomation;
+    using OracleDbInfo = OracleDbInfo.OracleDbInfomation;
+    using SqliteDbInfo = SqliteDbInfo.SqliteDbInfomation;
+
     partial class ConnManagerWinViewModel : WindowBindBase
     {
         private string title;
@@ -177,8 +185,8 @@ namespace CodeGeneration.ViewModels
                 // A SQL Server database equal to DbAllName is cleared on the original copy before
                 // the original is compared.
                 var con = this.OrgModel as SqlserverConnectoin;
-                if (con != null && con.Database != null && con.Database.Equals(DbAllName))
-                    con.Database = "";
+                if (con != null && con.DbName != null && con.DbName.Equals(DbAllName))
+                    con.DbName = "";
                 if (!DbInfo.Conn.Equals(this.OrgModel))
                 {
                     // The original entry is replaced at the same index, so the list order is kept.
@@ -200,10 +208,10 @@ namespace CodeGeneration.ViewModels
                         new AdapterInfo(info, new NoneDbInfo()),
                     };
                     var curdInfo = info as SqlserverConnectoin;
-                    var curd = infos.IsExitsDatabase(curdInfo.Database);
+                    var curd = infos.IsExitsDatabase(curdInfo.DbName);
                     if (!curd)
                     {
-                        infos.CreateDatabase(curdInfo.Database);
+                        infos.CreateDatabase(curdInfo.DbName);
 
                     }
                 }
@@ -216,7 +224,7 @@ namespace CodeGeneration.ViewModels
             // old collection has to rebind.
             DbInfoBase.Adapters = DbInfoBase.Adapters.SortToNew((f1, f2) => f1.ToString().CompareTo(f2.ToString()), true);
             MessageBox.Show("已注册到DbInfoBase，可能需要重新启动应用程序");
-            this.Close();
+            this.CloseWinByOk();
         }
 
         /// <summary>
@@ -230,17 +238,45 @@ namespace CodeGeneration.ViewModels
             if (con is MysqlConnectoin)
             {
                 adapterInfo = new AdapterInfo(this.Model, new MysqlDbInfo());
-                dbInfo = new MysqlDbInfo();
+                dbInfo = adapterInfo.DbInfoBase;
             }
             else if (con is SqlserverConnectoin)
             {
                 adapterInfo = new AdapterInfo(this.Model, new SqlserverDbInfo());
-                dbInfo = new SqlserverDbInfo();
+                dbInfo = adapterInfo.DbInfoBase;
             }
             else if (con is OracleConnectoin)
                 adapterInfo = new AdapterInfo(this.Model, new OracleDbInfo());
             else if (con is SqliteConnectoin)
                 adapterInfo = new AdapterInfo(this.Model, new SqliteDbInfo());
+        }
+
+        /// <summary>
+        /// 连接对话框
+        /// </summary>
+        internal Window ConnManager { get; set; }
+
+        /// <summary>
+        /// 可编辑连接参数
+        /// </summary>
+        public bool IsEdit { get; set; }
+
+        /// <summary>
+        /// 未登录时云相关的选项不可用
+        /// </summary>
+        public bool IsYunDisable { get; set; }
+
+        /// <summary>
+        /// 菜单上选择的数据库类型
+        /// </summary>
+        public DbInfoBase CurrentMenuItemInfo { get; set; }
+
+        /// <summary>
+        /// 标题为修改时是修改已有的连接，否则是添加
+        /// </summary>
+        bool CheckState(string title)
+        {
+            return title != null && title.Contains("修改");
         }
     }
 }

@@ -31,9 +31,12 @@ using DbTables;
 using GalveLor;
 using GalveLor.RetModels;
 using DbModels.TemplateInfos;
+using CodeGeneration.Views.Helper;
 
 namespace CodeGeneration.ViewModels
 {
+    using PlTabDbInfo = DbModels.NoneDbInfo;
+
     class MainWindowViewModel : BindBusyWinViewModel
     {
         List<DbInfoBase> LisAllHasDbInfoBases { get; set; }
@@ -64,7 +67,7 @@ namespace CodeGeneration.ViewModels
             // class are not listed. Each listed type needs a public parameterless constructor for
             // Activator.CreateInstance.
             if (LisAllHasDbInfoBases == null)
-                LisAllHasDbInfoBases = asm.GetTypes().Where(s => s.BaseType == typeof(DbInfoBase)).Select(s => Activator.CreateInstance(s) as DbInfoBase).ToList();
+                LisAllHasDbInfoBases = asm.GetReferencedAssemblies().Select(Assembly.Load).SelectMany(a => a.GetTypes()).Where(s => s.BaseType == typeof(DbInfoBase)).Select(s => Activator.CreateInstance(s) as DbInfoBase).ToList();
             miAddConnection.Header = "添加新的连接器";
             miAddConnection.RemoveAll();
             foreach (var item in LisAllHasDbInfoBases)
@@ -118,8 +121,8 @@ namespace CodeGeneration.ViewModels
         {
             try
             {
-                var win = AddConnInfomationWin.GetInstance();
-                var viewmodel = win.DataContext as AddConnInfomationWinViewModel;
+                var win = ConnManagerWin.GetInstance();
+                var viewmodel = win.DataContext as ConnManagerWinViewModel;
                 viewmodel.IsModify = false;
                 viewmodel.IsEdit = true;
                 // Cloud options in the dialog are disabled when no user is logged in.
@@ -243,7 +246,7 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         void ExecuteCmdAbout()
         {
-            About.GetInstance().ShowD();
+            AboutWin.GetInstance().ShowD();
         }
 
         /// <summary>
@@ -468,11 +471,11 @@ namespace CodeGeneration.ViewModels
         void SaveOpenHis(string fileName)
         {
             List<string> hises;
-            if (LYPrism.UserSetting.Instance.LastOpenDir == null)
+            if (LYPrism.UserSetting.Instance.LastOpenDirHis == null)
             {
-                LYPrism.UserSetting.Instance.LastOpenDir = new List<string>();
+                LYPrism.UserSetting.Instance.LastOpenDirHis = new List<string>();
             }
-            hises = LYPrism.UserSetting.Instance.LastOpenDir;
+            hises = LYPrism.UserSetting.Instance.LastOpenDirHis;
             SaveOpenHis(hises);
         }
 
@@ -482,7 +485,7 @@ namespace CodeGeneration.ViewModels
             // The list saved is taken from the drop-down items, not from his. Its length is capped
             // at the smaller of 15 and his.Count. For example, 20 history entries with 20 items
             // keep the first 15, and 4 entries keep 4.
-            LYPrism.UserSetting.Instance.LastOpenDir = tolist.Take(his.Count > 15 ? 15 : his.Count).ToList();
+            LYPrism.UserSetting.Instance.LastOpenDirHis = tolist.Take(his.Count > 15 ? 15 : his.Count).ToList();
             UserSetting.Instance.Save();
         }
 
@@ -503,7 +506,7 @@ namespace CodeGeneration.ViewModels
             int v = 25;
             if (hises == null)
             {
-                hises = LYPrism.UserSetting.Instance.LastOpenDir ?? new List<string>();
+                hises = LYPrism.UserSetting.Instance.LastOpenDirHis ?? new List<string>();
             }
             if (hises.Count <= 25)
                 v = hises.Count;
@@ -573,7 +576,7 @@ namespace CodeGeneration.ViewModels
             // LastOpenDirHis takes priority over the stored setting. A directory is appended only
             // if it is not already present, so the history never holds duplicates.
             if (LastOpenDirHis == null)
-                his = LYPrism.UserSetting.Instance.LastOpenDir;
+                his = LYPrism.UserSetting.Instance.LastOpenDirHis;
             else
                 his = LastOpenDirHis;
             if (his == null)
@@ -931,7 +934,7 @@ namespace CodeGeneration.ViewModels
                     {
                         Format = format,
                         Base = find,
-                        Type = TemplateType.Custom,
+                        Type = FileType.File,
                         Children = new List<TreeBase>(),
                         FileConfig = new LmdMap_Config_Class() { InTextLmd = newfix.ToUTF8Encoding() }
                     };
@@ -1041,8 +1044,8 @@ namespace CodeGeneration.ViewModels
         {
             // Layout files are the *.wjbj files in the current directory. The menu shows each
             // file's name without its extension.
-            var files = Utils.Default.FileHelper.GetFiles($"{Environment.CurrentDirectory}", "*.wjbj");
-            var list = files.ToObservable(s => s.FileHelper.FileName, Path.GetFileNameWithoutExtension);
+            var files = Directory.Exists("布局") ? Directory.GetFiles("布局", "*.wjbj") : new string[0];
+            var list = new ObservableCollection<string>(files.Select(Path.GetFileNameWithoutExtension));
             miLayouts.ItemsSource = list;
         }
 
@@ -1096,7 +1099,7 @@ namespace CodeGeneration.ViewModels
 
             Dispatcher.Invoke(new Action(() =>
             {
-                foreach (var item in treeViewFiles.GetItemsHost().ItemContainer)
+                foreach (var item in treeViewFiles.Items.OfType<FileInfomation>())
                 {
                     // Collapsing and then re-expanding each root forces its children to be
                     // regenerated after the layout change.
@@ -1131,7 +1134,7 @@ namespace CodeGeneration.ViewModels
             }
             // All anchorable panes are hidden so that the selected editor's document is the
             // visible one.
-            foreach (var item in layoutRoot.Descendants())
+            foreach (var item in layoutRoot.Descendents())
             {
                 if (item is LayoutAnchorablePane lad)
                     lad.Hide();
@@ -1675,7 +1678,7 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         void ExpandTree(bool expanded)
         {
-            Action<ITreeModel> callback = v =>
+            Action<IExpandable> callback = v =>
             {
                 if (v is TreeBase)
                 {

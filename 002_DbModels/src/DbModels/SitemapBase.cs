@@ -240,6 +240,14 @@ namespace DbModels
         }
 
         /// <summary>
+        /// 节点对应的路径，没有路径的节点为null
+        /// </summary>
+        public virtual string GetPath()
+        {
+            return null;
+        }
+
+        /// <summary>
         /// 从父节点中移除
         /// </summary>
         public virtual void Delete()

@@ -185,6 +185,19 @@ namespace DbModels.TemplateInfos
         public bool ToSave { get; set; }
 
         /// <summary>
+        /// 编辑设置，决定用哪种编辑器打开
+        /// </summary>
+        public FileConfigBase FileConfig { get; set; }
+
+        /// <summary>
+        /// 路径
+        /// </summary>
+        public override string GetPath()
+        {
+            return FullPath;
+        }
+
+        /// <summary>
         /// 子节点，all为true时含全部后代
         /// </summary>
         public new IEnumerable<FileInfomation> GetChildren(bool all = false)

@@ -1,0 +1,9 @@
+namespace LYPUtils
+{
+    /// <summary>
+    /// 文本文件的编辑设置
+    /// </summary>
+    public class AvalonEditFileConfig : FileConfigBase
+    {
+    }
+}
