@@ -29,6 +29,34 @@ namespace GalveLor.RetModels
         }
 
         /// <summary>
+        /// 成功的返回码
+        /// </summary>
+        public const int 成功 = 0;
+
+        /// <summary>
+        /// 返回码，即Code
+        /// </summary>
+        public int ResultCode
+        {
+            get { return _Code; }
+            set { _Code = value; }
+        }
+
+        /// <summary>
+        /// 提示信息，即Info
+        /// </summary>
+        public string Message
+        {
+            get { return _Info; }
+            set { _Info = value; }
+        }
+
+        /// <summary>
+        /// 返回的数据
+        /// </summary>
+        public object Data { get; set; }
+
+        /// <summary>
         /// Compares with the code that Success produces, so changing that code changes what counts
         /// as success.
         /// </summary>
