@@ -21,11 +21,36 @@ namespace DbModels.NetWorks
 
         public static void ProcessResponeHeader(HttpWebResponse httpResp)
         {
-
+            ProcessResponeHeader(httpResp.Headers);
         }
 
+        /// <summary>
+        /// 保存应答里Set-Cookie的值（登录的会话），同名的覆盖
+        /// </summary>
+        public static void ProcessResponeHeader(WebHeaderCollection headers)
+        {
+            var setCookie = headers[HttpResponseHeader.SetCookie];
+            if (!setCookie.HasValue())
+            {
+                return;
+            }
+            foreach (var cookie in setCookie.Split(','))
+            {
+                var pair = cookie.Split(';')[0].Trim();
+                var index = pair.IndexOf('=');
+                if (index > 0)
+                {
+                    dicCookies[pair.Substring(0, index)] = pair;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 请求带上保存的Cookie
+        /// </summary>
         internal static void ProcessRequestHeader(WebHeaderCollection headers)
         {
+            headers[HttpRequestHeader.Cookie] = GetCookieStr();
         }
 
         /// <summary>
@@ -55,8 +80,15 @@ namespace DbModels.NetWorks
             return tmpCookie;
         }
 
+        /// <summary>
+        /// 清除服务给的Cookie（退出登录），只留下MAC地址
+        /// </summary>
         internal static void ClearCookie()
         {
+            foreach (var key in dicCookies.Keys.Where(x => x != "Cookie").ToList())
+            {
+                dicCookies.Remove(key);
+            }
         }
     }
 }

@@ -55,7 +55,7 @@ namespace DbModels.NetWorks
                 catch (Exception ex)
                 {
                     #region  窗体
-                    LYPUtils.Common.NLogHelper.Warn(ex);
+                    LYPUtils.LogHelper.WriteLog(ex.ToString(), LYPUtils.LogHelper.MessageType.ERROR);
                     // Dialogs must be shown on the UI thread, so the exception message is
                     // dispatched there.
                     Application.Current.Dispatcher.Invoke(() =>

@@ -35,13 +35,13 @@ namespace DbModels.NetWorks
         }
 
         /// <summary>
-        /// Always identifies the caller as the WinSync program type; xym is the captcha text the
+        /// Always identifies the caller as the CodeGenerate program type; xym is the captcha text the
         /// user typed.
         /// </summary>
         public static RetCode Login(string loginNameOrEmail, string pwd,  string xym)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var retobj = client.Login(global::Login.ProgrameTypes.WinSync, loginNameOrEmail, pwd, xym);
+            var retobj = client.Login(global::Login.ProgrameTypes.CodeGenerate, loginNameOrEmail, pwd, xym);
 
             return retobj;
         }
@@ -52,7 +52,7 @@ namespace DbModels.NetWorks
         public static RetCode ThridLogin(string guid, Login.ThirdLoginTypes loginTypes)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var retobj = client.ThridLogin(guid, global::Login.ProgrameTypes.WinSync, loginTypes);
+            var retobj = client.ThridLogin(guid, global::Login.ProgrameTypes.CodeGenerate, loginTypes);
             return retobj;
         }
 

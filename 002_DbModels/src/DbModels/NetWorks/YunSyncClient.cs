@@ -57,11 +57,13 @@ namespace DbModels.NetWorks
         }
 
         /// <summary>
-        /// Always returns null; callers must handle a null RetCode.
+        /// Downloads the cloud files with these MD5s; Data maps each MD5 to the file's bytes.
         /// </summary>
         public static GalveLor.RetModels.RetCode Download(HashSet<string> lisNeedDownloadMd5s)
         {
-            return null;
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.Download(lisNeedDownloadMd5s);
+            return ret;
         }
     }
 }

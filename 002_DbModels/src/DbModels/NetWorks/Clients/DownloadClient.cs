@@ -13,8 +13,8 @@ namespace DbModels.NetWorks.Clients
     public class DownloadClient
     {
         /// <summary>
-        /// Returns the service's error code on failure, but null otherwise; the unzipped entities
-        /// are not returned.
+        /// Returns the service's error code on failure; on success Data holds the unzipped
+        /// entities.
         /// </summary>
         public static GalveLor.RetModels.RetCode GetList(string guid)
         {
@@ -30,8 +30,9 @@ namespace DbModels.NetWorks.Clients
                 var zipFileBytes = ret.Data as byte[];
 
                 var tempTplInfoEntitys = GenericZipHelper.UnZip<List<TempTpl_Info_Entity>>(zipFileBytes);
+                ret.Data = tempTplInfoEntitys;
+                return ret;
             }
-            return null;
         }
     }
 }

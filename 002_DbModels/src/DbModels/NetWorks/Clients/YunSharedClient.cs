@@ -1,4 +1,3 @@
-using DbModels.MainWinCls.TemplateBaseInfos.Managers;
 using DbModels.NetWorks.Clients;
 using DbModels.NetWorks.Models.Yun;
 using Newtonsoft.Json;
