@@ -6,8 +6,6 @@ namespace CodeGeneration.CodeTemplate.DbManage { }
 namespace CodeGeneration.Common { }
 namespace CodeGeneration.Data { }
 namespace CodeGeneration.Extentions { }
-namespace CodeGeneration.FilesOP { }
-namespace CodeGeneration.Helps { }
 namespace CodeGeneration.Model { }
 namespace CodeGeneration.Models { }
 namespace CodeGeneration.MyEnums { }
@@ -26,10 +24,7 @@ namespace DbModels.NetWorks { }
 namespace DbModels.NetWorks.Models.Yun { }
 namespace DbModels.PLModel { }
 namespace DbTables { }
-namespace Ef { }
 namespace ExceptionReport.eUtils { }
-namespace GalveLor.Api { }
-namespace GalveLor.DbCls { }
 namespace GalveLor.Models { }
 namespace GalveLor.Worker { }
 namespace LYPUtils.Conf { }

@@ -60,6 +60,16 @@ namespace LYPrism
         public string OutPutDir { get; set; }
 
         /// <summary>
+        /// 记住的登录名或邮箱
+        /// </summary>
+        public string LoginName { get; set; }
+
+        /// <summary>
+        /// 下次启动时登录
+        /// </summary>
+        public bool IsAutoLogin { get; set; }
+
+        /// <summary>
         /// 当前用户，即VipHelper.User
         /// </summary>
         [JsonIgnore]

@@ -9,6 +9,7 @@ namespace CodeGeneration.UserControls
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using System.Windows.Input;
+    using LYPUtils;
 
     /// <summary>
     /// SelectFileinfomationTreeViewUserControl.xaml 的交互逻辑
@@ -25,6 +26,12 @@ namespace CodeGeneration.UserControls
 
         void SelectFileinfomationTreeViewUserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            if (treeViewFiles == null)
+            {
+                InitTreeView();
+                InitContextMenu();
+                InitSelectAllContextMenu();
+            }
         }
 
         #region 树形结构
@@ -46,6 +53,7 @@ namespace CodeGeneration.UserControls
             if (treeview!=null)
             {
                 treeview.SelectedItemChanged += TreeViewFiles_SelectedItemChanged;
+                treeview.PreviewMouseRightButtonDown += treeViewConns_PreviewMouseRightButtonDown;
                 treeViewFiles = treeview;
             }
         }
@@ -130,12 +138,42 @@ namespace CodeGeneration.UserControls
         /// </summary>
         private ContextMenu _contextMenuSelectAll { get; set; }
 
+        /// <summary>
+        /// 右键时打开菜单：有树时用树的菜单，否则用选择菜单
+        /// </summary>
         private void treeViewConns_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
+            var menu = treeViewFiles != null ? _contextMenu : _contextMenuSelectAll;
+            if (menu != null)
+            {
+                menu.PlacementTarget = this;
+                menu.IsOpen = true;
+                e.Handled = true;
+            }
         }
 
+        /// <summary>
+        /// 打开选择菜单
+        /// </summary>
         void SeelctAllContextMenu()
         {
+            _contextMenuSelectAll.PlacementTarget = this;
+            _contextMenuSelectAll.IsOpen = true;
+        }
+
+        /// <summary>
+        /// 全部文件设置勾选状态（getCheck由原状态得到新状态）
+        /// </summary>
+        void SetChecks(System.Func<FileInfomation, bool> getCheck)
+        {
+            foreach (var root in ObsFiles ?? new ObservableCollection<FileInfomation>())
+            {
+                root.IsChecked = getCheck(root);
+                foreach (var item in root.GetChildren(true))
+                {
+                    item.IsChecked = getCheck(item);
+                }
+            }
         }
 
         /// <summary>
@@ -355,6 +393,7 @@ namespace CodeGeneration.UserControls
         private DelegateCommand _CmdSelectAll;
         private void ExecuteCmdSelectAll()
         {
+            SetChecks(f => true);
         }
         #endregion
         #region 全不选
@@ -373,6 +412,7 @@ namespace CodeGeneration.UserControls
         private DelegateCommand _CmdSelectAllNone;
         private void ExecuteCmdSelectAllNone()
         {
+            SetChecks(f => false);
         }
         #endregion
         #region 选择
@@ -391,6 +431,8 @@ namespace CodeGeneration.UserControls
         private DelegateCommand _CmdSelect;
         private void ExecuteCmdSelect()
         {
+            if (SelectItem != null)
+                SelectItem.IsChecked = true;
         }
         #endregion
         #region 不选择
@@ -409,6 +451,8 @@ namespace CodeGeneration.UserControls
         private DelegateCommand _CmdNotSelect;
         private void ExecuteCmdNotSelect()
         {
+            if (SelectItem != null)
+                SelectItem.IsChecked = false;
         }
         #endregion
         #region 反选
@@ -427,6 +471,7 @@ namespace CodeGeneration.UserControls
         private DelegateCommand _CmdSelectInverse;
         private void ExecuteCmdSelectInverse()
         {
+            SetChecks(f => !f.IsChecked);
         }
         #endregion
         #endregion
@@ -451,6 +496,14 @@ namespace CodeGeneration.UserControls
                 isbusy = false;
                 return;
             }
+            // 不允许选中时取消勾选
+            if (CanCheckRunAfter != null && !CanCheckRunAfter())
+            {
+                isbusy = true;
+                fileInfomation.IsChecked = false;
+                return;
+            }
+            CheckAfter?.Invoke(fileInfomation);
         }
 
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
@@ -462,6 +515,15 @@ namespace CodeGeneration.UserControls
 
         private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
+            if (isbusy)
+            {
+                return;
+            }
+            FileInfomation model = (sender as CheckBox).DataContext as FileInfomation;
+            if (model != null)
+            {
+                UnCheckAfter?.Invoke(model);
+            }
         }
         #endregion
         #region 绑定模型

@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using GalveLor.RetModels;
 
 namespace CodeGeneration.ViewModels
 {
@@ -37,6 +38,30 @@ namespace CodeGeneration.ViewModels
         public Window Window
         {
             get { return ViewFromView; }
+        }
+
+        /// <summary>
+        /// 服务返回31（登录失效）或32（需要更高的用户级别）时，交给NetWorkHelper处理
+        /// </summary>
+        public void ProcessUserRetcode(RetCode retCode)
+        {
+            if (retCode != null && (retCode.ResultCode == 31 || retCode.ResultCode == 32))
+            {
+                DbModels.NetWorks.NetWorkHelper.ProcessRetcode(retCode);
+            }
+        }
+
+        /// <summary>
+        /// 在后台调用服务（handle），结果在界面线程处理：失败时failed（31、32交给NetWorkHelper），
+        /// 成功时ok；成功但返回改变的行数为0时noChanged
+        /// </summary>
+        public void UpStatusWarning(Func<RetCode> handle, Action<RetCode> failed, Action<RetCode> ok, Action<RetCode> noChanged)
+        {
+            SetBusy(true);
+            DbModels.NetWorks.NetWorkHelper.NetWrok(ViewFromView, handle,
+                ret => Dispatcher.Invoke(() => { if (ret.Data is int count && count == 0) noChanged(ret); else ok(ret); }),
+                ret => Dispatcher.Invoke(() => { if (ret.ResultCode == 31 || ret.ResultCode == 32) DbModels.NetWorks.NetWorkHelper.ProcessRetcode(ret); else failed(ret); }),
+                ret => SetBusy(false), false);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using GalveLor;
-using GalveLor.RetModels;
 using Nav;
 using Notifications.Wpf;
 using System.Collections.Generic;
@@ -62,17 +61,6 @@ namespace CodeGeneration.ViewModels
                 TopMsgType = type;
                 TopMsgDirection = direction;
             });
-        }
-
-        /// <summary>
-        /// 服务返回31（登录失效）或32（需要更高的用户级别）时，交给NetWorkHelper处理
-        /// </summary>
-        public void ProcessUserRetcode(RetCode retCode)
-        {
-            if (retCode != null && (retCode.ResultCode == 31 || retCode.ResultCode == 32))
-            {
-                DbModels.NetWorks.NetWorkHelper.ProcessRetcode(retCode);
-            }
         }
 
         /// <summary>

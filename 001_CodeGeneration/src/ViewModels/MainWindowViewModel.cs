@@ -340,6 +340,45 @@ namespace CodeGeneration.ViewModels
             ShowUpdateWinAndNew();
         }
 
+        /// <summary>
+        /// 更新数字签名：服务没有签名更新，没有任务
+        /// </summary>
+        Task UpdateSignTask()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// 检查主程序的更新：更新信息中比当前版本新的，且授权校验通过时记入Updater
+        /// </summary>
+        Task CheckMainUpdate()
+        {
+            return Task.Run(() =>
+            {
+                GalveLor.MainServices.UpdateService.GetSingleTon(null).GetUpdateinfoModels(out RetCode retcode, list =>
+                {
+                    var newer = list.Where(u => string.Compare(u.Ver, CommondHelper.LocalVer, StringComparison.Ordinal) > 0).OrderByDescending(u => u.AddTime).ToList();
+                    GalveLor.MainServices.UserService.GetSingleTon(null).IsPassDateLine(out RetCode passRet, le =>
+                    {
+                        Updater.Instance.CountryUpdateValue = newer.Count;
+                        Updater.Instance.UpdateText = newer.FirstOrDefault()?.VUpdateInfoStr;
+                    });
+                });
+            });
+        }
+
+        /// <summary>
+        /// 有更新时显示更新窗体
+        /// </summary>
+        Task CheckAppUpdate()
+        {
+            if (Updater.Instance.CountryUpdateValue > 0)
+            {
+                ShowUpdateWinAndNew();
+            }
+            return Task.CompletedTask;
+        }
+
         void ShowUpdateWinAndNew(Action<UpdateWinViewModel> callback = null)
         {
             // There are three mutually exclusive states. In the first, a main download is in
@@ -408,11 +447,11 @@ namespace CodeGeneration.ViewModels
             // window.
             if (VipHelper.User == null)
             {
-                var win = LoginWind.GetInstance();
+                var win = Views.User.LoginWin.GetInstance();
                 win.ShowD();
                 return;
             }
-            BuyVipWin.GetInstance().ShowD();
+            Views.User.WaringUserToBuyWin.ShowBuyDialog(Application.Current.MainWindow, "助力会员：升级到VIP可使用全部功能", UserTypes.Vip);
         }
 
         /// <summary>
@@ -652,7 +691,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdYunSync()
         {
-            var win = LoginWind.GetInstance();
+            var win = VipHelper.User == null ? (Window)Views.User.LoginWin.GetInstance() : new YunSyncWin();
             win.ShowD();
         }
 
@@ -672,18 +711,22 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         void ExecuteCmdSharedYun()
         {
-            // When the user is not logged in and confirms, the login window opens. In every other
-            // case nothing further happens.
+            // When the user is not logged in and confirms, the login window opens; a logged-in
+            // user gets the share window.
             if (LYPrism.VipHelper.User == null)
             {
                 //未登录
                 var qm = MsgBox.Info("共享资料需要登录,是否登录后再次共享");
                 if (qm == true)
                 {
-                    var win = LoginWind.GetInstance();
+                    var win = Views.User.LoginWin.GetInstance();
                     win.ShowD();
                     return;
                 }
+            }
+            else
+            {
+                new SharedYunWin().ShowD();
             }
         }
 
@@ -701,7 +744,7 @@ namespace CodeGeneration.ViewModels
         void ExecuteCmdStroe()
         {
             //配置管理
-            var win = ShareManagerWin.GetInstance();
+            var win = new YunStoreWin();
             if (BtnYunSharedDescript == "登录")
             {
                 win.ShowD();
@@ -775,9 +818,17 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         public string VipUserInfo { get; set; }
 
+        /// <summary>
+        /// 启动时：主窗体跟随当前用户的改变，记住了登录时打开登录
+        /// </summary>
         void AutoLogin()
         {
-
+            VipHelper.UserChanged += () => Application.Current.Dispatcher.Invoke(() => SetUserInfo());
+            SetUserInfo();
+            if (UserSetting.Instance.IsAutoLogin)
+            {
+                CmdLogin.Execute();
+            }
         }
 
         /// <summary>
@@ -795,7 +846,7 @@ namespace CodeGeneration.ViewModels
         {
             if (VipHelper.User == null)
             {
-                var win = LoginWind.GetInstance();
+                var win = Views.User.LoginWin.GetInstance();
                 win.ShowD();
             }
         }
@@ -813,6 +864,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdRegistor()
         {
+            Views.User.RegistorWin.GetInstance().ShowD();
         }
 
         /// <summary>
@@ -849,7 +901,12 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyShowName()
         {
-
+            if (VipHelper.User == null)
+            {
+                CmdLogin.Execute();
+                return;
+            }
+            Views.User.ModifyShowNameWin.GetInstance().ShowD();
         }
 
         void InitFilterVisility()
@@ -1460,15 +1517,15 @@ namespace CodeGeneration.ViewModels
         {
             var timer = new System.Windows.Threading.DispatcherTimer();
             timer.Tick += Timer_Tick;
-            // Every 5 seconds, filter visibility is reset to the database filter only. This undoes
-            // any other filter box made visible in the meantime.
+            // Every 5 seconds the heartbeat keeps the logged-in user's session.
             timer.Interval = TimeSpan.FromSeconds(5);
             timer.Start();
         }
 
         private void Timer_Tick(object sender, EventArgs e)
         {
-            InitFilterVisility();
+            if (VipHelper.User != null)
+                Task.Run(() => DbModels.NetWorks.UserClient.Heart());
         }
 
         void InitCurrentAdapter()

@@ -616,5 +616,115 @@ namespace DbModels
             get { return _Id; }
             set { _Id = value; }
         }
+
+        #region 云同步窗体使用的成员
+        /// <summary>
+        /// 是否是目录，即IsFile的反面
+        /// </summary>
+        public bool IsDir
+        {
+            get { return !IsFile; }
+            set { IsFile = !value; }
+        }
+
+        /// <summary>
+        /// 子节点，即Children（目录没有时建立）
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<ServiceFileinfo> ObsChild
+        {
+            get
+            {
+                if (Children == null && IsDir)
+                {
+                    Children = new ObservableCollection<ServiceFileinfo>();
+                }
+                return Children;
+            }
+        }
+
+        /// <summary>
+        /// 名称，即FileName
+        /// </summary>
+        public string Name
+        {
+            get { return FileName; }
+            set { FileName = value; }
+        }
+
+        /// <summary>
+        /// 在服务上的标识：目录为d加Id，文件为f加Id
+        /// </summary>
+        public string Guid { get; set; }
+
+        /// <summary>
+        /// 服务上的版本：目录为其Id，文件为其MD5
+        /// </summary>
+        public string VersionTag { get; set; }
+
+        private string _Status;
+
+        /// <summary>
+        /// 同步状态（已发布、有更新、未下载、已下载）
+        /// </summary>
+        public string Status
+        {
+            get { return _Status; }
+            set
+            {
+                _Status = value;
+                Raise("Status");
+            }
+        }
+
+        /// <summary>
+        /// 本地所属目录在服务上的Id
+        /// </summary>
+        public int OwningId { get; set; }
+
+        /// <summary>
+        /// 服务上的上级目录Id
+        /// </summary>
+        public int ParentId { get; set; }
+
+        /// <summary>
+        /// 对应的本地文件
+        /// </summary>
+        [JsonIgnore]
+        public TemplateInfos.FileInfomation fileInfomation { get; set; }
+
+        /// <summary>
+        /// 本地目录下文件的相对路径
+        /// </summary>
+        public HashSet<string> FuctionMd5 { get; set; }
+
+        /// <summary>
+        /// 访问路径
+        /// </summary>
+        public string UrlStr { get; set; }
+
+        /// <summary>
+        /// 上级目录
+        /// </summary>
+        public ServiceFileinfo ParentSdir()
+        {
+            return Parent;
+        }
+
+        /// <summary>
+        /// 自己和全部后代依次执行action
+        /// </summary>
+        public void SubTw(Action<ServiceFileinfo> action)
+        {
+            action(this);
+            if (Children != null)
+            {
+                foreach (var item in Children.ToList())
+                {
+                    item.SubTw(action);
+                }
+            }
+        }
+        #endregion
     }
 }

@@ -67,5 +67,32 @@ namespace DbModels
                 _InputTime = value;
             }
         }
+
+        #region 更新窗体使用的更新信息
+        /// <summary>
+        /// 发布时间
+        /// </summary>
+        public DateTime? AddTime { get; set; }
+
+        /// <summary>
+        /// 需要的.NET版本
+        /// </summary>
+        public string SaveCsVer { get; set; }
+
+        /// <summary>
+        /// 版本信息文件（ini）的地址
+        /// </summary>
+        public Uri VerUrlV4 { get; set; }
+
+        /// <summary>
+        /// 更新程序压缩文件的地址
+        /// </summary>
+        public Uri VerUrlZipV4 { get; set; }
+
+        /// <summary>
+        /// 更新内容
+        /// </summary>
+        public string VUpdateInfoStr { get; set; }
+        #endregion
     }
 }

@@ -28,7 +28,7 @@ namespace CodeGeneration.ViewModels.User
         protected override void OnViewLoaded()
         {
         }
-        public string LoginNameOrEmail { get; set; } = "ok1";
+        public string LoginNameOrEmail { get; set; }
 
         public Prism.Commands.DelegateCommand CmdConfirm { get => new Lazy<Prism.Commands.DelegateCommand>(() => new Prism.Commands.DelegateCommand(ExecuteCmdConfirm)).Value; }
 
@@ -55,11 +55,11 @@ namespace CodeGeneration.ViewModels.User
         }
 
         /// <summary>
-        /// This returns a blank RetCode and sends no request.
+        /// Asks the service to reset the password; Retdata carries the address it was mailed to.
         /// </summary>
         private RetCode CmdHandle()
         {
-            return new RetCode();
+            return DbModels.NetWorks.UserClient.FindPwd(LoginNameOrEmail, XYM);
         }
         private void HandleSendFailed(RetCode retcode)
         {

@@ -93,11 +93,15 @@ namespace CodeGeneration.ViewModels.User
                     {
                         // Name is copied to a local before the call, so the request uses the value
                         // read when the command started.
-                        loginret = CommonServices.UserRegisterHelpter.Login(name, Pwd);
+                        loginret = CommonServices.UserRegisterHelpter.Login(name, Pwd, XYM, IsAutoLogin);
+                        if (!loginret.IsSuccess())
+                        {
+                            throw new System.InvalidOperationException(loginret.msg);
+                        }
 
                     }, GlobalResourceDict.NetworkLoadingInfo,
                     succcallback: (object ret)=> { base.CloseWindow(); MessageBox.Show(loginret.msg); },
-                    errcallback: (object err)=> { MessageBox.Show(loginret.msg); }
+                    errcallback: (object err)=> { MessageBox.Show(loginret?.msg ?? (err as System.Exception)?.Message); }
                     );
 
                 }

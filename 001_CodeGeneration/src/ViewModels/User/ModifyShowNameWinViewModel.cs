@@ -26,6 +26,11 @@ namespace CodeGeneration.ViewModels.User
         }
 
 
+        /// <summary>
+        /// 显示名的输入框，由窗体交给视图模型
+        /// </summary>
+        internal System.Windows.Controls.TextBox TxtShowName { get; set; }
+
         private void TxtShowName_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter && e.KeyboardDevice.Modifiers == ModifierKeys.Control)
@@ -43,7 +48,7 @@ namespace CodeGeneration.ViewModels.User
         /// </summary>
         private void ExecuteCmdConfirm()
         {
-            string name = ClUtils.GetNullDefault(null, () => UserConfInfo.UserConf.UserName);
+            string name = LYPrism.VipHelper.User?.LoginName;
             if (string.IsNullOrEmpty(name) || name.Length < 3 || name.Length > 10)
             {
                 MessageUtils.ShowWarning("请检查你的登录用户名不能为空,且必须是3-10长度");
@@ -58,33 +63,24 @@ namespace CodeGeneration.ViewModels.User
         }
 
         /// <summary>
-        /// When signed out, only the local database and config are updated, and OK is always
-        /// returned. When signed in, the local config is updated only after the remote update
-        /// succeeds.
+        /// When signed out, nothing is changed. When signed in, the service changes the name and the
+        /// current user takes it only after the service succeeds.
         /// </summary>
         private RetCode CmdHandle()
         {
 
-            if (UserConfInfo.UserConf.LoginState.Value == false)
+            if (LYPrism.VipHelper.User == null)
             {
-                var cmd = StrCmdUtils.GetUpdateLocalShowName(ShowName); ;
-                GalveLorHandleUtils.GetIDbModel().SqlIExecuteNonQuery(cmd);
-                var conf = WYUserConfigXml.GetTConfInfo(ShowName, renlalia.Resources.StrConfig.Attribute_Name_ShowName);
-                conf.SetValue(ShowName);
-                SaveHelper.GetHandle().UserSupport.SaveToLocal();
-                RetCode retCode = new RetCode();
-                retCode.Ret = EmumRetCode.OK;
+                RetCode retCode = RetCodes.NotLogin;
                 return retCode;
             }
             else
             {
-                var cmd = StrCmdUtils.GetUpdateShowName(ShowName); ;
-                var retCode = GalveLorHandleUtils.GetIDbModel().ExceptionSql(cmd);
-                if (retCode.Ret == EmumRetCode.OK)
+                var retCode = DbModels.NetWorks.UserClient.ModifyLoginName(ShowName);
+                if (retCode.IsSuccess())
                 {
-                    var conf = WYUserConfigXml.GetTConfInfo(ShowName, renlalia.Resources.StrConfig.Attribute_Name_ShowName);
-                    conf.SetValue(ShowName);
-                    SaveHelper.GetHandle().UserSupport.SaveToLocal();
+                    LYPrism.VipHelper.User.ShowName = ShowName;
+                    LYPrism.VipHelper.User = LYPrism.VipHelper.User;
                 }
 
                 return retCode;
@@ -93,7 +89,7 @@ namespace CodeGeneration.ViewModels.User
 
         private void HandleConfirmFailed(RetCode retcode)
         {
-            MessageUtils.ShowError("显示昵称修改修败");
+            MessageUtils.ShowError("显示昵称修改失败:" + retcode.Message);
         }
 
         /// <summary>
@@ -103,7 +99,7 @@ namespace CodeGeneration.ViewModels.User
         {
             if (retcode.Retdata > 0)
             {
-                ToastMessage.Toast.ShowDialogIconSuccess("亲爱的<<" + UserConfInfo.UserConf.UserName + ">>,你已经成功修改展示为<<" + ShowName + ">>,下次重新登录时才能,生效", "操作成功");
+                ToastMessage.Toast.ShowDialogIconSuccess("你已经成功修改显示名为<<" + ShowName + ">>,登录时也用这个名称", "操作成功");
             }
 
             Window.Close();

@@ -29,15 +29,20 @@ namespace CodeGeneration.ViewModels.User
         #region Commands
 
         /// <summary>
-        /// All six fields, including the repeated password and the captcha code, must be set before
-        /// registration is sent.
+        /// The fields, including the repeated password and the captcha code, must be set, and the
+        /// repeated password must match, before registration is sent.
         /// </summary>
         private void ExecuteCmdConfirm()
         {
             if (CheckControl())
             {
-                if (CommonMetods.TestObjAllIsInited(Model.Email, Model.Name, Model.Pwd, Model.RepeatPwd, Model.EmailPwd, Model.CodeXYZ))
+                if (CommonMetods.TestObjAllIsInited(Model.Email, Model.Name, Model.Pwd, Model.RepeatPwd, Model.CodeXYZ))
                 {
+                    if (Model.Pwd != Model.RepeatPwd)
+                    {
+                        MessageBox.Show("两次输入的密码不一致");
+                        return;
+                    }
                     RetCode codeRet = null;
                     // On success the message is shown before the window closes; on error the
                     // window stays open.
@@ -45,10 +50,14 @@ namespace CodeGeneration.ViewModels.User
                                   {
 
                                       codeRet = CommonServices.UserRegisterHelpter.RegistorEmail(Model.Email, Model.Name, Model.Pwd, Model.EmailPwd, Model.CodeXYZ);
+                                      if (!codeRet.IsSuccess())
+                                      {
+                                          throw new System.InvalidOperationException(codeRet.msg);
+                                      }
 
                                   }, GlobalResourceDict.NetworkLoadingInfo,
                                   succcallback: (object ret) => { MessageBox.Show(codeRet.msg); base.CloseWindow(); },
-                                  errcallback: (object err) => { MessageBox.Show(codeRet.msg); }
+                                  errcallback: (object err) => { MessageBox.Show(codeRet?.msg ?? (err as System.Exception)?.Message); }
                                   );
                 }
                 else

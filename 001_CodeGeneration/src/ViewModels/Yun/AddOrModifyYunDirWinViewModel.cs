@@ -7,6 +7,8 @@ using Prism.Mvvm;
 using PropertyChanged;
 using System;
 using GalveLor.RetModels;
+using DbModels.NetWorks;
+using SaveData.Yun;
 
 namespace CodeGeneration.ViewModels.Yun
 {
@@ -23,15 +25,15 @@ namespace CodeGeneration.ViewModels.Yun
             // it changes later.
             if (IsModify == true)
             {
-                this.Title = "修改用户";
-                this.ModifyLab = "原用户名";
+                this.Title = "修改目录";
+                this.ModifyLab = "目录名";
                 this.ConfirmContent = "确定";
             }
             else
             {
-                this.Title = "新增用户";
+                this.Title = "新增目录";
                 this.ConfirmContent = "新增";
-                this.ModifyLab = "新用户名";
+                this.ModifyLab = "新目录名";
             }
         }
         public bool IsModify { get; set; } = false;
@@ -50,14 +52,14 @@ namespace CodeGeneration.ViewModels.Yun
         public int LastInsertId { get; internal set; }
         /// <summary>
         /// The save runs off the UI thread. The result is handled on the UI thread, and the window
-        /// closes only on return code 0 or through the completion callback.
+        /// closes only on return code 0.
         /// </summary>
         private void ExecuteCmdConfirm()
         {
             this.SetBusy(true);
             Action onthreadend = () => {
                 this.SetBusy(false);
-                this.Close();
+                this.CloseWinByOk();
             };
             try
             {
@@ -66,8 +68,6 @@ namespace CodeGeneration.ViewModels.Yun
                     RetCode ret1 = this.saveOrUpdateYunUser();
                     this.dispatcherInUiThread(new Action<RetCode>((retcode) =>
                     {
-                        // retcode comes from saveOrUpdateYunUser, which returns null in the shown
-                        // body, so reading ReturnCode here throws.
                         if (retcode.ReturnCode == 0)
                         {
                             onthreadend();
@@ -75,13 +75,13 @@ namespace CodeGeneration.ViewModels.Yun
                         }
                         else
                         {
-                            this.ShowErrorNotification("失败," + ret1.ToString());
+                            this.SetBusy(false);
+                            this.ShowErrorNotification("失败," + ret1.Message);
+                            this.ProcessUserRetcode(ret1);
                             return;
                         }
                     }), ret1);
                 };
-                // The third argument, onthreadend, clears busy and closes the window when the
-                // worker finishes, so the dialog can close even after an error message.
                 LYPUtils.LYPUIUtils.StartAsyncs(a, (e) => {
                     this.dispatcherInUiThread(new Action<Exception>(ex =>
                     {
@@ -89,8 +89,9 @@ namespace CodeGeneration.ViewModels.Yun
                         {
                             this.ShowErrorNotification(ex);
                         }
+                        this.SetBusy(false);
                     }), e);
-                }, onthreadend);
+                }, null);
             }
             catch (Exception ex) { this.ShowErrorNotification(ex, "失败"); }
         }
@@ -98,9 +99,21 @@ namespace CodeGeneration.ViewModels.Yun
         {
             return true;
         }
+        /// <summary>
+        /// 修改云目录的名称，或在上级云目录下新建目录（LastInsertId为新目录的Id）
+        /// </summary>
         private RetCode saveOrUpdateYunUser()
         {
-            return null;
+            if (IsModify)
+            {
+                return YunSyncClient.ReName(SaveYunHandleUtils.ServiceId(SeviceInfo), FileName);
+            }
+            var ret = YunSyncClient.AddDir(SaveYunHandleUtils.ServiceId(ParentSeviceInfo), FileName);
+            if (ret.IsSuccess())
+            {
+                LastInsertId = (int)ret.Data;
+            }
+            return ret;
         }
     
     }

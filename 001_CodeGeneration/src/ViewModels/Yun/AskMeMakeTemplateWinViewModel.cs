@@ -28,8 +28,7 @@ namespace CodeGeneration.ViewModels.Yun
             return true;
         }
         /// <summary>
-        /// The finally block runs as soon as the worker is started, not when it finishes, so the
-        /// window is closed and busy is cleared before the result comes back.
+        /// The request is saved off the UI thread; the window closes when it is saved.
         /// </summary>
         private void ExecuteCmdConfirm()
         {
@@ -49,7 +48,8 @@ namespace CodeGeneration.ViewModels.Yun
                         }
                         else
                         {
-                            this.ShowErrorNotification("失败," + ret1.ToString());
+                            this.SetBusy(false);
+                            this.ShowErrorNotification("失败," + ret1.Message);
                             return;
                         }
                     }), ret1);
@@ -66,18 +66,22 @@ namespace CodeGeneration.ViewModels.Yun
                 }, null);
             }
             catch (Exception ex) { this.ShowErrorNotification(ex, "失败"); }
-            finally
-            {
-                // Resets both local store flags together, in one assignment, on every confirm.
-                LocalDb.NoUseCodeStandard.Web_LOCALDATASTORE = LJTCsharpDbBase.NoUseCodeStandard.Shares_LOCALDATASTORE = false;
-                this.SetBusy(false);
-                this.Close();
-            }
         }
+        /// <summary>
+        /// 请人制作模板：服务没有接收请求的调用，请求保存在本地数据库（AskMeMakeTemplate），带上当前用户
+        /// </summary>
         private RetCode AskTemplateFun()
         {
-         
-            return null;
+            if (string.IsNullOrWhiteSpace(Decription))
+            {
+                return RetCodes.Error("请填写需要的模板");
+            }
+            var bll = new SaveData.BLL.DicsBLL();
+            var saved = bll.GetModel("AskMeMakeTemplate");
+            var asks = saved == null ? new Newtonsoft.Json.Linq.JArray() : Newtonsoft.Json.Linq.JArray.Parse(saved.SaveContent);
+            asks.Add(Newtonsoft.Json.Linq.JObject.FromObject(new { Telephone, Decription, User = LYPrism.VipHelper.User?.LoginName, Time = DateTime.Now }));
+            bll.dal.UpdateOrAddBySaveName(new SaveData.Model.DicsModel { SaveName = "AskMeMakeTemplate", SaveContent = asks.ToString() });
+            return RetCodes.Success("已记录你的模板请求");
         }
     }
 }

@@ -9,11 +9,12 @@ using PropertyChanged;
 using System;
 using GalveLor.DbCls;
 using GalveLor.RetModels;
+using DbModels.NetWorks.Clients;
 
 namespace CodeGeneration.ViewModels.Yun
 {
     /// <summary>
-    /// Rates a shared template with a star value and downloads it into the workspace.
+    /// Rates a shared template with a star value.
     /// </summary>
     public class DanFenWinViewModel : BindBusyWinViewModel
     {
@@ -28,8 +29,7 @@ namespace CodeGeneration.ViewModels.Yun
             }
         }
         /// <summary>
-        /// On success the east region switches to YunShares before the window closes, so the list
-        /// is shown after the download.
+        /// On success the window closes; the caller shows the new rating.
         /// </summary>
         private void ExecuteCmdConfirm()
         {
@@ -43,14 +43,15 @@ namespace CodeGeneration.ViewModels.Yun
                     {
                         if (retcode.ReturnCode == 0)
                         {
-                            mRegionManager.ChangeToEast<YunShares>();
                             this.SetBusy(false);
                             this.Close();
                             return;
                         }
                         else
                         {
+                            this.SetBusy(false);
                             this.ShowErrorNotification("失败," + ret1.RetMsg);
+                            this.ProcessUserRetcode(ret1);
                             return;
                         }
                     }), ret1);
@@ -66,27 +67,24 @@ namespace CodeGeneration.ViewModels.Yun
                 }, null);
             }
             catch (Exception ex) { this.ShowErrorNotification(ex, "失败"); }
-            finally
-            {
-                // The flags are reset right after the worker starts, not after the download ends.
-                LocalDb.NoUseCodeStandard.Shares_Date_LOCALDATASTORE =
-                    CodeGenerationDb.NoUseCodeStandard.LocalVerion_LOCALDATASTORE =
-                    CodeGenerationDb.NoUseCodeStandard.ServiceFileinfo_LOCALDATASTORE =
-                    LocalDb.NoUseCodeStandard.Shares_LOCALDATASTORE = false;
-            }
         }
         private bool CanExecuteCmdConfirm()
         {
             return true;
         }
         /// <summary>
-        /// The chosen star is written into Model before the download, so the saved entity carries
-        /// the new rating.
+        /// The chosen star is sent as this user's rating; on success Model takes the entry's new
+        /// average.
         /// </summary>
         private RetCode downloadByStoreFun()
         {
             this.Model.Star=this.CheckStar;
-            return DownloadFun.downloadImplementFun(new SharesEntity[] { Model }, "workspace",true,true,true,true,true,true,true, enDbType.Shares, enDbType.vipchnageeditdb, enDbType.ss_Date);
+            var ret = YunStoreClient.TouPiao(this.Model, this.CheckStar);
+            if (ret.Data is SharesEntity rated)
+            {
+                this.Model.Star = rated.Star;
+            }
+            return ret;
        
         }
     }

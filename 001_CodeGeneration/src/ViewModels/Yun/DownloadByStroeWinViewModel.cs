@@ -18,12 +18,13 @@ using LYPUtilsExtends.Winforms;
 using GalveLor.RetModels;
 using GalveLor.DbCls;
 using GalveLor.Entity;
+using Yj;
 
 namespace CodeGeneration.ViewModels.Yun
 {
     /// <summary>
-    /// Downloads the shared entity that was serialized into mGlobData.BindFilesSerize, then updates
-    /// the local tree's checkbox state and star value.
+    /// Downloads the shared entity that was serialized into mGlobData.BindFilesSerize into the
+    /// folder chosen in SelectDownloadPathWin.
     /// </summary>
     internal class DownloadByStroeWinViewModel : BindCanNitoficationBusyWinViewModelBase
     {
@@ -34,10 +35,9 @@ namespace CodeGeneration.ViewModels.Yun
         public string Title { get; set; }
         private void Download()
         {
-            // The caption shows the raw serialized text; when the cast fails, DowndLoadEntity
-            // becomes null.
-            this.Title = "下载" + mGlobData.BindFilesSerize;
+            // When the cast fails, DowndLoadEntity becomes null.
             this.DowndLoadEntity = JyMsgUtils2.DeSerializeObj(mGlobData.BindFilesSerize ) as SharesEntity;
+            this.Title = "下载" + DowndLoadEntity?.ProjectName;
         }
         public SharesEntity DowndLoadEntity { get; set; }
         public SharesEntity SelectModel { get; set; }
@@ -56,12 +56,17 @@ namespace CodeGeneration.ViewModels.Yun
         }
         private void ExecuteCmdDownload()
         {
+            if (!ChooseDownloadPath())
+            {
+                return;
+            }
             this.SetBusy(true);
             try
             {
                 Action a = () =>
                 {
                     var ret1 = this.download();
+                    DownloadRet = ret1;
              this.dispatcherInUiThread(new Action<RetCode>((retcode) =>
              {
                  if (retcode.ReturnCode == 0)
@@ -72,7 +77,9 @@ namespace CodeGeneration.ViewModels.Yun
                  }
                  else
                  {
+                     this.SetBusy(false);
                      this.ShowErrorNotification("失败," + ret1.RetMsg);
+                     this.ProcessUserRetcode(ret1);
                  }
              }), ret1);
                 };
@@ -88,17 +95,9 @@ namespace CodeGeneration.ViewModels.Yun
                 }, null);
             }
             catch (Exception ex) { this.ShowErrorNotification(ex ,"失败"); }
-            finally
-            {
-                // Store flags are cleared as soon as the worker starts.
-                LocalDb.NoUseCodeStandard.Shares_Date_LOCALDATASTORE = 
-                    CodeGenerationDb.NoUseCodeStandard.LocalVerion_LOCALDATASTORE =
-                    CodeGenerationDb.NoUseCodeStandard.ServiceFileinfo_LOCALDATASTORE =
-                    LocalDb.NoUseCodeStandard.Shares_LOCALDATASTORE = false; //对应为业务层的，（感觉没起到作用）
-            }
         }
         /// <summary>
-        /// Shares the download command's can-execute check and only closes the window.
+        /// Shares the download command's can-execute check; rates the entry (DanFenWin), then closes.
         /// </summary>
         public DelegateCommand CmdTP
         {
@@ -112,6 +111,9 @@ namespace CodeGeneration.ViewModels.Yun
             this.SetBusy(true);
             try
             {
+                var danFen = new Views.Yun.DanFenWin();
+                ((DanFenWinViewModel)danFen.DataContext).Model = DowndLoadEntity;
+                danFen.ShowD();
                 Close();
             }
             catch (Exception ex) { this.ShowErrorNotification(ex, "失败"); }
@@ -122,6 +124,27 @@ namespace CodeGeneration.ViewModels.Yun
         }
         public DownloadByStroeWinViewModel()
         {
+        }
+
+        /// <summary>
+        /// 下载到的目录
+        /// </summary>
+        public string DownloadPath { get; set; }
+
+        /// <summary>
+        /// 最后一次下载的结果，没有下载时为null
+        /// </summary>
+        public RetCode DownloadRet { get; private set; }
+
+        /// <summary>
+        /// 在模板目录下选择下载到的目录，取消时返回false
+        /// </summary>
+        private bool ChooseDownloadPath()
+        {
+            var win = new Views.Yun.SelectDownloadPathWin();
+            win.ShowD();
+            DownloadPath = ((SelectDownloadPathWinViewModel)win.DataContext).SelectedPath;
+            return !string.IsNullOrEmpty(DownloadPath);
         }
        
         /// <summary>
@@ -134,7 +157,7 @@ namespace CodeGeneration.ViewModels.Yun
 
             try
             {
-                retcode = DownloadFun.downloadImplementFun(new SharesEntity[] { DowndLoadEntity },"workspace",true,true,true,true,true , true,true, enDbType.Shares, enDbType.vipchnageeditdb, enDbType.ss_Date);
+                retcode = DownloadFun.downloadImplementFun(new SharesEntity[] { DowndLoadEntity },DownloadPath,true,true,true,true,true , true,true, enDbType.Shares, enDbType.vipchnageeditdb, enDbType.ss_Date);
                 //看看返回的结果
                 if (retcode.ReturnCode == 0)
                 {

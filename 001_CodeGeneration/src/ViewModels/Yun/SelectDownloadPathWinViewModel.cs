@@ -80,14 +80,14 @@ namespace CodeGeneration.ViewModels.Yun
             this.SetBusy(true);
             try
             {
-                // The action is created but never started, so ssss never runs; the finally block
-                // closes the window on every confirm.
+                // The chosen folder is kept in SelectedPath; the finally block closes the window.
                 Action a = () =>
                 {
                     ssss();
                     this.SetBusy(false);
                     this.Close();
                 };
+                ssss();
 
             }
             catch (Yj.BusinessException businessexception)
@@ -105,8 +105,17 @@ namespace CodeGeneration.ViewModels.Yun
         {
             return true;
         }
+        /// <summary>
+        /// 选择的下载目录：选中的目录，选中根节点或没有选中时为模板目录
+        /// </summary>
         private void ssss()
         {
+            SelectedPath = CurrentFileInfomation?.FilePath ?? FilesOP.FilesOperate.FilePathChoose()[1];
         }
+
+        /// <summary>
+        /// 选择的下载目录，没有确定时为null
+        /// </summary>
+        public string SelectedPath { get; private set; }
     }
 }

@@ -26,7 +26,7 @@ using Nav;
 
 namespace CodeGeneration.ViewModels.Yun
 {
-    partial class SharedYunWinViewModel : BindBusyWinViewModel
+    partial class SharedYunWinViewModel : BindCanNitoficationBusyWinViewModelBase
     {
         public SharedYunWinViewModel()
         {
@@ -37,12 +37,13 @@ namespace CodeGeneration.ViewModels.Yun
             // This must run after ObsUploads is assigned, because it subscribes to that collection
             // instance; a later reassignment of ObsUploads would lose the handler.
             InitObsUploadsChanged();
-            // This makes a blocking web call in the constructor. ObsHisProjects ends up non-null
-            // on every path, which CheckControl relies on.
+            // This calls the service in the constructor. ObsHisProjects ends up non-null on every
+            // path, which CheckControl relies on.
             InitObsHisProjects();
         }
         protected override void OnViewLoaded()
         {
+            InitForm();
 
         }
         public string Title { get; set; }
@@ -220,9 +221,8 @@ namespace CodeGeneration.ViewModels.Yun
                 return;
             }
 
-            // This is computed before the language check, so it uses the current language field
-            // and not the choice made below.
-            var dbSerize = TempFilesHelp.GetArgumentsSerialize(context.dbHandlerType, context.SelectTableInfo, context.ComboxCorrespondText, context.SelectedDb, context.UserName, context.UserPassword, context.Port, context.SelectedDatabaseAddress, context.BindDbsPath, context.BindDbsName, language);
+            // Only the compatible databases are shared, never the connection's settings.
+            var dbSerize = CompatibleDbs;
             if (SelectedLanguage == null)
             {
                 TopMsgWarnings("语言必须选择");
@@ -266,9 +266,9 @@ namespace CodeGeneration.ViewModels.Yun
 
             if (IsUploadDir)
             {
-                // The result is preset to success, so when IsUpdateHis is set but no history
-                // project is selected, nothing is sent and success is still reported.
-                ret.Result = RetCode.Success;
+                // With IsUpdateHis set and no history project selected, nothing is sent.
+                ret.Result = IsUpdateHis && SelectHisProjects == null ? RetCodes.NullError.Code : RetCode.Success;
+                ret.ErrorMsg = "请选择要更新的项目";
                 if (!IsUpdateHis)
                 {
                     ret = Api.RepositeFileDetail(
@@ -280,8 +280,8 @@ namespace CodeGeneration.ViewModels.Yun
                         data);
 
                     var shareEnt = TempFilesHelp.Cvt2SharesEntity(ProjectName + ".zip", Description, Ver1, Ver2, Ver3, data);
-                    // The local list is appended whatever the outcome of the server call.
-                    ObsHisProjects.Add(shareEnt);
+                    if (ret.Result == RetCode.Success)
+                        ObsHisProjects.Add(ret.DataObject as SharesEntity ?? shareEnt);
                 }
                 else
                 {
@@ -296,7 +296,7 @@ namespace CodeGeneration.ViewModels.Yun
                         Ver3,
                         data);
                         // The local copy is updated to match what was sent and is marked as not
-                        // yet approved, whatever the outcome of the server call.
+                        // yet approved.
                         SelectHisProjects.FILE_CONTENT = data;
                         SelectHisProjects.DESCRIPTION = Description;
                         SelectHisProjects.IS_VALID_PASS = false;
@@ -308,8 +308,7 @@ namespace CodeGeneration.ViewModels.Yun
             }
             else
             {
-                // Per-file results are reported one by one. ret stays at its default here, so the
-                // final summary below depends on RetCode's default Result.
+                // Per-file results are reported one by one; a failure is kept in ret for the summary.
                 foreach (var file in ObsUploads)
                 {
                     var sharedmo = new SharedModel
@@ -357,6 +356,7 @@ namespace CodeGeneration.ViewModels.Yun
                     else
                     {
                         TopMsgError($"{file.Name}上传失败 原因:{response.Result},{response.ErrorMsg}", 1);
+                        ret = response;
                     }
                 }
             }
@@ -370,6 +370,7 @@ namespace CodeGeneration.ViewModels.Yun
             else
             {
                 TopMsgError($"上传失败 原因:{ret.Result},{ret.ErrorMsg}");
+                ProcessUserRetcode(ret);
             }
 
         }

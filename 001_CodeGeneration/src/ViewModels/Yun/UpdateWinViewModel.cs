@@ -12,12 +12,24 @@ using System.Threading.Tasks;
 using System.Windows;
 using GalveLor;
 using GalveLor.RetModels;
+using GalveLor.MainServices;
+using LYPUtils;
+using CodeGeneration.Views.Yun;
+using System.Windows.Threading;
 
 namespace CodeGeneration.ViewModels.Yun
 {
     public class UpdateWinViewModel : WindowBindBase
     {
         protected override void OnViewLoaded()
+        {
+            CheckByServer();
+        }
+
+        /// <summary>
+        /// 再次检查（窗体再次显示时）
+        /// </summary>
+        public void CheckAgain()
         {
             CheckByServer();
         }
@@ -108,8 +120,106 @@ namespace CodeGeneration.ViewModels.Yun
                         LoggerHelper.Logger.Error($"检查更新错误，错误信息为:{ex.Message}。。。");
                     }
                 });
+                // 没有更新，或授权校验没有通过
+                if (!retcode.IsSuccess())
+                {
+                    CheckStr = retcode.Message;
+                }
             }
             catch { }
+        }
+
+        /// <summary>
+        /// 授权和更新信息的数据表版本（上次保存的）
+        /// </summary>
+        string ref_tabInfosVersions;
+
+        /// <summary>
+        /// 是否由用户点击检查更新
+        /// </summary>
+        public bool IsClickCheck { get; set; }
+
+        #region 主窗体设置的状态
+        /// <summary>
+        /// 是否检查到更新
+        /// </summary>
+        public bool IsCheckedUpdate { get; set; }
+
+        /// <summary>
+        /// 是否正在下载
+        /// </summary>
+        public bool DownLoad { get; set; }
+
+        /// <summary>
+        /// 是否可下载签名
+        /// </summary>
+        public bool IsDownloadSign { get; set; }
+
+        /// <summary>
+        /// 是否可下载程序
+        /// </summary>
+        public bool IsDownloadSrc { get; set; }
+
+        /// <summary>
+        /// 是否显示更新历史
+        /// </summary>
+        public bool OpenHistory { get; set; }
+
+        /// <summary>
+        /// 是否开始下载
+        /// </summary>
+        public bool BeginDownLoad { get; set; }
+
+        /// <summary>
+        /// 新版本的说明
+        /// </summary>
+        public string NewVersion { get; set; }
+        #endregion
+
+        /// <summary>
+        /// 处理界面上等待的消息
+        /// </summary>
+        void DoEvents()
+        {
+            var frame = new DispatcherFrame();
+            Dispatcher.BeginInvoke(DispatcherPriority.Background, new DispatcherOperationCallback(f => { ((DispatcherFrame)f).Continue = false; return null; }), frame);
+            Dispatcher.PushFrame(frame);
+        }
+
+        /// <summary>
+        /// 保存数据表版本（args[0]），check通过时
+        /// </summary>
+        void RaiseSaveConfigInfo(object[] args, Func<object, bool> check)
+        {
+            if (check(args[0]))
+            {
+                new SaveData.BLL.DicsBLL().dal.UpdateOrAddBySaveName(new SaveData.Model.DicsModel { SaveName = "TabInfosVersions", SaveContent = args[0] as string });
+            }
+        }
+
+        /// <summary>
+        /// 机构信息不完整时，提示到网站完善后再更新
+        /// </summary>
+        void RaiseInstantiationVertifyControl(object arg, Func<object, bool> check)
+        {
+            if (check(arg))
+            {
+                MsgBox.Warn("请在网站完善机构信息后，重新检查更新");
+            }
+        }
+
+        /// <summary>
+        /// 下载更新：授权和期限校验通过后才下载
+        /// </summary>
+        void ExecuteDownloadUpdate()
+        {
+            RetCode retcode = null;
+            UserService.GetSingleTon(null).IsPassDateLine(out retcode, le => SetDownload(retcode));
+            if (!retcode.IsSuccess())
+            {
+                CheckStr = retcode.Message;
+                IsCanDownload = false;
+            }
         }
 
         bool _IsAutoCheckupdate;

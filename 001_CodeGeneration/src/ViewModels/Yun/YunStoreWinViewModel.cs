@@ -18,10 +18,11 @@ using GalveLor;
 using GalveLor.Api;
 using GalveLor.Entity;
 using GalveLor.RetModels;
+using LYPUtils;
 
 namespace CodeGeneration.ViewModels.Yun
 {
-    class YunStoreWinViewModel : BindCanNitoficationBusyWinViewModelBase
+    partial class YunStoreWinViewModel : BindCanNitoficationBusyWinViewModelBase
     {
         public YunStoreWinViewModel()
         {
@@ -38,7 +39,9 @@ namespace CodeGeneration.ViewModels.Yun
         public Navigation Nav { get; internal set; }
         protected override void OnViewLoaded()
         {
-
+            ObsLanguages = new ObservableCollection<string>(LanguagesHelp.Names);
+            CurrentPage = 1;
+            LoadList();
 
         }
 
@@ -73,7 +76,7 @@ namespace CodeGeneration.ViewModels.Yun
         #endregion
         #region 分页相关
         /// <summary>
-        /// 总页数
+        /// 总条数
         /// </summary>
         public int TotalNum { get; set; }
         /// <summary>
@@ -138,11 +141,10 @@ namespace CodeGeneration.ViewModels.Yun
                     tmp = tmp.Substring(index);
                     TopMsgSuccess("过滤条件:" + filter, 1);
                     TopMsgSuccess("搜索条件:" + tmp, 1);
-                    // Whatever the chosen filter, matching is done only against SHARE_NAME in the
-                    // local project cache. The filter name is only shown to the user.
+                    // Matching is done against the chosen field of every project in the store.
                     foreach (var item in BaseWindow.Instance.projects)
                     {
-                        if (item.SHARE_NAME.ToLower().Contains(tmp))
+                        if ((item.GetFilterValue(filter) ?? "").ToLower().Contains(tmp))
                         {
                             projects.Add(item);
                         }
@@ -154,6 +156,7 @@ namespace CodeGeneration.ViewModels.Yun
                     TotalNum = projects.Count;
                     CurrentPage = 1;
                     ObsList = new ObservableCollection<SharesEntity>(projects.Take(PageSize));
+                    searchResult = projects;
 
                 }
 
@@ -177,9 +180,9 @@ namespace CodeGeneration.ViewModels.Yun
         {
             if (navigation != null)
             {
-                var u = BaseWindow.Instance.userInfo;
-                // Only Admin and User identities may navigate to the upload page. This assumes
-                // userInfo is not null.
+                var u = BaseWindow.Instance.userInfo ?? new UserModel();
+                // Only Admin and User identities may navigate to the upload page; nobody logged in
+                // is a Visitor.
                 if (u.Identify == GalveLor.UserIdentify.Admin || u.Identify == GalveLor.UserIdentify.User)
                 {
                     NavigationYun(BaseWindow.Navigations, navigation);
@@ -189,19 +192,14 @@ namespace CodeGeneration.ViewModels.Yun
                     TopMsgWarnings("没有上传的权限,一级审核通过后,换取权限");
                     if (u.Identify == GalveLor.UserIdentify.Visitor)
                     {
-                        var msg = MessageBoxX.MessageBoxX.Show(
-                        "你还没有登陆,是否登陆?",
-                        "错误",
-                        MessageBoxButton.OKCancel,
-                        MessageBoxIcon.Error,
-                        BaseWindow.Thinss);
+                        var msg = MsgBox.Info("你还没有登陆,是否登陆?", ViewFromView) == true ? MessageBoxResult.OK : MessageBoxResult.Cancel;
                         if (msg == MessageBoxResult.Cancel)
                         {
                             return;
                         }
                         else
                         {
-                            var win = new UserControls.LoginWin() { Owner = BaseWindow.Instance };
+                            var win = new Views.User.LoginWin() { Owner = ViewFromView };
                             win.ShowDialog();
 
                         }
@@ -252,6 +250,7 @@ namespace CodeGeneration.ViewModels.Yun
                 else
                 {
                     viewmodel.TopMsgError($"投票失败:原因:{ret.Result},{ret.ErrorMsg}");
+                    viewmodel.ProcessUserRetcode(ret);
                 }
 
 
@@ -325,6 +324,7 @@ namespace CodeGeneration.ViewModels.Yun
                     else
                     {
                         TopMsgError($"消息通知失败:原因:{ret.Result},{ret.ErrorMsg}!");
+                        ProcessUserRetcode(ret);
                     }
                     return;
                 }
@@ -345,14 +345,14 @@ namespace CodeGeneration.ViewModels.Yun
         public DelegateCommand<SharesEntity> CmdValidPass { get; }
         void ExecuteCmdValidPass(SharesEntity sharesEntity)
         {
-            Vertify(sharesEntity, true, "热情到");
+            Vertify(sharesEntity, true, "你共享的模板已经通过审核");
         }
         #endregion
         #region 审查不通过
         public DelegateCommand<SharesEntity> CmdNotValidPass { get; }
         void ExecuteCmdNotValidPass(SharesEntity sharesEntity)
         {
-            Vertify(sharesEntity, false, "sdasdad");
+            Vertify(sharesEntity, false, AskVertifyErrorInfo());
         }
 
         #endregion
@@ -373,6 +373,7 @@ namespace CodeGeneration.ViewModels.Yun
             else
             {
                 TopMsgError($"消息通知失败:原因:{ret.Result},{ret.ErrorMsg}!");
+                ProcessUserRetcode(ret);
             }
         }
 
@@ -381,29 +382,8 @@ namespace CodeGeneration.ViewModels.Yun
 
         void ExecuteCmdMakeTemplate()
         {
-            // Yes opens the multi-table template editor, and any other answer opens the
-            // single-table editor. Both are loaded from the same serialized data.
-            var index = MessageBox.Show("是否是联表模式,选择是进入联表模式,否则进入独立模式", "", MessageBoxButton.YesNo, MessageBoxImage.Question);
-
-            if (index == MessageBoxResult.Yes)
-            {
-                var temp = new TempMultiViewModel(LanguagesHelp.Names[language]);
-                temp.LoadDbSerizalize(LoadSerialize());
-                BaseWindow.NavigationContent = new UserControls.multi.TempMulti
-                {
-                    DataContext = temp
-                };
-                return;
-            }
-            else
-            {
-                var tempViewmodel = new TempViewModel(LanguagesHelp.Names[language]);
-                tempViewmodel.LoadDbSerizalize(LoadSerialize());
-                BaseWindow.NavigationContent = new UserControls.Single.TempSingle
-                {
-                    DataContext = tempViewmodel
-                };
-            }
+            // 库房中没有需要的模板时，请人制作
+            new Views.Yun.AskMeMakeTemplateWin().ShowD();
         }
 
         #endregion

@@ -34,10 +34,22 @@ using GalveLor.RetModels;
 
 namespace CodeGeneration.ViewModels.Yun
 {
-    internal class YunSyncWinViewModel : BindCanNitoficationBusyWinViewModelBase
+    internal partial class YunSyncWinViewModel : BindCanNitoficationBusyWinViewModelBase
     {
         public YunSyncWinViewModel()
         {
+            CmdUploadYun = new DelegateCommand(ExecuteCmdUploadYun, CanExecuteCmdUploadYun);
+            CmdExpandAll = new DelegateCommand(ExecuteCmdExpandAll);
+            CmdExpandCurrent = new DelegateCommand(ExecuteCmdExpandCurrent);
+            CmdShrinkAll = new DelegateCommand(ExecuteCmdShrinkAll);
+            CmdShrinkCurrent = new DelegateCommand(ExecuteCmdShrinkCurrent);
+            CmdDelete = new DelegateCommand<string>(ExecuteCmdDelete, CanExecuteCmdDelete);
+            CmdUploadYunSelect = new DelegateCommand(ExecuteCmdUploadYunSelect, CanExecuteCmdUploadYunSelect);
+            CmdNewDir = new DelegateCommand<string>(ExecuteCmdNewDir, CanExecuteCmdNewDir);
+            CmdDownLoadLocalSelect = new DelegateCommand(ExecuteCmdDownLoadLocalSelect, CanCmdDownLoadLocalSelect);
+            CmdModifySeviceDir = new DelegateCommand(ExecuteCmdModifySeviceDir, CanExecuteCmdModifySeviceDir);
+            CmdDownloadSelect = new DelegateCommand(ExecuteCmdDownloadSelect, CanExecuteCmdDownloadSelect);
+            CmdRefresh = new DelegateCommand(ExecuteCmdRefresh);
         }
 
         /// <summary>
@@ -220,10 +232,9 @@ namespace CodeGeneration.ViewModels.Yun
         public ServiceFileinfo CurrentSeviceDir { get; set; }
 
         public FileInfomation CurrentFileInfomation { get; set; } = null;
-        public DelegateCommand CmdUploadYun { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdUploadYun, CanExecuteCmdUploadYun)).Value; }
+        public DelegateCommand CmdUploadYun { get; }
         /// <summary>
-        /// A directory upload is sent with parent id -1. A file upload uses the root path's hash as
-        /// parent id, and that value can change between runs of the process. Any exception is
+        /// The selected local folder goes under the selected service folder. Any exception is
         /// logged and the busy flag is always cleared.
         /// </summary>
         private void ExecuteCmdUploadYun()
@@ -232,11 +243,11 @@ namespace CodeGeneration.ViewModels.Yun
             try
             {
                 GalveLorHandle handle = SaveData.Yun.SaveYunHandleUtils.GetHandle();
-                RetTemplateList retTemplateList = InitUploadInfo(CurrentFileInfomation);
+                RetTemplateList retTemplateList = SaveYunHandleUtils.InitUploadInfo(CurrentFileInfomation);
                 //如是选择的是文件夹
                 if (CurrentFileInfomation.IsDir)
                 {   // 发布目录下的所有文件
-                    Upload(retTemplateList, -1);
+                    Upload(retTemplateList, CurrentSeviceDir.TemplateDir.Id);
                 }
                 else
                 {
@@ -275,7 +286,9 @@ namespace CodeGeneration.ViewModels.Yun
             {   // 更新数据库的服务数据
                 var dicSguids = retcode.Retdata.DicGuids;
                 SaveYunHandleUtils.RefreshLocalServiceInfos(dicSguids);
+                InitServiceTemplates(null, false);
             });
+            ProcessUserRetcode(result);
         }
 
         /// <summary>
@@ -292,6 +305,10 @@ namespace CodeGeneration.ViewModels.Yun
                 return false;
             }
             if (CurrentFileInfomation == null)
+            {
+                return false;
+            }
+            if (CurrentSeviceDir == null)
             {
                 return false;
             }
@@ -430,7 +447,7 @@ namespace CodeGeneration.ViewModels.Yun
             return lastId;
         }
         #region 目录命令
-        public DelegateCommand CmdExpandAll { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdExpandAll)).Value; }
+        public DelegateCommand CmdExpandAll { get; }
         private void ExecuteCmdExpandAll()
         {   // 因为它不更新缓存 可以
             foreach (var item in ObsServiceFileInfos)
@@ -439,13 +456,13 @@ namespace CodeGeneration.ViewModels.Yun
             }
         }
 
-        public DelegateCommand CmdExpandCurrent { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdExpandCurrent)).Value; }
+        public DelegateCommand CmdExpandCurrent { get; }
         private void ExecuteCmdExpandCurrent()
         {
             ExpandFile(CurrentSeviceDir, true);
         }
 
-        public DelegateCommand CmdShrinkAll { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdShrinkAll)).Value; }
+        public DelegateCommand CmdShrinkAll { get; }
         private void ExecuteCmdShrinkAll()
         {
             foreach (var item in ObsServiceFileInfos)
@@ -454,14 +471,14 @@ namespace CodeGeneration.ViewModels.Yun
             }
         }
 
-        public DelegateCommand CmdShrinkCurrent { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdShrinkCurrent)).Value; }
+        public DelegateCommand CmdShrinkCurrent { get; }
         private void ExecuteCmdShrinkCurrent()
         {
             ExpandFile(CurrentSeviceDir, false);
         }
         #endregion
 
-        public DelegateCommand<string> CmdDelete { get => new Lazy<DelegateCommand<string>>(() => new DelegateCommand<string>(ExecuteCmdDelete, CanExecuteCmdDelete)).Value; }
+        public DelegateCommand<string> CmdDelete { get; }
         private void ExecuteCmdDelete(string paremeter)
         {
             switch (paremeter)
@@ -496,20 +513,21 @@ namespace CodeGeneration.ViewModels.Yun
             }
         }
         /// <summary>
-        /// Sends a DELETE for the current directory's guid. On success the subtree's guids are
-        /// cleared locally rather than the nodes being removed.
+        /// Deletes the current directory on the service. On success its subtree leaves the tree and
+        /// the local records.
         /// </summary>
         private void DeleteYun()
         {
             ServiceFileinfo serviceFileinfo = CurrentSeviceDir;
-            HttpWebResponse hwr = SaveYunHandleUtils.GetHandle().WebSupport.GetWebResponse(SaveYunHandleUtils.GetHandle().WebSupport.GetUrl("api/Resource") + "/" + serviceFileinfo.Guid, "DELETE");
-            XDocument xDocument = SaveHelper.GetXDocument(hwr);
-            HandelResponse(xDocument, (retcode) =>
+            RetCode hwr = SaveYunHandleUtils.DeleteYun(serviceFileinfo);
+            HandelResponse(hwr, (retcode) =>
             {
                 //得到父目录
                 ServiceFileinfo currentSeviceDir = CurrentSeviceDir;
                 if (currentSeviceDir != null)
                 {   //递归设置他 以及他的子 的guid 为空.
+                    DeleteLocal();
+                    SelectServiceFileinfo = null;
                     currentSeviceDir.SubTw((local) => local.Guid = null);
                     NoticationSuccess("删除成功");
                     SaveYunHandleUtils.RefreshStatus(null);
@@ -535,23 +553,17 @@ namespace CodeGeneration.ViewModels.Yun
             return true;
         }
 
-        public DelegateCommand CmdUploadYunSelect { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdUploadYunSelect, CanExecuteCmdUploadYunSelect)).Value; }
+        public DelegateCommand CmdUploadYunSelect { get; }
         private void ExecuteCmdUploadYunSelect()
         {   //选择发布本地
             IsBusy = true;
-            // Builds sample folders under a random root and a fixed root, then lists the random
-            // root into ObsFiles. These folders are recreated on every call, including the retry
-            // below.
-            string rootpath = StrUtils.RandomNumber();
-            string rootpath1 = "根目录1";
-            string path = StrUtils.RandomNumber() + "/mustDel1";
-            string path1 = StrUtils.RandomNumber() + "/mustDel2";
-            DirUtils.Create(rootpath + "/" + path);
-            DirUtils.Create(rootpath + "/" + path1);
-            DirUtils.Create(rootpath1 + "/" + path);
-            DirUtils.Create(rootpath1 + "/" + path1);
-            DirUtils.File_Create(rootpath + "/" + path + "/1.txt");
-            DirUtils.File_Create(rootpath + "/" + path1 + "/2.txt");
+            // The chosen folder is listed into ObsFiles; the retry below asks again.
+            string rootpath = ChooseFolder();
+            if (rootpath == null)
+            {
+                IsBusy = false;
+                return;
+            }
             rootpath = RegexUtils.HandlePath(rootpath + "/");
             lock (ObsFiles)
             {
@@ -575,17 +587,17 @@ namespace CodeGeneration.ViewModels.Yun
                 fileInfomation.ListFileInfomations = ObsFiles.ToList();
                 #endregion
                 fileInfomation.ListFileInfomations.ForEach((item) => { item.TemplateType = fileInfomation.TemplateType; });
-                RetTemplateList retTemplateList = InitUploadInfo(fileInfomation, true);
-                // The parent id is the hash of a random root path, so it does not match any
-                // existing server directory.
-                var result = retTemplateList.SubUploadSyncTemplateDir(StrUtils.GetGuid(), (double)rootpath.GetHashCode());
+                RetTemplateList retTemplateList = SaveYunHandleUtils.InitUploadInfo(fileInfomation);
+                var result = retTemplateList.SubUploadSyncTemplateDir(StrUtils.GetGuid(), (double)(CurrentSeviceDir?.TemplateDir.Id ?? -1));
                 result.HandleRetFailed(retcode => { MessageUtils.ShowDialog("网络问题,发布失败!!!"); });
                 result.HandleRetNoAccess(retcode => { MessageUtils.ShowDialog("你没有对发布中心访问的权限"); });
                 result.HandleRetOk(retcode =>
                                {   // 更新数据库的服务数据
                                    var dicSguids = retcode.Retdata.DicGuids;
                                    SaveYunHandleUtils.RefreshLocalServiceInfos(dicSguids);
+                                   InitServiceTemplates(null, false);
                                });
+                ProcessUserRetcode(result);
                 SaveYunHandleUtils.RefreshStatus(null);
             }
             catch (Exception ex)
@@ -618,11 +630,11 @@ namespace CodeGeneration.ViewModels.Yun
 
 
         #region 创目录
-        public DelegateCommand<string> CmdNewDir { get => new Lazy<DelegateCommand<string>>(() => new DelegateCommand<string>(ExecuteCmdNewDir, CanExecuteCmdNewDir)).Value; }
+        public DelegateCommand<string> CmdNewDir { get; }
 
         /// <summary>
-        /// "RandomNumber" opens the refresh window and re-runs this command with the default case
-        /// after it. The default case adds a random-named child folder to the selected service
+        /// "RandomNumber" refreshes the tree and re-runs this command with the default case after
+        /// it. The default case asks for the name of a new folder under the selected service
         /// directory.
         /// </summary>
         private void ExecuteCmdNewDir(string parameter)
@@ -645,9 +657,7 @@ namespace CodeGeneration.ViewModels.Yun
                             ToastNotificationHelper.ShowDefaultDialogWarning("你没有设置本地目录,禁止新增目录");
                             return;
                         }
-                        var inFold = new ServiceFileinfo { Name = serviceFileinfo.Name + "/" + StrUtils.RandomNumber(), fileInfomation = null, IsDir = true };
-                        inFold.ParentId = serviceFileinfo.TemplateDir.Id;
-                        serviceFileinfo.ObsChild.Add(inFold);
+                        AddOrModifyYunDir(serviceFileinfo, false);
                         serviceFileinfo.IsSelected = true;
                         serviceFileinfo.IsExpanded = true;
                     }
@@ -662,7 +672,7 @@ namespace CodeGeneration.ViewModels.Yun
 
         private void RefreshFoloer(Action refreshAfter)
         {
-            WinRefresh.Show(refreshAfter);
+            InitServiceTemplates(refreshAfter);
         }
 
         private bool CanExecuteCmdNewDir(string parameter)
@@ -687,7 +697,7 @@ namespace CodeGeneration.ViewModels.Yun
         }
         #endregion
 
-        public DelegateCommand CmdDownLoadLocalSelect { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdDownLoadLocalSelect, CanCmdDownLoadLocalSelect)).Value; }
+        public DelegateCommand CmdDownLoadLocalSelect { get; }
 
         private bool CanCmdDownLoadLocalSelect()
         {
@@ -718,15 +728,14 @@ namespace CodeGeneration.ViewModels.Yun
         }
         /// <summary>
         /// Binds the download command as the shared current command, then stores the chosen folder
-        /// as the directory's local path before downloading. A cancelled dialog gives an empty
-        /// SelectedPath, and that empty path is stored too.
+        /// as the directory's local path before downloading. A cancelled dialog changes nothing.
         /// </summary>
         private void ExecuteCmdDownLoadLocalSelect()
         {
             //关联下载指令
             App.I.Resources["CurrentUseCommand"] = CmdDownloadSelect;
             System.Windows.Forms.FolderBrowserDialog folder = new System.Windows.Forms.FolderBrowserDialog();
-            folder.ShowDialog();
+            if (folder.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
             string dir = folder.SelectedPath;
             ServiceFileinfo serviceFileinfo = CurrentSeviceDir;
             if (serviceFileinfo != null)
@@ -742,12 +751,12 @@ namespace CodeGeneration.ViewModels.Yun
         }
 
 
-        public DelegateCommand CmdModifySeviceDir { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdModifySeviceDir, CanExecuteCmdModifySeviceDir)).Value; }
+        public DelegateCommand CmdModifySeviceDir { get; }
 
         private void ExecuteCmdModifySeviceDir()
         {
             System.Windows.Forms.FolderBrowserDialog folder = new System.Windows.Forms.FolderBrowserDialog();
-            folder.ShowDialog();
+            if (folder.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
             string dir = folder.SelectedPath;
             ServiceFileinfo serviceFileinfo = CurrentSeviceDir;
             if (serviceFileinfo != null)
@@ -788,7 +797,7 @@ namespace CodeGeneration.ViewModels.Yun
             return true;
         }
 
-        public DelegateCommand CmdDownloadSelect { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdDownloadSelect, CanExecuteCmdDownloadSelect)).Value; }
+        public DelegateCommand CmdDownloadSelect { get; }
 
         /// <summary>
         /// Any exception is reported as a missing target folder. The status becomes "已下载" only
@@ -804,7 +813,7 @@ namespace CodeGeneration.ViewModels.Yun
                     bool isSysnc = CurrentSeviceDir.Status == "有更新";
                     // An empty local path falls back to defaultTemplateDir.
                     string rootpath = string.IsNullOrEmpty(CurrentSeviceDir.TemplateDir.Path) ? defaultTemplateDir : CurrentSeviceDir.TemplateDir.Path;
-                    WriteToDisk(CurrentSeviceDir, dicDownloads, rootpath, isSysnc);
+                    SaveYunHandleUtils.WriteToDisk(CurrentSeviceDir, dicDownloads, rootpath);
                     DirUtils.CreateFileList(CurrentSeviceDir.TemplateDir.Path, CurrentSeviceDir);
                     DirUtils.CreateFileList(CurrentSeviceDir.TemplateDir.Path, ObsFiles);
                     CurrentSeviceDir.Status = "已下载";
@@ -1094,7 +1103,7 @@ namespace CodeGeneration.ViewModels.Yun
         }
         #endregion
 
-        public DelegateCommand CmdRefresh { get => new Lazy<DelegateCommand>(() => new DelegateCommand(ExecuteCmdRefresh)).Value; }
+        public DelegateCommand CmdRefresh { get; }
         private void ExecuteCmdRefresh()
         {
             InitServiceTemplates();

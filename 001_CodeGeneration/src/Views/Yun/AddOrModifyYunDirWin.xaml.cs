@@ -15,6 +15,7 @@ namespace CodeGeneration.Views.Yun
         {
             // Window logic lives in XAML and its view model.
             InitializeComponent();
+            new AddOrModifyYunDirWinViewModel().SetView(this);
         }
     }
 }

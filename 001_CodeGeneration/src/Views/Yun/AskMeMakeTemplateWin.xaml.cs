@@ -12,6 +12,7 @@ namespace CodeGeneration.Views.Yun
         {
             // All behaviour is in the XAML.
             InitializeComponent();
+            new AskMeMakeTemplateWinViewModel().SetView(this);
         }
     }
 }

@@ -5,14 +5,15 @@ using System.Windows.Data;
 namespace CodeGeneration.Views.Yun
 {
     /// <summary>
-    /// Size display converter; both directions return null.
+    /// Size display converter; the way back gives null.
     /// </summary>
     public class ConvertSize : IValueConverter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
-            return null;
+            // 字节数显示为B、KB、MB、GB
+            return value == null ? "" : CodeGeneration.FilesOP.FilesOperate.convertFileSize(System.Convert.ToInt64(value));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

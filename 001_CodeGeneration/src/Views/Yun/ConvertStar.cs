@@ -5,14 +5,15 @@ using System.Windows.Data;
 namespace CodeGeneration.Views.Yun
 {
     /// <summary>
-    /// Star display converter; both directions return null.
+    /// Star display converter; the way back gives null.
     /// </summary>
     public class ConvertStar : IValueConverter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
-            return null;
+            // 评分显示为一位小数
+            return value == null ? "" : $"{System.Convert.ToDouble(value):0.0}分";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -45,13 +45,12 @@ namespace CodeGeneration.Views.Yun
         }
 
         /// <summary>
-        /// Returns null whatever the input, so the three properties above have no effect on the
-        /// result.
+        /// EqualVisibility when the bound status equals EqualStatus, otherwise NotEqualVisibility.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
-            return null;
+            return value is StartStus status && status == EqualStatus ? EqualVisibility : NotEqualVisibility;
         }
 
         /// <summary>

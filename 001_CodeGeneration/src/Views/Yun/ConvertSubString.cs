@@ -5,14 +5,17 @@ using System.Windows.Data;
 namespace CodeGeneration.Views.Yun
 {
     /// <summary>
-    /// Substring display converter; both directions return null whatever the value or parameter.
+    /// Substring display converter: cuts the text to the parameter length; the way back gives null.
     /// </summary>
     public class ConvertSubString : IValueConverter
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return null;
+            // 超过参数给出的长度时截断并加省略号
+            var text = value as string ?? "";
+            var length = parameter == null ? 20 : System.Convert.ToInt32(parameter);
+            return text.Length > length ? text.Substring(0, length) + "..." : text;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -14,6 +14,7 @@ namespace CodeGeneration.Views.Yun
         {
             // Window behaviour comes from the XAML.
             InitializeComponent();
+            new DanFenWinViewModel().SetView(this);
         }
     }
 }

@@ -18,6 +18,7 @@ namespace CodeGeneration.Views.Yun
         {
             // Only builds the XAML-defined window.
             InitializeComponent();
+            ViewModels.SetView(this);
         }
 
         

@@ -12,6 +12,15 @@ namespace CodeGeneration.Views.Yun
         {
             // All behaviour is in the XAML.
             InitializeComponent();
+            new SelectDownloadPathWinViewModel().SetView(this);
+        }
+
+        /// <summary>
+        /// 选中的目录交给视图模型
+        /// </summary>
+        private void TreeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((SelectDownloadPathWinViewModel)DataContext).CurrentFileInfomation = e.NewValue as DbModels.TemplateInfos.FileInfomation;
         }
     }
 }

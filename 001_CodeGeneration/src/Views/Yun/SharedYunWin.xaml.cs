@@ -21,8 +21,15 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SharedYunWin()
         {
-
+            InitializeComponent();
+            ViewModel = new SharedYunWinViewModel();
+            ViewModel.SetView(this);
         }
+
+        /// <summary>
+        /// 共享窗体视图模型
+        /// </summary>
+        private SharedYunWinViewModel ViewModel { get; }
 
         /// <summary>
         /// Run before a tree item's check takes effect; returning true allows every check.
@@ -39,7 +46,8 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SelectFileinfomationTreeViewUserControl_CheckAfter(DbModels.TemplateInfos.FileInfomation obj)
         {
-
+            if (!ViewModel.ObsUploads.Contains(obj))
+                ViewModel.ObsUploads.Add(obj);
         }
 
         /// <summary>
@@ -49,7 +57,8 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SelectFileinfomationTreeViewUserControl_UnCheckAfter(DbModels.TemplateInfos.FileInfomation obj)
         {
-
+            ViewModel.ObsUploads.Remove(obj);
+            ViewModel.RefreshBindFiles();
         }
 
 
@@ -57,7 +66,8 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MetroWindow_Checked(object sender, RoutedEventArgs e)
         {
-
+            // 勾选的文件已加入上传列表后，重新绑定要上传的内容
+            ViewModel.RefreshBindFiles();
         }
     }
 }

@@ -18,7 +18,14 @@ namespace CodeGeneration.Views.Yun
         public UpdateWin()
         {
             InitializeComponent();
-
+            var viewModel = new UpdateWinViewModel();
+            viewModel.SetView(this);
+            // 关闭后再次显示时重新检查
+            IsVisibleChanged += (s, e) =>
+            {
+                if (IsVisible && IsLoaded)
+                    viewModel.CheckAgain();
+            };
         }
 
         /// <summary>
@@ -27,7 +34,9 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
-
+            // 只隐藏，主窗体再次打开同一个窗体
+            e.Cancel = true;
+            Hide();
         }
     }
 }

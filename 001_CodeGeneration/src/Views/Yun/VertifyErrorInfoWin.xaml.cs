@@ -18,6 +18,7 @@ namespace CodeGeneration.Views.Yun
         public VertifyErrorInfoWin()
         {
             this.InitializeComponent();
+            new VertifyErrorInfoWinViewModel().SetView(this);
         }
     }
 }

@@ -20,7 +20,9 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         public YunStoreWin()
         {
-
+            InitializeComponent();
+            ViewModel = new YunStoreWinViewModel();
+            ViewModel.SetView(this);
         }
 
         /// <summary>
@@ -39,7 +41,9 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void StackPanel_Checked(object sender, RoutedEventArgs e)
         {
-
+            // 排序按钮的Tag为排序
+            if (ViewModel != null && e.OriginalSource is RadioButton radio && radio.Tag != null)
+                ViewModel.OrderBy = System.Convert.ToInt32(radio.Tag);
         }
 
         /// <summary>
@@ -49,7 +53,8 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void WatermarkTextBox_PreviewKeyUp(object sender, KeyEventArgs e)
         {
-
+            if (e.Key == Key.Enter)
+                ViewModel.CmdSearch.Execute();
         }
 
     }

@@ -18,7 +18,10 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         public YunSyncWin()
         {
-
+            InitializeComponent();
+            ViewModel = new YunSyncWinViewModel();
+            ViewModel.SetView(this);
+            InitSeviceTreeView();
         }
         /// <summary>
         /// View model for the sync window; it stays null until something assigns it.
@@ -36,7 +39,8 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitSeviceTreeView()
         {
-
+            // 云目录树的选择交给视图模型（TreeView的SelectedItem不能绑定）
+            TreeViewServiceFiles.SelectedItemChanged += (s, e) => ViewModel.SelectServiceFileinfo = e.NewValue as DbModels.ServiceFileinfo;
         }
 
         /// <summary>
@@ -46,7 +50,7 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TreeViewFiles_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-
+            ViewModel.CurrentFileInfomation = e.NewValue as DbModels.TemplateInfos.FileInfomation;
         }
 
         /// <summary>
@@ -55,7 +59,12 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void treeViewConns_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-
+            // 右键先选中鼠标下的节点
+            var item = e.OriginalSource as DependencyObject;
+            while (item != null && !(item is TreeViewItem))
+                item = System.Windows.Media.VisualTreeHelper.GetParent(item);
+            if (item is TreeViewItem treeViewItem)
+                treeViewItem.IsSelected = true;
         }
 
         /// <summary>
@@ -64,7 +73,12 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TreeViewServiceFiles_PreviewKeyUp(object sender, KeyEventArgs e)
         {
-
+            // F2改名，Delete删除
+            var current = ViewModel.CurrentSeviceDir;
+            if (e.Key == Key.F2 && current != null && current.Parent != null)
+                ViewModel.AddOrModifyYunDir(current, true);
+            else if (e.Key == Key.Delete && ViewModel.CmdDelete.CanExecute("Yun"))
+                ViewModel.CmdDelete.Execute("Yun");
         }
 
         /// <summary>
@@ -73,6 +87,12 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LisCurrentDir_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            // 双击进入目录
+            if (LisCurrentDir.SelectedItem is DbModels.ServiceFileinfo item && item.IsDir)
+            {
+                item.Parent.IsExpanded = true;
+                item.IsSelected = true;
+            }
         }
 
         /// <summary>
@@ -82,7 +102,12 @@ namespace CodeGeneration.Views.Yun
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LisCurrentDir_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
-
+            var menu = new ContextMenu();
+            menu.Items.Add(new MenuItem { Header = "下载", Command = ViewModel.CmdDownloadSelect });
+            menu.Items.Add(new MenuItem { Header = "新建目录", Command = ViewModel.CmdNewDir, CommandParameter = "RandomNumber" });
+            menu.Items.Add(new MenuItem { Header = "删除", Command = ViewModel.CmdDelete, CommandParameter = "Yun" });
+            menu.PlacementTarget = LisCurrentDir;
+            menu.IsOpen = true;
         }
     }
 }

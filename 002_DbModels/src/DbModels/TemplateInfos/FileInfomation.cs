@@ -24,8 +24,8 @@ namespace DbModels.TemplateInfos
         {
             var node = Directory.Exists(path) ? new DirectoryInfomation() : new FileInfomation();
             node.FullPath = path;
-            node.FileName = Path.GetFileName(path);
-            node.FilePath = Path.GetDirectoryName(path);
+            node.FileName = System.IO.Path.GetFileName(path);
+            node.FilePath = System.IO.Path.GetDirectoryName(path);
             node.Base = parent;
             if (node.Type == FileType.Directory)
                 node.RenderChildItems(node, path);
@@ -59,7 +59,7 @@ namespace DbModels.TemplateInfos
         /// </summary>
         public string GetFullName
         {
-            get { return Path.Combine(FilePath ?? string.Empty, FileName); }
+            get { return System.IO.Path.Combine(FilePath ?? string.Empty, FileName); }
         }
 
         /// <summary>
@@ -97,8 +97,11 @@ namespace DbModels.TemplateInfos
         /// </summary>
         public string Name
         {
-            get { return Path.GetFileName(FullPath); }
+            get { return _Name ?? System.IO.Path.GetFileName(FullPath); }
+            set { _Name = value; }
         }
+
+        string _Name;
 
         /// <summary>
         /// 完整路径
@@ -212,5 +215,80 @@ namespace DbModels.TemplateInfos
         {
             Delete();
         }
+
+        #region 云同步和共享窗体使用的成员
+        /// <summary>
+        /// 完整路径，即FullPath
+        /// </summary>
+        public string Path
+        {
+            get { return FullPath; }
+            set { FullPath = value; }
+        }
+
+        /// <summary>
+        /// 是否是目录
+        /// </summary>
+        public bool IsDir
+        {
+            get { return Type == FileType.Directory; }
+            set { Type = value ? FileType.Directory : FileType.File; }
+        }
+
+        /// <summary>
+        /// 子文件和子目录，即SubFileInfomations
+        /// </summary>
+        public List<FileInfomation> ListFileInfomations
+        {
+            get { return SubFileInfomations.ToList(); }
+            set { SubFileInfomations = new ObservableCollection<FileInfomation>(value); Children = SubFileInfomations; }
+        }
+
+        /// <summary>
+        /// 子节点（选择下载目录时）
+        /// </summary>
+        public List<FileInfomation> ChildNodes { get; set; }
+
+        /// <summary>
+        /// 模板的语言
+        /// </summary>
+        public string TemplateType { get; set; }
+
+        /// <summary>
+        /// 对文件的操作（＋为新增）
+        /// </summary>
+        public string FileOpereteType { get; set; }
+
+        /// <summary>
+        /// 上传时对应的云目录
+        /// </summary>
+        public GalveLor.Entity.TemplatedirEntity TemplatedirEntity { get; set; }
+
+        /// <summary>
+        /// 显示的大小
+        /// </summary>
+        public string FileSize { get; set; }
+
+        /// <summary>
+        /// 文件的字节数，目录为其下全部文件之和
+        /// </summary>
+        public long ContentLength
+        {
+            get
+            {
+                if (IsDir)
+                    return Directory.Exists(FullPath) ? new DirectoryInfo(FullPath).GetFiles("*", SearchOption.AllDirectories).Sum(f => f.Length) : 0;
+                return System.IO.File.Exists(FullPath) ? new FileInfo(FullPath).Length : 0;
+            }
+        }
+
+        /// <summary>
+        /// 文件内容的MD5，目录为null
+        /// </summary>
+        public string Md5
+        {
+            get { return IsDir || !System.IO.File.Exists(FullPath) ? null : GalveLor.RetTemplateList.FileMd5(FullPath); }
+        }
+        #endregion
     }
 }

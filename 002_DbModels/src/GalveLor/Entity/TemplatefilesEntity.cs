@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -45,5 +46,37 @@ namespace GalveLor.Entity
         /// </summary>
         [Required]
         public int FileSize { get; set; }
+
+        #region 云同步窗体使用的名称和本地信息（不发送给服务）
+        /// <summary>
+        /// 文件效验码，即FileMd5
+        /// </summary>
+        [JsonIgnore]
+        public string Hashs { get => FileMd5; set => FileMd5 = value; }
+
+        /// <summary>
+        /// 是文件（不是目录）
+        /// </summary>
+        [JsonIgnore]
+        public bool IsFile { get; set; } = true;
+
+        /// <summary>
+        /// 相对模板根目录的路径
+        /// </summary>
+        [JsonIgnore]
+        public string RelativePath { get; set; }
+
+        /// <summary>
+        /// 版本标记
+        /// </summary>
+        [JsonIgnore]
+        public string VersionTag { get; set; }
+
+        /// <summary>
+        /// 版本号
+        /// </summary>
+        [JsonIgnore]
+        public int VersionId { get; set; }
+        #endregion
     }
 }

@@ -56,6 +56,111 @@ namespace GalveLor.RetModels
         /// </summary>
         public object Data { get; set; }
 
+        #region 账户和云窗体使用的名称（同一个返回码）
+
+        /// <summary>
+        /// 成功的返回码，即成功
+        /// </summary>
+        public const int Success = 成功;
+
+        /// <summary>
+        /// 返回码，即Code
+        /// </summary>
+        public int Result
+        {
+            get { return _Code; }
+            set { _Code = value; }
+        }
+
+        /// <summary>
+        /// 返回码，即Code
+        /// </summary>
+        public int ReturnCode
+        {
+            get { return _Code; }
+            set { _Code = value; }
+        }
+
+        /// <summary>
+        /// 提示信息，即Info
+        /// </summary>
+        public string msg
+        {
+            get { return _Info; }
+            set { _Info = value; }
+        }
+
+        /// <summary>
+        /// 提示信息，即Info
+        /// </summary>
+        public string RetMsg
+        {
+            get { return _Info; }
+            set { _Info = value; }
+        }
+
+        /// <summary>
+        /// 错误信息，即Info
+        /// </summary>
+        public string ErrorMsg
+        {
+            get { return _Info; }
+            set { _Info = value; }
+        }
+
+        /// <summary>
+        /// 返回的数据，即Data
+        /// </summary>
+        public object DataObject
+        {
+            get { return Data; }
+            set { Data = value; }
+        }
+
+        /// <summary>
+        /// 返回的数据，即Data
+        /// </summary>
+        public object ReturnObject
+        {
+            get { return Data; }
+            set { Data = value; }
+        }
+
+        /// <summary>
+        /// 返回的数据，即Data，按其成员读取
+        /// </summary>
+        public dynamic Retdata
+        {
+            get { return Data; }
+            set { Data = value; }
+        }
+
+        /// <summary>
+        /// 未知的结果（还没有执行）
+        /// </summary>
+        public static RetCode DoUnknown
+        {
+            get { return new RetCode { Code = -1, Info = "未知的结果" }; }
+        }
+
+        /// <summary>
+        /// 以返回码和信息结束，last为之前的结果（保留其数据）
+        /// </summary>
+        public static RetCode Do(int code, string msg, RetCode last)
+        {
+            return new RetCode { Code = code, Info = msg, Data = last?.Data };
+        }
+
+        /// <summary>
+        /// 以异常结束，last为之前的结果（保留其数据）
+        /// </summary>
+        public static RetCode Do(Exception ex, RetCode last)
+        {
+            return Do(RetCodes.Exception(ex.Message).Code, ex.Message, last);
+        }
+
+        #endregion
+
         /// <summary>
         /// Compares with the code that Success produces, so changing that code changes what counts
         /// as success.

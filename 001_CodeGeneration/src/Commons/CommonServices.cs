@@ -1,0 +1,13 @@
+namespace CodeGeneration.Commons
+{
+    /// <summary>
+    /// 账户的服务
+    /// </summary>
+    public static class CommonServices
+    {
+        /// <summary>
+        /// 登录和注册
+        /// </summary>
+        public static UserRegisterHelpter UserRegisterHelpter { get; } = new UserRegisterHelpter();
+    }
+}

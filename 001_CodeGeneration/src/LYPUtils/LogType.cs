@@ -1,0 +1,11 @@
+namespace LYPUtils
+{
+    /// <summary>
+    /// 日志类型
+    /// </summary>
+    public enum LogType
+    {
+        Error,
+        Other
+    }
+}
