@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace DbModels
@@ -178,6 +179,20 @@ namespace DbModels
             {
                 dbInfos = value;
             }
+        }
+
+        /// <summary>
+        /// 所选数据库的主版本号
+        /// </summary>
+        public int DbVersion { get; set; }
+
+        /// <summary>
+        /// 读取到的全部表和视图
+        /// </summary>
+        [JsonIgnore]
+        public IEnumerable<TableInfo> Tables
+        {
+            get { return DbAllInfos.SelectMany(d => d.LisTableInfos).ToList(); }
         }
     }
 }

@@ -20,11 +20,21 @@ namespace DbModels
         public bool IsChecked
         {
             get { return _IsChecked; }
-            // Raises no change notification, so bound views do not refresh on their own.
+            // 选择改变时通知，列表中的勾选随之刷新
             set
             {
                 _IsChecked = value;
+                Raise("IsChecked");
             }
+        }
+
+        /// <summary>
+        /// 下级可选节点，没有时为空
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public virtual System.Collections.Generic.IEnumerable<CanCheckTreeBase> ItemSource
+        {
+            get { return new CanCheckTreeBase[0]; }
         }
     }
 }

@@ -26,6 +26,14 @@ namespace DbModels {
 		/// <summary>
 		/// 枚举
 		/// </summary>
-		ENUM
+		ENUM,
+
+		// 代码提示列表中的名称
+		Class = CLASS,
+		Method = METHOD,
+		Props = PROPERTY,
+		Html = HTML,
+		HtmlGreenAdd = HTMLGreen,
+		Var = ENUM
 	}
 }

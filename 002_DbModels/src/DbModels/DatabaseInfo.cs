@@ -38,6 +38,7 @@ namespace DbModels
                 ObsTableTypes.Add(tableType);
             }
             tableType.ObsTables.Add(tableInfo);
+            tableInfo.DatabaseInfo = this;
         }
 
         /// <summary>
@@ -48,5 +49,40 @@ namespace DbModels
         {
             get { return ObsTableTypes.SelectMany(t => t.ObsTables).ToList(); }
         }
+
+        #region 生成
+        /// <summary>
+        /// 所在的连接，由 DbInfoBase.AddDbToAdapter 设置
+        /// </summary>
+        [JsonIgnore]
+        public AdapterInfo AdapterInfo { get; set; }
+
+        /// <summary>
+        /// 批量生成中列出的表和视图
+        /// </summary>
+        [JsonIgnore]
+        public IEnumerable<TableInfo> CurrentTables
+        {
+            get { return LisTableInfos; }
+        }
+
+        /// <summary>
+        /// 下级可选节点：表和视图
+        /// </summary>
+        [JsonIgnore]
+        public IEnumerable<CanCheckTreeBase> ItemSource
+        {
+            get { return LisTableInfos; }
+        }
+
+        /// <summary>
+        /// 数据库类型对应的默认映射，按文件名
+        /// </summary>
+        [JsonIgnore]
+        public Dictionary<string, System.Func<byte[]>> TypeMaps
+        {
+            get { return AdapterInfo?.DbInfoBase?.GetAddNewMaps() ?? new Dictionary<string, System.Func<byte[]>>(); }
+        }
+        #endregion
     }
 }

@@ -219,6 +219,7 @@ namespace DbModels
             // UI thread, where the bound collections must change.
             GlobalContext.GlobalDisPatcher.Invoke(new Action(() =>
             {
+                databaseInfo.AdapterInfo = AdapterInfoMation;
                 AdapterInfoMation.DbAllInfos.Add(databaseInfo);
                 Order(databaseInfo);
                 InitPrimayKeyAndKeyIndex(databaseInfo);

@@ -315,22 +315,49 @@ namespace DbModels
             get { return ColName?.ToLower(); }
         }
 
-        /// <summary>
-        /// 映射后的属性名
-        /// </summary>
-        [JsonIgnore]
-        public string _FieldName { get; set; }
+        string _MapFieldName;
+        bool? _MapIsIdentification;
+        bool? _MapIsNullable;
 
         /// <summary>
-        /// 映射后的属性是标识
+        /// 映射后的属性名，映射没有提到时为列名
         /// </summary>
         [JsonIgnore]
-        public bool _IsIdentificationProperty { get; set; }
+        public string _FieldName
+        {
+            get { return _MapFieldName ?? ColName; }
+            set { _MapFieldName = value; }
+        }
 
         /// <summary>
-        /// 映射后的属性可为空
+        /// 映射后的属性是标识，映射没有提到时为字段自己的值
         /// </summary>
         [JsonIgnore]
-        public bool _IsNullableProperty { get; set; }
+        public bool _IsIdentificationProperty
+        {
+            get { return _MapIsIdentification ?? IsIdentification; }
+            set { _MapIsIdentification = value; }
+        }
+
+        /// <summary>
+        /// 映射后的属性可为空，映射没有提到时为字段自己的值
+        /// </summary>
+        [JsonIgnore]
+        public bool _IsNullableProperty
+        {
+            get { return _MapIsNullable ?? !IsNotNull; }
+            set { _MapIsNullable = value; }
+        }
+
+        /// <summary>
+        /// 清除上一次生成的映射
+        /// </summary>
+        internal void _ResetMap()
+        {
+            _map = new Map();
+            _MapFieldName = null;
+            _MapIsIdentification = null;
+            _MapIsNullable = null;
+        }
     }
 }

@@ -24,6 +24,51 @@ namespace DbModels
     public class GenerateModel
     {
         /// <summary>
+        /// 空模型
+        /// </summary>
+        public GenerateModel()
+        {
+        }
+
+        /// <summary>
+        /// 由表信息生成模型：表、字段，以及所在的数据库和连接（表没有所在连接时用给出的连接）
+        /// </summary>
+        public GenerateModel(TableInfo tableInfo, AdapterInfo adapterInfo = null)
+        {
+            TableInfo = tableInfo;
+            TableName = tableInfo.TableName;
+            TableType = tableInfo.TableTypes;
+            LisFields = tableInfo.LisFields ?? new List<FieldInfo>();
+            // 映射只对一次生成有效，新模型从字段自己的值开始
+            LisFields.ForEach(f => f._ResetMap());
+            DbName = tableInfo.DbName;
+            LisAllTableInfos = tableInfo.DatabaseInfo?.LisTableInfos ?? new List<TableInfo> { tableInfo };
+            LisSelectTableInfos = LisAllTableInfos.Where(t => t.IsChecked).ToList();
+            var adapter = tableInfo.DatabaseInfo?.AdapterInfo ?? adapterInfo;
+            if (adapter != null)
+            {
+                _dbInfo = adapter.DbInfoBase;
+                _conninfo = adapter.Connectoin;
+                NameSpace = adapter.NameSpace;
+                Host = _conninfo.Host;
+                Port = _conninfo.Port;
+                UserName = _conninfo.UserName;
+                ConnectionString = _conninfo.GetConnectoinStringForTemplate();
+                DbTypes = _conninfo.DbTypes;
+                DbName = DbName ?? _conninfo.DbName;
+            }
+        }
+
+        /// <summary>
+        /// 数据库中每一项（字段）的类型，用于代码提示
+        /// </summary>
+        [JsonIgnore]
+        public Type DbItemModelType
+        {
+            get { return typeof(FieldInfo); }
+        }
+
+        /// <summary>
         /// 是否是显示了对话框
         /// </summary>
         [JsonIgnore]
@@ -401,6 +446,8 @@ namespace DbModels
             if (IsNeedShowDialog)
             {
                 _isNeedDialog = true;
+                // 按模板给出的标识保存和恢复参数
+                Identification = identification;
                 new Param(title, this, paramBases).ShowDialog(identification, IsProject);
             }
         }

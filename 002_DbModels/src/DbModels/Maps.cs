@@ -60,6 +60,15 @@ namespace DbModels
             }
         }
         /// <summary>
+        /// 映射列表，映射编辑窗口编辑的行
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<MapItem> Items
+        {
+            get { return MapItems; }
+        }
+
+        /// <summary>
         /// 字段映射，由 Parse 从 MapItems 得到
         /// </summary>
         [JsonIgnore]
@@ -70,7 +79,14 @@ namespace DbModels
         /// </summary>
         public static Map Parse(Map map)
         {
-            map._Maps = map.MapItems.Select(m => new Actions.MapInfo { OldName = m.Key, NewName = m.Value }).ToList();
+            map._Maps = map.MapItems.Where(m => !string.IsNullOrEmpty(m.Key)).Select(m => new Actions.MapInfo
+            {
+                OldName = m.Key,
+                NewName = m.Value,
+                IsPrimary = m.IsPrimary,
+                IsIdentification = m.IsIdentification,
+                NotNull = m.NotNull
+            }).ToList();
             return map;
         }
 
@@ -177,5 +193,50 @@ namespace DbModels
             get { return _Value; }
             set { _Value = value; }
         }
+
+        /// <summary>
+        /// 字段名：数据库中的列名，即键
+        /// </summary>
+        [JsonIgnore]
+        public string ColName
+        {
+            get { return Key ?? string.Empty; }
+            set { Key = value; }
+        }
+
+        /// <summary>
+        /// 属性名：映射后的名称，即值
+        /// </summary>
+        [JsonIgnore]
+        public string PropName
+        {
+            get { return Value ?? string.Empty; }
+            set { Value = value; }
+        }
+
+        /// <summary>
+        /// 模型类型
+        /// </summary>
+        public string TypeName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// 注释
+        /// </summary>
+        public string Extra { get; set; } = string.Empty;
+
+        /// <summary>
+        /// 主键
+        /// </summary>
+        public bool IsPrimary { get; set; }
+
+        /// <summary>
+        /// 标识（自增）
+        /// </summary>
+        public bool IsIdentification { get; set; }
+
+        /// <summary>
+        /// 不允许为空
+        /// </summary>
+        public bool NotNull { get; set; }
     }
 }

@@ -99,6 +99,43 @@ namespace DbModels
                 this.Params.Add(item);
             }
         }
+        /// <summary>
+        /// 参数对话框本身，设置参数值时交给参数
+        /// </summary>
+        public Param Used
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// 值属于当前模板（有生成器）还是全局
+        /// </summary>
+        public bool CurOrGlobal
+        {
+            get { return GenerateModel != null && GenerateModel != TemplateInfos.SystemTemplate.LocalConfig; }
+        }
+
+        /// <summary>
+        /// 参数中的文件：相对路径在当前模板时按模板目录，没有时为空
+        /// </summary>
+        public string GetFileName(string file, bool curOrGlobal)
+        {
+            if (string.IsNullOrEmpty(file))
+            {
+                return null;
+            }
+            var dir = GenerateModel?._templateInfo?.TempPath;
+            return curOrGlobal && !System.IO.Path.IsPathRooted(file) && dir != null ? System.IO.Path.Combine(dir, file) : file;
+        }
+
+        /// <summary>
+        /// 参数中的目录：相对路径在当前模板时按模板目录，没有时为空
+        /// </summary>
+        public string GetFolder(string dir, bool curOrGlobal)
+        {
+            return GetFileName(dir, curOrGlobal);
+        }
+
         static string SaveName = LogHelper.LogPath + "/Param/" + "config3.bin";
         /// <summary>
         /// 显示对话框，并进行赋值操作
@@ -301,6 +338,18 @@ namespace DbModels
                 {
                     // The first save under this Title stores the full current list.
                     this.GenerateModel.Documentation.Params.Add(Title, Newtonsoft.Json.JsonConvert.SerializeObject(Params));
+                }
+                // 生成器的参数按它的标识保存到项目数据，下次按这个标识恢复
+                if (CurOrGlobal)
+                {
+                    var file = SaveProject.ProjectData.Files.Find(m => m.FileId == this.GenerateModel.Identification);
+                    if (file == null)
+                    {
+                        file = new ProjectFile { FileId = this.GenerateModel.Identification };
+                        SaveProject.ProjectData.Files.Add(file);
+                    }
+                    file.Params[Title] = this.GenerateModel.Documentation.Params[Title];
+                    SaveProject.SaveCurrentData();
                 }
             }
         }

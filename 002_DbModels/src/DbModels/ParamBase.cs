@@ -70,6 +70,27 @@ namespace DbModels
         public bool IsNeedDialog { get; set; }
 
         /// <summary>
+        /// 参数名，对话框按它过滤
+        /// </summary>
+        public string ParamName
+        {
+            get { return ParamTitle ?? string.Empty; }
+        }
+
+        /// <summary>
+        /// 默认值
+        /// </summary>
+        public abstract object Default { get; }
+
+        /// <summary>
+        /// 在参数对话框中设置值
+        /// </summary>
+        /// <param name="value">值</param>
+        /// <param name="used">所在的参数对话框</param>
+        /// <param name="isDefault">是否恢复为默认值</param>
+        public abstract void SetParam(object value, Param used, bool isDefault = false);
+
+        /// <summary>
         /// 是否同一个参数：类型和参数名相同
         /// </summary>
         public bool IsSame(ParamBase paramBase)

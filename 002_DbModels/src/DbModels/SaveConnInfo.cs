@@ -53,6 +53,14 @@ namespace DbModels
             InitByDb();
         }
 
+        /// <summary>
+        /// 生成用的表：各连接中勾选或选中的表和视图
+        /// </summary>
+        public List<TableInfo> GetSelectTableInfors()
+        {
+            return ObsCons.SelectMany(a => a.Tables).Where(t => t.IsChecked || t.IsSelected).ToList();
+        }
+
         public static string GetSavePath(string filename)
         {
             // Example: "conn.json" becomes "_DBACfyj_conn.json".

@@ -103,6 +103,68 @@ namespace DbModels
         /// </summary>
         [Complation(CompletionFieldTypes.CLASS, Description = "字段列表")]
         public List<FieldInfo> LisFields { get; set; }
+
+        #region 生成
+        /// <summary>
+        /// 所在的数据库，由 DatabaseInfo.AddTable 设置
+        /// </summary>
+        [JsonIgnore]
+        public DatabaseInfo DatabaseInfo { get; set; }
+
+        /// <summary>
+        /// 参与生成的表：表或视图，不是没有选表时的临时表
+        /// </summary>
+        [JsonIgnore]
+        public bool IsDefault
+        {
+            get { return TableTypes == TableTypes.Table || TableTypes == TableTypes.View; }
+        }
+
+        /// <summary>
+        /// 是否视图
+        /// </summary>
+        [JsonIgnore]
+        public bool IsView
+        {
+            get { return TableTypes == TableTypes.View; }
+        }
+
+        /// <summary>
+        /// 所在数据库的名称
+        /// </summary>
+        [JsonIgnore]
+        public string DbName
+        {
+            get { return DatabaseInfo?.DbName; }
+        }
+
+        /// <summary>
+        /// 是否选中生成
+        /// </summary>
+        [JsonIgnore]
+        public bool IsSelect
+        {
+            get { return IsChecked; }
+        }
+
+        /// <summary>
+        /// 方案中记录表的代码
+        /// </summary>
+        [JsonIgnore]
+        public string TableGenCode
+        {
+            get { return DbName + "." + TableName; }
+        }
+
+        /// <summary>
+        /// 下级节点：字段
+        /// </summary>
+        [JsonIgnore]
+        public override IEnumerable<CanCheckTreeBase> ItemSource
+        {
+            get { return LisFields ?? new List<FieldInfo>(); }
+        }
+        #endregion
     }
 
     /// <summary>

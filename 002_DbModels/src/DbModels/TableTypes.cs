@@ -8,6 +8,10 @@ namespace DbModels {
         /// </summary>
         None,
         Table,
-        View
+        View,
+        /// <summary>
+        /// 没有选中表时生成用的临时表
+        /// </summary>
+        Other
     }
 }

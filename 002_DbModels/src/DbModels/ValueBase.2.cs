@@ -12,6 +12,12 @@ namespace DbModels {
 		public FileParam() : base(ParamType.File) {
 		}
 		public string Filter { get; set; }
+		/// <summary>
+		/// 选择的文件
+		/// </summary>
+		public string File {
+			get { return Value; }
+		}
 	}
 	public class SaveFileParam : ValueBase<string> {
 		public SaveFileParam() : base(ParamType.SaveFile) {
@@ -20,6 +26,12 @@ namespace DbModels {
 	}
 	public class DirParam : ValueBase<string> {
 		public DirParam() : base(ParamType.Dir) {
+		}
+		/// <summary>
+		/// 选择的目录
+		/// </summary>
+		public string Dir {
+			get { return Value; }
 		}
 	}
 	public class IntParam : ValueBase<int> {

@@ -39,6 +39,23 @@ namespace DbModels
         /// <summary>
         /// 默认值
         /// </summary>
+        public override object Default
+        {
+            get { return DefaultValue; }
+        }
+
+        /// <summary>
+        /// 在参数对话框中设置值，显示随之刷新
+        /// </summary>
+        public override void SetParam(object value, Param used, bool isDefault = false)
+        {
+            Value = value == null ? default(T) : (T)System.Convert.ChangeType(value, typeof(T));
+            NotifyPorpertyChanged(nameof(Value));
+        }
+
+        /// <summary>
+        /// 默认值
+        /// </summary>
         public T DefaultValue
         {
             get

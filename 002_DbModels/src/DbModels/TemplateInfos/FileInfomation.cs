@@ -7,7 +7,7 @@ namespace DbModels.TemplateInfos
     /// <summary>
     /// 模板树中的文件
     /// </summary>
-    public class FileInfomation : CanCheckTreeBase
+    public partial class FileInfomation : CanCheckTreeBase
     {
         /// <summary>
         /// 文件名
@@ -24,7 +24,7 @@ namespace DbModels.TemplateInfos
         /// </summary>
         public string GetFullName
         {
-            get { return Path.Combine(FilePath ?? string.Empty, FileName); }
+            get { return FullPath ?? Path.Combine(FilePath ?? string.Empty, FileName); }
         }
 
         /// <summary>
