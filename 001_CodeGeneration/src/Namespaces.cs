@@ -20,19 +20,16 @@ namespace CodeGeneration.ui { }
 namespace CodeGeneration.ui.template { }
 namespace CodeGeneration.ui.user { }
 namespace CodeGeneration.ui.yun { }
-namespace CodingUtils { }
 namespace DbModels.Encryption { }
 namespace DbModels.MyEnums { }
 namespace DbModels.NetWorks { }
 namespace DbModels.NetWorks.Models.Yun { }
-namespace DbModels.PLModel { }
 namespace DbTables { }
 namespace Ef { }
 namespace ExceptionReport.eUtils { }
 namespace GalveLor.Api { }
 namespace GalveLor.DbCls { }
 namespace GalveLor.Models { }
-namespace GalveLor.Worker { }
 namespace LYPUtils.Conf { }
 namespace LYPUtils.Converts { }
 namespace LYPUtils.Converts.Encodings { }
@@ -55,13 +52,9 @@ namespace LmdFileTreeViewer { }
 
 namespace NetStandardService.Models.RetModels { }
 namespace ProviderServices { }
-namespace SOLVARIAPrism.Helpers { }
 namespace SOLVARIAPrism.Modles.Interfaces { }
-namespace SOLVARIAUtils { }
-namespace SOLVARIAUtils.Common { }
 namespace SOLVARIAUtils.Events { }
 namespace SOLVARIAUtils.Extends { }
-namespace SOLVARIAUtils.FileOperates { }
 namespace SaveData.SaveTemplHandle { }
 namespace SaveData.Yun { }
 namespace renlalia { }

@@ -20,6 +20,9 @@ namespace DbModels
         /// </summary>
         public static void InitCallBack()
         {
+            GenerateModel.RenderFun = (code, model) => RazorEngine.Engine.Razor.RunCompile(code, nameof(GenerateModel), typeof(GenerateModel), model);
+            Param.Dialog = CodeGeneration.Views.GetParam.GetParamWin.ShowParam;
+            LYPUtils.LYPGlodalConfig.GetProjectPath = () => UserSetting.Instance.LastOpenDir;
         }
     }
 }

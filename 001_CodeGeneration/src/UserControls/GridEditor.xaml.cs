@@ -70,6 +70,9 @@ namespace CodeGeneration.UserControls
         public GridEditor()
         {
             InitializeComponent();
+            // 模板编辑器的内容即模板，生成时交给模板信息
+            teTemplate.Tag = MainWindow.TemplateTag;
+            TemplateInfoMation = new TemplateInfo();
             UpdateFoldingPreview(teTemplate);
             UserDefaultCompletionData();
         }
@@ -292,7 +295,7 @@ namespace CodeGeneration.UserControls
             {
                 // Entries are removed by file name while walking backwards by index, so the
                 // removals do not skip entries.
-                if (TemplateInfoMation.FileInfomation[i].IsTemplate == false && TemplateInfoMation.FileInfomation[i].CuttentEditor.IsFocused == false)
+                if (TemplateInfoMation.FileInfomation[i].IsTemplate == false && TemplateInfoMation.FileInfomation[i].CuttentEditor?.IsFocused == false)
                 {
                     TemplateInfoMation.RemoveFileInfomation(TemplateInfoMation.FileInfomation[i].FileName);
                 }
@@ -301,7 +304,7 @@ namespace CodeGeneration.UserControls
             for (int i = tabControl.Items.Count - 1; i >= 0; i--)
             {
                 var item = tabControl.Items[i] as MetroTabItem;
-                if (item.Content is TextEditor && (item.Content as TextEditor).IsFocused == false)
+                if (item != tbTemplatet && item.Content is TextEditor && (item.Content as TextEditor).IsFocused == false)
                 {
                     tabControl.Items.Remove(item);
                 }
@@ -529,7 +532,7 @@ namespace CodeGeneration.UserControls
             {
                 // Runs the text-changed logic by hand, so the template content is synced and
                 // IsStop is set before the run starts.
-                teTemplate_TextChanged(teTemplate, null);
+                Dispatcher.Invoke(() => teTemplate_TextChanged(teTemplate, null));
             }
             _IsCanRun = TemplateInfoMation.CanRun;
             if (!IsGerenateClick)
@@ -554,27 +557,22 @@ namespace CodeGeneration.UserControls
             }
             else
             {
-                // Called from a background thread, yet the IsBusy setter writes
-                // MainWindow.WindowState.
-                IsBusy = false;
                 TemplateInfoMation.ClearFileInfomation();
                 if (!_IsCanRun)
                 {
+                    IsBusy = false;
                     return;
                 }
-                // The lambda captures the loop variable i, so a task that starts late can read an
-                // index that has already moved on, or one equal to Count.
                 for (int i = 0; i < LisNeedGenerateTabInfos.Count; i++)
                 {
+                    // 每个任务有自己的表
+                    var tableinfo = LisNeedGenerateTabInfos[i];
                     var taskPlan = new TaskPlans(() =>
                     {
                         IsBusy = true;
-                        var tableinfo = LisNeedGenerateTabInfos[i];
                         using (var addignContext = TemplateInfoMation.CreateDataContext())
                         {
-                            // The model is built from the first default table for every task, not
-                            // from tableinfo.
-                            var GenerateData = GetGenerateModelByTableInfo(this.GetNeedGenerateTables().Where(t => t.IsDefault).FirstOrDefault(), TemplateInfoMation);
+                            var GenerateData = GetGenerateModelByTableInfo(tableinfo, TemplateInfoMation);
                             // Locks the shared list, so template execution across the tasks runs
                             // one at a time.
                             lock (_LisSaveParams)
@@ -598,8 +596,8 @@ namespace CodeGeneration.UserControls
                     });
                     taskPlan.Start();
                 }
-                // Runs right after the tasks start rather than when they finish, while each task
-                // sets IsBusy back to true.
+                // 全部任务结束后不再忙碌
+                TaskPlans.WaitAll();
                 IsBusy = false;
             }
         }
@@ -639,13 +637,6 @@ namespace CodeGeneration.UserControls
             set
             {
                 isBusy = value;
-
-                if (MainWindow.winRef.WindowState != WindowState.Minimized)
-                {
-                    // The main window is minimized while busy and restored afterwards, but only if
-                    // it was not already minimized.
-                    MainWindow.winRef.WindowState = ((!isBusy) ? WindowState.Normal : WindowState.Minimized);
-                }
             }
         }
         /// <summary>
@@ -729,7 +720,7 @@ namespace CodeGeneration.UserControls
         /// </summary>
         private void textEditor_TextArea_TextEntered(object sender, TextCompositionEventArgs e)
         {
-            CanSerach(sender as TextEditor);
+            CanSerach(GetCurrentEditor());
         }
 
         /// <summary>
@@ -752,12 +743,14 @@ namespace CodeGeneration.UserControls
         {
             if (e.Key == Key.Space)
             {
-                // Reads up to five characters from the caret forward, so the check sees only what
-                // follows the caret.
-                var lastFour = GetText((sender as TextEditor), (sender as TextEditor).CaretOffset, 5);
+                // 读光标前的两个字符，加上正在输入的空格
+                var lastFour = GetText((sender as TextEditor), (sender as TextEditor).CaretOffset - 2, 2) + " ";
                 if (lastFour == "<@ ")
                 {
                     var start = (sender as TextEditor).CaretOffset;
+                    // 空格由这里插入，光标后先放两个空格
+                    (sender as TextEditor).Document.Insert(start, "  ");
+                    e.Handled = true;
                     var arr = "<@ ".ToCharArray();
                     // Rewrites the three characters before the caret, then inserts the closing "
                     // @>" and selects two characters, ready for typing between the markers.
@@ -768,12 +761,14 @@ namespace CodeGeneration.UserControls
                     }
                     var newStart = start + 2; //再在光标后插入结束符
                     (sender as TextEditor).Document.Insert(newStart, " @>");
-                    (sender as TextEditor).CaretOffset = (sender as TextEditor).CaretOffset - 2;
+                    (sender as TextEditor).CaretOffset = start + 1;
                     (sender as TextEditor).SelectionLength = 2;
                 }
-                else if (lastFour == "# ")
+                else if (lastFour.EndsWith("# "))
                 {
                     var start = (sender as TextEditor).CaretOffset;
+                    (sender as TextEditor).Document.Insert(start, "  ");
+                    e.Handled = true;
                     var arr = "# ".ToCharArray();
                     for (var i = 0; i < 1; i++)
                     {
@@ -782,7 +777,7 @@ namespace CodeGeneration.UserControls
                     }
                     var newStart = start + 2; //再在光标后插入结束符
                     (sender as TextEditor).Document.Insert(newStart, " #");
-                    (sender as TextEditor).CaretOffset = (sender as TextEditor).CaretOffset - 2;
+                    (sender as TextEditor).CaretOffset = start + 1;
                     (sender as TextEditor).SelectionLength = 2;
                 }
             }
@@ -798,7 +793,10 @@ namespace CodeGeneration.UserControls
         {
             var completionDatas = new List<ICompletionData>();
             var text = GetHtmlTag(textEditor);
-            // Throws when the text is empty, which happens when the caret is at offset 0.
+            if (text.Length == 0)
+            {
+                return completionDatas;
+            }
             var lastChar = text[text.Length - 1];
             if (text.EndsWith("Method"))
             {
@@ -996,5 +994,52 @@ namespace CodeGeneration.UserControls
         private TemplateInfo _TemplateInfoMation;
 
         private bool isBusy;
+
+        #region 供其他窗体使用
+        /// <summary>
+        /// 模板编辑器，主窗体的保存、粘贴行和置换命令使用
+        /// </summary>
+        public TextEditor Txb_XmlString
+        {
+            get { return teTemplate; }
+        }
+
+        /// <summary>
+        /// 模板内容
+        /// </summary>
+        public string CodeContent
+        {
+            get { return teTemplate.Text; }
+        }
+
+        /// <summary>
+        /// 自动合并窗口填写的行
+        /// </summary>
+        public EditorDataGrid dataGrid { get; } = new EditorDataGrid();
+
+        /// <summary>
+        /// 自动合并窗口填写的行的定义
+        /// </summary>
+        public Grid Definition
+        {
+            get { return dataGrid; }
+        }
+
+        /// <summary>
+        /// 自动合并窗口填写的行数
+        /// </summary>
+        public int RowIndex
+        {
+            get { return dataGrid.RowDefinitions.Count; }
+        }
+
+        /// <summary>
+        /// 生成，与“生成”按钮相同（Ctrl+G）
+        /// </summary>
+        public void Generate()
+        {
+            btnGenerateClick(btnGenerate, null);
+        }
+        #endregion
     }
 }

@@ -36,6 +36,8 @@ namespace CodeGeneration.ViewModels
         {
             this.Title = "自动组合代码";
             this.gridEditor = new GridEditor();
+            // 每个生成的文件一行：序号和名称
+            this.gridEditor.dataGrid.setRows(string.Join("\n", Files.Select((f, i) => $"{i}|{f.FileName}")));
         }
         protected override void OnViewClosing()
         {
@@ -817,6 +819,7 @@ xabc|3C9224FA|145|cbb852a9@@012
                 return new DelegateCommand(() => {
                     try
                     {
+                        RaiseCombine();
                     } catch (Exception ex) { this.ShowErrorNotification(ex, "发送数据失败"); }
                     finally
                     {
@@ -834,6 +837,37 @@ xabc|3C9224FA|145|cbb852a9@@012
             this.SetBusy(true);
             CmdFormatClipBoard.Execute();
         }
+
+        #region 窗口的内容
+        /// <summary>
+        /// 生成的文件，每个一行
+        /// </summary>
+        public System.Collections.Generic.IList<FileInfomation> Files { get; set; } = new System.Collections.Generic.List<FileInfomation>();
+
+        /// <summary>
+        /// 并入事件初始化的内容
+        /// </summary>
+        public string InitEvtsString { get; set; } = "";
+
+        /// <summary>
+        /// 并入程序初始化的内容
+        /// </summary>
+        public string initAppString { get; set; } = "";
+
+        // 窗口上的选项，由窗口交给视图模型
+        internal System.Windows.Controls.CheckBox proPg1 { get; set; }
+        internal System.Windows.Controls.CheckBox proPg2 { get; set; }
+        internal System.Windows.Controls.CheckBox proPg3 { get; set; }
+        internal System.Windows.Controls.CheckBox listBox45 { get; set; }
+        internal System.Windows.Controls.CheckBox jiekou1page { get; set; }
+        internal System.Windows.Controls.CheckBox jiekou2 { get; set; }
+        internal System.Windows.Controls.CheckBox jiekouverifypage { get; set; }
+        internal System.Windows.Controls.CheckBox propg2eitherfirsthasok { get; set; }
+        internal System.Windows.Controls.CheckBox sharesEither { get; set; }
+        internal System.Windows.Controls.CheckBox proPgedit { get; set; }
+        internal System.Windows.Controls.CheckBox proPgdel { get; set; }
+        internal System.Windows.Controls.CheckBox actStay { get; set; }
+        #endregion
        
     }
 }

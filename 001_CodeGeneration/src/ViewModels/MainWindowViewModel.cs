@@ -1389,35 +1389,8 @@ namespace CodeGeneration.ViewModels
 
         void InitCurrentAdapter()
         {
-            // If the selected node maps to an entity, the adapter copies that entity's display
-            // flags and last config. It creates an empty EntityRm when none is stored. If the
-            // selected node only belongs to a database, the adapter carries just the database
-            // name.
-            var find = this.FindTreebaseByEntityRm(this.CurrentDbTreebase);
-            if (find != null)
-            {
-                AdapterInfo currentAdapterInfo = new AdapterInfo();
-                this.CurrentAdapterInfo = currentAdapterInfo;
-                currentAdapterInfo.Entity = find.EntityRm.Entity;
-                if (currentAdapterInfo.Entity == null)
-                {
-                    currentAdapterInfo.Entity = new EntityRm();
-                }
-
-                currentAdapterInfo.Entity.IsShowTable = find.EntityRm.IsShowTable;
-                currentAdapterInfo.Entity.IsOnlyView = find.EntityRm.IsOnlyView;
-                currentAdapterInfo.Entity.LastConfigInfo = find.EntityRm.LastConfigInfo;
-                // The database name comes from the nearest DatabaseInfo ancestor of the node that
-                // was found.
-                currentAdapterInfo.DbNameByFoldName = find.GetSuperTree<DatabaseInfo>().Name;
-            }
-            else if (CurrenrDatabaseInfo != null)
-            {
-                AdapterInfo currentAdapterInfo = new AdapterInfo();
-                this.CurrentAdapterInfo = currentAdapterInfo;
-                currentAdapterInfo.Entity = null;
-                currentAdapterInfo.DbNameByFoldName = CurrenrDatabaseInfo.Name;
-            }
+            // 当前连接为选中节点所在的连接
+            this.CurrentAdapterInfo = this.CurrentDbTreebase?.GetSuperTree<AdapterInfo>();
         }
 
         protected override void OnViewClosing()
@@ -2051,43 +2024,27 @@ namespace CodeGeneration.ViewModels
                 return;
             }
             var viewModel = PlGeneratorCodeWinViewModel.GetInstance();
-            viewModel.Win.ShowD();
             // The selected node and its database are resolved before the adapter is built, because
             // InitCurrentAdapter reads both.
             this.InitCurrentDbTreebase();
             this.InitCurrentAdapter();
+            viewModel.ObsFiles = this.ObsFiles;
             InitCurrentDbTreebase(viewModel);
             if (CurrentDbTreebase != null)
-                viewModel.ConnetionName = CurrentDbTreebase.GetSuperTree<DbInfoBase>().Name;
+                viewModel.ConnetionName = CurrentDbTreebase.GetSuperTree<AdapterInfo>()?.Name;
             viewModel.AfterShow();
+            // 设置完成后显示
+            viewModel.Win.ShowD();
         }
 
         void InitCurrentDbTreebase(PlGeneratorCodeWinViewModel viewModel)
         {
-            // Nothing is filled in unless the selection has an entity.
+            // 没有选中的节点时不设置连接和数据库
             if (this.CurrentDbTreebase == null)
                 return;
 
-            if (this.CurrentDbTreebase.EntityRm == null)
-            {
-                return;
-            }
-            TreeBase modelTreebase = this.CurrentDbTreebase;
-            viewModel.ModelTable = modelTreebase.EntityRm.DataModel;
-            viewModel.ModelView = modelTreebase.EntityRm.ViewModel;
-            viewModel.HasModelView = modelTreebase.EntityRm.HasView;
-            viewModel.EntityModel = modelTreebase.EntityRm.Entity;
-            // With a view, the data table comes from the view's model. Otherwise it comes from an
-            // unfiltered Select(null) on the entity.
-            if (modelTreebase.EntityRm.HasView)
-            {
-                viewModel.DataTable = modelTreebase.EntityRm.ViewModel.DataModel;
-            }
-            else
-            {
-                viewModel.DataTable = modelTreebase.EntityRm.Select(null).To<DataTable>();
-            }
-
+            viewModel.CurrentDbTreebase = CurrenrDatabaseInfo;
+            viewModel.Adpater = CurrentAdapterInfo;
             // The display name is "database.node". For example, database Shop and table Orders
             // give "Shop.Orders".
             viewModel.DbName = CurrenrDatabaseInfo.Name + "." + this.CurrentDbTreebase.PopName;

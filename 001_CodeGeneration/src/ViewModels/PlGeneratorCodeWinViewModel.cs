@@ -110,7 +110,12 @@ namespace CodeGeneration.ViewModels
         void ExecuteCmdOpen(DicsModel dicsModel)
         {
             // Tables used by the scheme are checked before the scheme is removed and reopened.
-            ObsTableAndViews.Where(item => item.TableGenCode == dicsModel.TableGenCode).ToList().ForEach(item => { item.IsChecked = true; });
+            ObsTableAndViews.Where(item => (dicsModel.TableGenCode ?? "").Split(',').Contains(item.TableGenCode)).ToList().ForEach(item => { item.IsChecked = true; });
+            // 方案的模板和输出目录载入批量生成
+            DicsModel = dicsModel;
+            SavePlOutData.ObsOutFileInfos = dicsModel.PlOutFileInfos;
+            SavePlOutData.OutDir = SavePlOutData.ObsOutFileInfos.FirstOrDefault()?.OutDir ?? SavePlOutData.OutDir;
+            ObsFiles.ToList().ForEach(item => item.IsChecked = SavePlOutData.ObsOutFileInfos.Any(o => o.FilePath == item.GetFullName));
 
             Remove(dicsModel);
             OpenPlMobanWin(dicsModel.PlOutFileInfos);
@@ -130,7 +135,19 @@ namespace CodeGeneration.ViewModels
             savePlModelSetWin.Owner = this.ViewFromView;
             // Focus is requested before ShowDialog so typing can start in the name box.
             savePlModelSetWin.txtSetName.Focus();
-            savePlModelSetWin.ShowDialog();
+            // 保存当前选择的模板、表和输出目录
+            SavePlOutData.InitFileInfos();
+            if (SavePlOutData.OutDir == null)
+            {
+                return;
+            }
+            savePlModelSetWin.ViewModel.ObsOutFileInfos = SavePlOutData.ObsOutFileInfos;
+            savePlModelSetWin.ViewModel.Adpater = Adpater;
+            if (savePlModelSetWin.ShowDialog() == true)
+            {
+                InitData();
+                InitProjectData();
+            }
         }
 
         DelegateCommand _CmdSaveSet;
@@ -145,6 +162,7 @@ namespace CodeGeneration.ViewModels
             InitProjectData();
             WindowState = WindowState.Normal; WindowStartupLocation = WindowStartupLocation.CenterScreen;
             CmdBegenGenarete.Execute();
+            _IsViewLoaded = true;
         }
         #endregion
 
@@ -244,7 +262,7 @@ namespace CodeGeneration.ViewModels
         {
             CmdAdapterList comdAdapterList = new CmdAdapterList();
             // The adapters of every project scheme are offered in the picker.
-            comdAdapterList.SetAdapters(ObsProjectModels.Select(item => item.AdapterInfo).ToList(), false, false);
+            comdAdapterList.SetAdapters(MainWindow.DbConnConfig.Db.ObsCons.ToList(), false, false);
             var fileDialog = new OpenFileDialog() { CheckFileExists = true, };
             if (fileDialog.ShowDialog().GetValueOrDefault())
             {
@@ -275,6 +293,7 @@ namespace CodeGeneration.ViewModels
                         }
                     }
                     LYPDialog.ShowMsg(msg);
+                    InitProjectData();
                 }
             }
         }
@@ -344,6 +363,11 @@ namespace CodeGeneration.ViewModels
             FileNum = ObsFiles.Sum(item => item.Tables.Count());
             CurrentFileNum = 0;
             CurrentTemplateNum = 0;
+            // 打开窗口时只计数，之后按输出计划生成
+            if (_IsViewLoaded)
+            {
+                Generate();
+            }
         }
 
         private bool CanExecuteCmdBegenGenarete()
@@ -445,6 +469,178 @@ namespace CodeGeneration.ViewModels
             {
                 item.RecursionInvoke((al, nextItem) => nextItem.ItemSource, callback);
             });
+        }
+        #endregion
+
+        #region 打开窗口与生成
+        bool _IsViewLoaded;
+
+        /// <summary>
+        /// 新建批量生成窗口和它的视图模型
+        /// </summary>
+        internal static PlGeneratorCodeWinViewModel GetInstance()
+        {
+            var viewModel = new PlGeneratorCodeWinViewModel();
+            viewModel.SavePlOutData = new SavePlOutData { ViewModel = viewModel };
+            viewModel.Win = new PlGeneratorCodeWin();
+            viewModel.SetView(viewModel.Win);
+            return viewModel;
+        }
+
+        /// <summary>
+        /// 批量生成窗口
+        /// </summary>
+        internal PlGeneratorCodeWin Win { get; private set; }
+
+        /// <summary>
+        /// 连接名称
+        /// </summary>
+        public string ConnetionName { get; set; }
+
+        /// <summary>
+        /// 数据库和选中的节点，如 Shop.Orders
+        /// </summary>
+        public string DbName { get; set; }
+
+        /// <summary>
+        /// 打开的设置完成后：列出表和视图
+        /// </summary>
+        internal void AfterShow()
+        {
+            if (CurrentDbTreebase != null)
+            {
+                InitObsTableAndViews();
+            }
+        }
+
+        /// <summary>
+        /// 模板树的顶层节点
+        /// </summary>
+        public IEnumerable<FileInfomation> ObsFileChildInfos
+        {
+            get { return (ObsFiles ?? new ObservableCollection<FileInfomation>()).Where(f => f.ParentItem == null); }
+        }
+
+        /// <summary>
+        /// 可选的模板
+        /// </summary>
+        public ObservableCollection<FileInfomation> ObsFileInfos
+        {
+            get { return ObsFiles; }
+        }
+
+        /// <summary>
+        /// 用连接的全部表，否则用勾选的表
+        /// </summary>
+        public bool EnableCustomTables { get; set; }
+
+        /// <summary>
+        /// 连接
+        /// </summary>
+        public DbModels.AdapterInfo Adapter
+        {
+            get { return Adpater; }
+        }
+
+        /// <summary>
+        /// 连接
+        /// </summary>
+        public DbModels.AdapterInfo AdapterInfo
+        {
+            get { return Adpater; }
+        }
+
+        /// <summary>
+        /// 连接所读的数据库
+        /// </summary>
+        public DbInfoBase Db
+        {
+            get { return Adpater?.DbInfoBase; }
+        }
+
+        /// <summary>
+        /// 尝试设置连接的字符集（MySQL 为 utf8mb4），返回是否设置
+        /// </summary>
+        internal bool TryAutoSetDbAligement(DbInfoBase db)
+        {
+            if (db.GetConnecionInfo().DbTypes != DbTypes.Mysql)
+            {
+                return false;
+            }
+            using (var connection = dotNetDbHelper.DapperbExtend.GetConnection(db))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = "SET NAMES utf8mb4";
+                    command.ExecuteNonQuery();
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 生成出错的模板和表
+        /// </summary>
+        public ObservableCollection<Servers.Cls.GeneratorError> ObsGenerateInfos { get; } = new ObservableCollection<Servers.Cls.GeneratorError>();
+
+        /// <summary>
+        /// 按输出计划生成：每个勾选的模板为每个表写一个文件，进度随之变化，错误列在错误窗口
+        /// </summary>
+        void Generate()
+        {
+            SavePlOutData.InitFileInfos();
+            if (SavePlOutData.OutDir == null || IsGenerating)
+            {
+                return;
+            }
+            var tables = ObsTableAndViews?.Where(t => t.IsChecked).ToList() ?? new List<TableInfo>();
+            foreach (var item in ObsFiles)
+            {
+                item.Tables = item.IsChecked && item.Type == LYPUtils.FileType.File ? tables : new List<TableInfo>();
+            }
+            var plan = SavePlOutData.ObsOutFileInfos.ToList();
+            TemplateNum = plan.Count;
+            FileNum = plan.Sum(p => p.GetTables().Count);
+            ObsGenerateInfos.Clear();
+            IsGenerating = true;
+            var errors = new List<Servers.Cls.GeneratorError>();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                foreach (var plOutFile in plan)
+                {
+                    CurrentTemplateNum++;
+                    RenderFile = plOutFile.FilePath;
+                    plOutFile.Generate((table, file) => { CurrentFileNum++; RenderFile = file; }, (table, ex) =>
+                    {
+                        errors.Add(new Servers.Cls.GeneratorError
+                        {
+                            FileInfomation = plOutFile.FileInfomation,
+                            ErrorType = table == null ? Servers.Cls.ErrorTypes.Output : ex.GetType().Name.Contains("Compilation") ? Servers.Cls.ErrorTypes.Compile : Servers.Cls.ErrorTypes.Generate,
+                            Text = ex.Message,
+                            TableInfo = table
+                        });
+                    });
+                }
+            }).ContinueWith(t => Dispatcher.Invoke(() =>
+            {
+                IsGenerating = false;
+                if (t.IsFaulted)
+                {
+                    LYPDialog.ShowMsg("生成失败：" + t.Exception.GetBaseException().Message);
+                }
+                errors.ForEach(ObsGenerateInfos.Add);
+                if (ObsGenerateInfos.Count > 0)
+                {
+                    var errorWin = new PlGeneratorErrorWin { Owner = ViewFromView };
+                    errorWin.ViewModel.ObsGenerateInfos = ObsGenerateInfos;
+                    errorWin.ShowDialog();
+                }
+                else
+                {
+                    LYPDialog.ShowMsg($"生成完成：{CurrentFileNum} 个文件，输出到 {SavePlOutData.OutDir}");
+                }
+            }));
         }
         #endregion
     }

@@ -98,6 +98,7 @@ namespace CodeGeneration.ViewModels
                 {
                     FileIndex = i,
                 };
+                plOutFile.FileInfomation = f.ModelRefence;
 
                 if (f.IsCustomAdapterInfo)
                 {
@@ -156,6 +157,11 @@ namespace CodeGeneration.ViewModels
         public SavePlOutData()
         {
         }
+
+        /// <summary>
+        /// 检查连接时的提示
+        /// </summary>
+        readonly System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
     }
 }

@@ -12,6 +12,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Input;
 
@@ -31,6 +32,8 @@ namespace CodeGeneration.ViewModels
 
         protected override void OnViewLoaded()
         {
+            // 按连接和模板恢复上一次的输出目录
+            Model = SaveLastOutDirHelper.GetSaveLastOutDirInfo(AdapterInfo, FileInfomation);
             DirPath = Model.DirPath;
             this.waterInfo = "";
         }
@@ -156,13 +159,13 @@ namespace CodeGeneration.ViewModels
         /// The window closes straight after starting the save, without waiting for the async save
         /// to finish.
         /// </summary>
-        void ExecuteCmdSaveToFile()
+        async void ExecuteCmdSaveToFile()
         {
             if (FileInfomation != null)
             {
                 if (FileInfomation.ShortDirName.StartsWith("$"))
                 {
-                    Save();
+                    await Save();
                 }
                 else
                 {
@@ -172,7 +175,7 @@ namespace CodeGeneration.ViewModels
             }
             else if (Editor != null)
             {
-                Save();
+                await Save();
             }
             this.Close();
             
@@ -182,7 +185,7 @@ namespace CodeGeneration.ViewModels
         /// isSaveBusy blocks a second save while generation awaits, so overlapping clicks cannot
         /// write twice.
         /// </summary>
-        private async void Save()
+        private async Task Save()
         {
             if (this.isSaveBusy)
             {
@@ -192,17 +195,23 @@ namespace CodeGeneration.ViewModels
 
             Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
             isSaveBusy = true;
+            savedFiles.Clear();
+            saveError = null;
             try
             {
                 if (FileInfomation != null)
             {
                 if (FileInfomation.ShortDirName.StartsWith("$"))
                 {
+                    if (string.IsNullOrEmpty(Model.DirPath))
+                    {
+                        throw new DirectoryNotFoundException("输出目录未设置！");
+                    }
                     // Without the "当前表" marker one file is generated against a new empty table.
                     if (!FileInfomation.ShortDirName.Contains("当前表"))
                     {
                         var str = await GenProcessor.Gen(Editor.CodeContent, this.AdapterInfo, TableInfo.NewTableInfo) as string;
-                        string tofilepath = DirPath;
+                        string tofilepath = Path.Combine(DirPath, FileInfomation.Name);
                             Save(tofilepath, Encoding.UTF8.GetBytes(str));
                     }
                     else
@@ -216,9 +225,8 @@ namespace CodeGeneration.ViewModels
                         {
 
                             var str = await GenProcessor.Gen(Editor.CodeContent, this.AdapterInfo, info) as string;
-                            // The "$" placeholder is replaced by the table name; its length must
-                            // match ShortDirName, e.g. a name of 4 characters replaces "$$$$".
-                            string tofilepath = DirPath.Replace("".PadRight(FileInfomation.ShortDirName.Length, '$'), info.Name);
+                            // 每个表一个文件，以表名命名，扩展名同模板
+                            string tofilepath = Path.Combine(DirPath, info.Name + Path.GetExtension(FileInfomation.Name));
                                 Save(tofilepath, Encoding.UTF8.GetBytes(str));
                             }
                         }
@@ -232,13 +240,45 @@ namespace CodeGeneration.ViewModels
                 }
             }
                 
-            } catch(Exception e) { }
+                if (FileInfomation != null && FileInfomation.ShortDirName.StartsWith("$"))
+                {
+                    SaveLastOutDirHelper.Save(FileInfomation, Model, AdapterInfo);
+                }
+            } catch(Exception e) { saveError = e.Message; }
 
             // The cursor and busy flag are reset after the try block, so a swallowed error cannot
             // leave saving locked.
             Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
             isSaveBusy = false;
-            System.Windows.MessageBox.Show("保存至" + DirPath + "成功");
+            System.Windows.MessageBox.Show(saveError == null ? "保存至" + DirPath + "成功：" + string.Join("，", savedFiles) : "保存失败：" + saveError);
+        }
+
+        /// <summary>
+        /// 写入的文件
+        /// </summary>
+        readonly System.Collections.Generic.List<string> savedFiles = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// 保存失败的原因
+        /// </summary>
+        string saveError;
+
+        /// <summary>
+        /// 写入文件，目录不存在时建立
+        /// </summary>
+        private void Save(string tofilepath, byte[] bytes)
+        {
+            CheckDir(tofilepath);
+            File.WriteAllBytes(tofilepath, bytes);
+            savedFiles.Add(tofilepath);
+        }
+
+        /// <summary>
+        /// 模板文件
+        /// </summary>
+        public FileInfomation FileInfo
+        {
+            get { return FileInfomation; }
         }
 
         private void CheckDir(string tofilepath)

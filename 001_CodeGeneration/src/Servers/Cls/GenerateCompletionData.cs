@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using CompletionFiledTypes = DbModels.CompletionFieldTypes;
 
 namespace CodeGeneration.Servers.Cls
 {

@@ -109,7 +109,7 @@ namespace CodeGeneration.ViewModels.GetParam
         public DelegateCommand CmdConfirm => _CmdConfirm ?? (_CmdConfirm = new DelegateCommand(ExecuteCmdConfirm, delegate { return true; }));
         private void ExecuteCmdConfirm()
         {
-            Cancel();
+            CloseWinByOk();
         }
         #endregion
 
@@ -134,7 +134,7 @@ namespace CodeGeneration.ViewModels.GetParam
                         // empty.
                         if (dir.FullName.NotNull().Trim(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar).LastOrDefault() == nameof(CodeGeneration))
                         {
-                            file = Path.Combine(dir.FullName, GenerateModel.Config);
+                            file = Path.Combine(dir.FullName, GenerateModel.Config.OutFileName ?? string.Empty);
                             break;
                         }
                         dir = dir.Parent;

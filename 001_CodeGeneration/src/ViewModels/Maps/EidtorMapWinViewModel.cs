@@ -1,6 +1,7 @@
 using DbModels;
 using DbModels.TemplateInfos;
 using Prism.Commands;
+using Prism.Events;
 using Prism.Interactivity.InteractionRequest;
 using Prism.Mvvm;
 using System;
@@ -11,6 +12,16 @@ namespace CodeGeneration.ViewModels.Maps
 {
     class EidtorMapWinViewModel:WindowBindBase
     {
+        static readonly IEventAggregator eventAggregator = new EventAggregator();
+
+        /// <summary>
+        /// 程序内的事件：映射保存后发布 UpdateTempateSetsEvent
+        /// </summary>
+        public IEventAggregator EventAggregator
+        {
+            get { return eventAggregator; }
+        }
+
         FileInfomation fileInfomation;
         /// <summary>
         /// 文件属性
@@ -82,15 +93,8 @@ namespace CodeGeneration.ViewModels.Maps
 
 
              
-            //存储内存
-            TemplateService.GetSingleTon(dt =>
-            {
-                var templates = dt as List<TemplateModel>;
-
-                User.Entities = Map;
-
-                Save();
-            });
+            //存储
+            MapHelper.Save(MapFileInfomation, Map);
 
         
 
@@ -157,6 +161,12 @@ namespace CodeGeneration.ViewModels.Maps
             {
                 var info = new MessageBoxConfirmation($"模型类型、属性名、字段名必须同时配置！", isOK: true);
                 new InteractionRequest<object>().Raise(info);
+                return false;
+            }
+            // 三项中填了两项的行同样不完整
+            if (Map.Items.Any(item => new[] { item.TypeName, item.PropName, item.ColName }.Count(n => !string.IsNullOrWhiteSpace(n)) == 2))
+            {
+                new InteractionRequest<object>().Raise(new MessageBoxConfirmation($"模型类型、属性名、字段名必须同时配置！", isOK: true));
                 return false;
             }
             return true;

@@ -169,5 +169,13 @@ namespace CodeGeneration.ViewModels.PLMoban
         }
 
         internal static string SaveName = StringResource.Get(nameof(Lang.ZdyMb));
+
+        /// <summary>
+        /// 加入的方案带上要输出的模板、表和目录
+        /// </summary>
+        void Save()
+        {
+            DealconfigService.GetSingleTon(dt => (dt as DealconfigModel).PlCreModels.ForEach(p => p.OutFileInfos = ObsOutFileInfos.ToList()));
+        }
     }
 }

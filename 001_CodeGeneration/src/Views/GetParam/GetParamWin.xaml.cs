@@ -17,6 +17,21 @@ namespace CodeGeneration.Views.GetParam
         {
             InitializeComponent();
         }
+        /// <summary>
+        /// 显示参数对话框（Param.Dialog），在界面线程；确定时为 true
+        /// </summary>
+        internal static bool? ShowParam(DbModels.Param param)
+        {
+            return Application.Current.Dispatcher.Invoke(() =>
+            {
+                var viewModel = new GetParamWinViewModel { Param = param, GenerateModel = param.GenerateModel, OrgParams = param.Params, Title = param.Title };
+                viewModel.SearchText = "";
+                var win = new GetParamWin { ViewModel = viewModel };
+                viewModel.SetView(win);
+                return LYPUtils.WindowExtends.ShowD(win);
+            });
+        }
+
         internal GetParamWinViewModel ViewModel
         {
             get { return viewModel; }

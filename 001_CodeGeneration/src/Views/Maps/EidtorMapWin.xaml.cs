@@ -1,5 +1,6 @@
 using System.Windows;
 using MahApps.Metro.Controls;
+using CodeGeneration.ViewModels.Maps;
 
 namespace CodeGeneration.Views.Maps {
     /// <summary>
@@ -11,7 +12,14 @@ namespace CodeGeneration.Views.Maps {
         /// </summary>
         public EidtorMapWin() {
             InitializeComponent();
+            ViewModel = new EidtorMapWinViewModel();
+            ViewModel.SetView(this);
         }
+
+        /// <summary>
+        /// 视图模型，打开前设置要编辑的映射文件（MapFileInfomation）
+        /// </summary>
+        internal EidtorMapWinViewModel ViewModel { get; }
 
     }
 }

@@ -1,5 +1,6 @@
 using System.Windows;
 using MahApps.Metro.Controls;
+using CodeGeneration.ViewModels.PLMoban;
 
 namespace CodeGeneration.Views.PLMoban {
     /// <summary>
@@ -8,6 +9,9 @@ namespace CodeGeneration.Views.PLMoban {
     public partial class SavePlModelSetWin : MetroWindow {
         public SavePlModelSetWin() {
             InitializeComponent();
+            ViewModel = new SavePlModelSetWinViewModel();
+            ViewModel.SetView(this);
+            WindowSetting.Restore(this);
 
             // Window placement is saved while the window is closing, so the next open restores its
             // size and position.
@@ -15,6 +19,11 @@ namespace CodeGeneration.Views.PLMoban {
                 WindowSetting.Save(this);
             };
         }
+
+        /// <summary>
+        /// 视图模型，打开前设置要保存的输出项、连接和是否项目方案
+        /// </summary>
+        internal SavePlModelSetWinViewModel ViewModel { get; }
     }
 
 }
