@@ -50,7 +50,7 @@ namespace CodeGeneration.Tests.DbModels
             model.UseFieldMap("names.map");
 
             Assert.Equal("UserId", mapped._FieldName);
-            Assert.Null(other._FieldName);
+            Assert.Equal("remark", other._FieldName);
             // MapValue looks the column name up as written; the renaming above matches it lower-cased.
             Assert.Null(mapped.MapValue);
             Assert.Equal("remark", other.MapValueNotFoundRetunName);
