@@ -23,8 +23,6 @@ namespace CodeGeneration.ui.yun { }
 namespace CodingUtils { }
 namespace DbModels.Encryption { }
 namespace DbModels.MyEnums { }
-namespace DbModels.NetWorks { }
-namespace DbModels.NetWorks.Models.Yun { }
 namespace DbModels.PLModel { }
 namespace DbTables { }
 namespace Ef { }
@@ -37,7 +35,6 @@ namespace LYPUtils.Conf { }
 namespace LYPUtils.Converts { }
 namespace LYPUtils.Converts.Encodings { }
 namespace LYPUtils.Cryptos.Algorithms { }
-namespace LYPUtils.Extends { }
 namespace LYPUtils.JsonData { }
 namespace LYPUtils.Messages { }
 namespace LYPUtils.Ui { }

@@ -306,6 +306,34 @@ FROM FK as OBJ
             }
         }
 
+        /// <summary>
+        /// 服务器上是否有这个数据库
+        /// </summary>
+        public bool IsExitsDatabase(string dbName)
+        {
+            using (var connection = new SqlConnection(GetDbHelperSQL().ConnectionString))
+            {
+                connection.Open();
+                var command = new SqlCommand("select count(*) from sys.databases where name = @name", connection);
+                command.Parameters.AddWithValue("@name", dbName ?? string.Empty);
+                return (int)command.ExecuteScalar() > 0;
+            }
+        }
+
+        /// <summary>
+        /// 在服务器上建立数据库
+        /// </summary>
+        public void CreateDatabase(string dbName)
+        {
+            using (var connection = new SqlConnection(GetDbHelperSQL().ConnectionString))
+            {
+                connection.Open();
+                var command = new SqlCommand("declare @sql nvarchar(max) = N'create database ' + quotename(@name); exec(@sql)", connection);
+                command.Parameters.AddWithValue("@name", dbName);
+                command.ExecuteNonQuery();
+            }
+        }
+
         public override bool TestConn()
         {
             return DbHelperSQL.CreateDbHelperSQLByConnection(GetConnecionInfo().GetConnectoinString()).TestConnection();

@@ -215,7 +215,6 @@ namespace CodeGeneration.ViewModels
 
                     }
                 }
-                AdapterInfo.SetAdapterDbVersion(adapterInfo);
                 if (!DbInfoBase.Adapters.Contains(adapterInfo))
                     DbInfoBase.Adapters.Add(adapterInfo);
                 

@@ -1448,11 +1448,27 @@ namespace CodeGeneration.ViewModels
             return Path.GetFileName(file);
         }
 
+        /// <summary>
+        /// 编辑内容改变后刷新命令的可用状态
+        /// </summary>
+        void RaisedCommand()
+        {
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
+        }
+
+        /// <summary>
+        /// 连接树刷新时使用的标记
+        /// </summary>
+        public bool IsRaiseFileSave { get; set; }
+
         protected override void OnViewLoaded()
         {
             base.OnViewLoaded();
             this.InitHeart();
             this.InitFilterVisility();
+            this.treeViewConns.BindingItems(SaveInfoMation.DbInfoBases);
+            this.InitMenuConnectorAndExpandAll();
+            this.ReStoreLastOpenFile(userSetting.LastOpenDir);
             this.InitObsFiles();
         }
 
@@ -1890,7 +1906,7 @@ namespace CodeGeneration.ViewModels
             var find = layout.FindChildById("FileInfomationEditor" + currentFileInfomation.FilesId);
             if (find != null)
             {
-                if (find is GridEditor)
+                if (!(find is GridEditor))
                 {
                     // The editor type depends on the runtime type of FileConfig. A null FileConfig
                     // reaches the default branch.
@@ -1901,24 +1917,15 @@ namespace CodeGeneration.ViewModels
                         case LmdMap_Config_Class lmdmap: editor = lmdmap.InitlizeEditor(() => currentFileInfomation); break;
                         default: editor = currentFileInfomation.FileConfig.InitlizeEditor(() => currentFileInfomation); break;
                     }
-                    // The new editor's config is copied to every file matched by the current
-                    // filter, not only to the file being opened.
-                    this.SetCallBack(s =>
-                    {
-                        if (s is FileInfomation fileInfo)
-                        {
-                            fileInfo.ToSave = true;
-                            fileInfo.FileConfig = editor.CreateFileConfig(fileInfo, 0);
-                        }
-                    });
+                    currentFileInfomation.FileConfig = editor.CreateFileConfig(currentFileInfomation, 0);
                     editor.LayoutEditorChanged += (s, e) =>
                     {
                         RaisedCommand();
                     };
 
+                    layoutDocumentPanes[0].Children.Add(editor.Parent);
                     editor.IsActive = true;
                     editor.IsSelected = true;
-                    layoutDocumentPanes[0].Children.Add(editor);
                 }
             }
             else
@@ -1935,17 +1942,10 @@ namespace CodeGeneration.ViewModels
                     RaisedCommand();
                 };
 
-                this.SetCallBack(s =>
-                {
-                    if (s is FileInfomation fileInfo)
-                    {
-                        fileInfo.ToSave = true;
-                        fileInfo.FileConfig = editor.CreateFileConfig(fileInfo, 0);
-                    }
-                });
+                currentFileInfomation.FileConfig = editor.CreateFileConfig(currentFileInfomation, 0);
+                layoutDocumentPanes[0].Children.Add(editor.Parent);
                 editor.IsActive = true;
                 editor.IsSelected = true;
-                layoutDocumentPanes[0].Children.Add(editor);
             }
         }
 
@@ -1957,18 +1957,18 @@ namespace CodeGeneration.ViewModels
                     continue;
                 if (item.Children.Count == 0)
                     continue;
-                // Only the first child of each pane is compared. An editor at a later position is
-                // not found as already open.
-                var editor = item.Children[0];
-                if (editor is GridEditor grid)
+                foreach (var editor in item.Children)
                 {
-                    // Open editors are matched by reference. The editor's Tag must be the same
-                    // FileInfomation instance.
-                    if (grid.Tag == fileinfo)
+                    if (editor.Content is GridEditor grid)
                     {
-                        grid.IsActive = true;
-                        grid.IsSelected = true;
-                        return true;
+                        // Open editors are matched by reference. The editor's Tag must be the same
+                        // FileInfomation instance.
+                        if (grid.Tag == fileinfo)
+                        {
+                            grid.IsActive = true;
+                            grid.IsSelected = true;
+                            return true;
+                        }
                     }
                 }
             }
@@ -2044,7 +2044,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdDeleteFile()
         {
-
+            DeleteFile(ViewFromView, CurrentFileInfomation);
         }
 
         /// <summary>
@@ -2057,11 +2057,9 @@ namespace CodeGeneration.ViewModels
             var result = MsgBox.Question("确定删除当前文件么？", win);
             if (result == true)
             {
-                var path = fileInfomation.File;
-                // The file on disk is deleted only if it exists. The tree node is removed either
-                // way once the user confirms.
-                if (File.Exists(path))
-                    File.Delete(path);
+                // The file or folder on disk is deleted if it exists. The tree node is removed
+                // either way once the user confirms.
+                MainWindow.DeleteFileFileInfomation(fileInfomation);
                 //遍歷父節點的子節點，將自已排除
                 fileInfomation.DeleteFile();
                 RaiseFileCommand();

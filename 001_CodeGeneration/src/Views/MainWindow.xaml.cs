@@ -25,6 +25,7 @@ using RazorEngine;
 using RazorEngine.Configuration;
 using RazorEngine.Templating;
 using Xceed.Wpf.AvalonDock.Layout;
+using LYPUtilsExtends;
 
 namespace CodeGeneration.Views
 {
@@ -53,8 +54,35 @@ namespace CodeGeneration.Views
         public MainWindow()
         {
             InitializeComponent();
+            Commons.MainWin = this;
             InitCallBack();
+            ViewModel = new MainWindowViewModel
+            {
+                SaveInfoMation = Commons.SaveInfo,
+                dgMain = dgMain,
+                cbForeignKey = cbForeignKey,
+                treeViewConns = treeViewConns,
+                treeViewFiles = treeViewFiles,
+                muFiles = muFiles,
+                muAddRootFolder = muAddRootFolder,
+                miAddConnection = miAddConnection,
+                MIConnectors = MIConnectors,
+                miCollapseAll = miCollapseAll,
+                miExpandAll = miExpandAll,
+                miLayouts = miLayouts,
+                miAddTemlpateFile = miAddTemlpateFile,
+                miDelFile = miDelFile,
+                dpHis = dpHis,
+                dpConnection = dpConnection,
+                xLayoutRoot = layoutRoot,
+            };
+            ViewModel.SetView(this);
         }
+
+        /// <summary>
+        /// 主窗体的视图模型
+        /// </summary>
+        MainWindowViewModel ViewModel { get; }
 
         /// <summary>
         /// 初始化由配置文件而转移的代码
@@ -107,18 +135,11 @@ namespace CodeGeneration.Views
         /// </summary>
         void InitTreeViewAndDatagridBinding()
         {
-
-            treeViewConns.Items.Clear();
-            foreach (var item in MysqlExInfos.GetAdpters())
-            {
-                treeViewConns.Items.Add(item);
-            }
-
-            treeViewFiles.Items.Clear();
-            foreach (var item in MysqlExInfos.GetTemplateInfos())
-            {
-                treeViewFiles.Items.Add(item);
-            }
+            InitCommand();
+            InitCmdGenerateCmd();
+            ViewModel.InitToobarDrops();
+            ViewModel.InitAddNewMapMenus();
+            ViewModel.InitLayout();
         }
 
 
@@ -143,18 +164,7 @@ namespace CodeGeneration.Views
             // Acts on key release, so a held Delete key triggers one delete rather than repeats.
             if (e.Key == Key.Delete && e.IsDown == false&& treeViewFiles.SelectedItem is FileInfomation item)
             {
-              
-                if (item.HasChildren)
-                {
-                    // Children are deleted one by one before the parent; for a directory the
-                    // parent delete is recursive anyway.
-                    foreach (FileInfomation child in item.SubFileInfomations)
-                    {
-                        DeleteFileFileInfomation(child);
-                    }
-
-                }
-                DeleteFileFileInfomation(item);
+                ViewModel.DeleteFile(this, item);
             }
         }
 
@@ -171,16 +181,6 @@ namespace CodeGeneration.Views
             InitDgMainTableAndViews(this, dgMain);
 
  
-        }
-
-        /// <summary>
-        /// 当应用程序需要更新时, 读取更新源 AppUpdata.xml 
-        /// 更新源内的 update 节点下载 patchURL 获取的压缩包替换现在应用程序根目录 并打开应用程序
-        /// 关闭当前进程
-        /// </summary>
-        internal static void RestarAndUpdate()
-        {
-            Core.RestartAndUpdate();
         }
 
 
@@ -393,28 +393,59 @@ namespace CodeGeneration.Views
         {
             try
             {
-                // Only paths under a CodeTemplates folder are deleted; anything else is silently
-                // ignored.
-                if (obj.FullPath.Contains("\\CodeTemplates\\"))
+                if (obj.Type == FileType.Directory)
                 {
-                    if (obj.Type == FileType.Directory)
-                    {
-                        // Removing the folder text runs before the delete because the files must
-                        // still exist; a directory is also not matched by File.Exists below, so
-                        // only one branch deletes.
-                        RemoveFolderText(obj.FullPath);
-                        System.IO.Directory.Delete(obj.FullPath, true);
-                    }
-                    if (File.Exists(obj.FullPath))
-                    {
-                        RemoveFileText(obj.FullPath);
-                        File.Delete(obj.FullPath);
-                    }
+                    // Removing the folder text runs before the delete because the files must
+                    // still exist; a directory is also not matched by File.Exists below, so
+                    // only one branch deletes.
+                    RemoveFolderText(obj.FullPath);
+                    System.IO.Directory.Delete(obj.FullPath, true);
+                }
+                if (File.Exists(obj.FullPath))
+                {
+                    RemoveFileText(obj.FullPath);
+                    File.Delete(obj.FullPath);
                 }
             }
             catch (Exception)
             {
             }
+        }
+
+        /// <summary>
+        /// 关闭编辑这个目录下文件的文档
+        /// </summary>
+        static void RemoveFolderText(string path)
+        {
+            CloseEditors(f => f.StartsWith(path.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar));
+        }
+
+        /// <summary>
+        /// 关闭编辑这个文件的文档
+        /// </summary>
+        static void RemoveFileText(string path)
+        {
+            CloseEditors(f => f == path);
+        }
+
+        static void CloseEditors(Func<string, bool> isFile)
+        {
+            var win = Application.Current.MainWindow as MainWindow;
+            foreach (var doc in win.layoutRoot.Descendents().OfType<LayoutDocument>().ToList())
+            {
+                if (doc.Content is GridEditor editor && editor.Path != null && isFile(editor.Path))
+                    doc.Close();
+            }
+        }
+
+        /// <summary>
+        /// 元素自己或最近的T类型的上级元素
+        /// </summary>
+        static T GetParentByTraget<T>(DependencyObject element) where T : DependencyObject
+        {
+            while (element != null && !(element is T))
+                element = System.Windows.Media.VisualTreeHelper.GetParent(element);
+            return element as T;
         }
 
         void InitTreeViewFilesCommands()
@@ -674,6 +705,27 @@ namespace CodeGeneration.Views
         public ConnManagerWin()
         {
             InitializeComponent();
+            DataContext = FindResource("ViewModel");
+        }
+
+        public static ConnManagerWin GetInstance()
+        {
+            return new ConnManagerWin();
+        }
+
+        /// <summary>
+        /// 编辑dbInfo的连接：新的读取类得到一个新连接，已保存的读取类为它的连接
+        /// </summary>
+        public bool? ShowD(DbInfoBase dbInfo)
+        {
+            var viewModel = DataContext as ViewModels.ConnManagerWinViewModel;
+            var model = dbInfo.GetConnecionInfo();
+            if (dbInfo.AdapterInfoMation == null)
+                new AdapterInfo(model, dbInfo);
+            viewModel.DbInfo = dbInfo;
+            viewModel.Model = model;
+            viewModel.Title = viewModel.IsModify ? "修改连接" : "添加连接";
+            return WindowExtends.ShowD(this);
         }
 
         private void MysqlConnManager_Loaded(object sender, RoutedEventArgs e)
@@ -683,7 +735,7 @@ namespace CodeGeneration.Views
             // window has loaded.
             ViewModel = this.FindResource("ViewModel") as ViewModels.ConnManagerWinViewModel;//数据模型中取出
             ViewModel.ConnManager = this;
-            this.AllowsTransparency = true;
+            ViewModel.SetView(this);
             // Raising the z-index keeps the test button above overlapping elements.
             this.btnTestConnection.SetValue(Panel.ZIndexProperty, 500);
 

@@ -3,6 +3,7 @@ using DbModels.Connectoin;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -275,6 +276,54 @@ namespace DbModels
         public DbInfoBase Clone()
         {
             return (DbInfoBase)Activator.CreateInstance(GetType());
+        }
+
+        /// <summary>
+        /// 本次运行中在连接对话框里注册的连接
+        /// </summary>
+        public static ObservableCollection<ConnectoinBase> Conns { get; set; } = new ObservableCollection<ConnectoinBase>();
+
+        /// <summary>
+        /// 本次运行中在连接对话框里注册的适配器
+        /// </summary>
+        public static ObservableCollection<AdapterInfo> Adapters { get; set; } = new ObservableCollection<AdapterInfo>();
+
+        /// <summary>
+        /// 当前的连接
+        /// </summary>
+        public ConnectoinBase Conn
+        {
+            get { return GetConnecionInfo(); }
+        }
+
+        /// <summary>
+        /// 以connectoin为读取的连接，取它的数据库名，取不到时为null，error为原因
+        /// </summary>
+        public DbInfoBase SetConnectoin(ConnectoinBase connectoin, out string[] dbNames, out string error)
+        {
+            if (AdapterInfoMation == null)
+                new AdapterInfo(connectoin, this);
+            else
+                AdapterInfoMation.Connectoin = connectoin;
+            dbNames = null;
+            error = null;
+            try
+            {
+                dbNames = GetDbNames(true);
+            }
+            catch (Exception ex)
+            {
+                error = ex.Message;
+            }
+            return this;
+        }
+
+        /// <summary>
+        /// 测试连接
+        /// </summary>
+        public bool TestConnectoin()
+        {
+            return TestConn();
         }
 
         #region 配置    

@@ -93,6 +93,25 @@ namespace DbModels.Connectoin
         /// Display-only values set by subclasses; excluded from JSON so a brush never goes into
         /// saved settings.
         /// </summary>
+        /// <summary>
+        /// 读取连接的标识，新连接没有时生成
+        /// </summary>
+        public void Read()
+        {
+            if (string.IsNullOrEmpty(guid))
+                guid = Guid.NewGuid().ToString();
+        }
+
+        /// <summary>
+        /// 编辑连接参数的界面，由连接的数据库读取类提供
+        /// </summary>
+        public static FrameworkElement GetUI(ConnectoinBase model)
+        {
+            var dbInfo = DbInfoResolveFactory.GetDbInfo(model);
+            new AdapterInfo(model, dbInfo);
+            return dbInfo.GetEditConnectionElement();
+        }
+
         [JsonIgnore]
         public string UnicodeIconText { get => _UnicodeIconText; protected set => _UnicodeIconText = value; }
         [JsonIgnore]

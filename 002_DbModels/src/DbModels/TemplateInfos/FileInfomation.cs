@@ -27,7 +27,7 @@ namespace DbModels.TemplateInfos
             node.FileName = Path.GetFileName(path);
             node.FilePath = Path.GetDirectoryName(path);
             node.Base = parent;
-            if (node.Type == FileType.Directory)
+            if (node.Type == LYPUtils.FileType.Directory)
                 node.RenderChildItems(node, path);
             return node;
         }
@@ -70,13 +70,13 @@ namespace DbModels.TemplateInfos
         /// <summary>
         /// 文件或目录
         /// </summary>
-        public FileType Type
+        public LYPUtils.FileType Type
         {
-            get { return this is DirectoryInfomation ? FileType.Directory : _Type; }
+            get { return this is DirectoryInfomation ? LYPUtils.FileType.Directory : _Type; }
             set { _Type = value; }
         }
 
-        FileType _Type;
+        LYPUtils.FileType _Type;
 
         /// <summary>
         /// 所在目录的节点
@@ -127,7 +127,7 @@ namespace DbModels.TemplateInfos
         /// </summary>
         public FileInfomation FindParentFolder()
         {
-            return Type == FileType.File ? ParentItem : this;
+            return Type == LYPUtils.FileType.File ? ParentItem : this;
         }
 
         /// <summary>
@@ -203,6 +203,62 @@ namespace DbModels.TemplateInfos
         public new IEnumerable<FileInfomation> GetChildren(bool all = false)
         {
             return base.GetChildren(all).OfType<FileInfomation>();
+        }
+
+        /// <summary>
+        /// 所在目录下以FileName为名的路径：新建、改名、复制的目标
+        /// </summary>
+        public string appendPath
+        {
+            get { return Path.Combine(FilePath ?? string.Empty, FileName ?? string.Empty); }
+        }
+
+        /// <summary>
+        /// 所在目录
+        /// </summary>
+        public string GetParentPath()
+        {
+            return Path.GetDirectoryName(FullPath);
+        }
+
+        /// <summary>
+        /// 目录的完整路径
+        /// </summary>
+        public string GetFullDirName()
+        {
+            return FullPath;
+        }
+
+        /// <summary>
+        /// 文件名（新名称）
+        /// </summary>
+        public string GetFileName()
+        {
+            return FileName;
+        }
+
+        byte[] _Bytes;
+
+        /// <summary>
+        /// 文件内容，没有设置时读取磁盘上的文件
+        /// </summary>
+        public byte[] Bytes
+        {
+            get { return _Bytes ?? (System.IO.File.Exists(FullPath) ? System.IO.File.ReadAllBytes(FullPath) : null); }
+            set { _Bytes = value; }
+        }
+
+        /// <summary>
+        /// 文件种类
+        /// </summary>
+        public FileTypeEnum FileType { get; set; }
+
+        /// <summary>
+        /// 完整路径
+        /// </summary>
+        public static implicit operator string(FileInfomation fileInfomation)
+        {
+            return fileInfomation?.FullPath;
         }
 
         /// <summary>
