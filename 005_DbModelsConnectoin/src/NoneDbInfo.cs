@@ -67,7 +67,7 @@ namespace DbModels
 
         public override string GetLocalSymbol(string fieldName)
         {
-            return fieldName;
+            return SqlParameter;
         }
 
         public override string GetLocalSqlField(string fieldName)
