@@ -68,12 +68,11 @@ namespace SqliteDbInfo
                 try
                 {
                     string[] dbs = GetDbNames(true);
-                    if (dbs == null || dbs.Length == 0)
+                    if (dbs != null && dbs.Length > 0)
                     {
-                        InitDbAfter?.Invoke();
+                        InitDb(dbs, InitDbAfter);
                         return;
                     }
-                    InitDb(dbs, InitDbAfter);
                 }
                 catch (Exception e)
                 {
@@ -81,7 +80,9 @@ namespace SqliteDbInfo
                 }
 
                 if (ex != null) LogHelper.WriteLog(ex.ToString(), LogHelper.MessageType.ERROR);
-
+                // Nothing could be read: the adapter is free again, so the connection can be reopened.
+                IsBusyInitDb = false;
+                InitDbAfter?.Invoke();
             });
             task.Start();
         }
