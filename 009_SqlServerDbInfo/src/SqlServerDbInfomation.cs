@@ -116,6 +116,7 @@ order by o.name, c.column_id";
                 // dispatcher.
                 GlobalContext.GlobalDisPatcher.Invoke(new Action(() => System.Windows.MessageBox.Show("连接数据库不成功!")));
                 IsBusyInitDb = false;
+                InitDbAfter?.Invoke();
                 return;
             }
             if (tmp.Length == 0)
