@@ -1,7 +1,9 @@
 using System;
 using System.Data.SQLite;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace SaveData
@@ -100,12 +102,7 @@ namespace SaveData
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ExecuteSqlTran(ArrayList SQLStringList)
         {
-            Hashtable sqls = new Hashtable();
-            foreach (string sql in SQLStringList)
-            {
-                sqls[sql] = new SQLiteParameter[0];
-            }
-            ExecuteSqlTran(sqls);
+            ExecuteSqlTran(SQLStringList.Cast<string>().Select(sql => new DictionaryEntry(sql, new SQLiteParameter[0])));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSql(string SQLString, string content)
@@ -153,6 +150,13 @@ namespace SaveData
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ExecuteSqlTran(Hashtable SQLStringList)
+        {
+            ExecuteSqlTran(SQLStringList.Cast<DictionaryEntry>());
+        }
+        /// <summary>
+        /// Runs the statements one by one, in the given order, inside one transaction.
+        /// </summary>
+        private void ExecuteSqlTran(IEnumerable<DictionaryEntry> SQLStringList)
         {
             using (SQLiteConnection conn = new SQLiteConnection(connectionString))
             {

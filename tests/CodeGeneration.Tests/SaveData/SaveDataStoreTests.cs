@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using SaveData;
 using SaveData.BLL;
@@ -65,6 +66,14 @@ namespace CodeGeneration.Tests.SaveData
             Assert.True(bll.dal.DeleteByConnUid(conn));
             Assert.Null(bll.GetModelList("ConnsUid = ?", new[] { conn }));
             Assert.True(bll.dal.ExistByUidAndSaveName("a.txt", other));
+        }
+
+        [Fact]
+        public void TransactionRunsEveryStatementInTheListsOrder()
+        {
+            var helper = new DbHelperSQLite("Data Source=" + Path.Combine(Directory.CreateTempSubdirectory().FullName, "tran.sqlite"));
+            helper.ExecuteSqlTran(new ArrayList { "create table t (x INT)", "insert into t values (1)", "insert into t values (1)", "update t set x = x * 10" });
+            Assert.Equal(20L, helper.GetSingle("select sum(x) from t"));
         }
 
         [Fact]
