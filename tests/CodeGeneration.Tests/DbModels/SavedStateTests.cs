@@ -3,6 +3,7 @@ using System.Linq;
 using DbModels;
 using DbModels.Util;
 using SaveData.BaseDatas;
+using SaveData.Model;
 using Xunit;
 
 namespace CodeGeneration.Tests.DbModels
@@ -38,6 +39,23 @@ namespace CodeGeneration.Tests.DbModels
 
             SaveConnInfo.DeleteConn(new AdapterInfo(null) { Id = rows[0].Id });
             Assert.DoesNotContain(new DbContext().ConnModels, x => x.BaseData == "_WindowLayout_");
+        }
+
+        [Fact]
+        public void NewRowTakesItsKeyFromTheTable()
+        {
+            // Another context writes a row after this one has loaded.
+            var context = new DbContext();
+            var other = new DbContext();
+            var written = new ConnsModel { BaseData = "other" };
+            other.ConnModels.Add(written);
+            other.SaveChanges();
+
+            var added = new ConnsModel { BaseData = "mine" };
+            context.ConnModels.Add(added);
+            context.SaveChanges();
+            Assert.NotEqual(written.Id, added.Id);
+            Assert.Equal(2, new DbContext().ConnModels.Count(x => x.Id == written.Id || x.Id == added.Id));
         }
 
         [Fact]

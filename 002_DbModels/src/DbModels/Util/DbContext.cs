@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using SaveData;
 using SaveData.BLL;
 using SaveData.Model;
 
@@ -50,7 +51,9 @@ namespace DbModels.Util
                 }
                 else
                 {
-                    con.Id = ConnModels.Max(x => x.Id) + 1;
+                    // The key comes from the table, which another context may have written to;
+                    // Uid is text, so it is compared as a number.
+                    con.Id = DbHelperSQLite.Default.GetMaxID("cast(Uid as integer)", "FILE_SAVES");
                     connsBLL.Add(con);
                 }
             }
