@@ -145,7 +145,6 @@ namespace SqliteDbInfo
             TableInfo tableInfo = new TableInfo(tableTypes);
             tableInfo.SchemaName = databaseInfo.DbName;
             tableInfo.TableName = row["name"] + "";
-            tableInfo.Remark = GetComment(row["sql"] + "", null);
 
             return tableInfo;
         }
@@ -184,46 +183,12 @@ namespace SqliteDbInfo
                     // pk is the 1-based position in the primary key, 0 for other columns.
                     fieldInfo.KeyIndex = Convert.ToInt32(fieldRow["pk"]);
                     fieldInfo.IsKey = fieldInfo.KeyIndex > 0;
-                    fieldInfo.Remark = GetComment(row["sql"] + "", fieldInfo.ColName);
                     fieldInfo.DbField2CSharp = GetFiledType(fieldInfo);
                     lis.Add(fieldInfo);
                 }
             }
 
             return lis;
-        }
-
-        /// <summary>
-        /// The "-- comment" in the CREATE text: with a null name the table's (on the CREATE line),
-        /// otherwise the one on the line that defines the column.
-        /// </summary>
-        private static string GetComment(string sql, string name)
-        {
-            foreach (string line in sql.Split('\n'))
-            {
-                int index = line.IndexOf("--");
-                if (index < 0) continue;
-                string def = line.Substring(0, index).Trim();
-                bool isCreate = def.StartsWith("CREATE", StringComparison.OrdinalIgnoreCase);
-                if (isCreate)
-                {
-                    // A column defined on the CREATE line after "(" owns the comment.
-                    int paren = def.IndexOf('(');
-                    def = paren < 0 ? "" : def.Substring(paren + 1).Trim();
-                    if (def.Length == 0)
-                    {
-                        if (name == null) return line.Substring(index + 2).Trim();
-                        continue;
-                    }
-                }
-                if (name == null) continue;
-                def = def.TrimStart(',').Trim();
-                string colName = def.Length > 0 && "\"[`".IndexOf(def[0]) >= 0
-                    ? def.Substring(1, Math.Max(0, def.IndexOfAny(new[] { '"', ']', '`' }, 1) - 1))
-                    : def.Split(new[] { ' ', '\t', ',' }, 2)[0];
-                if (string.Equals(colName, name, StringComparison.OrdinalIgnoreCase)) return line.Substring(index + 2).Trim();
-            }
-            return "";
         }
 
         /// <summary>
