@@ -1,5 +1,3 @@
-using System;
-using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using DbModels;
@@ -68,22 +66,6 @@ namespace SqlServerDbInfo
             if (con != null)
             {
                 con.Pwd = pwd.Password;
-            }
-        }
-
-        /// <summary>
-        /// 打开下拉框时列出服务器上的数据库，连不上时列表为空
-        /// </summary>
-        private async void cbDbs_DropDownOpened(object sender, EventArgs e)
-        {
-            SqlConnectionInfo con = DataContext as SqlConnectionInfo;
-            if (con != null)
-            {
-                DbHelperSQL dbHelper = SqlServerDbInfomation.GetDbHelperSqlByDbName(con, string.Empty);
-                string text = cbDbs.Text;
-                cbDbs.ItemsSource = await Task.Run(() => dbHelper.GetDbNames());
-                // A new list can clear the typed name, so it is put back.
-                cbDbs.SetCurrentValue(ComboBox.TextProperty, text);
             }
         }
     }

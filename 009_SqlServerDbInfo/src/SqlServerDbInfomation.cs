@@ -215,17 +215,11 @@ INNER JOIN sys.objects AS OBJ
         /// </summary>
         private DbHelperSQL GetDbHelperSqlByDbName(string dbname)
         {
-            return GetDbHelperSqlByDbName(GetConnecionInfo(), dbname);
-        }
-
-        /// <summary>
-        /// 按连接和数据库名获取DbHelperSql对象，数据库名为空时连到服务器
-        /// </summary>
-        internal static DbHelperSQL GetDbHelperSqlByDbName(ConnectoinBase connectoin, string dbname)
-        {
-            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(connectoin.GetConnectoinString());
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(GetConnecionInfo().GetConnectoinString());
             builder.InitialCatalog = dbname;
-            return DbHelperSQL.CreateDbHelperSQLByConnection(builder.ConnectionString);
+            var str = builder.ConnectionString;
+            DbHelperSQL dbHelper = DbHelperSQL.CreateDbHelperSQLByConnection(str);
+            return dbHelper;
         }
 
 
