@@ -163,8 +163,6 @@ INNER JOIN sys.objects AS OBJ
   ON (OBJ.object_id = COL.constraint_object_id)
   WHERE OBJ.schema_id = SCHEMA_ID('dbo')  ORDER BY OBJ.object_id, COL.constraint_column_id;");
 
-                if (ds == null)
-                    continue;
                 string tablename;
                 for (int i = 0; i < ds.Rows.Count; i++)
                 {

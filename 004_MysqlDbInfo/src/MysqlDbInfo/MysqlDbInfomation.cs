@@ -44,10 +44,8 @@ namespace MysqlDbInfo
         }
         public override string[] GetDbNames(bool IsTestAfter)
         {
-            // One row per schema; the result is an empty array when no schema is visible or the
-            // server cannot be reached.
+            // One row per schema; the result is an empty array when no schema is visible.
             var rs = GetDbhelperMysql().Query("SELECT schema_name FROM information_schema.schemata");
-            if (rs == null) return new string[0];
 
             int len = rs.Tables[0].Rows.Count;
             string[] str = new string[len];
@@ -70,7 +68,7 @@ namespace MysqlDbInfo
             // rather than queried per table.
             var dataSet = GetDbFields(dbName);
             var keySet = GetDbKeys(dbName);
-            if (tbs != null && tbs.Tables[0].Rows.Count > 0 && dataSet != null && keySet != null)
+            if (tbs != null && tbs.Tables[0].Rows.Count > 0)
             {
                 var pkinfo = from x in tbs.Tables[0].AsEnumerable()
                              select new
