@@ -18,14 +18,5 @@ namespace LYPUtils
                 collection.Add(item);
             }
         }
-
-        /// <summary>
-        /// 清空后添加多项
-        /// </summary>
-        public static void ClearAndAddRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
-        {
-            collection.Clear();
-            collection.AddRange(items);
-        }
     }
 }
