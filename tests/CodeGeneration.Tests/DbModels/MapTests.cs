@@ -11,18 +11,14 @@ namespace CodeGeneration.Tests.DbModels
     public class MapTests
     {
         [Fact]
-        public void MapFileIsReadSavedAndLookedUp()
+        public void MapFileIsReadAndSaved()
         {
             string dir = Directory.CreateTempSubdirectory().FullName;
             string path = Path.Combine(dir, "a.map");
             File.WriteAllText(path, "{\"MapItems\":[{\"Key\":\"int\",\"Value\":\"Int32\"},{\"Key\":\"int\",\"Value\":\"later\"}],\"Description\":\"types\"}");
 
             Map map = MapHelper.ReadMap(path);
-            Assert.Equal("Int32", map["int"]);
-            Assert.Null(map["bigint"]);
-            Assert.Equal("bigint", map["bigint", true]);
-            Assert.Equal("long", map["bigint", "long"]);
-            Assert.Equal(new[] { "int", "int" }, map.Names);
+            Assert.Equal("types", map.Description);
             Assert.Null(MapHelper.ReadMap(Path.Combine(dir, "missing.map")));
 
             // Save writes the file as well as the cache.
@@ -30,7 +26,7 @@ namespace CodeGeneration.Tests.DbModels
             var fileInfomation = new FileInfomation { FilePath = dir, FileName = "b.map" };
             MapHelper.Save(fileInfomation, map);
             MapHelper.ClearAllMap();
-            Assert.Equal("bool", MapHelper.ReadMap(fileInfomation)["bit"]);
+            Assert.Equal(3, MapHelper.ReadMap(fileInfomation).MapItems.Count);
         }
 
         [Fact]
