@@ -1,5 +1,6 @@
-using LYPrism;
-using SaveData.Helpers;
+using System;
+using System.Diagnostics;
+using System.Reflection;
 
 namespace DbModels
 {
@@ -13,6 +14,11 @@ namespace DbModels
         /// </summary>
         public static void InitConfig()
         {
+            Commons.Ver = Assembly.GetEntryAssembly()?.GetName().Version?.ToString();
+            Commons.ProcessName = Process.GetCurrentProcess().ProcessName;
+            Commons.ExePath = AppContext.BaseDirectory;
+            Commons.SaveInfo = new SaveConnInfo();
+            Commons.SaveInfo.Init();
         }
 
         /// <summary>

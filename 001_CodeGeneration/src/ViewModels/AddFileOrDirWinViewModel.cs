@@ -204,39 +204,30 @@ namespace CodeGeneration.ViewModels
         public DelegateCommand CmdConfirm =>
             _CmdConfirm ?? (_CmdConfirm = new DelegateCommand(ExecuteCmdConfirm, CanExecuteCmdConfirm));
 
-        /// <summary>
-        /// basepath is read from the private field, which is still null if FileInfo was never read
-        /// or set.
-        /// </summary>
         void ExecuteCmdConfirm()
         {
-            string basepath = fileInfo.appendPath;
+            string basepath = FileInfo.appendPath;
             switch (this.IsModify)
             {
                 case false:
-                    // For a new entry, editing mode creates it; otherwise only an existence
-                    // warning is shown.
-                    if (this.IsEidtMap == true)
-                        WriteFileOrCreateDir(basepath);
-                    else
-                    {
-                        CheckExits(basepath);
-                    }
+                    // A new entry is created unless a file or folder of that name exists; then
+                    // only the warning is shown.
+                    if (CheckExits(basepath))
+                        return;
+                    WriteFileOrCreateDir(basepath);
                     break;
                 case true:
-                    // A dot in the parent path is used to tell file renames from folder renames.
-                    string fileName = fileInfo.GetParentPath();
-                    if (this.Title.Equals("复制文件"))
+                    if (this.Title.Equals("复制文件或项目") && this.IsFile)
                     {
                         WriteFileByBytes(basepath, FileInfo.Bytes);
                     }
-                    else if (this.Title.Equals("复制项目"))
+                    else if (this.Title.Equals("复制文件或项目"))
                     {
                         try
                         {
                             // An existing target project stops the copy with a message and keeps
                             // the window open.
-                            bool suc= Directory.Exists(fileInfo);
+                            bool suc= Directory.Exists(fileInfo.appendPath);
                             if (suc)
                                 throw new Exception("项目已存在!");
                         }
@@ -247,7 +238,7 @@ namespace CodeGeneration.ViewModels
                         }
                         FileInfoHelper.DirectoryCopy(FileInfo.GetFullDirName(), fileInfo.GetFullDirName(), FileInfo.GetFileName());
                     }
-                    else if (fileName.Contains('.'))
+                    else if (this.IsFile)
                     {
                         try
                         {
@@ -288,9 +279,9 @@ namespace CodeGeneration.ViewModels
                     Directory.CreateDirectory(parent);
                 if (this.IsFile == true)
                 {
-                    // A new file gets a comment with its own path as starter content, in the
-                    // system default encoding.
-                    WriteFileByBytes(basepath,Encoding.Default.GetBytes("/*" + basepath + "*/"));
+                    // A new map file gets the map's starter content; any other new file a comment
+                    // with its own path, in the system default encoding.
+                    WriteFileByBytes(basepath, IsEidtMap && MapFun != null ? MapFun() : Encoding.Default.GetBytes("/*" + basepath + "*/"));
                     return;
                 }
                 isExits = Directory.Exists(basepath);
@@ -331,18 +322,26 @@ namespace CodeGeneration.ViewModels
         }
 
         /// <summary>
-        /// Only checks for a folder of that name, so an existing file with the same path is not
-        /// reported.
+        /// Reports an existing file or folder of that name.
         /// </summary>
-        private void CheckExits(string addToPathFile)
+        private bool CheckExits(string addToPathFile)
         {
-            var isExits = Directory.Exists(addToPathFile);
+            var isExits = Directory.Exists(addToPathFile) || File.Exists(addToPathFile);
             if (isExits)
             {
                 System.Windows.MessageBox.Show("文件或项目已存在：" + addToPathFile);
-                
             }
-            return;
+            return isExits;
+        }
+
+        /// <summary>
+        /// 按操作设置按钮和标签文字：新建时为添加，修改、复制时为修改已有的文件或项目
+        /// </summary>
+        void setModifyText(string text)
+        {
+            IsModify = text != "新建";
+            ModifyLab = text + "名称";
+            ConfirmContent = text;
         }
 
         private bool CanExecuteCmdConfirm()

@@ -32,6 +32,8 @@ using GalveLor;
 using GalveLor.RetModels;
 using DbModels.TemplateInfos;
 using CodeGeneration.Views.Helper;
+using CodeGeneration.Views.Maps;
+using CodeGeneration.ViewModels.Maps;
 
 namespace CodeGeneration.ViewModels
 {
@@ -56,6 +58,8 @@ namespace CodeGeneration.ViewModels
             foreach (var item in SaveInfoMation.DbInfoBases)
             {
                 var mmm = GetMenuItem(item);
+                mmm.Command = null;
+                mmm.Click += (s, e) => OpenDb(item);
                 MIConnectors.AddChild(mmm);
             }
         }
@@ -180,6 +184,14 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         void ExecuteCmdOutConnection()
         {
+            var win = new OutConnectionWin();
+            var viewModel = win.DataContext as OutConnectionWinViewModel;
+            viewModel.ObsCons = SaveInfoMation.ObsCons;
+            if (win.ShowD() == true && !string.IsNullOrEmpty(viewModel.OutPath))
+            {
+                SaveInfoMation.SaveToFile(viewModel.OutPath);
+                MsgBox.Info("已导出到" + viewModel.OutPath);
+            }
         }
 
         /// <summary>
@@ -195,7 +207,15 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdInConnection()
         {
-
+            try
+            {
+                SaveInfoMation.Import();
+            }
+            catch (Exception ex)
+            {
+                MsgBox.Error("导入失败：" + ex.Message);
+            }
+            InitMenuConnectorAndExpandAll();
         }
 
         /// <summary>
@@ -211,7 +231,13 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdDeleteConn()
         {
-
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null || MsgBox.Question($"确定删除连接{dbInfo.Name}么？") != true)
+                return;
+            SaveInfoMation.DbInfoBases.Remove(dbInfo);
+            SaveInfoMation.ObsCons.Remove(dbInfo.AdapterInfoMation);
+            SaveConnInfo.DeleteConn(dbInfo.AdapterInfoMation);
+            InitMenuConnectorAndExpandAll();
         }
 
         /// <summary>
@@ -227,7 +253,40 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyConn()
         {
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null)
+                return;
+            var win = ConnManagerWin.GetInstance();
+            var viewmodel = win.DataContext as ConnManagerWinViewModel;
+            viewmodel.IsModify = true;
+            viewmodel.IsEdit = true;
+            viewmodel.IsYunDisable = LYPrism.VipHelper.User == null;
+            viewmodel.CurrentMenuItemInfo = dbInfo;
+            if (win.ShowD(dbInfo) == true)
+            {
+                SaveInfoMation.DoSer();
+                InitMenuConnectorAndExpandAll();
+            }
+        }
 
+        /// <summary>
+        /// 连接树中选中节点所属的连接
+        /// </summary>
+        DbInfoBase GetSelectDbInfo()
+        {
+            return (FindTreeSelectd() as TreeBase)?.GetSuperTree<DbInfoBase>();
+        }
+
+        /// <summary>
+        /// 打开连接：读取它的数据库
+        /// </summary>
+        void OpenDb(DbInfoBase dbInfo)
+        {
+            if (dbInfo == null)
+                return;
+            dbInfo.IsExpanded = true;
+            if (dbInfo.GetDbData())
+                dbInfo.AdapterInfoMation.IsOpened = true;
         }
 
         /// <summary>
@@ -928,30 +987,27 @@ namespace CodeGeneration.ViewModels
                         format = filename.SubTool(filename.LastIndexOf('.') + 1);
                     }
                     // The new node stores the map template text as UTF-8 in its LmdMap config. It
-                    // is attached to find before its File path is known. The path is assigned
-                    // further down.
+                    // is written to disk and attached to its folder once its path is known.
                     var fileinfo = new FileInfomation()
                     {
                         Format = format,
-                        Base = find,
                         Type = FileType.File,
                         Children = new List<TreeBase>(),
                         FileConfig = new LmdMap_Config_Class() { InTextLmd = newfix.ToUTF8Encoding() }
                     };
-                    find.Children.Add(fileinfo);
 
                     var filename2 = "新建文件";
                     var Root = find;
                     string FileName;
                     if (find == null)
                         find = FileOpts.Default.GetTreebaseByPath(this.RootDir);
-                    // When the target is a directory, the file is created inside it. Otherwise the
-                    // parent directory is used only when filename2 is empty.
+                    // When the target is a directory, the file is created inside it. Otherwise it
+                    // goes into the selected file's directory.
                     if (find is DirectoryInfomation)
                     {
                         Root = find as DirectoryInfomation;
                     }
-                    else if (string.IsNullOrEmpty(filename2))
+                    else
                     {
                         Root = find.Base;
                     }
@@ -961,9 +1017,14 @@ namespace CodeGeneration.ViewModels
                         FileName = $"{path}\\新建文件.txt";
                     else
                     {
-                        FileName = $"{path}\\{filename2}";
+                        FileName = Path.Combine(path, $"{filename2}.{format}");
                     }
                     fileinfo.File = FileName;
+                    fileinfo.FilePath = path;
+                    fileinfo.FileName = Path.GetFileName(FileName);
+                    File.WriteAllBytes(FileName, newfix);
+                    fileinfo.Base = Root;
+                    Root.Children.Add(fileinfo);
                     Root.Select = true;
                     Root.IsExpanded = true;
                     ThreadHelper.Send((o) => { treeViewFiles.BindingItems(this.TopItem); });
@@ -1020,14 +1081,10 @@ namespace CodeGeneration.ViewModels
 
         internal bool EditMap(FileInfomation fileInfomation)
         {
-            var webwin = WebWin.GetInstance() as WebWin;
-            var webview = webwin.DataContext as WebWinViewModel;
-            webview.CurrentFileInfo = fileInfomation;
-            // The map JSON text is wrapped in braces and embedded in a script call. For stored
-            // text "a":1, the call becomes LmdMap.SetMapFromJsonText({"a":1}).
-            webview.TemplateCode = $"LmdMap.SetMapFromJsonText({"{"}{webview.CurrentFileInfo.FileConfig.InTextLmd.ToStringByUTF8()}{"}"})";
-            webview.IsLoaded = false;
-            webwin.Show();
+            var win = new EidtorMapWin();
+            var viewModel = win.DataContext as EidtorMapWinViewModel;
+            viewModel.MapFileInfomation = fileInfomation;
+            win.ShowD();
             return true;
         }
 
@@ -1378,9 +1435,17 @@ namespace CodeGeneration.ViewModels
         internal DropDownControl dpConnection { get; set; }
 
         /// <summary>
-        /// 停靠布局
+        /// 停靠管理器
         /// </summary>
-        internal LayoutRoot xLayoutRoot { get; set; }
+        internal DockingManager DockingManager { get; set; }
+
+        /// <summary>
+        /// 停靠布局，载入布局后为新的布局
+        /// </summary>
+        internal LayoutRoot xLayoutRoot
+        {
+            get { return DockingManager.Layout; }
+        }
 
         internal LayoutRoot layoutRoot
         {
@@ -1457,15 +1522,131 @@ namespace CodeGeneration.ViewModels
         }
 
         /// <summary>
+        /// 新建模板，即CmdAddTemlpateFile
+        /// </summary>
+        DelegateCommand CmdTemFile
+        {
+            get { return CmdAddTemlpateFile; }
+        }
+
+        /// <summary>
+        /// 编辑模板，即CmdOpenFile("编辑模板")
+        /// </summary>
+        DelegateCommand<string> CmdEditTemplate
+        {
+            get { return CmdOpenFile; }
+        }
+
+        /// <summary>
+        /// 编辑映射，即CmdOpenFile("编辑JSON")
+        /// </summary>
+        DelegateCommand<string> CmdEditJson
+        {
+            get { return CmdOpenFile; }
+        }
+
+        /// <summary>
+        /// 清除过滤，即CmdClearForeignKey
+        /// </summary>
+        DelegateCommand CmdClear
+        {
+            get { return CmdClearForeignKey; }
+        }
+
+        /// <summary>
         /// 连接树刷新时使用的标记
         /// </summary>
         public bool IsRaiseFileSave { get; set; }
+
+        /// <summary>
+        /// 连接树选中节点：数据库显示它的表，表显示它的字段
+        /// </summary>
+        internal void ShowTreeSelected(object item)
+        {
+            InitCurrentDbTreebase();
+            switch (item)
+            {
+                case TableInfo table:
+                    dgMain.ItemsSource = table.LisFields;
+                    FilterTextFieldVisibility = Visibility.Visible;
+                    OnFilterTextFieldChanged();
+                    break;
+                case DatabaseInfo database:
+                    dgMain.ItemsSource = database.LisTableInfos;
+                    FilterTextTableVisibility = Visibility.Visible;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// 按名称过滤连接的数据库
+        /// </summary>
+        void OnFilterTextByDbChanged()
+        {
+            foreach (var dbInfo in SaveInfoMation.DbInfoBases)
+                CollectionViewSource.GetDefaultView(dbInfo.AdapterInfoMation.DbAllInfos).Filter = o => IsMatch(((DatabaseInfo)o).DbName, FilterTextByDb);
+        }
+
+        /// <summary>
+        /// 按名称过滤数据库中的表和视图
+        /// </summary>
+        void OnFilterTextTableChanged()
+        {
+            foreach (var tableType in SaveInfoMation.DbInfoBases.SelectMany(d => d.AdapterInfoMation.DbAllInfos).SelectMany(d => d.ObsTableTypes))
+                CollectionViewSource.GetDefaultView(tableType.ObsTables).Filter = o => IsMatch(((TableInfo)o).TableName, FilterTextTable);
+        }
+
+        /// <summary>
+        /// 按列名过滤表格中的字段
+        /// </summary>
+        void OnFilterTextFieldChanged()
+        {
+            if (dgMain.ItemsSource is List<DbModels.FieldInfo> fields)
+                CollectionViewSource.GetDefaultView(fields).Filter = o => IsMatch(((DbModels.FieldInfo)o).ColName, FilterTextField);
+        }
+
+        static bool IsMatch(string name, string filter)
+        {
+            return string.IsNullOrEmpty(filter) || (name ?? string.Empty).IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// 手动指定外键：开始编辑外键列时字段还没有外键则新建一个
+        /// </summary>
+        internal void BeginEditForeignKey(DbModels.FieldInfo field)
+        {
+            if (field.ForeignKey == null)
+                field.ForeignKey = new ForeignKey { IsNotManual = false };
+        }
+
+        /// <summary>
+        /// 手动指定外键结束：没有参考表时去掉外键，否则标记为手动指定并记住
+        /// </summary>
+        internal void EndEditForeignKey(DbModels.FieldInfo field)
+        {
+            if (field.ForeignKey == null)
+                return;
+            if (string.IsNullOrEmpty(field.ForeignKey.ReferencedTableVame))
+            {
+                field.ForeignKey = null;
+                return;
+            }
+            field.ForeignKey.IsNotManual = false;
+            field.IsChecked = true;
+            var table = CurrentDbTreebase as TableInfo;
+            if (table != null)
+                table.IsChecked = true;
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo != null)
+                SaveLastForeignKeyHelper.SaveForestKeyToDb(dbInfo.AdapterInfoMation);
+        }
 
         protected override void OnViewLoaded()
         {
             base.OnViewLoaded();
             this.InitHeart();
             this.InitFilterVisility();
+            this.RestoreLayout();
             this.treeViewConns.BindingItems(SaveInfoMation.DbInfoBases);
             this.InitMenuConnectorAndExpandAll();
             this.ReStoreLastOpenFile(userSetting.LastOpenDir);
@@ -1523,6 +1704,21 @@ namespace CodeGeneration.ViewModels
         protected override void OnViewClosing()
         {
             base.OnViewClosing();
+            if (!string.IsNullOrEmpty(userSetting.LastOpenLayoutPath))
+                SaveLastLayout();
+            var layout = new StringWriter();
+            new XmlLayoutSerializer(DockingManager).Serialize(layout);
+            SaveInfoMation.SaveDockManagerToDb(layout.ToString());
+        }
+
+        /// <summary>
+        /// 恢复上次关闭时的布局
+        /// </summary>
+        void RestoreLayout()
+        {
+            var layout = SaveInfoMation.RestoreDockManager();
+            if (layout != null)
+                new XmlLayoutSerializer(DockingManager).Deserialize(new StringReader(layout));
         }
 
         void DeleteTempFiles()
@@ -1572,7 +1768,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyTemplate()
         {
-
+            ShowAddFileOrDirWin("复制文件或项目", CurrentFileInfomation);
         }
 
         void CheckIsHasFile(string basepath, string filename)
@@ -1724,7 +1920,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdCloseConenction()
         {
-
+            GetSelectDbInfo()?.AdapterInfoMation.CloseDb();
         }
 
         /// <summary>
@@ -1768,12 +1964,16 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdOpenDb()
         {
-
+            OpenDb(GetSelectDbInfo());
         }
 
         public void InitDbs()
         {
-
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null)
+                return;
+            dbInfo.AdapterInfoMation.CloseDb();
+            OpenDb(dbInfo);
         }
 
         /// <summary>
@@ -1988,7 +2188,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdAddTemlpateFile()
         {
-
+            ShowAddFileOrDirWin("新建文件", null);
         }
 
         /// <summary>
@@ -2012,7 +2212,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdAddFolder(string parameter)
         {
-
+            ShowAddFileOrDirWin(parameter, null);
         }
 
         /// <summary>
@@ -2028,7 +2228,31 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyName(string parameter)
         {
+            ShowAddFileOrDirWin(parameter, CurrentFileInfomation);
+        }
 
+        /// <summary>
+        /// 新建、改名、复制文件或目录：file为空时在选中的目录（或根目录）下新建，否则对file操作；完成后刷新所在目录
+        /// </summary>
+        void ShowAddFileOrDirWin(string title, FileInfomation file)
+        {
+            var folder = (file ?? CurrentFileInfomation)?.FindParentFolder() ?? TopItem;
+            if (folder == null)
+                return;
+            if (file != null)
+            {
+                folder = file.ParentItem ?? folder;
+                file = FileInfomation.Create(file.FullPath);
+            }
+            var win = new AddFileOrDirWin();
+            var viewModel = win.DataContext as AddFileOrDirWinViewModel;
+            viewModel.FileInfo = file ?? new FileInfomation { FilePath = folder.FullPath };
+            viewModel.IsFile = file == null ? title == "新建文件" : file.Type == FileType.File;
+            viewModel.AddToPathFile = folder.FullPath;
+            viewModel.Title = title;
+            win.ShowD();
+            folder.RenderChildItems(folder, folder.FullPath);
+            InitObsFiles();
         }
 
         /// <summary>

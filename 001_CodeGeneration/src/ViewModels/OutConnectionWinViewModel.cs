@@ -71,8 +71,8 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdBrowseDir()
         {
-            // A file must be chosen, not a folder; the chosen file path becomes the output path.
-            var fileDialog = new OpenFileDialog() { CheckFileExists = true, InitialDirectory = "" };
+            // The chosen file path, new or existing, becomes the output path.
+            var fileDialog = new SaveFileDialog() { Filter = "Connect File|*.json;*.txt", DefaultExt = ".json" };
             if (fileDialog.ShowDialog().GetValueOrDefault())
             {
                 this.OutPath = fileDialog.FileName;

@@ -54,11 +54,11 @@ namespace CodeGeneration.Views
         public MainWindow()
         {
             InitializeComponent();
-            Commons.MainWin = this;
+            DbModels.Commons.MainWin = this;
             InitCallBack();
             ViewModel = new MainWindowViewModel
             {
-                SaveInfoMation = Commons.SaveInfo,
+                SaveInfoMation = DbModels.Commons.SaveInfo,
                 dgMain = dgMain,
                 cbForeignKey = cbForeignKey,
                 treeViewConns = treeViewConns,
@@ -74,7 +74,7 @@ namespace CodeGeneration.Views
                 miDelFile = miDelFile,
                 dpHis = dpHis,
                 dpConnection = dpConnection,
-                xLayoutRoot = layoutRoot,
+                DockingManager = dockingManager,
             };
             ViewModel.SetView(this);
         }
@@ -192,6 +192,28 @@ namespace CodeGeneration.Views
 
         private void SetDgMainHeaderCallBack(InitDataGridColumnAfterArgs Args)
         {
+            // 外键的列：手动指定的外键显示为绿色
+            if (Args.Property.DeclaringType == typeof(ForeignKey))
+            {
+                var background = new MultiBinding { Converter = new Converts.ConverterNotManualBackground() };
+                background.Bindings.Add(new Binding("ForeignKey.IsNotManual") { FallbackValue = true });
+                background.Bindings.Add(new Binding { Source = true });
+                var style = new Style(typeof(DataGridCell));
+                style.Setters.Add(new Setter(DataGridCell.ForegroundProperty, background));
+                Args.Column.CellStyle = style;
+            }
+        }
+
+        private void dgMain_BeginningEdit(object sender, DataGridBeginningEditEventArgs e)
+        {
+            if (e.Row.Item is FieldInfo field && e.Column.SortMemberPath.StartsWith("ForeignKey."))
+                ViewModel.BeginEditForeignKey(field);
+        }
+
+        private void dgMain_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
+        {
+            if (e.Row.Item is FieldInfo field && e.EditAction == DataGridEditAction.Commit && e.Column.SortMemberPath.StartsWith("ForeignKey."))
+                Dispatcher.BeginInvoke(new Action(() => ViewModel.EndEditForeignKey(field)));
         }
         private void treeViewConns_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -206,18 +228,23 @@ namespace CodeGeneration.Views
 
         private void treeViewConns_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            if (treeViewConns.SelectedItem is DbInfoBase)
+                ViewModel.CmdOpenDb.Execute();
         }
 
         private void dgMain_LoadingRow(object sender, DataGridRowEventArgs e)
         {
+            e.Row.Header = ((IValueConverter)FindResource("ConvertZeroShowDataGridText")).Convert(e.Row, typeof(object), null, System.Globalization.CultureInfo.CurrentCulture);
         }
 
         private void treeViewConns_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
+            ViewModel.ShowTreeSelected(e.NewValue);
         }
 
         private void treeViewFiles_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
+            ViewModel.CurrentFileInfomation = e.NewValue as FileInfomation;
         }
 
 
@@ -431,7 +458,7 @@ namespace CodeGeneration.Views
         static void CloseEditors(Func<string, bool> isFile)
         {
             var win = Application.Current.MainWindow as MainWindow;
-            foreach (var doc in win.layoutRoot.Descendents().OfType<LayoutDocument>().ToList())
+            foreach (var doc in win.dockingManager.Layout.Descendents().OfType<LayoutDocument>().ToList())
             {
                 if (doc.Content is GridEditor editor && editor.Path != null && isFile(editor.Path))
                     doc.Close();
@@ -725,7 +752,7 @@ namespace CodeGeneration.Views
             viewModel.DbInfo = dbInfo;
             viewModel.Model = model;
             viewModel.Title = viewModel.IsModify ? "修改连接" : "添加连接";
-            return WindowExtends.ShowD(this);
+            return LYPUtils.WindowExtends.ShowD(this);
         }
 
         private void MysqlConnManager_Loaded(object sender, RoutedEventArgs e)

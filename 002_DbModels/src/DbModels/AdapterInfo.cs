@@ -44,6 +44,12 @@ namespace DbModels
         /// </summary>
         public int Id { get; set; }
 
+        /// <summary>
+        /// 导出时选中
+        /// </summary>
+        [JsonIgnore]
+        public bool IsOutPut { get; set; }
+
         public string NameSpace
         {
             get

@@ -18,6 +18,15 @@ namespace DbModels
             set { _DbName = value; }
         }
 
+        /// <summary>
+        /// 名称，即DbName
+        /// </summary>
+        [JsonIgnore]
+        public string Name
+        {
+            get { return DbName; }
+        }
+
         private ObservableCollection<TableType> obsTables = new ObservableCollection<TableType>();
 
         public ObservableCollection<TableType> ObsTableTypes

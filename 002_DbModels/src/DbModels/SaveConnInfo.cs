@@ -92,7 +92,9 @@ namespace DbModels
         /// <returns></returns>
         public bool Backup(string path)
         {
-            // The backup is the same file SaveToFile writes: connections with their dictionaries.
+            // The backup is the same file SaveToFile writes: every connection with its dictionaries.
+            foreach (var adapter in ObsCons)
+                adapter.IsOutPut = true;
             SaveToFile(path);
             return true;
         }
@@ -104,8 +106,9 @@ namespace DbModels
         /// <param name="isSaveConnectoion">是否保存连接</param>
         public void SaveToFile(string file, bool isSaveConnectoion = true)
         {
-            // Copied to a list so later changes to the collection do not affect the export.
-            var lisAdapter = ObsCons.ToList();
+            // Only the connections picked for export are written; copied to a list so later
+            // changes to the collection do not affect the export.
+            var lisAdapter = ObsCons.Where(x => x.IsOutPut).ToList();
 
             OutConnectionInfos outConnectionInfos = new OutConnectionInfos();
             foreach (var item in lisAdapter)
@@ -147,14 +150,30 @@ namespace DbModels
             }
         }
 
-        private void ImportByFile(string file)
+        public void ImportByFile(string file)
         {
             // The converter picks the concrete connection type from the DbType field in each
             // entry.
             var outConnectionInfos = JsonConvert.DeserializeObject<OutConnectionInfos>(File.ReadAllText(file), new JsonConnectoinBaseConverter());
 
-            // Only dictionary entries are written; imported adapters are not added to ObsCons or
-            // ConnModels.
+            // A connection already saved (same guid) keeps its row; a new one gets a row. Its
+            // dictionary entries follow it to its row Id.
+            foreach (var adapter in outConnectionInfos.LisAdpaters)
+            {
+                var fileId = adapter.Id.ToString();
+                var saved = ObsCons.FirstOrDefault(x => x.Connectoin.guid == adapter.Connectoin.guid);
+                adapter.Id = saved == null ? 0 : saved.Id;
+                AddOrUpdateConnDb(adapter);
+                foreach (var dic in outConnectionInfos.LisDicModels.Where(x => x.ConnsUid == fileId))
+                    dic.ConnsUid = adapter.Id.ToString();
+                if (saved == null)
+                {
+                    ObsCons.Add(adapter);
+                    adapter.DbInfoBase = DbInfoResolveFactory.GetDbInfo(adapter.Connectoin);
+                    adapter.DbInfoBase.AdapterInfoMation = adapter;
+                    DbInfoBases?.Add(adapter.DbInfoBase);
+                }
+            }
             AddDicsToDb(outConnectionInfos);
 
         }
@@ -261,6 +280,8 @@ namespace DbModels
             {
                 var cfg = UtilHelp.DbContext.ConnModels.FirstOrDefault(x => x.Id == adapterInfo.Id);
                 UtilHelp.DbContext.ConnModels.Remove(cfg);
+                // The connection's dictionary entries go with it.
+                UtilHelp.DbContext.DicsModels.RemoveAll(x => x.ConnsUid == adapterInfo.Id.ToString());
             }
             UtilHelp.DbContext.SaveChanges();
         }
@@ -270,7 +291,7 @@ namespace DbModels
         /// <summary>
         /// 保存布局到数据库
         /// </summary>
-        public void SaveDockManagerToDb()
+        public void SaveDockManagerToDb(string layout = null)
         {
             if (SaveDockManager == null)
             {
@@ -288,6 +309,8 @@ namespace DbModels
             // The current version is stored so RestoreDockManager can ignore layouts saved by
             // another version.
             saveDockMangerInfo.Version = Commons.Ver;
+            if (layout != null)
+                saveDockMangerInfo.Layout = layout;
 
             var tblWinLayout = UtilHelp.DbContext.ConnModels.FirstOrDefault(x => x.BaseData == "_WindowLayout_");
             if (tblWinLayout == null)
@@ -312,18 +335,18 @@ namespace DbModels
         /// <summary>
         /// 还原界面布局
         /// </summary>
-        public void RestoreDockManager()
+        public string RestoreDockManager()
         {
             var saveDockMangerInfo = SaveDockManager?.SingleOrDefault(x => x.ProcessName == Commons.ProcessName);
             if (saveDockMangerInfo == null)
             {
-                return;
+                return null;
             }
 
             // A layout saved under a different version is skipped.
             if (saveDockMangerInfo.Version != Commons.Ver)
             {
-                return;
+                return null;
             }
 
             var textString = saveDockMangerInfo.Layout;
@@ -332,8 +355,9 @@ namespace DbModels
             LogHelper.WriteLog($"{MethodBase.GetCurrentMethod().ToString()} {textString}");
             if (string.IsNullOrWhiteSpace(textString))
             {
-                return;
+                return null;
             }
+            return textString;
         }
         #endregion
     }

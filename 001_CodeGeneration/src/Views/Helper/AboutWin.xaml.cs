@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using MahApps.Metro.Controls;
+using CodeGeneration.ViewModels.Helper;
 
 namespace CodeGeneration.Views.Helper {
     /// <summary>
@@ -9,6 +10,11 @@ namespace CodeGeneration.Views.Helper {
     public partial class AboutWin : MetroWindow {
         public AboutWin() {
             InitializeComponent();
+            new AboutWinViewModel().SetView(this);
+        }
+
+        public static AboutWin GetInstance() {
+            return new AboutWin();
         }
 
         /// <summary>
@@ -23,7 +29,7 @@ namespace CodeGeneration.Views.Helper {
         /// associated program.
         /// </summary>
         private void LicenceClick(object sender, RoutedEventArgs e) {
-            System.Diagnostics.Process.Start("licence.txt");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("licence.txt") { UseShellExecute = true });
         }
     }
 }

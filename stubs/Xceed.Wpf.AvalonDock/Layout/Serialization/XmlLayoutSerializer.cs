@@ -1,6 +1,7 @@
 // Stand-in for Xceed AvalonDock's XmlLayoutSerializer (Xceed.Wpf.AvalonDock.Layout.Serialization); not the real library.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -35,10 +36,31 @@ namespace Xceed.Wpf.AvalonDock.Layout.Serialization
         }
 
         /// <summary>
+        /// Writes the manager's layout to the writer.
+        /// </summary>
+        public void Serialize(TextWriter writer)
+        {
+            new XDocument(ToXml(Manager.Layout)).Save(writer);
+        }
+
+        /// <summary>
+        /// Replaces the manager's layout with the one the reader holds.
+        /// </summary>
+        public void Deserialize(TextReader reader)
+        {
+            Load(XDocument.Load(reader).Root, "the reader");
+        }
+
+        /// <summary>
         /// Replaces the manager's layout with the one in the file. A content whose ContentId is in
         /// the current layout is moved into the new one; other contents of the file come back empty.
         /// </summary>
         public void Deserialize(string filepath)
+        {
+            Load(XDocument.Load(filepath).Root, filepath);
+        }
+
+        private void Load(XElement rootElement, string source)
         {
             var existing = Manager.Layout == null
                 ? new Dictionary<string, LayoutContent>()
@@ -46,10 +68,9 @@ namespace Xceed.Wpf.AvalonDock.Layout.Serialization
                     .Where(c => !string.IsNullOrEmpty(c.ContentId))
                     .GroupBy(c => c.ContentId)
                     .ToDictionary(g => g.Key, g => g.First());
-            var rootElement = XDocument.Load(filepath).Root;
             if (rootElement == null || rootElement.Name.LocalName != nameof(LayoutRoot))
             {
-                throw new FormatException("The file holds no LayoutRoot: " + filepath);
+                throw new FormatException("The layout holds no LayoutRoot: " + source);
             }
             var root = new LayoutRoot();
             root.RootPanel = rootElement.Elements().Select(e => FromXml(e, existing)).OfType<LayoutPanel>().FirstOrDefault();
@@ -117,11 +138,12 @@ namespace Xceed.Wpf.AvalonDock.Layout.Serialization
                     AddChildren(anchorablePane, xml, existing);
                     return anchorablePane;
                 case nameof(LayoutDocument):
+                case nameof(LayoutAnchorable):
                     var contentId = (string)xml.Attribute(nameof(LayoutContent.ContentId));
                     LayoutContent content;
                     if (contentId == null || !existing.TryGetValue(contentId, out content))
                     {
-                        content = new LayoutDocument { ContentId = contentId };
+                        content = xml.Name.LocalName == nameof(LayoutDocument) ? new LayoutDocument { ContentId = contentId } : (LayoutContent)new LayoutAnchorable { ContentId = contentId };
                     }
                     else
                     {
