@@ -22,8 +22,6 @@ namespace CodeGeneration.ui.user { }
 namespace CodeGeneration.ui.yun { }
 namespace DbModels.Encryption { }
 namespace DbModels.MyEnums { }
-namespace DbModels.NetWorks { }
-namespace DbModels.NetWorks.Models.Yun { }
 namespace DbTables { }
 namespace Ef { }
 namespace ExceptionReport.eUtils { }
@@ -34,7 +32,6 @@ namespace LYPUtils.Conf { }
 namespace LYPUtils.Converts { }
 namespace LYPUtils.Converts.Encodings { }
 namespace LYPUtils.Cryptos.Algorithms { }
-namespace LYPUtils.Extends { }
 namespace LYPUtils.JsonData { }
 namespace LYPUtils.Messages { }
 namespace LYPUtils.Ui { }
@@ -48,7 +45,6 @@ namespace LYPUtilsExtends.RetModelExtends { }
 namespace LYPUtilsExtends.Ui { }
 namespace LYPUtilsExtends.Winforms { }
 namespace LYPrism { }
-namespace LmdFileTreeViewer { }
 
 namespace NetStandardService.Models.RetModels { }
 namespace ProviderServices { }

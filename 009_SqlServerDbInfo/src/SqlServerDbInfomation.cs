@@ -116,6 +116,7 @@ order by o.name, c.column_id";
                 // dispatcher.
                 GlobalContext.GlobalDisPatcher.Invoke(new Action(() => System.Windows.MessageBox.Show("连接数据库不成功!")));
                 IsBusyInitDb = false;
+                InitDbAfter?.Invoke();
                 return;
             }
             if (tmp.Length == 0)
@@ -162,8 +163,6 @@ INNER JOIN sys.objects AS OBJ
   ON (OBJ.object_id = COL.constraint_object_id)
   WHERE OBJ.schema_id = SCHEMA_ID('dbo')  ORDER BY OBJ.object_id, COL.constraint_column_id;");
 
-                if (ds == null)
-                    continue;
                 string tablename;
                 for (int i = 0; i < ds.Rows.Count; i++)
                 {
@@ -214,17 +213,11 @@ INNER JOIN sys.objects AS OBJ
         /// </summary>
         private DbHelperSQL GetDbHelperSqlByDbName(string dbname)
         {
-            return GetDbHelperSqlByDbName(GetConnecionInfo(), dbname);
-        }
-
-        /// <summary>
-        /// 按连接和数据库名获取DbHelperSql对象，数据库名为空时连到服务器
-        /// </summary>
-        internal static DbHelperSQL GetDbHelperSqlByDbName(ConnectoinBase connectoin, string dbname)
-        {
-            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(connectoin.GetConnectoinString());
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(GetConnecionInfo().GetConnectoinString());
             builder.InitialCatalog = dbname;
-            return DbHelperSQL.CreateDbHelperSQLByConnection(builder.ConnectionString);
+            var str = builder.ConnectionString;
+            DbHelperSQL dbHelper = DbHelperSQL.CreateDbHelperSQLByConnection(str);
+            return dbHelper;
         }
 
 
@@ -303,6 +296,34 @@ FROM FK as OBJ
                         }
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// 服务器上是否有这个数据库
+        /// </summary>
+        public bool IsExitsDatabase(string dbName)
+        {
+            using (var connection = new SqlConnection(GetDbHelperSQL().ConnectionString))
+            {
+                connection.Open();
+                var command = new SqlCommand("select count(*) from sys.databases where name = @name", connection);
+                command.Parameters.AddWithValue("@name", dbName ?? string.Empty);
+                return (int)command.ExecuteScalar() > 0;
+            }
+        }
+
+        /// <summary>
+        /// 在服务器上建立数据库
+        /// </summary>
+        public void CreateDatabase(string dbName)
+        {
+            using (var connection = new SqlConnection(GetDbHelperSQL().ConnectionString))
+            {
+                connection.Open();
+                var command = new SqlCommand("declare @sql nvarchar(max) = N'create database ' + quotename(@name); exec(@sql)", connection);
+                command.Parameters.AddWithValue("@name", dbName);
+                command.ExecuteNonQuery();
             }
         }
 

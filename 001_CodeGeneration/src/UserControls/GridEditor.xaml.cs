@@ -646,6 +646,8 @@ namespace CodeGeneration.UserControls
         {
             IsBusy = true;
             IsStop = false;
+            // 模板文件所在目录用于查找映射
+            TemplateInfoMation.TemplateFile = Path;
             TemplateInfoMation = TemplateInfoMation.CreateTemplateInfo(teTemplate.FontSize, this.GetNeedGenerateTables().Where(t => t.IsDefault).FirstOrDefault());
             // Generation runs on a separate thread so the UI stays responsive. Results come back
             // through Dispatcher.Invoke in ShowResult.

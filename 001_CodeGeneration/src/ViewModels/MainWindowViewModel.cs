@@ -31,9 +31,14 @@ using DbTables;
 using GalveLor;
 using GalveLor.RetModels;
 using DbModels.TemplateInfos;
+using CodeGeneration.Views.Helper;
+using CodeGeneration.Views.Maps;
+using CodeGeneration.ViewModels.Maps;
 
 namespace CodeGeneration.ViewModels
 {
+    using PlTabDbInfo = DbModels.NoneDbInfo;
+
     class MainWindowViewModel : BindBusyWinViewModel
     {
         List<DbInfoBase> LisAllHasDbInfoBases { get; set; }
@@ -53,6 +58,8 @@ namespace CodeGeneration.ViewModels
             foreach (var item in SaveInfoMation.DbInfoBases)
             {
                 var mmm = GetMenuItem(item);
+                mmm.Command = null;
+                mmm.Click += (s, e) => OpenDb(item);
                 MIConnectors.AddChild(mmm);
             }
         }
@@ -64,7 +71,7 @@ namespace CodeGeneration.ViewModels
             // class are not listed. Each listed type needs a public parameterless constructor for
             // Activator.CreateInstance.
             if (LisAllHasDbInfoBases == null)
-                LisAllHasDbInfoBases = asm.GetTypes().Where(s => s.BaseType == typeof(DbInfoBase)).Select(s => Activator.CreateInstance(s) as DbInfoBase).ToList();
+                LisAllHasDbInfoBases = asm.GetReferencedAssemblies().Select(Assembly.Load).SelectMany(a => a.GetTypes()).Where(s => s.BaseType == typeof(DbInfoBase)).Select(s => Activator.CreateInstance(s) as DbInfoBase).ToList();
             miAddConnection.Header = "添加新的连接器";
             miAddConnection.RemoveAll();
             foreach (var item in LisAllHasDbInfoBases)
@@ -118,8 +125,8 @@ namespace CodeGeneration.ViewModels
         {
             try
             {
-                var win = AddConnInfomationWin.GetInstance();
-                var viewmodel = win.DataContext as AddConnInfomationWinViewModel;
+                var win = ConnManagerWin.GetInstance();
+                var viewmodel = win.DataContext as ConnManagerWinViewModel;
                 viewmodel.IsModify = false;
                 viewmodel.IsEdit = true;
                 // Cloud options in the dialog are disabled when no user is logged in.
@@ -177,6 +184,14 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         void ExecuteCmdOutConnection()
         {
+            var win = new OutConnectionWin();
+            var viewModel = win.DataContext as OutConnectionWinViewModel;
+            viewModel.ObsCons = SaveInfoMation.ObsCons;
+            if (win.ShowD() == true && !string.IsNullOrEmpty(viewModel.OutPath))
+            {
+                SaveInfoMation.SaveToFile(viewModel.OutPath);
+                MsgBox.Info("已导出到" + viewModel.OutPath);
+            }
         }
 
         /// <summary>
@@ -192,7 +207,15 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdInConnection()
         {
-
+            try
+            {
+                SaveInfoMation.Import();
+            }
+            catch (Exception ex)
+            {
+                MsgBox.Error("导入失败：" + ex.Message);
+            }
+            InitMenuConnectorAndExpandAll();
         }
 
         /// <summary>
@@ -208,7 +231,13 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdDeleteConn()
         {
-
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null || MsgBox.Question($"确定删除连接{dbInfo.Name}么？") != true)
+                return;
+            SaveInfoMation.DbInfoBases.Remove(dbInfo);
+            SaveInfoMation.ObsCons.Remove(dbInfo.AdapterInfoMation);
+            SaveConnInfo.DeleteConn(dbInfo.AdapterInfoMation);
+            InitMenuConnectorAndExpandAll();
         }
 
         /// <summary>
@@ -224,7 +253,40 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyConn()
         {
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null)
+                return;
+            var win = ConnManagerWin.GetInstance();
+            var viewmodel = win.DataContext as ConnManagerWinViewModel;
+            viewmodel.IsModify = true;
+            viewmodel.IsEdit = true;
+            viewmodel.IsYunDisable = LYPrism.VipHelper.User == null;
+            viewmodel.CurrentMenuItemInfo = dbInfo;
+            if (win.ShowD(dbInfo) == true)
+            {
+                SaveInfoMation.DoSer();
+                InitMenuConnectorAndExpandAll();
+            }
+        }
 
+        /// <summary>
+        /// 连接树中选中节点所属的连接
+        /// </summary>
+        DbInfoBase GetSelectDbInfo()
+        {
+            return (FindTreeSelectd() as TreeBase)?.GetSuperTree<DbInfoBase>();
+        }
+
+        /// <summary>
+        /// 打开连接：读取它的数据库
+        /// </summary>
+        void OpenDb(DbInfoBase dbInfo)
+        {
+            if (dbInfo == null)
+                return;
+            dbInfo.IsExpanded = true;
+            if (dbInfo.GetDbData())
+                dbInfo.AdapterInfoMation.IsOpened = true;
         }
 
         /// <summary>
@@ -243,7 +305,7 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         void ExecuteCmdAbout()
         {
-            About.GetInstance().ShowD();
+            AboutWin.GetInstance().ShowD();
         }
 
         /// <summary>
@@ -468,11 +530,11 @@ namespace CodeGeneration.ViewModels
         void SaveOpenHis(string fileName)
         {
             List<string> hises;
-            if (LYPrism.UserSetting.Instance.LastOpenDir == null)
+            if (LYPrism.UserSetting.Instance.LastOpenDirHis == null)
             {
-                LYPrism.UserSetting.Instance.LastOpenDir = new List<string>();
+                LYPrism.UserSetting.Instance.LastOpenDirHis = new List<string>();
             }
-            hises = LYPrism.UserSetting.Instance.LastOpenDir;
+            hises = LYPrism.UserSetting.Instance.LastOpenDirHis;
             SaveOpenHis(hises);
         }
 
@@ -482,7 +544,7 @@ namespace CodeGeneration.ViewModels
             // The list saved is taken from the drop-down items, not from his. Its length is capped
             // at the smaller of 15 and his.Count. For example, 20 history entries with 20 items
             // keep the first 15, and 4 entries keep 4.
-            LYPrism.UserSetting.Instance.LastOpenDir = tolist.Take(his.Count > 15 ? 15 : his.Count).ToList();
+            LYPrism.UserSetting.Instance.LastOpenDirHis = tolist.Take(his.Count > 15 ? 15 : his.Count).ToList();
             UserSetting.Instance.Save();
         }
 
@@ -503,7 +565,7 @@ namespace CodeGeneration.ViewModels
             int v = 25;
             if (hises == null)
             {
-                hises = LYPrism.UserSetting.Instance.LastOpenDir ?? new List<string>();
+                hises = LYPrism.UserSetting.Instance.LastOpenDirHis ?? new List<string>();
             }
             if (hises.Count <= 25)
                 v = hises.Count;
@@ -573,7 +635,7 @@ namespace CodeGeneration.ViewModels
             // LastOpenDirHis takes priority over the stored setting. A directory is appended only
             // if it is not already present, so the history never holds duplicates.
             if (LastOpenDirHis == null)
-                his = LYPrism.UserSetting.Instance.LastOpenDir;
+                his = LYPrism.UserSetting.Instance.LastOpenDirHis;
             else
                 his = LastOpenDirHis;
             if (his == null)
@@ -925,30 +987,27 @@ namespace CodeGeneration.ViewModels
                         format = filename.SubTool(filename.LastIndexOf('.') + 1);
                     }
                     // The new node stores the map template text as UTF-8 in its LmdMap config. It
-                    // is attached to find before its File path is known. The path is assigned
-                    // further down.
+                    // is written to disk and attached to its folder once its path is known.
                     var fileinfo = new FileInfomation()
                     {
                         Format = format,
-                        Base = find,
-                        Type = TemplateType.Custom,
+                        Type = FileType.File,
                         Children = new List<TreeBase>(),
                         FileConfig = new LmdMap_Config_Class() { InTextLmd = newfix.ToUTF8Encoding() }
                     };
-                    find.Children.Add(fileinfo);
 
                     var filename2 = "新建文件";
                     var Root = find;
                     string FileName;
                     if (find == null)
                         find = FileOpts.Default.GetTreebaseByPath(this.RootDir);
-                    // When the target is a directory, the file is created inside it. Otherwise the
-                    // parent directory is used only when filename2 is empty.
+                    // When the target is a directory, the file is created inside it. Otherwise it
+                    // goes into the selected file's directory.
                     if (find is DirectoryInfomation)
                     {
                         Root = find as DirectoryInfomation;
                     }
-                    else if (string.IsNullOrEmpty(filename2))
+                    else
                     {
                         Root = find.Base;
                     }
@@ -958,9 +1017,14 @@ namespace CodeGeneration.ViewModels
                         FileName = $"{path}\\新建文件.txt";
                     else
                     {
-                        FileName = $"{path}\\{filename2}";
+                        FileName = Path.Combine(path, $"{filename2}.{format}");
                     }
                     fileinfo.File = FileName;
+                    fileinfo.FilePath = path;
+                    fileinfo.FileName = Path.GetFileName(FileName);
+                    File.WriteAllBytes(FileName, newfix);
+                    fileinfo.Base = Root;
+                    Root.Children.Add(fileinfo);
                     Root.Select = true;
                     Root.IsExpanded = true;
                     ThreadHelper.Send((o) => { treeViewFiles.BindingItems(this.TopItem); });
@@ -1017,14 +1081,10 @@ namespace CodeGeneration.ViewModels
 
         internal bool EditMap(FileInfomation fileInfomation)
         {
-            var webwin = WebWin.GetInstance() as WebWin;
-            var webview = webwin.DataContext as WebWinViewModel;
-            webview.CurrentFileInfo = fileInfomation;
-            // The map JSON text is wrapped in braces and embedded in a script call. For stored
-            // text "a":1, the call becomes LmdMap.SetMapFromJsonText({"a":1}).
-            webview.TemplateCode = $"LmdMap.SetMapFromJsonText({"{"}{webview.CurrentFileInfo.FileConfig.InTextLmd.ToStringByUTF8()}{"}"})";
-            webview.IsLoaded = false;
-            webwin.Show();
+            var win = new EidtorMapWin();
+            var viewModel = win.DataContext as EidtorMapWinViewModel;
+            viewModel.MapFileInfomation = fileInfomation;
+            win.ShowD();
             return true;
         }
 
@@ -1041,8 +1101,8 @@ namespace CodeGeneration.ViewModels
         {
             // Layout files are the *.wjbj files in the current directory. The menu shows each
             // file's name without its extension.
-            var files = Utils.Default.FileHelper.GetFiles($"{Environment.CurrentDirectory}", "*.wjbj");
-            var list = files.ToObservable(s => s.FileHelper.FileName, Path.GetFileNameWithoutExtension);
+            var files = Directory.Exists("布局") ? Directory.GetFiles("布局", "*.wjbj") : new string[0];
+            var list = new ObservableCollection<string>(files.Select(Path.GetFileNameWithoutExtension));
             miLayouts.ItemsSource = list;
         }
 
@@ -1096,7 +1156,7 @@ namespace CodeGeneration.ViewModels
 
             Dispatcher.Invoke(new Action(() =>
             {
-                foreach (var item in treeViewFiles.GetItemsHost().ItemContainer)
+                foreach (var item in treeViewFiles.Items.OfType<FileInfomation>())
                 {
                     // Collapsing and then re-expanding each root forces its children to be
                     // regenerated after the layout change.
@@ -1131,7 +1191,7 @@ namespace CodeGeneration.ViewModels
             }
             // All anchorable panes are hidden so that the selected editor's document is the
             // visible one.
-            foreach (var item in layoutRoot.Descendants())
+            foreach (var item in layoutRoot.Descendents())
             {
                 if (item is LayoutAnchorablePane lad)
                     lad.Hide();
@@ -1364,11 +1424,232 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         internal TreeView treeViewFiles { get; set; }
 
+        internal MenuItem miAddConnection { get; set; }
+        internal MenuItem MIConnectors { get; set; }
+        internal MenuItem miCollapseAll { get; set; }
+        internal MenuItem miExpandAll { get; set; }
+        internal MenuItem miLayouts { get; set; }
+        internal MenuItem miAddTemlpateFile { get; set; }
+        internal MenuItem miDelFile { get; set; }
+        internal DropDownControl dpHis { get; set; }
+        internal DropDownControl dpConnection { get; set; }
+
+        /// <summary>
+        /// 停靠管理器
+        /// </summary>
+        internal DockingManager DockingManager { get; set; }
+
+        /// <summary>
+        /// 停靠布局，载入布局后为新的布局
+        /// </summary>
+        internal LayoutRoot xLayoutRoot
+        {
+            get { return DockingManager.Layout; }
+        }
+
+        internal LayoutRoot layoutRoot
+        {
+            get { return xLayoutRoot; }
+        }
+
+        UserSetting userSetting
+        {
+            get { return UserSetting.Instance; }
+        }
+
+        /// <summary>
+        /// 打开过的模板目录
+        /// </summary>
+        List<string> LastOpenDirHis
+        {
+            get { return userSetting.LastOpenDirHis; }
+        }
+
+        string rootDir;
+
+        /// <summary>
+        /// 打开的模板目录，改变时重新建立模板树
+        /// </summary>
+        public string RootDir
+        {
+            get { return rootDir; }
+            set
+            {
+                if (rootDir == value)
+                    return;
+                rootDir = value;
+                topItem = string.IsNullOrEmpty(value) ? null : FileOpts.Default.GetTreebaseByPath(value) as FileInfomation;
+            }
+        }
+
+        FileInfomation topItem;
+
+        /// <summary>
+        /// 模板树的根
+        /// </summary>
+        public FileInfomation TopItem
+        {
+            get { return topItem; }
+        }
+
+        /// <summary>
+        /// 连接树中选中的节点
+        /// </summary>
+        object FindTreeSelectd()
+        {
+            return treeViewConns.SelectedItem;
+        }
+
+        /// <summary>
+        /// 模板树中选中的节点
+        /// </summary>
+        TreeBase GetSelectItem()
+        {
+            return treeViewFiles.SelectedItem as TreeBase;
+        }
+
+        static string GetFileName(string file)
+        {
+            return Path.GetFileName(file);
+        }
+
+        /// <summary>
+        /// 编辑内容改变后刷新命令的可用状态
+        /// </summary>
+        void RaisedCommand()
+        {
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
+        }
+
+        /// <summary>
+        /// 新建模板，即CmdAddTemlpateFile
+        /// </summary>
+        DelegateCommand CmdTemFile
+        {
+            get { return CmdAddTemlpateFile; }
+        }
+
+        /// <summary>
+        /// 编辑模板，即CmdOpenFile("编辑模板")
+        /// </summary>
+        DelegateCommand<string> CmdEditTemplate
+        {
+            get { return CmdOpenFile; }
+        }
+
+        /// <summary>
+        /// 编辑映射，即CmdOpenFile("编辑JSON")
+        /// </summary>
+        DelegateCommand<string> CmdEditJson
+        {
+            get { return CmdOpenFile; }
+        }
+
+        /// <summary>
+        /// 清除过滤，即CmdClearForeignKey
+        /// </summary>
+        DelegateCommand CmdClear
+        {
+            get { return CmdClearForeignKey; }
+        }
+
+        /// <summary>
+        /// 连接树刷新时使用的标记
+        /// </summary>
+        public bool IsRaiseFileSave { get; set; }
+
+        /// <summary>
+        /// 连接树选中节点：数据库显示它的表，表显示它的字段
+        /// </summary>
+        internal void ShowTreeSelected(object item)
+        {
+            InitCurrentDbTreebase();
+            switch (item)
+            {
+                case TableInfo table:
+                    dgMain.ItemsSource = table.LisFields;
+                    FilterTextFieldVisibility = Visibility.Visible;
+                    OnFilterTextFieldChanged();
+                    break;
+                case DatabaseInfo database:
+                    dgMain.ItemsSource = database.LisTableInfos;
+                    FilterTextTableVisibility = Visibility.Visible;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// 按名称过滤连接的数据库
+        /// </summary>
+        void OnFilterTextByDbChanged()
+        {
+            foreach (var dbInfo in SaveInfoMation.DbInfoBases)
+                CollectionViewSource.GetDefaultView(dbInfo.AdapterInfoMation.DbAllInfos).Filter = o => IsMatch(((DatabaseInfo)o).DbName, FilterTextByDb);
+        }
+
+        /// <summary>
+        /// 按名称过滤数据库中的表和视图
+        /// </summary>
+        void OnFilterTextTableChanged()
+        {
+            foreach (var tableType in SaveInfoMation.DbInfoBases.SelectMany(d => d.AdapterInfoMation.DbAllInfos).SelectMany(d => d.ObsTableTypes))
+                CollectionViewSource.GetDefaultView(tableType.ObsTables).Filter = o => IsMatch(((TableInfo)o).TableName, FilterTextTable);
+        }
+
+        /// <summary>
+        /// 按列名过滤表格中的字段
+        /// </summary>
+        void OnFilterTextFieldChanged()
+        {
+            if (dgMain.ItemsSource is List<DbModels.FieldInfo> fields)
+                CollectionViewSource.GetDefaultView(fields).Filter = o => IsMatch(((DbModels.FieldInfo)o).ColName, FilterTextField);
+        }
+
+        static bool IsMatch(string name, string filter)
+        {
+            return string.IsNullOrEmpty(filter) || (name ?? string.Empty).IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// 手动指定外键：开始编辑外键列时字段还没有外键则新建一个
+        /// </summary>
+        internal void BeginEditForeignKey(DbModels.FieldInfo field)
+        {
+            if (field.ForeignKey == null)
+                field.ForeignKey = new ForeignKey { IsNotManual = false };
+        }
+
+        /// <summary>
+        /// 手动指定外键结束：没有参考表时去掉外键，否则标记为手动指定并记住
+        /// </summary>
+        internal void EndEditForeignKey(DbModels.FieldInfo field)
+        {
+            if (field.ForeignKey == null)
+                return;
+            if (string.IsNullOrEmpty(field.ForeignKey.ReferencedTableVame))
+            {
+                field.ForeignKey = null;
+                return;
+            }
+            field.ForeignKey.IsNotManual = false;
+            field.IsChecked = true;
+            var table = CurrentDbTreebase as TableInfo;
+            if (table != null)
+                table.IsChecked = true;
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo != null)
+                SaveLastForeignKeyHelper.SaveForestKeyToDb(dbInfo.AdapterInfoMation);
+        }
+
         protected override void OnViewLoaded()
         {
             base.OnViewLoaded();
             this.InitHeart();
             this.InitFilterVisility();
+            this.RestoreLayout();
+            this.treeViewConns.BindingItems(SaveInfoMation.DbInfoBases);
+            this.InitMenuConnectorAndExpandAll();
+            this.ReStoreLastOpenFile(userSetting.LastOpenDir);
             this.InitObsFiles();
         }
 
@@ -1390,12 +1671,27 @@ namespace CodeGeneration.ViewModels
         void InitCurrentAdapter()
         {
             // 当前连接为选中节点所在的连接
-            this.CurrentAdapterInfo = this.CurrentDbTreebase?.GetSuperTree<AdapterInfo>();
+            this.CurrentAdapterInfo = this.CurrentDbTreebase?.GetSuperTree<DbInfoBase>()?.AdapterInfoMation;
         }
 
         protected override void OnViewClosing()
         {
             base.OnViewClosing();
+            if (!string.IsNullOrEmpty(userSetting.LastOpenLayoutPath))
+                SaveLastLayout();
+            var layout = new StringWriter();
+            new XmlLayoutSerializer(DockingManager).Serialize(layout);
+            SaveInfoMation.SaveDockManagerToDb(layout.ToString());
+        }
+
+        /// <summary>
+        /// 恢复上次关闭时的布局
+        /// </summary>
+        void RestoreLayout()
+        {
+            var layout = SaveInfoMation.RestoreDockManager();
+            if (layout != null)
+                new XmlLayoutSerializer(DockingManager).Deserialize(new StringReader(layout));
         }
 
         void DeleteTempFiles()
@@ -1445,7 +1741,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyTemplate()
         {
-
+            ShowAddFileOrDirWin("复制文件或项目", CurrentFileInfomation);
         }
 
         void CheckIsHasFile(string basepath, string filename)
@@ -1567,7 +1863,7 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         void ExpandTree(bool expanded)
         {
-            Action<ITreeModel> callback = v =>
+            Action<IExpandable> callback = v =>
             {
                 if (v is TreeBase)
                 {
@@ -1597,7 +1893,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdCloseConenction()
         {
-
+            GetSelectDbInfo()?.AdapterInfoMation.CloseDb();
         }
 
         /// <summary>
@@ -1641,12 +1937,16 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdOpenDb()
         {
-
+            OpenDb(GetSelectDbInfo());
         }
 
         public void InitDbs()
         {
-
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null)
+                return;
+            dbInfo.AdapterInfoMation.CloseDb();
+            OpenDb(dbInfo);
         }
 
         /// <summary>
@@ -1779,7 +2079,7 @@ namespace CodeGeneration.ViewModels
             var find = layout.FindChildById("FileInfomationEditor" + currentFileInfomation.FilesId);
             if (find != null)
             {
-                if (find is GridEditor)
+                if (!(find is GridEditor))
                 {
                     // The editor type depends on the runtime type of FileConfig. A null FileConfig
                     // reaches the default branch.
@@ -1790,24 +2090,15 @@ namespace CodeGeneration.ViewModels
                         case LmdMap_Config_Class lmdmap: editor = lmdmap.InitlizeEditor(() => currentFileInfomation); break;
                         default: editor = currentFileInfomation.FileConfig.InitlizeEditor(() => currentFileInfomation); break;
                     }
-                    // The new editor's config is copied to every file matched by the current
-                    // filter, not only to the file being opened.
-                    this.SetCallBack(s =>
-                    {
-                        if (s is FileInfomation fileInfo)
-                        {
-                            fileInfo.ToSave = true;
-                            fileInfo.FileConfig = editor.CreateFileConfig(fileInfo, 0);
-                        }
-                    });
+                    currentFileInfomation.FileConfig = editor.CreateFileConfig(currentFileInfomation, 0);
                     editor.LayoutEditorChanged += (s, e) =>
                     {
                         RaisedCommand();
                     };
 
+                    layoutDocumentPanes[0].Children.Add(editor.Parent);
                     editor.IsActive = true;
                     editor.IsSelected = true;
-                    layoutDocumentPanes[0].Children.Add(editor);
                 }
             }
             else
@@ -1824,17 +2115,10 @@ namespace CodeGeneration.ViewModels
                     RaisedCommand();
                 };
 
-                this.SetCallBack(s =>
-                {
-                    if (s is FileInfomation fileInfo)
-                    {
-                        fileInfo.ToSave = true;
-                        fileInfo.FileConfig = editor.CreateFileConfig(fileInfo, 0);
-                    }
-                });
+                currentFileInfomation.FileConfig = editor.CreateFileConfig(currentFileInfomation, 0);
+                layoutDocumentPanes[0].Children.Add(editor.Parent);
                 editor.IsActive = true;
                 editor.IsSelected = true;
-                layoutDocumentPanes[0].Children.Add(editor);
             }
         }
 
@@ -1846,18 +2130,18 @@ namespace CodeGeneration.ViewModels
                     continue;
                 if (item.Children.Count == 0)
                     continue;
-                // Only the first child of each pane is compared. An editor at a later position is
-                // not found as already open.
-                var editor = item.Children[0];
-                if (editor is GridEditor grid)
+                foreach (var editor in item.Children)
                 {
-                    // Open editors are matched by reference. The editor's Tag must be the same
-                    // FileInfomation instance.
-                    if (grid.Tag == fileinfo)
+                    if (editor.Content is GridEditor grid)
                     {
-                        grid.IsActive = true;
-                        grid.IsSelected = true;
-                        return true;
+                        // Open editors are matched by reference. The editor's Tag must be the same
+                        // FileInfomation instance.
+                        if (grid.Tag == fileinfo)
+                        {
+                            grid.IsActive = true;
+                            grid.IsSelected = true;
+                            return true;
+                        }
                     }
                 }
             }
@@ -1877,7 +2161,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdAddTemlpateFile()
         {
-
+            ShowAddFileOrDirWin("新建文件", null);
         }
 
         /// <summary>
@@ -1901,7 +2185,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdAddFolder(string parameter)
         {
-
+            ShowAddFileOrDirWin(parameter, null);
         }
 
         /// <summary>
@@ -1917,7 +2201,31 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyName(string parameter)
         {
+            ShowAddFileOrDirWin(parameter, CurrentFileInfomation);
+        }
 
+        /// <summary>
+        /// 新建、改名、复制文件或目录：file为空时在选中的目录（或根目录）下新建，否则对file操作；完成后刷新所在目录
+        /// </summary>
+        void ShowAddFileOrDirWin(string title, FileInfomation file)
+        {
+            var folder = (file ?? CurrentFileInfomation)?.FindParentFolder() ?? TopItem;
+            if (folder == null)
+                return;
+            if (file != null)
+            {
+                folder = file.ParentItem ?? folder;
+                file = FileInfomation.Create(file.FullPath);
+            }
+            var win = new AddFileOrDirWin();
+            var viewModel = win.DataContext as AddFileOrDirWinViewModel;
+            viewModel.FileInfo = file ?? new FileInfomation { FilePath = folder.FullPath };
+            viewModel.IsFile = file == null ? title == "新建文件" : file.Type == FileType.File;
+            viewModel.AddToPathFile = folder.FullPath;
+            viewModel.Title = title;
+            win.ShowD();
+            folder.RenderChildItems(folder, folder.FullPath);
+            InitObsFiles();
         }
 
         /// <summary>
@@ -1933,7 +2241,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdDeleteFile()
         {
-
+            DeleteFile(ViewFromView, CurrentFileInfomation);
         }
 
         /// <summary>
@@ -1946,11 +2254,9 @@ namespace CodeGeneration.ViewModels
             var result = MsgBox.Question("确定删除当前文件么？", win);
             if (result == true)
             {
-                var path = fileInfomation.File;
-                // The file on disk is deleted only if it exists. The tree node is removed either
-                // way once the user confirms.
-                if (File.Exists(path))
-                    File.Delete(path);
+                // The file or folder on disk is deleted if it exists. The tree node is removed
+                // either way once the user confirms.
+                MainWindow.DeleteFileFileInfomation(fileInfomation);
                 //遍歷父節點的子節點，將自已排除
                 fileInfomation.DeleteFile();
                 RaiseFileCommand();
@@ -2031,7 +2337,7 @@ namespace CodeGeneration.ViewModels
             viewModel.ObsFiles = this.ObsFiles;
             InitCurrentDbTreebase(viewModel);
             if (CurrentDbTreebase != null)
-                viewModel.ConnetionName = CurrentDbTreebase.GetSuperTree<AdapterInfo>()?.Name;
+                viewModel.ConnetionName = CurrentDbTreebase.GetSuperTree<DbInfoBase>().Name;
             viewModel.AfterShow();
             // 设置完成后显示
             viewModel.Win.ShowD();

@@ -20,7 +20,6 @@ namespace DbModels
         public bool IsChecked
         {
             get { return _IsChecked; }
-            // 选择改变时通知，列表中的勾选随之刷新
             set
             {
                 _IsChecked = value;

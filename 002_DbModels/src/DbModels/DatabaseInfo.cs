@@ -18,6 +18,15 @@ namespace DbModels
             set { _DbName = value; }
         }
 
+        /// <summary>
+        /// 名称，即DbName
+        /// </summary>
+        [JsonIgnore]
+        public string Name
+        {
+            get { return DbName; }
+        }
+
         private ObservableCollection<TableType> obsTables = new ObservableCollection<TableType>();
 
         public ObservableCollection<TableType> ObsTableTypes
@@ -34,11 +43,11 @@ namespace DbModels
             var tableType = ObsTableTypes.FirstOrDefault(t => t.TableTypes == tableInfo.TableTypes);
             if (tableType == null)
             {
-                tableType = new TableType(tableInfo.TableTypes);
+                tableType = new TableType(tableInfo.TableTypes) { Base = this };
                 ObsTableTypes.Add(tableType);
             }
+            tableInfo.Base = tableType;
             tableType.ObsTables.Add(tableInfo);
-            tableInfo.DatabaseInfo = this;
         }
 
         /// <summary>
@@ -52,10 +61,13 @@ namespace DbModels
 
         #region 生成
         /// <summary>
-        /// 所在的连接，由 DbInfoBase.AddDbToAdapter 设置
+        /// 所在的连接
         /// </summary>
         [JsonIgnore]
-        public AdapterInfo AdapterInfo { get; set; }
+        public AdapterInfo AdapterInfo
+        {
+            get { return GetSuperTree<DbInfoBase>()?.AdapterInfoMation; }
+        }
 
         /// <summary>
         /// 批量生成中列出的表和视图

@@ -3,6 +3,7 @@ using DbModels.Connectoin;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -13,7 +14,7 @@ namespace DbModels
     /// Base for database adapters: subclasses supply the queries and symbols for one database type,
     /// and this class handles ordering the database list and filling in foreign keys.
     /// </summary>
-    public abstract class DbInfoBase
+    public abstract class DbInfoBase : TreeBase
     {
         /// <summary>
         /// 是否正在初始化数据库
@@ -219,7 +220,7 @@ namespace DbModels
             // UI thread, where the bound collections must change.
             GlobalContext.GlobalDisPatcher.Invoke(new Action(() =>
             {
-                databaseInfo.AdapterInfo = AdapterInfoMation;
+                databaseInfo.Base = this;
                 AdapterInfoMation.DbAllInfos.Add(databaseInfo);
                 Order(databaseInfo);
                 InitPrimayKeyAndKeyIndex(databaseInfo);
@@ -241,6 +242,90 @@ namespace DbModels
             SettingConfig.Instance.ConnectionSetting.SaveConnect();
             return srcConnectionBase;
         }
+        /// <summary>
+        /// 名称：连接的名称，没有连接时为数据库类型
+        /// </summary>
+        public string Name
+        {
+            get
+            {
+                var name = AdapterInfoMation?.Connectoin?.Name;
+                return string.IsNullOrEmpty(name) ? DbTypeName : name;
+            }
+        }
+
+        /// <summary>
+        /// 图标
+        /// </summary>
+        public FrameworkElement Icon
+        {
+            get { return GetIcon(); }
+        }
+
+        /// <summary>
+        /// 读取连接的数据库
+        /// </summary>
+        public bool GetDbData()
+        {
+            return AdapterInfoMation.InitDbs();
+        }
+
+        /// <summary>
+        /// 同类型的新读取类
+        /// </summary>
+        public DbInfoBase Clone()
+        {
+            return (DbInfoBase)Activator.CreateInstance(GetType());
+        }
+
+        /// <summary>
+        /// 本次运行中在连接对话框里注册的连接
+        /// </summary>
+        public static ObservableCollection<ConnectoinBase> Conns { get; set; } = new ObservableCollection<ConnectoinBase>();
+
+        /// <summary>
+        /// 本次运行中在连接对话框里注册的适配器
+        /// </summary>
+        public static ObservableCollection<AdapterInfo> Adapters { get; set; } = new ObservableCollection<AdapterInfo>();
+
+        /// <summary>
+        /// 当前的连接
+        /// </summary>
+        public ConnectoinBase Conn
+        {
+            get { return GetConnecionInfo(); }
+        }
+
+        /// <summary>
+        /// 以connectoin为读取的连接，取它的数据库名，取不到时为null，error为原因
+        /// </summary>
+        public DbInfoBase SetConnectoin(ConnectoinBase connectoin, out string[] dbNames, out string error)
+        {
+            if (AdapterInfoMation == null)
+                new AdapterInfo(connectoin, this);
+            else
+                AdapterInfoMation.Connectoin = connectoin;
+            dbNames = null;
+            error = null;
+            try
+            {
+                dbNames = GetDbNames(true);
+            }
+            catch (Exception ex)
+            {
+                error = ex.Message;
+            }
+            return this;
+        }
+
+        /// <summary>
+        /// 测试连接
+        /// </summary>
+        public bool TestConnectoin()
+        {
+            return TestConn();
+        }
+
         #region 配置    
         /// <summary>
         /// 适配器信息

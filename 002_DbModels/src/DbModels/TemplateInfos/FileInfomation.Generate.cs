@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Newtonsoft.Json;
 
 namespace DbModels.TemplateInfos
@@ -57,14 +56,6 @@ namespace DbModels.TemplateInfos
 
         #region 文件与输出位置
         /// <summary>
-        /// 完整路径
-        /// </summary>
-        public static implicit operator string(FileInfomation fileInfomation)
-        {
-            return fileInfomation?.GetFullName;
-        }
-
-        /// <summary>
         /// 显示的名称
         /// </summary>
         [JsonIgnore]
@@ -98,17 +89,6 @@ namespace DbModels.TemplateInfos
         public string ShortDirName
         {
             get { return Path.GetFileName(Path.GetDirectoryName((string)this) ?? string.Empty); }
-        }
-
-        byte[] _Bytes;
-        /// <summary>
-        /// 文件内容，没有设置时读取文件
-        /// </summary>
-        [JsonIgnore]
-        public byte[] Bytes
-        {
-            get { return _Bytes ?? (System.IO.File.Exists(this) ? System.IO.File.ReadAllBytes(this) : Encoding.UTF8.GetBytes(FileContent ?? string.Empty)); }
-            set { _Bytes = value; }
         }
 
         /// <summary>
