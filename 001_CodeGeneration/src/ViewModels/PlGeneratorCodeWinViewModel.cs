@@ -97,6 +97,8 @@ namespace CodeGeneration.ViewModels
         private void Remove(DicsModel dicsModel)
         {
             ObsModels.Remove(dicsModel);
+            _orgobsModels.Remove(dicsModel);
+            SaveSets();
            
         }
 
@@ -175,13 +177,12 @@ namespace CodeGeneration.ViewModels
 
         protected override void OnViewClosing()
         {
-            // Saves only when a visible list differs in order or content from what was loaded;
-            // while a filter is active the filtered list differs, so it is what gets written.
-            if (!ObsModels.SequenceEqual(_orgobsModels) || !this.ObsProjectModels.SequenceEqual(_orgObsProjectModels))
+            // 删除或加入过方案时保存全部方案（不只是过滤后看到的）
+            if (_IsSetsChanged)
             {
                 //原来数据不相等，保存最新的数据
-                LYPXMLHandler.SaveEntitySerializableByXmlBase64(ObsModels.ToList(), SaveName);
-                LYPXMLHandler.SaveEntitySerializableByXmlBase64(ObsProjectModels.ToList(), LYPGlodalConfig.SaveKey);
+                LYPXMLHandler.SaveEntitySerializableByXmlBase64(_orgobsModels, SaveName);
+                LYPXMLHandler.SaveEntitySerializableByXmlBase64(_orgObsProjectModels, LYPGlodalConfig.SaveKey);
             }
         }
 
@@ -454,6 +455,8 @@ namespace CodeGeneration.ViewModels
             else
             {
                 ObsProjectModels.Add(DicsModel);
+                _orgObsProjectModels.Add(DicsModel);
+                SaveSets();
             }
         }
 
@@ -474,6 +477,21 @@ namespace CodeGeneration.ViewModels
 
         #region 打开窗口与生成
         bool _IsViewLoaded;
+
+        /// <summary>
+        /// 删除或加入过方案
+        /// </summary>
+        bool _IsSetsChanged;
+
+        /// <summary>
+        /// 删除或加入方案后立即保存全部方案，之后保存的方案从这里接着加
+        /// </summary>
+        void SaveSets()
+        {
+            _IsSetsChanged = true;
+            LYPXMLHandler.SaveEntitySerializableByXmlBase64(_orgobsModels, SaveName);
+            LYPXMLHandler.SaveEntitySerializableByXmlBase64(_orgObsProjectModels, LYPGlodalConfig.SaveKey);
+        }
 
         /// <summary>
         /// 新建批量生成窗口和它的视图模型
