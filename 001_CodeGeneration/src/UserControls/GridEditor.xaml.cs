@@ -73,6 +73,8 @@ namespace CodeGeneration.UserControls
             // 模板编辑器的内容即模板，生成时交给模板信息
             teTemplate.Tag = MainWindow.TemplateTag;
             TemplateInfoMation = new TemplateInfo();
+            // 文本改变后刷新代码折叠
+            teTemplate.TextChanged += (s, e) => TeTemplate_UpdateFoldingHander(teTemplate);
             UpdateFoldingPreview(teTemplate);
             UserDefaultCompletionData();
         }
@@ -381,6 +383,7 @@ namespace CodeGeneration.UserControls
         {
             // SetCurrentValue changes the text without replacing a binding on TextProperty.
             teTemplate.SetCurrentValue(TextEditor.TextProperty, text);
+            UpdateTemplateEditorFolding(teTemplate);
         }
         /// <summary>
         /// 合并代码
@@ -663,6 +666,12 @@ namespace CodeGeneration.UserControls
         #region 检查是否可以修改
         private void CheckChangeAndSave()
         {
+            // 生成前保存修改过的模板文件
+            if (!IsNotModified && Path != null)
+            {
+                File.WriteAllText(Path, teTemplate.Text);
+                IsNotModified = true;
+            }
         }
 
         private void ShowErrorWindow()
