@@ -97,6 +97,7 @@ namespace DbModels
             }
         }
 
+        [JsonConstructor]
         public AdapterInfo(ConnectoinBase connectoin)
         {
             this.Connectoin = connectoin;

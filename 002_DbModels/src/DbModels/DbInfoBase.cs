@@ -243,14 +243,14 @@ namespace DbModels
             return srcConnectionBase;
         }
         /// <summary>
-        /// 名称：连接的名称，没有连接时为数据库类型
+        /// 名称：连接的名称，没有名称时为数据库类型和地址
         /// </summary>
         public string Name
         {
             get
             {
-                var name = AdapterInfoMation?.Connectoin?.Name;
-                return string.IsNullOrEmpty(name) ? DbTypeName : name;
+                var connectoin = AdapterInfoMation?.Connectoin;
+                return string.IsNullOrEmpty(connectoin?.Name) ? (DbTypeName + " " + connectoin?.Host).Trim() : connectoin.Name;
             }
         }
 
