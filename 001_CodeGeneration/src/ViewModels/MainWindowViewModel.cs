@@ -516,9 +516,7 @@ namespace CodeGeneration.ViewModels
                                 treeViewFiles.TreeRepeat(s => (s as TreeBase).Delete(), false);
                                 treeViewFiles.RemoveAll();
                                 BindingOperations.ClearBinding(treeViewFiles, TreeView.ItemsSourceProperty);
-                                this.RootDir = folder;
-                                treeViewFiles.BindingItems(this.TopItem);
-                                treeViewFiles.GetItem().IsExpanded = true;
+                                OpenTemplateDir(folder);
                             }
                             break;
                         default: break;
@@ -540,10 +538,9 @@ namespace CodeGeneration.ViewModels
 
         void SaveOpenHis(List<string> his)
         {
-            var tolist = DpHis.DropDownHost.Items.ToObsList<string>().ToList();
-            // The list saved is taken from the drop-down items, not from his. Its length is capped
-            // at the smaller of 15 and his.Count. For example, 20 history entries with 20 items
-            // keep the first 15, and 4 entries keep 4.
+            var tolist = his;
+            // Its length is capped at the smaller of 15 and his.Count. For example, 20 history
+            // entries keep the first 15, and 4 entries keep 4.
             LYPrism.UserSetting.Instance.LastOpenDirHis = tolist.Take(his.Count > 15 ? 15 : his.Count).ToList();
             UserSetting.Instance.Save();
         }
@@ -590,12 +587,15 @@ namespace CodeGeneration.ViewModels
                     treeViewFiles.RemoveAll();
                     treeViewFiles.BindingItems(this.TopItem);
                     treeViewFiles.GetItem().IsExpanded = true;
+                    InitObsFiles();
                 };
                 DpHis.DropDownHost.AddChild(item);
             }
             // The items just added are rewrapped as an observable list and set as the source
             // again.
-            DpHis.DropDownHost.ItemsSource = DpHis.DropDownHost.ItemsSource.ToObsList<MenuItem>();
+            var items = DpHis.DropDownHost.Items.ToObsList<MenuItem>();
+            DpHis.DropDownHost.Items.Clear();
+            DpHis.DropDownHost.ItemsSource = items;
         }
 
         object GetHeader(string his, int v)
@@ -650,7 +650,9 @@ namespace CodeGeneration.ViewModels
                 his.Add(dir);
             }
 
+            SaveOpenHis(his);
             InitOpenHis(his);
+            InitObsFiles();
         }
 
         /// <summary>
@@ -1325,7 +1327,12 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdSelectFb()
         {
-
+            // 只选中过滤条件指定的文件
+            var filter = cbForeignKey.Text;
+            cbForeignKey.Text = string.Empty;
+            SetCallBack(s => s.IsChecked = false);
+            cbForeignKey.Text = filter;
+            SetCallBack(s => s.IsChecked = true);
         }
 
         /// <summary>
@@ -1334,11 +1341,13 @@ namespace CodeGeneration.ViewModels
         /// <param name="callback"></param>
         private void SetCallBack(Action<CanCheckTreeBase> callback)
         {
-            // Assumes ObsFiles already holds at least one entry, because index 0 is the tree root.
-            // Only the root's children are visited, and each match is selected, expanded and then
+            // Index 0 of ObsFiles is the tree root; with no folder open there is nothing to visit.
+            // Every node under the root is visited, and each match is selected, expanded and then
             // handed to the callback.
-            var root = this.ObsFiles[0];
-            foreach (var item in root.GetChildren())
+            var root = this.ObsFiles?.FirstOrDefault();
+            if (root == null)
+                return;
+            foreach (var item in root.GetChildren(true))
             {
                 // With no filter text, every child matches. With a filter chosen from the list, a
                 // child matches in one of two ways. If EntityDb.CanBeCheck accepts the collection,
@@ -1350,7 +1359,7 @@ namespace CodeGeneration.ViewModels
                     item.IsExpanded = true;
                     callback(item);
                 }
-                else if (cbForeignKey.SelectedItem is string str)
+                else if (cbForeignKey.Text is string str)
                 {
                     if (Yaml2CodeDb.EntityDb.CanBeCheck(this.ObsFiles, str))
                     {
@@ -1388,7 +1397,7 @@ namespace CodeGeneration.ViewModels
         /// <summary>
         /// 观察模板文件
         /// </summary>
-        void InitObsFiles()
+        internal void InitObsFiles()
         {
             // No binding means nothing changes. A binding without a top item gives an empty
             // collection. Otherwise the file list is flattened from the first bound item.
@@ -1802,7 +1811,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdShrinkAll(string parameter)
         {
-            ExpandTree(false);
+            ExpandTreeAll(false);
         }
 
         /// <summary>
@@ -1866,7 +1875,16 @@ namespace CodeGeneration.ViewModels
 
         void ExpandTreeAll(bool expand)
         {
-            ExpandTree(expand);
+            foreach (var dbInfo in SaveInfoMation.DbInfoBases)
+            {
+                dbInfo.IsExpanded = expand;
+                foreach (var database in dbInfo.AdapterInfoMation.DbAllInfos)
+                {
+                    database.IsExpanded = expand;
+                    foreach (var tableType in database.ObsTableTypes)
+                        tableType.IsExpanded = expand;
+                }
+            }
         }
 
         /// <summary>
@@ -1902,8 +1920,7 @@ namespace CodeGeneration.ViewModels
                         file.ToggleExpand();
                 }
             };
-            // Only the currently selected node is changed, not the whole tree. The "All" and
-            // "Current" commands therefore behave the same.
+            // Only the currently selected node is changed; ExpandTreeAll changes the whole tree.
             callback(this.FindTreeSelectd() as TreeBase);
         }
 
@@ -2417,6 +2434,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdRefreshFolder()
         {
+            TopItem?.RenderChildItems(TopItem, TopItem.FullPath);
             ReStoreLastOpenFile(userSetting.LastOpenDir);
         }
 

@@ -508,7 +508,7 @@ namespace CodeGeneration.Views
         {
             // CanExecute stays false unless a cut or copy is pending, which greys out the Paste
             // menu item.
-            if (CutFileinfomation == null && CopyFileinfomation == null)
+            if ((CutFileinfomation == null && CopyFileinfomation == null) || !(treeViewFiles.SelectedItem is FileInfomation))
             {
                 return;
             }
@@ -523,7 +523,7 @@ namespace CodeGeneration.Views
                 // The selected item must be non-null here; the cast dereferences ParentItem before
                 // the pattern check below.
                 FileInfomation tomodel = (treeViewFiles.SelectedItem as FileInfomation).ParentItem;
-                var fromParent = tomodel;
+                var fromParent = CutFileinfomation.ParentItem;
 
                 // A file's parent may itself be a file node, so step up once more to reach the
                 // folder it came from.
@@ -650,6 +650,7 @@ namespace CodeGeneration.Views
                     }
                 }
             }
+            ViewModel.InitObsFiles();
         }
         private void CutExcuted(object sender, ExecutedRoutedEventArgs e)
         {
