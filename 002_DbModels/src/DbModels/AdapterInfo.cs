@@ -98,6 +98,7 @@ namespace DbModels
             }
         }
 
+        [JsonConstructor]
         public AdapterInfo(ConnectoinBase connectoin)
         {
             this.Connectoin = connectoin;
