@@ -31,7 +31,12 @@ namespace CodeGeneration.Views
         /// <summary>
         /// 模板编辑器的代码提示
         /// </summary>
-        public static CompletionDataService ICompletionDataService { get; } = new CompletionDataService();
+        public static CompletionDataService ICompletionDataService
+        {
+            get { return _CompletionDataService ?? (_CompletionDataService = new CompletionDataService()); }
+        }
+
+        static CompletionDataService _CompletionDataService;
 
         /// <summary>
         /// 用当前打开的模板生成（Ctrl+G）
