@@ -17,21 +17,15 @@ namespace CodeGeneration.ui { }
 namespace CodeGeneration.ui.template { }
 namespace CodeGeneration.ui.user { }
 namespace CodeGeneration.ui.yun { }
-namespace CodingUtils { }
 namespace DbModels.Encryption { }
 namespace DbModels.MyEnums { }
-namespace DbModels.NetWorks { }
-namespace DbModels.NetWorks.Models.Yun { }
-namespace DbModels.PLModel { }
 namespace DbTables { }
 namespace ExceptionReport.eUtils { }
 namespace GalveLor.Models { }
-namespace GalveLor.Worker { }
 namespace LYPUtils.Conf { }
 namespace LYPUtils.Converts { }
 namespace LYPUtils.Converts.Encodings { }
 namespace LYPUtils.Cryptos.Algorithms { }
-namespace LYPUtils.Extends { }
 namespace LYPUtils.JsonData { }
 namespace LYPUtils.Ui { }
 
@@ -47,13 +41,9 @@ namespace LYPrism { }
 
 namespace NetStandardService.Models.RetModels { }
 namespace ProviderServices { }
-namespace SOLVARIAPrism.Helpers { }
 namespace SOLVARIAPrism.Modles.Interfaces { }
-namespace SOLVARIAUtils { }
-namespace SOLVARIAUtils.Common { }
 namespace SOLVARIAUtils.Events { }
 namespace SOLVARIAUtils.Extends { }
-namespace SOLVARIAUtils.FileOperates { }
 namespace SaveData.SaveTemplHandle { }
 namespace SaveData.Yun { }
 namespace renlalia { }

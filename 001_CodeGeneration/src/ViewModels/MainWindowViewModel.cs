@@ -32,6 +32,8 @@ using GalveLor;
 using GalveLor.RetModels;
 using DbModels.TemplateInfos;
 using CodeGeneration.Views.Helper;
+using CodeGeneration.Views.Maps;
+using CodeGeneration.ViewModels.Maps;
 
 namespace CodeGeneration.ViewModels
 {
@@ -56,6 +58,8 @@ namespace CodeGeneration.ViewModels
             foreach (var item in SaveInfoMation.DbInfoBases)
             {
                 var mmm = GetMenuItem(item);
+                mmm.Command = null;
+                mmm.Click += (s, e) => OpenDb(item);
                 MIConnectors.AddChild(mmm);
             }
         }
@@ -180,6 +184,14 @@ namespace CodeGeneration.ViewModels
         /// </summary>
         void ExecuteCmdOutConnection()
         {
+            var win = new OutConnectionWin();
+            var viewModel = win.DataContext as OutConnectionWinViewModel;
+            viewModel.ObsCons = SaveInfoMation.ObsCons;
+            if (win.ShowD() == true && !string.IsNullOrEmpty(viewModel.OutPath))
+            {
+                SaveInfoMation.SaveToFile(viewModel.OutPath);
+                MsgBox.Info("已导出到" + viewModel.OutPath);
+            }
         }
 
         /// <summary>
@@ -195,7 +207,15 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdInConnection()
         {
-
+            try
+            {
+                SaveInfoMation.Import();
+            }
+            catch (Exception ex)
+            {
+                MsgBox.Error("导入失败：" + ex.Message);
+            }
+            InitMenuConnectorAndExpandAll();
         }
 
         /// <summary>
@@ -211,7 +231,13 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdDeleteConn()
         {
-
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null || MsgBox.Question($"确定删除连接{dbInfo.Name}么？") != true)
+                return;
+            SaveInfoMation.DbInfoBases.Remove(dbInfo);
+            SaveInfoMation.ObsCons.Remove(dbInfo.AdapterInfoMation);
+            SaveConnInfo.DeleteConn(dbInfo.AdapterInfoMation);
+            InitMenuConnectorAndExpandAll();
         }
 
         /// <summary>
@@ -227,7 +253,40 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyConn()
         {
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null)
+                return;
+            var win = ConnManagerWin.GetInstance();
+            var viewmodel = win.DataContext as ConnManagerWinViewModel;
+            viewmodel.IsModify = true;
+            viewmodel.IsEdit = true;
+            viewmodel.IsYunDisable = LYPrism.VipHelper.User == null;
+            viewmodel.CurrentMenuItemInfo = dbInfo;
+            if (win.ShowD(dbInfo) == true)
+            {
+                SaveInfoMation.DoSer();
+                InitMenuConnectorAndExpandAll();
+            }
+        }
 
+        /// <summary>
+        /// 连接树中选中节点所属的连接
+        /// </summary>
+        DbInfoBase GetSelectDbInfo()
+        {
+            return (FindTreeSelectd() as TreeBase)?.GetSuperTree<DbInfoBase>();
+        }
+
+        /// <summary>
+        /// 打开连接：读取它的数据库
+        /// </summary>
+        void OpenDb(DbInfoBase dbInfo)
+        {
+            if (dbInfo == null)
+                return;
+            dbInfo.IsExpanded = true;
+            if (dbInfo.GetDbData())
+                dbInfo.AdapterInfoMation.IsOpened = true;
         }
 
         /// <summary>
@@ -496,9 +555,7 @@ namespace CodeGeneration.ViewModels
                                 treeViewFiles.TreeRepeat(s => (s as TreeBase).Delete(), false);
                                 treeViewFiles.RemoveAll();
                                 BindingOperations.ClearBinding(treeViewFiles, TreeView.ItemsSourceProperty);
-                                this.RootDir = folder;
-                                treeViewFiles.BindingItems(this.TopItem);
-                                treeViewFiles.GetItem().IsExpanded = true;
+                                OpenTemplateDir(folder);
                             }
                             break;
                         default: break;
@@ -520,10 +577,9 @@ namespace CodeGeneration.ViewModels
 
         void SaveOpenHis(List<string> his)
         {
-            var tolist = DpHis.DropDownHost.Items.ToObsList<string>().ToList();
-            // The list saved is taken from the drop-down items, not from his. Its length is capped
-            // at the smaller of 15 and his.Count. For example, 20 history entries with 20 items
-            // keep the first 15, and 4 entries keep 4.
+            var tolist = his;
+            // Its length is capped at the smaller of 15 and his.Count. For example, 20 history
+            // entries keep the first 15, and 4 entries keep 4.
             LYPrism.UserSetting.Instance.LastOpenDirHis = tolist.Take(his.Count > 15 ? 15 : his.Count).ToList();
             UserSetting.Instance.Save();
         }
@@ -570,12 +626,15 @@ namespace CodeGeneration.ViewModels
                     treeViewFiles.RemoveAll();
                     treeViewFiles.BindingItems(this.TopItem);
                     treeViewFiles.GetItem().IsExpanded = true;
+                    InitObsFiles();
                 };
                 DpHis.DropDownHost.AddChild(item);
             }
             // The items just added are rewrapped as an observable list and set as the source
             // again.
-            DpHis.DropDownHost.ItemsSource = DpHis.DropDownHost.ItemsSource.ToObsList<MenuItem>();
+            var items = DpHis.DropDownHost.Items.ToObsList<MenuItem>();
+            DpHis.DropDownHost.Items.Clear();
+            DpHis.DropDownHost.ItemsSource = items;
         }
 
         object GetHeader(string his, int v)
@@ -630,7 +689,9 @@ namespace CodeGeneration.ViewModels
                 his.Add(dir);
             }
 
+            SaveOpenHis(his);
             InitOpenHis(his);
+            InitObsFiles();
         }
 
         /// <summary>
@@ -985,30 +1046,27 @@ namespace CodeGeneration.ViewModels
                         format = filename.SubTool(filename.LastIndexOf('.') + 1);
                     }
                     // The new node stores the map template text as UTF-8 in its LmdMap config. It
-                    // is attached to find before its File path is known. The path is assigned
-                    // further down.
+                    // is written to disk and attached to its folder once its path is known.
                     var fileinfo = new FileInfomation()
                     {
                         Format = format,
-                        Base = find,
                         Type = FileType.File,
                         Children = new List<TreeBase>(),
                         FileConfig = new LmdMap_Config_Class() { InTextLmd = newfix.ToUTF8Encoding() }
                     };
-                    find.Children.Add(fileinfo);
 
                     var filename2 = "新建文件";
                     var Root = find;
                     string FileName;
                     if (find == null)
                         find = FileOpts.Default.GetTreebaseByPath(this.RootDir);
-                    // When the target is a directory, the file is created inside it. Otherwise the
-                    // parent directory is used only when filename2 is empty.
+                    // When the target is a directory, the file is created inside it. Otherwise it
+                    // goes into the selected file's directory.
                     if (find is DirectoryInfomation)
                     {
                         Root = find as DirectoryInfomation;
                     }
-                    else if (string.IsNullOrEmpty(filename2))
+                    else
                     {
                         Root = find.Base;
                     }
@@ -1018,9 +1076,14 @@ namespace CodeGeneration.ViewModels
                         FileName = $"{path}\\新建文件.txt";
                     else
                     {
-                        FileName = $"{path}\\{filename2}";
+                        FileName = Path.Combine(path, $"{filename2}.{format}");
                     }
                     fileinfo.File = FileName;
+                    fileinfo.FilePath = path;
+                    fileinfo.FileName = Path.GetFileName(FileName);
+                    File.WriteAllBytes(FileName, newfix);
+                    fileinfo.Base = Root;
+                    Root.Children.Add(fileinfo);
                     Root.Select = true;
                     Root.IsExpanded = true;
                     ThreadHelper.Send((o) => { treeViewFiles.BindingItems(this.TopItem); });
@@ -1077,14 +1140,10 @@ namespace CodeGeneration.ViewModels
 
         internal bool EditMap(FileInfomation fileInfomation)
         {
-            var webwin = WebWin.GetInstance() as WebWin;
-            var webview = webwin.DataContext as WebWinViewModel;
-            webview.CurrentFileInfo = fileInfomation;
-            // The map JSON text is wrapped in braces and embedded in a script call. For stored
-            // text "a":1, the call becomes LmdMap.SetMapFromJsonText({"a":1}).
-            webview.TemplateCode = $"LmdMap.SetMapFromJsonText({"{"}{webview.CurrentFileInfo.FileConfig.InTextLmd.ToStringByUTF8()}{"}"})";
-            webview.IsLoaded = false;
-            webwin.Show();
+            var win = new EidtorMapWin();
+            var viewModel = win.DataContext as EidtorMapWinViewModel;
+            viewModel.MapFileInfomation = fileInfomation;
+            win.ShowD();
             return true;
         }
 
@@ -1325,7 +1384,12 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdSelectFb()
         {
-
+            // 只选中过滤条件指定的文件
+            var filter = cbForeignKey.Text;
+            cbForeignKey.Text = string.Empty;
+            SetCallBack(s => s.IsChecked = false);
+            cbForeignKey.Text = filter;
+            SetCallBack(s => s.IsChecked = true);
         }
 
         /// <summary>
@@ -1334,11 +1398,13 @@ namespace CodeGeneration.ViewModels
         /// <param name="callback"></param>
         private void SetCallBack(Action<CanCheckTreeBase> callback)
         {
-            // Assumes ObsFiles already holds at least one entry, because index 0 is the tree root.
-            // Only the root's children are visited, and each match is selected, expanded and then
+            // Index 0 of ObsFiles is the tree root; with no folder open there is nothing to visit.
+            // Every node under the root is visited, and each match is selected, expanded and then
             // handed to the callback.
-            var root = this.ObsFiles[0];
-            foreach (var item in root.GetChildren())
+            var root = this.ObsFiles?.FirstOrDefault();
+            if (root == null)
+                return;
+            foreach (var item in root.GetChildren(true))
             {
                 // With no filter text, every child matches. With a filter chosen from the list, a
                 // child matches in one of two ways. If EntityDb.CanBeCheck accepts the collection,
@@ -1350,7 +1416,7 @@ namespace CodeGeneration.ViewModels
                     item.IsExpanded = true;
                     callback(item);
                 }
-                else if (cbForeignKey.SelectedItem is string str)
+                else if (cbForeignKey.Text is string str)
                 {
                     if (Yaml2CodeDb.EntityDb.CanBeCheck(this.ObsFiles, str))
                     {
@@ -1388,7 +1454,7 @@ namespace CodeGeneration.ViewModels
         /// <summary>
         /// 观察模板文件
         /// </summary>
-        void InitObsFiles()
+        internal void InitObsFiles()
         {
             // No binding means nothing changes. A binding without a top item gives an empty
             // collection. Otherwise the file list is flattened from the first bound item.
@@ -1435,9 +1501,17 @@ namespace CodeGeneration.ViewModels
         internal DropDownControl dpConnection { get; set; }
 
         /// <summary>
-        /// 停靠布局
+        /// 停靠管理器
         /// </summary>
-        internal LayoutRoot xLayoutRoot { get; set; }
+        internal DockingManager DockingManager { get; set; }
+
+        /// <summary>
+        /// 停靠布局，载入布局后为新的布局
+        /// </summary>
+        internal LayoutRoot xLayoutRoot
+        {
+            get { return DockingManager.Layout; }
+        }
 
         internal LayoutRoot layoutRoot
         {
@@ -1505,11 +1579,143 @@ namespace CodeGeneration.ViewModels
             return Path.GetFileName(file);
         }
 
+        /// <summary>
+        /// 编辑内容改变后刷新命令的可用状态
+        /// </summary>
+        void RaisedCommand()
+        {
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
+        }
+
+        /// <summary>
+        /// 新建模板，即CmdAddTemlpateFile
+        /// </summary>
+        DelegateCommand CmdTemFile
+        {
+            get { return CmdAddTemlpateFile; }
+        }
+
+        /// <summary>
+        /// 编辑模板，即CmdOpenFile("编辑模板")
+        /// </summary>
+        DelegateCommand<string> CmdEditTemplate
+        {
+            get { return CmdOpenFile; }
+        }
+
+        /// <summary>
+        /// 编辑映射，即CmdOpenFile("编辑JSON")
+        /// </summary>
+        DelegateCommand<string> CmdEditJson
+        {
+            get { return CmdOpenFile; }
+        }
+
+        /// <summary>
+        /// 清除过滤，即CmdClearForeignKey
+        /// </summary>
+        DelegateCommand CmdClear
+        {
+            get { return CmdClearForeignKey; }
+        }
+
+        /// <summary>
+        /// 连接树刷新时使用的标记
+        /// </summary>
+        public bool IsRaiseFileSave { get; set; }
+
+        /// <summary>
+        /// 连接树选中节点：数据库显示它的表，表显示它的字段
+        /// </summary>
+        internal void ShowTreeSelected(object item)
+        {
+            InitCurrentDbTreebase();
+            switch (item)
+            {
+                case TableInfo table:
+                    dgMain.ItemsSource = table.LisFields;
+                    FilterTextFieldVisibility = Visibility.Visible;
+                    OnFilterTextFieldChanged();
+                    break;
+                case DatabaseInfo database:
+                    dgMain.ItemsSource = database.LisTableInfos;
+                    FilterTextTableVisibility = Visibility.Visible;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// 按名称过滤连接的数据库
+        /// </summary>
+        void OnFilterTextByDbChanged()
+        {
+            foreach (var dbInfo in SaveInfoMation.DbInfoBases)
+                CollectionViewSource.GetDefaultView(dbInfo.AdapterInfoMation.DbAllInfos).Filter = o => IsMatch(((DatabaseInfo)o).DbName, FilterTextByDb);
+        }
+
+        /// <summary>
+        /// 按名称过滤数据库中的表和视图
+        /// </summary>
+        void OnFilterTextTableChanged()
+        {
+            foreach (var tableType in SaveInfoMation.DbInfoBases.SelectMany(d => d.AdapterInfoMation.DbAllInfos).SelectMany(d => d.ObsTableTypes))
+                CollectionViewSource.GetDefaultView(tableType.ObsTables).Filter = o => IsMatch(((TableInfo)o).TableName, FilterTextTable);
+        }
+
+        /// <summary>
+        /// 按列名过滤表格中的字段
+        /// </summary>
+        void OnFilterTextFieldChanged()
+        {
+            if (dgMain.ItemsSource is List<DbModels.FieldInfo> fields)
+                CollectionViewSource.GetDefaultView(fields).Filter = o => IsMatch(((DbModels.FieldInfo)o).ColName, FilterTextField);
+        }
+
+        static bool IsMatch(string name, string filter)
+        {
+            return string.IsNullOrEmpty(filter) || (name ?? string.Empty).IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// 手动指定外键：开始编辑外键列时字段还没有外键则新建一个
+        /// </summary>
+        internal void BeginEditForeignKey(DbModels.FieldInfo field)
+        {
+            if (field.ForeignKey == null)
+                field.ForeignKey = new ForeignKey { IsNotManual = false };
+        }
+
+        /// <summary>
+        /// 手动指定外键结束：没有参考表时去掉外键，否则标记为手动指定并记住
+        /// </summary>
+        internal void EndEditForeignKey(DbModels.FieldInfo field)
+        {
+            if (field.ForeignKey == null)
+                return;
+            if (string.IsNullOrEmpty(field.ForeignKey.ReferencedTableVame))
+            {
+                field.ForeignKey = null;
+                return;
+            }
+            field.ForeignKey.IsNotManual = false;
+            field.IsChecked = true;
+            var table = CurrentDbTreebase as TableInfo;
+            if (table != null)
+                table.IsChecked = true;
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo != null)
+                SaveLastForeignKeyHelper.SaveForestKeyToDb(dbInfo.AdapterInfoMation);
+        }
+
         protected override void OnViewLoaded()
         {
             base.OnViewLoaded();
             this.InitHeart();
             this.InitFilterVisility();
+            this.RestoreLayout();
+            this.treeViewConns.BindingItems(SaveInfoMation.DbInfoBases);
+            this.InitMenuConnectorAndExpandAll();
+            this.ReStoreLastOpenFile(userSetting.LastOpenDir);
             this.InitObsFiles();
         }
 
@@ -1530,40 +1736,28 @@ namespace CodeGeneration.ViewModels
 
         void InitCurrentAdapter()
         {
-            // If the selected node maps to an entity, the adapter copies that entity's display
-            // flags and last config. It creates an empty EntityRm when none is stored. If the
-            // selected node only belongs to a database, the adapter carries just the database
-            // name.
-            var find = this.FindTreebaseByEntityRm(this.CurrentDbTreebase);
-            if (find != null)
-            {
-                AdapterInfo currentAdapterInfo = new AdapterInfo();
-                this.CurrentAdapterInfo = currentAdapterInfo;
-                currentAdapterInfo.Entity = find.EntityRm.Entity;
-                if (currentAdapterInfo.Entity == null)
-                {
-                    currentAdapterInfo.Entity = new EntityRm();
-                }
-
-                currentAdapterInfo.Entity.IsShowTable = find.EntityRm.IsShowTable;
-                currentAdapterInfo.Entity.IsOnlyView = find.EntityRm.IsOnlyView;
-                currentAdapterInfo.Entity.LastConfigInfo = find.EntityRm.LastConfigInfo;
-                // The database name comes from the nearest DatabaseInfo ancestor of the node that
-                // was found.
-                currentAdapterInfo.DbNameByFoldName = find.GetSuperTree<DatabaseInfo>().Name;
-            }
-            else if (CurrenrDatabaseInfo != null)
-            {
-                AdapterInfo currentAdapterInfo = new AdapterInfo();
-                this.CurrentAdapterInfo = currentAdapterInfo;
-                currentAdapterInfo.Entity = null;
-                currentAdapterInfo.DbNameByFoldName = CurrenrDatabaseInfo.Name;
-            }
+            // 当前连接为选中节点所在的连接
+            this.CurrentAdapterInfo = this.CurrentDbTreebase?.GetSuperTree<DbInfoBase>()?.AdapterInfoMation;
         }
 
         protected override void OnViewClosing()
         {
             base.OnViewClosing();
+            if (!string.IsNullOrEmpty(userSetting.LastOpenLayoutPath))
+                SaveLastLayout();
+            var layout = new StringWriter();
+            new XmlLayoutSerializer(DockingManager).Serialize(layout);
+            SaveInfoMation.SaveDockManagerToDb(layout.ToString());
+        }
+
+        /// <summary>
+        /// 恢复上次关闭时的布局
+        /// </summary>
+        void RestoreLayout()
+        {
+            var layout = SaveInfoMation.RestoreDockManager();
+            if (layout != null)
+                new XmlLayoutSerializer(DockingManager).Deserialize(new StringReader(layout));
         }
 
         void DeleteTempFiles()
@@ -1613,7 +1807,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyTemplate()
         {
-
+            ShowAddFileOrDirWin("复制文件或项目", CurrentFileInfomation);
         }
 
         void CheckIsHasFile(string basepath, string filename)
@@ -1647,7 +1841,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdShrinkAll(string parameter)
         {
-            ExpandTree(false);
+            ExpandTreeAll(false);
         }
 
         /// <summary>
@@ -1711,7 +1905,16 @@ namespace CodeGeneration.ViewModels
 
         void ExpandTreeAll(bool expand)
         {
-            ExpandTree(expand);
+            foreach (var dbInfo in SaveInfoMation.DbInfoBases)
+            {
+                dbInfo.IsExpanded = expand;
+                foreach (var database in dbInfo.AdapterInfoMation.DbAllInfos)
+                {
+                    database.IsExpanded = expand;
+                    foreach (var tableType in database.ObsTableTypes)
+                        tableType.IsExpanded = expand;
+                }
+            }
         }
 
         /// <summary>
@@ -1747,8 +1950,7 @@ namespace CodeGeneration.ViewModels
                         file.ToggleExpand();
                 }
             };
-            // Only the currently selected node is changed, not the whole tree. The "All" and
-            // "Current" commands therefore behave the same.
+            // Only the currently selected node is changed; ExpandTreeAll changes the whole tree.
             callback(this.FindTreeSelectd() as TreeBase);
         }
 
@@ -1765,7 +1967,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdCloseConenction()
         {
-
+            GetSelectDbInfo()?.AdapterInfoMation.CloseDb();
         }
 
         /// <summary>
@@ -1809,12 +2011,16 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdOpenDb()
         {
-
+            OpenDb(GetSelectDbInfo());
         }
 
         public void InitDbs()
         {
-
+            var dbInfo = GetSelectDbInfo();
+            if (dbInfo == null)
+                return;
+            dbInfo.AdapterInfoMation.CloseDb();
+            OpenDb(dbInfo);
         }
 
         /// <summary>
@@ -1947,7 +2153,7 @@ namespace CodeGeneration.ViewModels
             var find = layout.FindChildById("FileInfomationEditor" + currentFileInfomation.FilesId);
             if (find != null)
             {
-                if (find is GridEditor)
+                if (!(find is GridEditor))
                 {
                     // The editor type depends on the runtime type of FileConfig. A null FileConfig
                     // reaches the default branch.
@@ -1958,24 +2164,15 @@ namespace CodeGeneration.ViewModels
                         case LmdMap_Config_Class lmdmap: editor = lmdmap.InitlizeEditor(() => currentFileInfomation); break;
                         default: editor = currentFileInfomation.FileConfig.InitlizeEditor(() => currentFileInfomation); break;
                     }
-                    // The new editor's config is copied to every file matched by the current
-                    // filter, not only to the file being opened.
-                    this.SetCallBack(s =>
-                    {
-                        if (s is FileInfomation fileInfo)
-                        {
-                            fileInfo.ToSave = true;
-                            fileInfo.FileConfig = editor.CreateFileConfig(fileInfo, 0);
-                        }
-                    });
+                    currentFileInfomation.FileConfig = editor.CreateFileConfig(currentFileInfomation, 0);
                     editor.LayoutEditorChanged += (s, e) =>
                     {
                         RaisedCommand();
                     };
 
+                    layoutDocumentPanes[0].Children.Add(editor.Parent);
                     editor.IsActive = true;
                     editor.IsSelected = true;
-                    layoutDocumentPanes[0].Children.Add(editor);
                 }
             }
             else
@@ -1992,17 +2189,10 @@ namespace CodeGeneration.ViewModels
                     RaisedCommand();
                 };
 
-                this.SetCallBack(s =>
-                {
-                    if (s is FileInfomation fileInfo)
-                    {
-                        fileInfo.ToSave = true;
-                        fileInfo.FileConfig = editor.CreateFileConfig(fileInfo, 0);
-                    }
-                });
+                currentFileInfomation.FileConfig = editor.CreateFileConfig(currentFileInfomation, 0);
+                layoutDocumentPanes[0].Children.Add(editor.Parent);
                 editor.IsActive = true;
                 editor.IsSelected = true;
-                layoutDocumentPanes[0].Children.Add(editor);
             }
         }
 
@@ -2014,18 +2204,18 @@ namespace CodeGeneration.ViewModels
                     continue;
                 if (item.Children.Count == 0)
                     continue;
-                // Only the first child of each pane is compared. An editor at a later position is
-                // not found as already open.
-                var editor = item.Children[0];
-                if (editor is GridEditor grid)
+                foreach (var editor in item.Children)
                 {
-                    // Open editors are matched by reference. The editor's Tag must be the same
-                    // FileInfomation instance.
-                    if (grid.Tag == fileinfo)
+                    if (editor.Content is GridEditor grid)
                     {
-                        grid.IsActive = true;
-                        grid.IsSelected = true;
-                        return true;
+                        // Open editors are matched by reference. The editor's Tag must be the same
+                        // FileInfomation instance.
+                        if (grid.Tag == fileinfo)
+                        {
+                            grid.IsActive = true;
+                            grid.IsSelected = true;
+                            return true;
+                        }
                     }
                 }
             }
@@ -2045,7 +2235,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdAddTemlpateFile()
         {
-
+            ShowAddFileOrDirWin("新建文件", null);
         }
 
         /// <summary>
@@ -2069,7 +2259,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdAddFolder(string parameter)
         {
-
+            ShowAddFileOrDirWin(parameter, null);
         }
 
         /// <summary>
@@ -2085,7 +2275,31 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdModifyName(string parameter)
         {
+            ShowAddFileOrDirWin(parameter, CurrentFileInfomation);
+        }
 
+        /// <summary>
+        /// 新建、改名、复制文件或目录：file为空时在选中的目录（或根目录）下新建，否则对file操作；完成后刷新所在目录
+        /// </summary>
+        void ShowAddFileOrDirWin(string title, FileInfomation file)
+        {
+            var folder = (file ?? CurrentFileInfomation)?.FindParentFolder() ?? TopItem;
+            if (folder == null)
+                return;
+            if (file != null)
+            {
+                folder = file.ParentItem ?? folder;
+                file = FileInfomation.Create(file.FullPath);
+            }
+            var win = new AddFileOrDirWin();
+            var viewModel = win.DataContext as AddFileOrDirWinViewModel;
+            viewModel.FileInfo = file ?? new FileInfomation { FilePath = folder.FullPath };
+            viewModel.IsFile = file == null ? title == "新建文件" : file.Type == FileType.File;
+            viewModel.AddToPathFile = folder.FullPath;
+            viewModel.Title = title;
+            win.ShowD();
+            folder.RenderChildItems(folder, folder.FullPath);
+            InitObsFiles();
         }
 
         /// <summary>
@@ -2101,7 +2315,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdDeleteFile()
         {
-
+            DeleteFile(ViewFromView, CurrentFileInfomation);
         }
 
         /// <summary>
@@ -2114,11 +2328,9 @@ namespace CodeGeneration.ViewModels
             var result = MsgBox.Question("确定删除当前文件么？", win);
             if (result == true)
             {
-                var path = fileInfomation.File;
-                // The file on disk is deleted only if it exists. The tree node is removed either
-                // way once the user confirms.
-                if (File.Exists(path))
-                    File.Delete(path);
+                // The file or folder on disk is deleted if it exists. The tree node is removed
+                // either way once the user confirms.
+                MainWindow.DeleteFileFileInfomation(fileInfomation);
                 //遍歷父節點的子節點，將自已排除
                 fileInfomation.DeleteFile();
                 RaiseFileCommand();
@@ -2192,43 +2404,27 @@ namespace CodeGeneration.ViewModels
                 return;
             }
             var viewModel = PlGeneratorCodeWinViewModel.GetInstance();
-            viewModel.Win.ShowD();
             // The selected node and its database are resolved before the adapter is built, because
             // InitCurrentAdapter reads both.
             this.InitCurrentDbTreebase();
             this.InitCurrentAdapter();
+            viewModel.ObsFiles = this.ObsFiles;
             InitCurrentDbTreebase(viewModel);
             if (CurrentDbTreebase != null)
                 viewModel.ConnetionName = CurrentDbTreebase.GetSuperTree<DbInfoBase>().Name;
             viewModel.AfterShow();
+            // 设置完成后显示
+            viewModel.Win.ShowD();
         }
 
         void InitCurrentDbTreebase(PlGeneratorCodeWinViewModel viewModel)
         {
-            // Nothing is filled in unless the selection has an entity.
+            // 没有选中的节点时不设置连接和数据库
             if (this.CurrentDbTreebase == null)
                 return;
 
-            if (this.CurrentDbTreebase.EntityRm == null)
-            {
-                return;
-            }
-            TreeBase modelTreebase = this.CurrentDbTreebase;
-            viewModel.ModelTable = modelTreebase.EntityRm.DataModel;
-            viewModel.ModelView = modelTreebase.EntityRm.ViewModel;
-            viewModel.HasModelView = modelTreebase.EntityRm.HasView;
-            viewModel.EntityModel = modelTreebase.EntityRm.Entity;
-            // With a view, the data table comes from the view's model. Otherwise it comes from an
-            // unfiltered Select(null) on the entity.
-            if (modelTreebase.EntityRm.HasView)
-            {
-                viewModel.DataTable = modelTreebase.EntityRm.ViewModel.DataModel;
-            }
-            else
-            {
-                viewModel.DataTable = modelTreebase.EntityRm.Select(null).To<DataTable>();
-            }
-
+            viewModel.CurrentDbTreebase = CurrenrDatabaseInfo;
+            viewModel.Adpater = CurrentAdapterInfo;
             // The display name is "database.node". For example, database Shop and table Orders
             // give "Shop.Orders".
             viewModel.DbName = CurrenrDatabaseInfo.Name + "." + this.CurrentDbTreebase.PopName;
@@ -2252,6 +2448,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdRefreshFolder()
         {
+            TopItem?.RenderChildItems(TopItem, TopItem.FullPath);
             ReStoreLastOpenFile(userSetting.LastOpenDir);
         }
 

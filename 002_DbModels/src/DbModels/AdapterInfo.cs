@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace DbModels
@@ -43,6 +44,12 @@ namespace DbModels
         /// 保存到本地数据库的编号，0表示还没有保存
         /// </summary>
         public int Id { get; set; }
+
+        /// <summary>
+        /// 导出时选中
+        /// </summary>
+        [JsonIgnore]
+        public bool IsOutPut { get; set; }
 
         public string NameSpace
         {
@@ -91,6 +98,7 @@ namespace DbModels
             }
         }
 
+        [JsonConstructor]
         public AdapterInfo(ConnectoinBase connectoin)
         {
             this.Connectoin = connectoin;
@@ -187,6 +195,20 @@ namespace DbModels
             {
                 dbInfos = value;
             }
+        }
+
+        /// <summary>
+        /// 所选数据库的主版本号
+        /// </summary>
+        public int DbVersion { get; set; }
+
+        /// <summary>
+        /// 读取到的全部表和视图
+        /// </summary>
+        [JsonIgnore]
+        public IEnumerable<TableInfo> Tables
+        {
+            get { return DbAllInfos.SelectMany(d => d.LisTableInfos).ToList(); }
         }
     }
 }

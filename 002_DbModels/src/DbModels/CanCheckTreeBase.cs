@@ -26,5 +26,14 @@ namespace DbModels
                 Raise("IsChecked");
             }
         }
+
+        /// <summary>
+        /// 下级可选节点，没有时为空
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public virtual System.Collections.Generic.IEnumerable<CanCheckTreeBase> ItemSource
+        {
+            get { return new CanCheckTreeBase[0]; }
+        }
     }
 }

@@ -18,6 +18,15 @@ namespace DbModels
             set { _DbName = value; }
         }
 
+        /// <summary>
+        /// 名称，即DbName
+        /// </summary>
+        [JsonIgnore]
+        public string Name
+        {
+            get { return DbName; }
+        }
+
         private ObservableCollection<TableType> obsTables = new ObservableCollection<TableType>();
 
         public ObservableCollection<TableType> ObsTableTypes
@@ -49,5 +58,43 @@ namespace DbModels
         {
             get { return ObsTableTypes.SelectMany(t => t.ObsTables).ToList(); }
         }
+
+        #region 生成
+        /// <summary>
+        /// 所在的连接
+        /// </summary>
+        [JsonIgnore]
+        public AdapterInfo AdapterInfo
+        {
+            get { return GetSuperTree<DbInfoBase>()?.AdapterInfoMation; }
+        }
+
+        /// <summary>
+        /// 批量生成中列出的表和视图
+        /// </summary>
+        [JsonIgnore]
+        public IEnumerable<TableInfo> CurrentTables
+        {
+            get { return LisTableInfos; }
+        }
+
+        /// <summary>
+        /// 下级可选节点：表和视图
+        /// </summary>
+        [JsonIgnore]
+        public IEnumerable<CanCheckTreeBase> ItemSource
+        {
+            get { return LisTableInfos; }
+        }
+
+        /// <summary>
+        /// 数据库类型对应的默认映射，按文件名
+        /// </summary>
+        [JsonIgnore]
+        public Dictionary<string, System.Func<byte[]>> TypeMaps
+        {
+            get { return AdapterInfo?.DbInfoBase?.GetAddNewMaps() ?? new Dictionary<string, System.Func<byte[]>>(); }
+        }
+        #endregion
     }
 }

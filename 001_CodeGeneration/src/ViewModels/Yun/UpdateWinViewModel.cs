@@ -534,7 +534,7 @@ namespace CodeGeneration.ViewModels.Yun
             if (File.Exists(remoteZipPath))
             {
                 var filepath = GetUpdateBasePath();
-                FileInfoHelper.FileHelpers.CreateDirs(filepath);
+                Directory.CreateDirectory(filepath);
 
                 var encoding = FileHelper.GetEncoding(remoteZipPath);
                 if (encoding == null)
