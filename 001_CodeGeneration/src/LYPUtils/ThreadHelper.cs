@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace LYPUtils
@@ -14,6 +15,24 @@ namespace LYPUtils
         public static void Send(Action<object> action, object state = null)
         {
             Application.Current.Dispatcher.Invoke(() => action(state));
+        }
+
+        /// <summary>
+        /// 过delay毫秒后在后台线程执行（不等待）；出错时写日志
+        /// </summary>
+        public static void SomeTime(Action action, int delay = 0)
+        {
+            Task.Delay(delay).ContinueWith(t =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.WriteLog(ex.ToString(), LogHelper.MessageType.ERROR);
+                }
+            });
         }
     }
 }

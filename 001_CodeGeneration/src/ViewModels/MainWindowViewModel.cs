@@ -416,7 +416,7 @@ namespace CodeGeneration.ViewModels
             {
                 GalveLor.MainServices.UpdateService.GetSingleTon(null).GetUpdateinfoModels(out RetCode retcode, list =>
                 {
-                    var newer = list.Where(u => string.Compare(u.Ver, CommondHelper.LocalVer, StringComparison.Ordinal) > 0).OrderByDescending(u => u.AddTime).ToList();
+                    var newer = list.Where(u => string.Compare(u.Ver, GalveLor.OLangControlLib.CommondHelper.LocalVer, StringComparison.Ordinal) > 0).OrderByDescending(u => u.AddTime).ToList();
                     GalveLor.MainServices.UserService.GetSingleTon(null).IsPassDateLine(out RetCode passRet, le =>
                     {
                         Updater.Instance.CountryUpdateValue = newer.Count;

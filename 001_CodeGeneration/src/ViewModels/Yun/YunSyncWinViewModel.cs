@@ -90,7 +90,7 @@ namespace CodeGeneration.ViewModels.Yun
                         // The loop below pairs guids[i] with obs[i] by position, so the two lists
                         // must have the same length and order. A shorter server list makes
                         // guids[i] throw.
-                        string[] guids = ret.Retdata.ServicefileinfosEntity.Select(x => x.Guid).ToArray();
+                        string[] guids = ((List<ServiceFileinfo>)ret.Retdata.ServicefileinfosEntity).Select(x => x.Guid).ToArray();
                         SaveYunHandleUtils.ResetDefault(guids);
                         var obs = SaveDataInit.DbServiceMoel.LoadServiceFileInfos();
                         // Moving an item to index 0 shifts later items, so obs[i] and the server

@@ -1,3 +1,4 @@
+using CodeGeneration.ViewModels.Yun;
 using MahApps.Metro.Controls;
 using System.Windows;
 

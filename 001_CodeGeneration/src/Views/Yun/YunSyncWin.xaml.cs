@@ -77,8 +77,8 @@ namespace CodeGeneration.Views.Yun
             var current = ViewModel.CurrentSeviceDir;
             if (e.Key == Key.F2 && current != null && current.Parent != null)
                 ViewModel.AddOrModifyYunDir(current, true);
-            else if (e.Key == Key.Delete && ViewModel.CmdDelete.CanExecute("Yun"))
-                ViewModel.CmdDelete.Execute("Yun");
+            else if (e.Key == Key.Delete && ((ICommand)ViewModel.CmdDelete).CanExecute("Yun"))
+                ((ICommand)ViewModel.CmdDelete).Execute("Yun");
         }
 
         /// <summary>

@@ -274,15 +274,6 @@ namespace DbModels.TemplateInfos
 
         #region 云同步和共享窗体使用的成员
         /// <summary>
-        /// 完整路径，即FullPath
-        /// </summary>
-        public string Path
-        {
-            get { return FullPath; }
-            set { FullPath = value; }
-        }
-
-        /// <summary>
         /// 是否是目录
         /// </summary>
         public bool IsDir
