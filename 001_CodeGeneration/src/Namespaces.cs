@@ -3,6 +3,7 @@
 
 namespace CodeGeneration.CodeTemplate { }
 namespace CodeGeneration.CodeTemplate.DbManage { }
+namespace CodeGeneration.Commons { }
 namespace CodeGeneration.Common { }
 namespace CodeGeneration.Data { }
 namespace CodeGeneration.Extentions { }

@@ -29,6 +29,9 @@ namespace DbModels
             GenerateModel.RenderFun = (code, model) => RazorEngine.Engine.Razor.RunCompile(code, nameof(GenerateModel), typeof(GenerateModel), model);
             Param.Dialog = CodeGeneration.Views.GetParam.GetParamWin.ShowParam;
             LYPUtils.LYPGlodalConfig.GetProjectPath = () => LYPrism.UserSetting.Instance.LastOpenDir;
+            DbModels.NetWorks.NetWorkHelper.ShowBuyVipDialog = CodeGeneration.Views.User.WaringUserToBuyWin.ShowBuyDialog;
+            DbModels.NetWorks.NetWorkHelper.ClearUser = () => LYPrism.VipHelper.User = null;
+            LYPrism.VipHelper.UserChanged += () => System.Windows.Application.Current.Dispatcher.Invoke(() => (System.Windows.Application.Current.MainWindow?.DataContext as CodeGeneration.ViewModels.MainWindowViewModel)?.SetUserInfo());
         }
     }
 }

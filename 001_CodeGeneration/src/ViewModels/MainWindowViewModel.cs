@@ -880,11 +880,10 @@ namespace CodeGeneration.ViewModels
         public string VipUserInfo { get; set; }
 
         /// <summary>
-        /// 启动时：主窗体跟随当前用户的改变，记住了登录时打开登录
+        /// 启动时：显示当前用户，记住了登录时打开登录
         /// </summary>
         void AutoLogin()
         {
-            VipHelper.UserChanged += () => Application.Current.Dispatcher.Invoke(() => SetUserInfo());
             SetUserInfo();
             if (UserSetting.Instance.IsAutoLogin)
             {

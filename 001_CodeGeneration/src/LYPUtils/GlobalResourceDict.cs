@@ -1,4 +1,4 @@
-namespace CodeGeneration.Commons
+namespace LYPUtils
 {
     /// <summary>
     /// 界面上共用的提示文字

@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace CodeGeneration.Commons
+namespace LYPUtils
 {
     /// <summary>
     /// 输入检查

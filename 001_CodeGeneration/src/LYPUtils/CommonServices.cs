@@ -1,4 +1,4 @@
-namespace CodeGeneration.Commons
+namespace LYPUtils
 {
     /// <summary>
     /// 账户的服务

@@ -5,7 +5,7 @@ using GalveLor;
 using GalveLor.RetModels;
 using LYPrism;
 
-namespace CodeGeneration.Commons
+namespace LYPUtils
 {
     /// <summary>
     /// 登录和注册：经UserClient调用服务，登录的用户即当前用户（VipHelper.User），登录名保存在用户设置中
