@@ -32,7 +32,22 @@ namespace SaveData.Yun
             {
                 callback?.Invoke((Dictionary<string, byte[]>)ret.Data);
             }
+            else
+            {
+                Report(ret);
+            }
             return ret;
+        }
+
+        /// <summary>
+        /// 下载失败时提示：31、32交给NetWorkHelper
+        /// </summary>
+        static void Report(RetCode ret)
+        {
+            if (ret.ResultCode == 31 || ret.ResultCode == 32)
+                NetWorkHelper.ProcessRetcode(ret);
+            else
+                LYPUtils.Messages.MessageUtils.ShowDialog("下载失败:" + ret.Message);
         }
     }
 }

@@ -30,8 +30,7 @@ namespace CodeGeneration.ViewModels.User
 
         #region Private Methods
         /// <summary>
-        /// Creates a new four-character code and its image together, so XYM and YZMImg always
-        /// describe the same captcha.
+        /// Fetches the service's captcha image; XYM is cleared for the code the user types.
         /// </summary>
         internal void InitXYMImg()
         {

@@ -10,7 +10,7 @@ using GalveLor.RetModels;
 namespace CodeGeneration.ViewModels.Yun
 {
     /// <summary>
-    /// Dialog that sends a template request built from the telephone and description fields.
+    /// Dialog that keeps a template request built from the telephone and description fields.
     /// </summary>
     class AskMeMakeTemplateWinViewModel : BindBusyWinViewModel
     {

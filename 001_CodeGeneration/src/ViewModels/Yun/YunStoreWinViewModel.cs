@@ -40,8 +40,8 @@ namespace CodeGeneration.ViewModels.Yun
         protected override void OnViewLoaded()
         {
             ObsLanguages = new ObservableCollection<string>(LanguagesHelp.Names);
+            // 第一页（CurrentPage改变时取得）
             CurrentPage = 1;
-            LoadList();
 
         }
 
@@ -220,8 +220,8 @@ namespace CodeGeneration.ViewModels.Yun
             }
         }
         /// <summary>
-        /// This is shared so other view models can vote. The server call toggles the vote: TP equal
-        /// to 0 means already voted, and null means not voted.
+        /// This is shared so other view models can vote. TP equal to 0 means voted in this run, and
+        /// null means not voted; the service refuses a second vote.
         /// </summary>
         internal static void TouPao(BindCanNitoficationBusyWinViewModelBase viewmodel, SharesEntity sharesEntity)
         {

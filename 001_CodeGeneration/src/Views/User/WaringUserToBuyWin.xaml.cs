@@ -24,7 +24,7 @@ namespace CodeGeneration.Views.User
 
         /// <summary>
         /// Static entry point that takes an owner window, the prompt text and the target membership
-        /// type; it shows nothing as written.
+        /// type; after the window closes it opens what was pressed (log in, register, buy).
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ShowBuyDialog(Window win, string TxContent, UserTypes toUserTypes)

@@ -16,7 +16,7 @@ namespace CodeGeneration.Views.Yun
     {
         public DownloadByStroeWin()
         {
-            // Only builds the XAML-defined window.
+            // The view model is the window's "ViewModels" resource.
             InitializeComponent();
             ViewModels.SetView(this);
         }

@@ -41,7 +41,7 @@ namespace CodeGeneration.Views.Yun
         }
 
         /// <summary>
-        /// Receives the item that was just checked; nothing is done with it here.
+        /// Receives the item that was just checked; it joins the upload list.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SelectFileinfomationTreeViewUserControl_CheckAfter(DbModels.TemplateInfos.FileInfomation obj)

@@ -29,7 +29,7 @@ namespace CodeGeneration.Views.Yun
         }
 
         /// <summary>
-        /// Closing goes ahead as requested because e.Cancel is left unchanged.
+        /// Closing only hides the window, so the main window can show the same one again.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)

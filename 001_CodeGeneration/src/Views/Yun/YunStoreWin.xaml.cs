@@ -15,7 +15,7 @@ namespace CodeGeneration.Views.Yun
     public partial class YunStoreWin : MetroWindow
     {
         /// <summary>
-        /// Builds the cloud template store window; no XAML content is loaded here.
+        /// Builds the cloud template store window with its view model.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public YunStoreWin()

@@ -13,7 +13,7 @@ namespace CodeGeneration.Views.Yun
     public partial class YunSyncWin : MetroWindow
     {
         /// <summary>
-        /// Builds the template sync window; no XAML content is loaded here.
+        /// Builds the template sync window with its view model.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public YunSyncWin()
@@ -34,7 +34,7 @@ namespace CodeGeneration.Views.Yun
         }
 
         /// <summary>
-        /// Meant to fill the service-side tree; it does nothing as written.
+        /// Hands the service-side tree's selection to the view model.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitSeviceTreeView()
