@@ -5,12 +5,12 @@ using System.Windows;
 namespace LYPUtils
 {
     /// <summary>
-    /// 界面线程上执行
+    /// 线程
     /// </summary>
     public static class ThreadHelper
     {
         /// <summary>
-        /// 在界面线程上执行并等待完成
+        /// 在界面线程执行（等待执行完）
         /// </summary>
         public static void Send(Action<object> action, object state = null)
         {
@@ -18,11 +18,21 @@ namespace LYPUtils
         }
 
         /// <summary>
-        /// 过milliseconds毫秒后在界面线程上执行
+        /// 过delay毫秒后在后台线程执行（不等待）；出错时写日志
         /// </summary>
-        public static void SomeTime(Action action, int milliseconds)
+        public static void SomeTime(Action action, int delay = 0)
         {
-            Task.Delay(milliseconds).ContinueWith(t => Application.Current.Dispatcher.Invoke(action));
+            Task.Delay(delay).ContinueWith(t =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    LogHelper.WriteLog(ex.ToString(), LogHelper.MessageType.ERROR);
+                }
+            });
         }
     }
 }

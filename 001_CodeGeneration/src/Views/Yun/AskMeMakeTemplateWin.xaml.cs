@@ -1,3 +1,4 @@
+using CodeGeneration.ViewModels.Yun;
 using MahApps.Metro.Controls;
 using System.Windows;
 
@@ -12,6 +13,7 @@ namespace CodeGeneration.Views.Yun
         {
             // All behaviour is in the XAML.
             InitializeComponent();
+            new AskMeMakeTemplateWinViewModel().SetView(this);
         }
     }
 }
