@@ -18,11 +18,11 @@ namespace LYPUtils
         }
 
         /// <summary>
-        /// 过delay毫秒后在后台线程执行（不等待）；出错时写日志
+        /// 过delay毫秒后在界面线程执行（不等待）；出错时写日志
         /// </summary>
         public static void SomeTime(Action action, int delay = 0)
         {
-            Task.Delay(delay).ContinueWith(t =>
+            Task.Delay(delay).ContinueWith(t => Application.Current.Dispatcher.Invoke(() =>
             {
                 try
                 {
@@ -32,7 +32,7 @@ namespace LYPUtils
                 {
                     LogHelper.WriteLog(ex.ToString(), LogHelper.MessageType.ERROR);
                 }
-            });
+            }));
         }
     }
 }
