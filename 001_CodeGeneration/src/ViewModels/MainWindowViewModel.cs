@@ -1716,6 +1716,7 @@ namespace CodeGeneration.ViewModels
             this.InitMenuConnectorAndExpandAll();
             this.ReStoreLastOpenFile(userSetting.LastOpenDir);
             this.InitObsFiles();
+            this.AutoLogin();
         }
 
         private void InitHeart()
