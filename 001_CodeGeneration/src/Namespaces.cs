@@ -28,7 +28,6 @@ namespace LYPUtils.Converts { }
 namespace LYPUtils.Converts.Encodings { }
 namespace LYPUtils.Cryptos.Algorithms { }
 namespace LYPUtils.JsonData { }
-namespace LYPUtils.Ui { }
 
 namespace LYPUtilsExtends.ConfExtends { }
 namespace LYPUtilsExtends.FPanelDlg { }
@@ -38,7 +37,6 @@ namespace LYPUtilsExtends.Json { }
 namespace LYPUtilsExtends.RetModelExtends { }
 namespace LYPUtilsExtends.Ui { }
 namespace LYPUtilsExtends.Winforms { }
-namespace LYPrism { }
 
 namespace NetStandardService.Models.RetModels { }
 namespace ProviderServices { }
@@ -46,6 +44,5 @@ namespace SOLVARIAPrism.Modles.Interfaces { }
 namespace SOLVARIAUtils.Events { }
 namespace SOLVARIAUtils.Extends { }
 namespace SaveData.SaveTemplHandle { }
-namespace SaveData.Yun { }
 namespace renlalia { }
 namespace renlalia.Entity { }
