@@ -67,11 +67,11 @@ namespace CodeGeneration.ViewModels
         void InitMenu(Assembly asm)
         {
             // The handler list is built only once and then cached. It holds one instance of each
-            // type whose direct base is DbInfoBase. Types that derive through an intermediate
+            // type whose direct base is DbInfoBase, from the database parts the program references. Types that derive through an intermediate
             // class are not listed. Each listed type needs a public parameterless constructor for
             // Activator.CreateInstance.
             if (LisAllHasDbInfoBases == null)
-                LisAllHasDbInfoBases = asm.GetReferencedAssemblies().Select(Assembly.Load).SelectMany(a => a.GetTypes()).Where(s => s.BaseType == typeof(DbInfoBase)).Select(s => Activator.CreateInstance(s) as DbInfoBase).ToList();
+                LisAllHasDbInfoBases = asm.GetReferencedAssemblies().Select(Assembly.Load).Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(DbInfoBase).Assembly.GetName().Name)).SelectMany(a => a.GetTypes()).Where(s => s.BaseType == typeof(DbInfoBase)).Select(s => Activator.CreateInstance(s) as DbInfoBase).ToList();
             miAddConnection.Header = "添加新的连接器";
             miAddConnection.RemoveAll();
             foreach (var item in LisAllHasDbInfoBases)

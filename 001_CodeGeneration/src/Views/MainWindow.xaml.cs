@@ -477,11 +477,12 @@ namespace CodeGeneration.Views
 
         void InitTreeViewFilesCommands()
         {
-            // Existing items are cleared so calling this again does not duplicate Copy, Cut and
-            // Paste entries.
+            // Earlier Copy, Cut and Paste entries are removed so calling this again does not
+            // duplicate them; the other file commands of the menu stay.
             if (this.treeViewFiles.ContextMenu != null)
             {
-                this.treeViewFiles.ContextMenu.Items.Clear();
+                foreach (var old in this.treeViewFiles.ContextMenu.Items.OfType<MenuItem>().Where(m => m.Command == ApplicationCommands.Copy || m.Command == ApplicationCommands.Cut || m.Command == ApplicationCommands.Paste).ToList())
+                    this.treeViewFiles.ContextMenu.Items.Remove(old);
             }
             var itemPaste = new MenuItem() { Header = "Paste", Width = 160, Command = ApplicationCommands.Paste };
             itemPaste.Icon = new Image
