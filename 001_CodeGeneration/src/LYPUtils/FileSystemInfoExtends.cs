@@ -23,11 +23,7 @@ namespace LYPUtils
         /// </summary>
         public static void CopyTo(this DirectoryInfo source, DirectoryInfo target)
         {
-            target.Create();
-            foreach (var file in source.GetFiles())
-                file.CopyTo(Path.Combine(target.FullName, file.Name));
-            foreach (var dir in source.GetDirectories())
-                dir.CopyTo(new DirectoryInfo(Path.Combine(target.FullName, dir.Name)));
+            DirUtils.CopyFolder(source.FullName, target.FullName, false);
         }
     }
 }

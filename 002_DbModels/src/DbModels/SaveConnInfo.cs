@@ -54,10 +54,18 @@ namespace DbModels
             DbInfoBases = new ObservableCollection<DbInfoBase>();
             foreach (var adapter in ObsCons)
             {
-                adapter.DbInfoBase = DbInfoResolveFactory.GetDbInfo(adapter.Connectoin);
-                adapter.DbInfoBase.AdapterInfoMation = adapter;
-                DbInfoBases.Add(adapter.DbInfoBase);
+                AddDbInfoBase(adapter);
             }
+        }
+
+        /// <summary>
+        /// 给保存的连接它的数据库读取类，加入DbInfoBases
+        /// </summary>
+        void AddDbInfoBase(AdapterInfo adapter)
+        {
+            adapter.DbInfoBase = DbInfoResolveFactory.GetDbInfo(adapter.Connectoin);
+            adapter.DbInfoBase.AdapterInfoMation = adapter;
+            DbInfoBases?.Add(adapter.DbInfoBase);
         }
 
         /// <summary>
@@ -177,9 +185,7 @@ namespace DbModels
                 if (saved == null)
                 {
                     ObsCons.Add(adapter);
-                    adapter.DbInfoBase = DbInfoResolveFactory.GetDbInfo(adapter.Connectoin);
-                    adapter.DbInfoBase.AdapterInfoMation = adapter;
-                    DbInfoBases?.Add(adapter.DbInfoBase);
+                    AddDbInfoBase(adapter);
                 }
             }
             AddDicsToDb(outConnectionInfos);
