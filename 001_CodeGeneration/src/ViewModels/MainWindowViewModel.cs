@@ -627,6 +627,7 @@ namespace CodeGeneration.ViewModels
                     treeViewFiles.BindingItems(this.TopItem);
                     treeViewFiles.GetItem().IsExpanded = true;
                     InitObsFiles();
+                    SaveLastOpenFile();
                 };
                 DpHis.DropDownHost.AddChild(item);
             }
@@ -2076,7 +2077,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdOpenMap()
         {
-
+            EditMap(CurrentFileInfomation);
         }
 
         /// <summary>
@@ -2153,7 +2154,7 @@ namespace CodeGeneration.ViewModels
             var find = layout.FindChildById("FileInfomationEditor" + currentFileInfomation.FilesId);
             if (find != null)
             {
-                if (!(find is GridEditor))
+                if (!(find is GridEditor found))
                 {
                     // The editor type depends on the runtime type of FileConfig. A null FileConfig
                     // reaches the default branch.
@@ -2173,6 +2174,13 @@ namespace CodeGeneration.ViewModels
                     layoutDocumentPanes[0].Children.Add(editor.Parent);
                     editor.IsActive = true;
                     editor.IsSelected = true;
+                }
+                else
+                {
+                    // 文件的节点重建过：打开的编辑器改记新节点，切到前面
+                    found.Tag = currentFileInfomation;
+                    found.IsActive = true;
+                    found.IsSelected = true;
                 }
             }
             else
@@ -2427,7 +2435,7 @@ namespace CodeGeneration.ViewModels
             viewModel.Adpater = CurrentAdapterInfo;
             // The display name is "database.node". For example, database Shop and table Orders
             // give "Shop.Orders".
-            viewModel.DbName = CurrenrDatabaseInfo.Name + "." + this.CurrentDbTreebase.PopName;
+            viewModel.DbName = CurrenrDatabaseInfo?.Name + "." + this.CurrentDbTreebase.PopName;
         }
 
         void InitCurrentDbTreebase()

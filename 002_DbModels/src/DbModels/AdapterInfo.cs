@@ -49,7 +49,13 @@ namespace DbModels
         /// 导出时选中
         /// </summary>
         [JsonIgnore]
-        public bool IsOutPut { get; set; }
+        public bool IsOutPut
+        {
+            get { return _IsOutPut; }
+            set { _IsOutPut = value; Raise("IsOutPut"); }
+        }
+
+        private bool _IsOutPut;
 
         public string NameSpace
         {
@@ -74,14 +80,14 @@ namespace DbModels
             get
             {
                 if (DbInfoBase != null)
-                    _IsBusy = DbInfoBase.IsBusyInitDb;
+                    _IsBusy = DbInfoBase.IsBusy;
                 return _IsBusy;
             }
             set
             {
                 _IsBusy = value;
                 if (DbInfoBase != null)
-                    DbInfoBase.IsBusyInitDb = value;
+                    DbInfoBase.IsBusy = value;
             }
         }
 

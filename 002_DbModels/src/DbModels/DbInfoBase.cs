@@ -23,6 +23,18 @@ namespace DbModels
         public bool IsBusyInitDb = true;
 
         /// <summary>
+        /// 是否正在读取：打开连接时置位，读取结束时随IsBusyInitDb清除
+        /// </summary>
+        [JsonIgnore]
+        public bool IsBusy
+        {
+            get { return _IsBusy && IsBusyInitDb; }
+            set { _IsBusy = IsBusyInitDb = value; }
+        }
+
+        private bool _IsBusy;
+
+        /// <summary>
         /// Implementations are expected to call InitDb with the database names; the callback runs
         /// after every database has been read.
         /// </summary>

@@ -91,7 +91,7 @@ namespace DbModels
 
         ForeignKey GetForeignKey()
         {
-            return _ForeignKey ?? (_ForeignKey = new ForeignKey());
+            return _ForeignKey ?? (_ForeignKey = new ForeignKey { IsNotManual = false });
         }
     }
     public static class SaveLastForeignKeyHelper

@@ -74,6 +74,7 @@ namespace CodeGeneration.Tests.DbModels
             Assert.Equal("customer", field.ForeignKey.ReferencedTableVame);
             Assert.Equal("id", field.ForeignKey.ColName);
             Assert.Equal("fk_orders", field.ForeignKey.ID);
+            Assert.False(field.ForeignKey.IsNotManual);
             Assert.True(field.IsChecked);
 
             // A remembered key whose table is gone is not restored.

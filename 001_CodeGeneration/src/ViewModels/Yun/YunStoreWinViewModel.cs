@@ -152,11 +152,12 @@ namespace CodeGeneration.ViewModels.Yun
                     // The list is reversed so that later cached entries come first. Only the first
                     // page is shown.
                     projects.Reverse();
+                    // The result is kept before the page is reset, so the page change pages in it.
+                    searchResult = projects;
                     ListTitle = "搜索结果...";
                     TotalNum = projects.Count;
                     CurrentPage = 1;
                     ObsList = new ObservableCollection<SharesEntity>(projects.Take(PageSize));
-                    searchResult = projects;
 
                 }
 

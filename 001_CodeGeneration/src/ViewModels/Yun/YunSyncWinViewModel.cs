@@ -642,7 +642,13 @@ namespace CodeGeneration.ViewModels.Yun
             switch (parameter)
             {
                 case "RandomNumber":
-                    RefreshFoloer(() => ExecuteCmdNewDir(null));
+                    // 刷新重建了目录树，清掉了选择：刷新后按编号重新选中原来的目录
+                    var dirId = CurrentSeviceDir?.Id;
+                    RefreshFoloer(() =>
+                    {
+                        SelectServiceFileinfo = dirId == null ? null : ServiceFileinfo.GetServiceDirById(ObsServiceFileInfos, dirId.Value);
+                        ExecuteCmdNewDir(null);
+                    });
 
                     break;
                 default:

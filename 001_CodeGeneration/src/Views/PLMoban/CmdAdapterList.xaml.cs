@@ -20,7 +20,11 @@ namespace CodeGeneration.Views.PLMoban
         /// <summary>
         /// 分发的输出位置
         /// </summary>
-        public string OutPath { get; set; }
+        public string OutPath
+        {
+            get { return tbOutPath.Text; }
+            set { tbOutPath.Text = value; }
+        }
 
         /// <summary>
         /// 选择的连接
