@@ -1,16 +1,23 @@
 // Stand-in for Xceed AvalonDock's DockingManager (Xceed.Wpf.AvalonDock); not the real library.
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Markup;
 using Xceed.Wpf.AvalonDock.Layout;
 
 namespace Xceed.Wpf.AvalonDock
 {
     /// <summary>
-    /// Holds the dock layout of a window. A plain control: it keeps the layout tree but draws none of it.
+    /// Shows the dock layout of a window as its child, so the contents sit in the window's tree: a panel
+    /// is a grid with a column per child, a pane a tab control with a tab per content (header Title, body
+    /// Content), a hidden pane is left out. The tree is built again when the layout changes.
     /// </summary>
     [ContentProperty(nameof(Layout))]
-    public class DockingManager : Control
+    public class DockingManager : Decorator
     {
+        private readonly Dictionary<LayoutContent, TabItem> _tabs = new Dictionary<LayoutContent, TabItem>();
         private LayoutRoot _layout;
 
         /// <summary>
@@ -22,7 +29,7 @@ namespace Xceed.Wpf.AvalonDock
         }
 
         /// <summary>
-        /// The layout tree; setting it makes this manager the layout's Manager.
+        /// The layout tree; setting it makes this manager the layout's Manager and shows it.
         /// </summary>
         public LayoutRoot Layout
         {
@@ -41,6 +48,87 @@ namespace Xceed.Wpf.AvalonDock
                 {
                     _layout.Manager = this;
                 }
+                Show();
+            }
+        }
+
+        /// <summary>
+        /// Builds the shown tree again; the contents leave their old tabs first.
+        /// </summary>
+        internal void Show()
+        {
+            foreach (var tab in _tabs.Values)
+            {
+                tab.Content = null;
+            }
+            _tabs.Clear();
+            Child = Build(_layout?.RootPanel);
+        }
+
+        /// <summary>
+        /// Makes the content's tab the selected one of its pane.
+        /// </summary>
+        internal void Select(LayoutContent content)
+        {
+            if (_tabs.TryGetValue(content, out var tab))
+            {
+                tab.IsSelected = true;
+            }
+        }
+
+        private UIElement Build(LayoutElement element)
+        {
+            switch (element)
+            {
+                case LayoutPanel panel:
+                    var grid = new Grid();
+                    foreach (var child in panel.Children.Select(Build).Where(c => c != null))
+                    {
+                        Grid.SetColumn(child, grid.ColumnDefinitions.Count);
+                        grid.ColumnDefinitions.Add(new ColumnDefinition());
+                        grid.Children.Add(child);
+                    }
+                    return grid;
+                case LayoutAnchorablePane anchorablePane when anchorablePane.IsHidden:
+                    return null;
+                case LayoutGroup<LayoutContent> pane:
+                    var tabs = new TabControl();
+                    tabs.SelectionChanged += OnSelectionChanged;
+                    tabs.GotKeyboardFocus += OnGotKeyboardFocus;
+                    foreach (var content in pane.Children)
+                    {
+                        _tabs[content] = new TabItem { Header = content.Title, Content = content.Content, Tag = content, IsSelected = content.IsSelected };
+                        tabs.Items.Add(_tabs[content]);
+                    }
+                    return tabs;
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// The pane's selected tab is its selected content.
+        /// </summary>
+        private static void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var tabs = (TabControl)sender;
+            if (e.OriginalSource == tabs)
+            {
+                foreach (TabItem tab in tabs.Items)
+                {
+                    ((LayoutContent)tab.Tag).IsSelected = tab == tabs.SelectedItem;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Focus in a pane makes its selected content the active one.
+        /// </summary>
+        private static void OnGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        {
+            if (((TabControl)sender).SelectedItem is TabItem tab)
+            {
+                ((LayoutContent)tab.Tag).IsActive = true;
             }
         }
     }

@@ -12,11 +12,12 @@ namespace Xceed.Wpf.AvalonDock.Layout
         public bool IsHidden { get; private set; }
 
         /// <summary>
-        /// Hides the pane; it stays in the layout, marked IsHidden.
+        /// Hides the pane; it stays in the layout, marked IsHidden, and is no longer shown.
         /// </summary>
         public void Hide()
         {
             IsHidden = true;
+            Root?.Manager?.Show();
         }
     }
 }

@@ -10,6 +10,7 @@ namespace Xceed.Wpf.AvalonDock.Layout
     public abstract class LayoutContent : LayoutElement
     {
         private bool _isActive;
+        private bool _isSelected;
 
         /// <summary>
         /// The object shown.
@@ -27,12 +28,27 @@ namespace Xceed.Wpf.AvalonDock.Layout
         public string Title { get; set; }
 
         /// <summary>
-        /// Whether this is the shown tab of its pane.
+        /// Whether this is the shown tab of its pane; setting it true selects the tab.
         /// </summary>
-        public bool IsSelected { get; set; }
+        public bool IsSelected
+        {
+            get
+            {
+                return _isSelected;
+            }
+            set
+            {
+                _isSelected = value;
+                if (value)
+                {
+                    Root?.Manager?.Select(this);
+                }
+            }
+        }
 
         /// <summary>
-        /// Whether this is the layout's active content; setting it true makes it the root's ActiveContent.
+        /// Whether this is the layout's active content; setting it true makes it the root's ActiveContent
+        /// and the shown tab of its pane.
         /// </summary>
         public bool IsActive
         {
@@ -54,6 +70,7 @@ namespace Xceed.Wpf.AvalonDock.Layout
                 }
                 if (value)
                 {
+                    IsSelected = true;
                     root.ActiveContent = this;
                 }
                 else if (root.ActiveContent == this)

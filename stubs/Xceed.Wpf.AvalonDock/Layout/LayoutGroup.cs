@@ -1,13 +1,15 @@
 // Stand-in for Xceed AvalonDock's LayoutGroup<T> (Xceed.Wpf.AvalonDock.Layout); not the real library.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Markup;
 
 namespace Xceed.Wpf.AvalonDock.Layout
 {
     /// <summary>
-    /// A layout node holding a list of nodes of type T; it sets their Parent as they come and go.
+    /// A layout node holding a list of nodes of type T; it sets their Parent as they come and go, and
+    /// the docking manager showing the layout shows each change.
     /// </summary>
     [ContentProperty(nameof(Children))]
     public abstract class LayoutGroup<T> : LayoutElement, ILayoutContainer where T : LayoutElement
@@ -90,6 +92,12 @@ namespace Xceed.Wpf.AvalonDock.Layout
                     item.Parent = null;
                 }
                 base.ClearItems();
+            }
+
+            protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+            {
+                base.OnCollectionChanged(e);
+                _owner.Root?.Manager?.Show();
             }
 
             private void Attach(T item)
