@@ -2,7 +2,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using CSharp.WpfEdit.Document;
 using CSharp.WpfEdit.Editing;
 using CSharp.WpfEdit.Highlighting;
@@ -10,10 +9,10 @@ using CSharp.WpfEdit.Highlighting;
 namespace CSharp.WpfEdit
 {
     /// <summary>
-    /// Code editor control. A plain control holding a TextDocument: the text, caret and selection
-    /// work, typed text goes in at the caret, but the text is not drawn.
+    /// Code editor control: its TextArea, a text box kept in step with the TextDocument, shows the text
+    /// and takes typing, caret and selection, in the editor's font. No colouring, folding or line numbers.
     /// </summary>
-    public class TextEditor : Control
+    public class TextEditor : ContentControl
     {
         /// <summary>
         /// The text as a dependency property. Setting it (SetValue, SetCurrentValue, a binding)
@@ -21,12 +20,6 @@ namespace CSharp.WpfEdit
         /// </summary>
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register(
             nameof(Text), typeof(string), typeof(TextEditor), new PropertyMetadata(string.Empty, OnTextPropertyChanged));
-
-        /// <summary>
-        /// Whether typing is refused.
-        /// </summary>
-        public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
-            nameof(IsReadOnly), typeof(bool), typeof(TextEditor), new PropertyMetadata(false));
 
         /// <summary>
         /// Whether line numbers are shown.
@@ -42,8 +35,6 @@ namespace CSharp.WpfEdit
 
         private bool _copyingToProperty;
         private bool _settingFromProperty;
-        private int _selectionStart;
-        private int _selectionLength;
 
         /// <summary>
         /// Creates an editor with an empty document.
@@ -53,6 +44,8 @@ namespace CSharp.WpfEdit
             Document = new TextDocument();
             TextArea = new TextArea(Document);
             Document.Changed += OnDocumentChanged;
+            Content = TextArea;
+            Focusable = false;
         }
 
         /// <summary>
@@ -107,15 +100,11 @@ namespace CSharp.WpfEdit
         {
             get
             {
-                return _selectionLength;
+                return TextArea.SelectionLength;
             }
             set
             {
-                if (_selectionLength == 0)
-                {
-                    _selectionStart = CaretOffset;
-                }
-                _selectionLength = Math.Max(0, Math.Min(value, Document.TextLength - _selectionStart));
+                TextArea.SelectionLength = Math.Max(0, value);
             }
         }
 
@@ -126,7 +115,7 @@ namespace CSharp.WpfEdit
         {
             get
             {
-                return Document.GetText(_selectionStart, _selectionLength);
+                return TextArea.SelectedText;
             }
         }
 
@@ -137,11 +126,11 @@ namespace CSharp.WpfEdit
         {
             get
             {
-                return (bool)GetValue(IsReadOnlyProperty);
+                return TextArea.IsReadOnly;
             }
             set
             {
-                SetValue(IsReadOnlyProperty, value);
+                TextArea.IsReadOnly = value;
             }
         }
 
@@ -175,28 +164,6 @@ namespace CSharp.WpfEdit
             }
         }
 
-        /// <summary>
-        /// Typed text replaces the selection or goes in at the caret, then TextArea.TextEntered is raised.
-        /// </summary>
-        protected override void OnTextInput(TextCompositionEventArgs e)
-        {
-            base.OnTextInput(e);
-            if (e.Handled || IsReadOnly || string.IsNullOrEmpty(e.Text))
-            {
-                return;
-            }
-            if (_selectionLength > 0)
-            {
-                Document.Replace(new TextSegment(_selectionStart, _selectionLength), e.Text);
-            }
-            else
-            {
-                Document.Insert(CaretOffset, e.Text);
-            }
-            e.Handled = true;
-            TextArea.RaiseTextEntered(e);
-        }
-
         private static void OnTextPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var editor = (TextEditor)d;
@@ -216,12 +183,10 @@ namespace CSharp.WpfEdit
         }
 
         /// <summary>
-        /// Clears the selection, copies the text to TextProperty and raises TextChanged.
+        /// Copies the text to TextProperty and raises TextChanged.
         /// </summary>
         private void OnDocumentChanged(object sender, DocumentChangeEventArgs e)
         {
-            _selectionStart = 0;
-            _selectionLength = 0;
             if (_settingFromProperty)
             {
                 return;

@@ -9,7 +9,7 @@ namespace CSharp.WpfEdit.CodeCompletion
     /// <summary>
     /// A small window listing completion entries for a text area. The chosen entry completes the
     /// text from the caret offset the window was opened at to the caret offset now; the window
-    /// then closes.
+    /// then closes. Shown, it leaves the focus in the text area, so typing goes on there.
     /// </summary>
     public class CompletionWindow : Window
     {
@@ -30,6 +30,7 @@ namespace CSharp.WpfEdit.CodeCompletion
             Height = 200;
             WindowStyle = WindowStyle.ToolWindow;
             ShowInTaskbar = false;
+            ShowActivated = false;
         }
 
         /// <summary>

@@ -1,21 +1,18 @@
 // Stand-in for the editor's Caret (CSharp.WpfEdit.Editing, AvalonEdit's layout); not the real library.
 using System;
-using CSharp.WpfEdit.Document;
 
 namespace CSharp.WpfEdit.Editing
 {
     /// <summary>
-    /// The insertion point of a text area; it moves with the text when the document changes.
+    /// The insertion point of a text area: the caret of its text box.
     /// </summary>
     public class Caret
     {
-        private readonly TextDocument _document;
-        private int _offset;
+        private readonly TextArea _textArea;
 
-        internal Caret(TextDocument document)
+        internal Caret(TextArea textArea)
         {
-            _document = document;
-            _document.Changed += OnDocumentChanged;
+            _textArea = textArea;
         }
 
         /// <summary>
@@ -25,30 +22,11 @@ namespace CSharp.WpfEdit.Editing
         {
             get
             {
-                return _offset;
+                return _textArea.CaretIndex;
             }
             set
             {
-                _offset = Math.Max(0, Math.Min(value, _document.TextLength));
-            }
-        }
-
-        /// <summary>
-        /// A change before the caret shifts it; a change over it puts it after the new text.
-        /// </summary>
-        private void OnDocumentChanged(object sender, DocumentChangeEventArgs e)
-        {
-            if (_offset < e.Offset)
-            {
-                return;
-            }
-            if (_offset >= e.Offset + e.RemovalLength)
-            {
-                _offset += e.InsertionLength - e.RemovalLength;
-            }
-            else
-            {
-                _offset = e.Offset + e.InsertionLength;
+                _textArea.CaretIndex = Math.Max(0, Math.Min(value, _textArea.Document.TextLength));
             }
         }
     }

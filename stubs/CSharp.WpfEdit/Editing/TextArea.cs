@@ -1,4 +1,5 @@
 // Stand-in for the editor's TextArea (CSharp.WpfEdit.Editing, AvalonEdit's layout); not the real library.
+using System;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CSharp.WpfEdit.Document;
@@ -6,14 +7,22 @@ using CSharp.WpfEdit.Document;
 namespace CSharp.WpfEdit.Editing
 {
     /// <summary>
-    /// The editing part of a text editor: its document and caret.
+    /// The editing part of a text editor: a text box showing its document and kept in step with it,
+    /// and its caret.
     /// </summary>
-    public class TextArea : Control
+    public class TextArea : TextBox
     {
+        private bool _syncing;
+
         internal TextArea(TextDocument document)
         {
             Document = document;
-            Caret = new Caret(document);
+            Caret = new Caret(this);
+            AcceptsReturn = true;
+            AcceptsTab = true;
+            HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
+            VerticalScrollBarVisibility = ScrollBarVisibility.Auto;
+            document.Changed += OnDocumentChanged;
         }
 
         /// <summary>
@@ -31,9 +40,67 @@ namespace CSharp.WpfEdit.Editing
         /// </summary>
         public Caret Caret { get; }
 
-        internal void RaiseTextEntered(TextCompositionEventArgs e)
+        /// <summary>
+        /// The text box puts typed text in (and so into the document), then TextEntered is raised.
+        /// </summary>
+        protected override void OnTextInput(TextCompositionEventArgs e)
         {
-            TextEntered?.Invoke(this, e);
+            base.OnTextInput(e);
+            if (!IsReadOnly && !string.IsNullOrEmpty(e.Text))
+            {
+                TextEntered?.Invoke(this, e);
+            }
+        }
+
+        /// <summary>
+        /// Text edited in the box becomes the document's text.
+        /// </summary>
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            Sync(() => Document.Text = Text);
+        }
+
+        /// <summary>
+        /// The box shows the document's new text; a change before the caret shifts it, a change over
+        /// it puts it after the new text.
+        /// </summary>
+        private void OnDocumentChanged(object sender, DocumentChangeEventArgs e)
+        {
+            var caret = CaretIndex;
+            if (caret >= e.Offset + e.RemovalLength)
+            {
+                caret += e.InsertionLength - e.RemovalLength;
+            }
+            else if (caret >= e.Offset)
+            {
+                caret = e.Offset + e.InsertionLength;
+            }
+            Sync(() =>
+            {
+                Text = Document.Text;
+                CaretIndex = caret;
+            });
+        }
+
+        /// <summary>
+        /// Runs one side's change on the other, unless that change came from the other side.
+        /// </summary>
+        private void Sync(Action change)
+        {
+            if (_syncing)
+            {
+                return;
+            }
+            _syncing = true;
+            try
+            {
+                change();
+            }
+            finally
+            {
+                _syncing = false;
+            }
         }
     }
 }
