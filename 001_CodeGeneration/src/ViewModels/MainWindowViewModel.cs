@@ -2328,8 +2328,8 @@ namespace CodeGeneration.ViewModels
             var result = MsgBox.Question("确定删除当前文件么？", win);
             if (result == true)
             {
-                // The file or folder on disk is deleted if it exists. The tree node is removed
-                // either way once the user confirms.
+                // The file or folder on disk is deleted only under a CodeTemplates folder. The
+                // tree node is removed either way once the user confirms.
                 MainWindow.DeleteFileFileInfomation(fileInfomation);
                 //遍歷父節點的子節點，將自已排除
                 fileInfomation.DeleteFile();

@@ -420,18 +420,23 @@ namespace CodeGeneration.Views
         {
             try
             {
-                if (obj.Type == FileType.Directory)
+                // Only paths under a CodeTemplates folder are deleted; anything else is silently
+                // ignored.
+                if (obj.FullPath.Contains("\\CodeTemplates\\"))
                 {
-                    // Removing the folder text runs before the delete because the files must
-                    // still exist; a directory is also not matched by File.Exists below, so
-                    // only one branch deletes.
-                    RemoveFolderText(obj.FullPath);
-                    System.IO.Directory.Delete(obj.FullPath, true);
-                }
-                if (File.Exists(obj.FullPath))
-                {
-                    RemoveFileText(obj.FullPath);
-                    File.Delete(obj.FullPath);
+                    if (obj.Type == FileType.Directory)
+                    {
+                        // Removing the folder text runs before the delete because the files must
+                        // still exist; a directory is also not matched by File.Exists below, so
+                        // only one branch deletes.
+                        RemoveFolderText(obj.FullPath);
+                        System.IO.Directory.Delete(obj.FullPath, true);
+                    }
+                    if (File.Exists(obj.FullPath))
+                    {
+                        RemoveFileText(obj.FullPath);
+                        File.Delete(obj.FullPath);
+                    }
                 }
             }
             catch (Exception)
