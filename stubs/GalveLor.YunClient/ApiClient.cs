@@ -148,11 +148,25 @@ namespace GalveLor.YunClient
         }
 
         /// <summary>
-        /// The user as the program sees it: no password.
+        /// The user as the program sees it: no password. Every user's organisation and devices are checked
+        /// before an update (IsCheckVertify4Update), on what the account holds; a new account holds none.
         /// </summary>
         static UserModel ToUserModel(Account account)
         {
-            return new UserModel { Uid = account.Uid, LoginName = account.LoginName, LoginEmail = account.LoginEmail, CreateDate = account.CreateDate, UserType = account.UserType };
+            return new UserModel
+            {
+                Uid = account.Uid,
+                LoginName = account.LoginName,
+                LoginEmail = account.LoginEmail,
+                CreateDate = account.CreateDate,
+                UserType = account.UserType,
+                IsCheckVertify4Update = true,
+                CompanyId = account.CompanyId,
+                Hardware = account.Hardware,
+                StuffId = account.StuffId,
+                CmClient = account.CmClient,
+                Cmadapter = account.Cmadapter
+            };
         }
 
         /// <summary>
