@@ -234,6 +234,24 @@ namespace GalveLor.YunClient
         }
 
         /// <summary>
+        /// A request to have a template made, for when the store has none that fits: kept, as a mail is, in
+        /// the service's "asks" folder with the telephone and the session's user, if there is one. The
+        /// description is needed.
+        /// </summary>
+        public RetCode AskTemplate(string telephone, string description)
+        {
+            return Call(account =>
+            {
+                if (string.IsNullOrWhiteSpace(description))
+                {
+                    return RetCodes.Error("请填写需要的模板");
+                }
+                Keep("asks", "From: " + account?.LoginName + Environment.NewLine + "Telephone: " + telephone, description);
+                return Ok(null, "模板请求已发送");
+            }, false);
+        }
+
+        /// <summary>
         /// The files of the entry with this Guid; Data is a zip (byte[]) holding the JSON list of each
         /// file's FilePath, FileName and FileBytes.
         /// </summary>

@@ -188,9 +188,17 @@ namespace GalveLor.YunClient
         /// </summary>
         void SendMail(string to, string text)
         {
-            var path = Path.Combine(dir, "mails", DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".txt");
+            Keep("mails", "To: " + to, text);
+        }
+
+        /// <summary>
+        /// Keeps a text (a mail, a request) as a file of its own in a folder of the service, under its head.
+        /// </summary>
+        void Keep(string folder, string head, string text)
+        {
+            var path = Path.Combine(dir, folder, DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".txt");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "To: " + to + Environment.NewLine + Environment.NewLine + text);
+            File.WriteAllText(path, head + Environment.NewLine + Environment.NewLine + text);
         }
 
         static RetCode Ok(object data, string message = "")

@@ -1,4 +1,5 @@
 using CodeGeneration.Properties;
+using DbModels.NetWorks.Clients;
 using LYPUtils;
 using LYPUtilsExtends.RetModelExtends;
 using Prism.Commands;
@@ -10,7 +11,7 @@ using GalveLor.RetModels;
 namespace CodeGeneration.ViewModels.Yun
 {
     /// <summary>
-    /// Dialog that keeps a template request built from the telephone and description fields.
+    /// Dialog that sends a template request built from the telephone and description fields.
     /// </summary>
     class AskMeMakeTemplateWinViewModel : BindBusyWinViewModel
     {
@@ -28,7 +29,7 @@ namespace CodeGeneration.ViewModels.Yun
             return true;
         }
         /// <summary>
-        /// The request is saved off the UI thread; the window closes when it is saved.
+        /// The request is sent off the UI thread; the window closes when the service has taken it.
         /// </summary>
         private void ExecuteCmdConfirm()
         {
@@ -68,20 +69,11 @@ namespace CodeGeneration.ViewModels.Yun
             catch (Exception ex) { this.ShowErrorNotification(ex, "失败"); }
         }
         /// <summary>
-        /// 请人制作模板：服务没有接收请求的调用，请求保存在本地数据库（AskMeMakeTemplate），带上当前用户
+        /// 请人制作模板：请求发给服务
         /// </summary>
         private RetCode AskTemplateFun()
         {
-            if (string.IsNullOrWhiteSpace(Decription))
-            {
-                return RetCodes.Error("请填写需要的模板");
-            }
-            var bll = new SaveData.BLL.DicsBLL();
-            var saved = bll.GetModel("AskMeMakeTemplate");
-            var asks = saved == null ? new Newtonsoft.Json.Linq.JArray() : Newtonsoft.Json.Linq.JArray.Parse(saved.SaveContent);
-            asks.Add(Newtonsoft.Json.Linq.JObject.FromObject(new { Telephone, Decription, User = LYPrism.VipHelper.User?.LoginName, Time = DateTime.Now }));
-            bll.dal.UpdateOrAddBySaveName(new SaveData.Model.DicsModel { SaveName = "AskMeMakeTemplate", SaveContent = asks.ToString() });
-            return RetCodes.Success("已记录你的模板请求");
+            return YunStoreClient.AskTemplate(Telephone, Decription);
         }
     }
 }

@@ -52,5 +52,16 @@ namespace DbModels.NetWorks.Clients
 
             return ret;
         }
+
+        /// <summary>
+        /// 请人制作模板：电话和需要的模板发给服务
+        /// </summary>
+        public static GalveLor.RetModels.RetCode AskTemplate(string telephone, string description)
+        {
+            var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
+            var ret = client.AskTemplate(telephone, description);
+
+            return ret;
+        }
     }
 }
