@@ -47,24 +47,6 @@ namespace LYPUtils
         }
 
         /// <summary>
-        /// 建立目录（含上级目录）
-        /// </summary>
-        public static void Create(string path)
-        {
-            Directory.CreateDirectory(path);
-        }
-
-        /// <summary>
-        /// 建立空文件（含所在目录），已有时不变
-        /// </summary>
-        public static void File_Create(string path)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-            if (!File.Exists(path))
-                File.WriteAllBytes(path, new byte[0]);
-        }
-
-        /// <summary>
         /// 文件路径时建立其所在目录，目录路径（以分隔符结尾）时建立该目录
         /// </summary>
         public static void CreateByWindwosFileSystem(string path)

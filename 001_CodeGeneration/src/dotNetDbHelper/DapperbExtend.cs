@@ -35,14 +35,6 @@ namespace dotNetDbHelper
             }
         }
 
-        /// <summary>
-        /// 测试能否连接到所读数据库
-        /// </summary>
-        public static bool TestConnectoin(this DbInfoBase dbInfo)
-        {
-            return dbInfo.TestConn();
-        }
-
         public static class SqlMapperExtensions
         {
             /// <summary>

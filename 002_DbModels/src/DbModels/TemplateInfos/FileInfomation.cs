@@ -118,14 +118,6 @@ namespace DbModels.TemplateInfos
         public string Format { get; set; }
 
         /// <summary>
-        /// 是否有子节点
-        /// </summary>
-        public bool HasChildren
-        {
-            get { return SubFileInfomations.Count > 0; }
-        }
-
-        /// <summary>
         /// 所在目录：文件的父目录，目录自己
         /// </summary>
         public FileInfomation FindParentFolder()
@@ -214,14 +206,6 @@ namespace DbModels.TemplateInfos
         public string appendPath
         {
             get { return System.IO.Path.Combine(FilePath ?? string.Empty, FileName ?? string.Empty); }
-        }
-
-        /// <summary>
-        /// 所在目录
-        /// </summary>
-        public string GetParentPath()
-        {
-            return System.IO.Path.GetDirectoryName(FullPath);
         }
 
         /// <summary>
