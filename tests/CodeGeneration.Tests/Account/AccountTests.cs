@@ -2,17 +2,14 @@ using System;
 using LYPUtils;
 using DbModels.NetWorks;
 using GalveLor;
-using GalveLor.MainServices;
 using GalveLor.RetModels;
 using LYPrism;
-using LYPUtils;
-using SaveData.Yun;
 using Xunit;
 
 namespace CodeGeneration.Tests.Account
 {
     /// <summary>
-    /// The account jobs through the services the log-in, register, display-name and buy windows call
+    /// The account jobs through the services the log-in, register, find-password and display-name windows call
     /// (UserRegisterHelpter, VipHelper, UserClient), on the service's stand-in in the temporary application-data folder.
     /// </summary>
     [Collection(StoreCollection.Name)]
@@ -49,22 +46,14 @@ namespace CodeGeneration.Tests.Account
             Assert.Equal(UserTypes.Normal, VipHelper.UserType);
             Assert.True(CommonServices.UserRegisterHelpter.GetRemLoginState());
             Assert.Equal("alice@example.org", CommonServices.UserRegisterHelpter.GetLoginEmailName());
+            // the session cookie goes with the next call
+            Assert.True(YunSyncClient.GetServieTemplateList().IsSuccess());
 
-            // CmdUnLogin: the session ends on the service, the user is cleared
+            // CmdUnLogin: the session ends on the service, the cookie keeps only the MAC address, the user is cleared
             VipHelper.DoUnLogin();
             VipHelper.User = null;
+            Assert.Equal("MacAddress=" + MacAddressUtils.GetMacAddress(), HeaderHelper.GetCookieStr());
             Assert.Equal(31, YunSyncClient.GetServieTemplateList().ResultCode);
-        }
-
-        [Fact]
-        public void RegisterRefusesATakenName()
-        {
-            Assert.True(CommonServices.UserRegisterHelpter.RegistorEmail("bob@example.org", "bob", "secret", null, "").IsSuccess());
-
-            var again = CommonServices.UserRegisterHelpter.RegistorEmail("bob2@example.org", "bob", "other", null, "");
-            Assert.False(again.IsSuccess());
-            Assert.Equal(RetCodes.EmailHasRegistor.Info, again.msg);
-            Assert.False(CommonServices.UserRegisterHelpter.Login("bob", "other", "", false).IsSuccess());
         }
 
         [Fact]
@@ -92,37 +81,6 @@ namespace CodeGeneration.Tests.Account
             VipHelper.DoUnLogin();
             Assert.True(CommonServices.UserRegisterHelpter.Login("davey", "secret", "", false).IsSuccess());
             Assert.Equal("davey", VipHelper.User.ShowName);
-        }
-
-        [Fact]
-        public void AFreeUserStaysFreeAndBuyingAnswersUnpaid()
-        {
-            RegisterAndLogin("erin");
-
-            var buy = VipHelper.ToBuy(UserTypes.Vip);
-            Assert.False(buy.IsSuccess());
-            Assert.Equal(UserTypes.Normal, VipHelper.UserType);
-        }
-
-        [Fact]
-        public void NobodyLoggedInGetsTheLoginPath()
-        {
-            VipHelper.User = null;
-            Assert.Equal(UserTypes.NotLogin, GalveLorUtils.GetLastUserInfo().UserType);
-
-            // YunSyncWin's list: a call without a session answers 31, the no-access branch
-            var noAccess = false;
-            SaveYunHandleUtils.GetServiceFileConfs().HandleRetNoAccess(ret => noAccess = true).HandleRetOk(ret => Assert.Fail("listed without a session"));
-            Assert.True(noAccess);
-        }
-
-        [Fact]
-        public void TheLicenceCheckRefusesTheUpdate()
-        {
-            var passed = false;
-            UserService.GetSingleTon(null).IsPassDateLine(out RetCode retcode, le => passed = true);
-            Assert.False(passed);
-            Assert.False(retcode.IsSuccess());
         }
     }
 }

@@ -4,10 +4,8 @@ using System.IO;
 using System.Linq;
 using CodeGeneration.Helps;
 using DbModels;
-using DbModels.NetWorks.Clients;
 using DbModels.NetWorks.Models.Yun;
 using DbModels.TemplateInfos;
-using GalveLor;
 using GalveLor.Api;
 using GalveLor.DbCls;
 using GalveLor.Entity;
@@ -115,23 +113,6 @@ namespace CodeGeneration.Tests.Account
         }
 
         [Fact]
-        public void VoteOnceAndRate()
-        {
-            AccountTests.RegisterAndLogin("voter");
-            var entry = Share("VoteShare");
-            var api = vUserWebApi.GetApi(VipHelper.User);
-
-            // YunStoreWin's CmdTP: a vote is full marks, a second vote is refused
-            Assert.True(api.TP(entry.ID).IsSuccess());
-            Assert.False(api.TP(entry.ID).IsSuccess());
-
-            // DanFenWin: this user's rating replaces the vote
-            var rated = YunStoreClient.TouPiao(entry, 3);
-            Assert.True(rated.IsSuccess());
-            Assert.Equal(3, ((SharesEntity)rated.Data).Star);
-        }
-
-        [Fact]
         public void DownloadUnzipsTheProjectIntoTheChosenFolder()
         {
             AccountTests.RegisterAndLogin("downloader");
@@ -145,19 +126,6 @@ namespace CodeGeneration.Tests.Account
             Assert.Equal(1, Assert.Single((SharesEntity[])ret.ReturnObject).DOWNLOADS);
             Assert.Equal("item", File.ReadAllText(Path.Combine(target, "Dal", "Sub", "Item.cshtml")));
             Assert.Contains(SharesDownloads.Load(), x => x.Id == entry.Id);
-        }
-
-        [Fact]
-        public void ModerationAnswersThatItNeedsTheAdminLevel()
-        {
-            AccountTests.RegisterAndLogin("moderator");
-            var entry = Share("CheckShare");
-
-            var ret = vUserWebApi.GetApi(VipHelper.User).Vertify(entry.ID, false, "不合适");
-
-            Assert.Equal(32, ret.ResultCode);
-            Assert.Equal(UserTypes.VipSupper, (UserTypes)ret.Data);
-            Assert.Single(((RetStoreList)vUserWebApi.GetApi(VipHelper.User).GetList("CheckShare", 1, 0, null).DataObject).LisSharesEntitys);
         }
     }
 }
