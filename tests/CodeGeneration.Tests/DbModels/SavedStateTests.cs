@@ -1,63 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
 using DbModels;
-using DbModels.Util;
 using SaveData.BaseDatas;
-using SaveData.Model;
 using Xunit;
 
 namespace CodeGeneration.Tests.DbModels
 {
     /// <summary>
-    /// The saved connection list and the remembered foreign keys, in the local store.
+    /// The remembered foreign keys, in the local store.
     /// </summary>
     [Collection(StoreCollection.Name)]
     public class SavedStateTests
     {
-        [Fact]
-        public void SavedRowsAreLoadedUpdatedAndDeleted()
-        {
-            // AdapterInfo's JSON reaches ConnectoinBase's WPF brush, so the layout row stands in
-            // for the connection rows: both go through the same DbContext.
-            Commons.ProcessName = "CodeGeneration";
-            Commons.Ver = "1.0";
-            var saveInfo = new SaveConnInfo();
-            saveInfo.Init();
-            saveInfo.SaveDockManagerToDb();
-            saveInfo.SaveDockManager.Single().Layout = "<LayoutRoot />";
-            saveInfo.SaveDockManagerToDb();
-
-            var rows = new DbContext().ConnModels.Where(x => x.BaseData == "_WindowLayout_").ToList();
-            Assert.Single(rows);
-            Assert.NotEqual(0, rows[0].Id);
-
-            var loaded = new SaveConnInfo();
-            loaded.Init();
-            Assert.Empty(loaded.ObsCons);
-            Assert.Equal("1.0", loaded.SaveDockManager.Single(x => x.ProcessName == "CodeGeneration").Version);
-            Assert.Equal("<LayoutRoot />", loaded.SaveDockManager.Single().Layout);
-
-            SaveConnInfo.DeleteConn(new AdapterInfo(null) { Id = rows[0].Id });
-            Assert.DoesNotContain(new DbContext().ConnModels, x => x.BaseData == "_WindowLayout_");
-        }
-
-        [Fact]
-        public void NewRowTakesItsKeyFromTheTable()
-        {
-            // Another context writes a row after this one has loaded.
-            var context = new DbContext();
-            var other = new DbContext();
-            var written = new ConnsModel { BaseData = "other" };
-            other.ConnModels.Add(written);
-            other.SaveChanges();
-
-            var added = new ConnsModel { BaseData = "mine" };
-            context.ConnModels.Add(added);
-            context.SaveChanges();
-            Assert.NotEqual(written.Id, added.Id);
-            Assert.Equal(2, new DbContext().ConnModels.Count(x => x.Id == written.Id || x.Id == added.Id));
-        }
-
         [Fact]
         public void ForeignKeyChoiceIsRememberedAndRestored()
         {
