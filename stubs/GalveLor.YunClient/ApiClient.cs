@@ -148,11 +148,25 @@ namespace GalveLor.YunClient
         }
 
         /// <summary>
-        /// The user as the program sees it: no password.
+        /// The user as the program sees it: no password. Every user's organisation and devices are checked
+        /// before an update (IsCheckVertify4Update), on what the account holds; a new account holds none.
         /// </summary>
         static UserModel ToUserModel(Account account)
         {
-            return new UserModel { Uid = account.Uid, LoginName = account.LoginName, LoginEmail = account.LoginEmail, CreateDate = account.CreateDate, UserType = account.UserType };
+            return new UserModel
+            {
+                Uid = account.Uid,
+                LoginName = account.LoginName,
+                LoginEmail = account.LoginEmail,
+                CreateDate = account.CreateDate,
+                UserType = account.UserType,
+                IsCheckVertify4Update = true,
+                CompanyId = account.CompanyId,
+                Hardware = account.Hardware,
+                StuffId = account.StuffId,
+                CmClient = account.CmClient,
+                Cmadapter = account.Cmadapter
+            };
         }
 
         /// <summary>
@@ -174,9 +188,17 @@ namespace GalveLor.YunClient
         /// </summary>
         void SendMail(string to, string text)
         {
-            var path = Path.Combine(dir, "mails", DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".txt");
+            Keep("mails", "To: " + to, text);
+        }
+
+        /// <summary>
+        /// Keeps a text (a mail, a request) as a file of its own in a folder of the service, under its head.
+        /// </summary>
+        void Keep(string folder, string head, string text)
+        {
+            var path = Path.Combine(dir, folder, DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".txt");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "To: " + to + Environment.NewLine + Environment.NewLine + text);
+            File.WriteAllText(path, head + Environment.NewLine + Environment.NewLine + text);
         }
 
         static RetCode Ok(object data, string message = "")
