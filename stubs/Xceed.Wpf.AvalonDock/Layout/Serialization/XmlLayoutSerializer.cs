@@ -53,7 +53,7 @@ namespace Xceed.Wpf.AvalonDock.Layout.Serialization
 
         /// <summary>
         /// Replaces the manager's layout with the one in the file. A content whose ContentId is in
-        /// the current layout is moved into the new one; other contents of the file come back empty.
+        /// the current layout is moved into the new one, once; other contents of the file are left out.
         /// </summary>
         public void Deserialize(string filepath)
         {
@@ -143,12 +143,10 @@ namespace Xceed.Wpf.AvalonDock.Layout.Serialization
                     LayoutContent content;
                     if (contentId == null || !existing.TryGetValue(contentId, out content))
                     {
-                        content = xml.Name.LocalName == nameof(LayoutDocument) ? new LayoutDocument { ContentId = contentId } : (LayoutContent)new LayoutAnchorable { ContentId = contentId };
+                        return null;
                     }
-                    else
-                    {
-                        content.IsActive = false;
-                    }
+                    existing.Remove(contentId);
+                    content.IsActive = false;
                     content.Title = (string)xml.Attribute(nameof(LayoutContent.Title)) ?? content.Title;
                     content.IsSelected = (bool?)xml.Attribute(nameof(LayoutContent.IsSelected)) ?? false;
                     return content;
