@@ -11,8 +11,8 @@ namespace Xceed.Wpf.AvalonDock
 {
     /// <summary>
     /// Shows the dock layout of a window as its child, so the contents sit in the window's tree: a panel
-    /// is a grid with a column per child, a pane a tab control with a tab per content (header Title, body
-    /// Content), a hidden pane is left out. The tree is built again when the layout changes.
+    /// is a grid with a column per child, a pane a tab control with a tab per content (header Title, with a
+    /// close button for a document; body Content), a hidden pane is left out. The tree is built again when the layout changes.
     /// </summary>
     [ContentProperty(nameof(Layout))]
     public class DockingManager : Decorator
@@ -97,13 +97,30 @@ namespace Xceed.Wpf.AvalonDock
                     tabs.GotKeyboardFocus += OnGotKeyboardFocus;
                     foreach (var content in pane.Children)
                     {
-                        _tabs[content] = new TabItem { Header = content.Title, Content = content.Content, Tag = content, IsSelected = content.IsSelected };
+                        _tabs[content] = new TabItem { Header = Header(content), Content = content.Content, Tag = content, IsSelected = content.IsSelected };
                         tabs.Items.Add(_tabs[content]);
                     }
                     return tabs;
                 default:
                     return null;
             }
+        }
+
+        /// <summary>
+        /// A tab's header: the title, and for a document a button that closes it.
+        /// </summary>
+        private static object Header(LayoutContent content)
+        {
+            if (!(content is LayoutDocument))
+            {
+                return content.Title;
+            }
+            var close = new Button { Content = "×", Margin = new Thickness(6, 0, 0, 0), Padding = new Thickness(3, 0, 3, 0) };
+            close.Click += (sender, e) => content.Close();
+            var header = new StackPanel { Orientation = Orientation.Horizontal };
+            header.Children.Add(new TextBlock { Text = content.Title });
+            header.Children.Add(close);
+            return header;
         }
 
         /// <summary>
