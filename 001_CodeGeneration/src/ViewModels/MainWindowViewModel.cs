@@ -2336,9 +2336,11 @@ namespace CodeGeneration.ViewModels
             var result = MsgBox.Question("确定删除当前文件么？", win);
             if (result == true)
             {
-                // The file or folder on disk is deleted only under a CodeTemplates folder. The
-                // tree node is removed either way once the user confirms.
-                MainWindow.DeleteFileFileInfomation(fileInfomation);
+                var path = fileInfomation.File;
+                // The file on disk is deleted only if it exists. The tree node is removed either
+                // way once the user confirms.
+                if (File.Exists(path))
+                    File.Delete(path);
                 //遍歷父節點的子節點，將自已排除
                 fileInfomation.DeleteFile();
                 RaiseFileCommand();

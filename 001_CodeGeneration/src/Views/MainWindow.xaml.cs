@@ -164,7 +164,18 @@ namespace CodeGeneration.Views
             // Acts on key release, so a held Delete key triggers one delete rather than repeats.
             if (e.Key == Key.Delete && e.IsDown == false&& treeViewFiles.SelectedItem is FileInfomation item)
             {
-                ViewModel.DeleteFile(this, item);
+              
+                if (item.HasChildren)
+                {
+                    // Children are deleted one by one before the parent; for a directory the
+                    // parent delete is recursive anyway.
+                    foreach (FileInfomation child in item.SubFileInfomations)
+                    {
+                        DeleteFileFileInfomation(child);
+                    }
+
+                }
+                DeleteFileFileInfomation(item);
             }
         }
 
@@ -346,8 +357,8 @@ namespace CodeGeneration.Views
         {
             if (MessageBox.Show("确定对选中的文本文本进行置换处理吗?", "提示!", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
-                var doc = ((LayoutDocument)dockingManager.Layout.ActiveContent);
-                var gridEditor = doc.Content as GridEditor;
+                var doc = (dockingManager.Layout.ActiveContent as LayoutDocument);
+                var gridEditor = doc?.Content as GridEditor;
                 if (gridEditor != null && gridEditor.Txb_XmlString != null && !string.IsNullOrEmpty(gridEditor.Txb_XmlString.SelectedText))
                 {
                     // Replace swaps every occurrence of the selected text in the document, not
@@ -398,7 +409,7 @@ namespace CodeGeneration.Views
         private void SaveExcuted(object sender, ExecutedRoutedEventArgs e)
         {
             var doc = (dockingManager.Layout.ActiveContent as LayoutDocument);
-            var gridEditor = doc.Content as GridEditor;
+            var gridEditor = doc?.Content as GridEditor;
             if (gridEditor != null)
             {
                 try

@@ -118,6 +118,14 @@ namespace DbModels.TemplateInfos
         public string Format { get; set; }
 
         /// <summary>
+        /// 是否有子节点
+        /// </summary>
+        public bool HasChildren
+        {
+            get { return SubFileInfomations.Count > 0; }
+        }
+
+        /// <summary>
         /// 所在目录：文件的父目录，目录自己
         /// </summary>
         public FileInfomation FindParentFolder()
