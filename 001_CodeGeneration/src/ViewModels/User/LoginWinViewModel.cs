@@ -39,7 +39,6 @@ namespace CodeGeneration.ViewModels.User
         private void RestoreLoginName()
         {
             bool isRem = CommonServices.UserRegisterHelpter.GetRemLoginState();             // if remLoginState is saved in the settings..
-            IsAutoLogin = isRem;
             if (isRem)
             {
                 string value = CommonServices.UserRegisterHelpter.GetLoginEmailName();
