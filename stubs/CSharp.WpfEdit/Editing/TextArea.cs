@@ -1,5 +1,6 @@
 // Stand-in for the editor's TextArea (CSharp.WpfEdit.Editing, AvalonEdit's layout); not the real library.
 using System;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CSharp.WpfEdit.Document;
@@ -62,11 +63,27 @@ namespace CSharp.WpfEdit.Editing
         }
 
         /// <summary>
+        /// The box's selection passes through the start while it takes the document's text; only where
+        /// it ends up is told.
+        /// </summary>
+        protected override void OnSelectionChanged(RoutedEventArgs e)
+        {
+            if (!_syncing)
+            {
+                base.OnSelectionChanged(e);
+            }
+        }
+
+        /// <summary>
         /// The box shows the document's new text; a change before the caret shifts it, a change over
         /// it puts it after the new text.
         /// </summary>
         private void OnDocumentChanged(object sender, DocumentChangeEventArgs e)
         {
+            if (_syncing)
+            {
+                return;
+            }
             var caret = CaretIndex;
             if (caret >= e.Offset + e.RemovalLength)
             {
@@ -76,11 +93,8 @@ namespace CSharp.WpfEdit.Editing
             {
                 caret = e.Offset + e.InsertionLength;
             }
-            Sync(() =>
-            {
-                Text = Document.Text;
-                CaretIndex = caret;
-            });
+            Sync(() => Text = Document.Text);
+            CaretIndex = caret;
         }
 
         /// <summary>
