@@ -12,7 +12,8 @@ namespace Xceed.Wpf.AvalonDock
     /// <summary>
     /// Shows the dock layout of a window as its child, so the contents sit in the window's tree: a panel
     /// is a grid with a column per child, a pane a tab control with a tab per content (header Title, with a
-    /// close button for a document; body Content), a hidden pane is left out. The tree is built again when the layout changes.
+    /// close button for a document; body Content), a hidden pane is left out. The tree is built again when
+    /// the layout changes.
     /// </summary>
     [ContentProperty(nameof(Layout))]
     public class DockingManager : Decorator
