@@ -52,8 +52,9 @@ namespace OracleDbInfo
                     connection.Open();
                     OracleCommand cmd = new OracleCommand();
                     // This overload routes to the text-only PrepareCommand, so cmdType is not
-                    // applied and the command always runs as CommandType.Text.
+                    // applied there and is set on the command after it.
                     this.PrepareCommand(cmd, connection, null, cmdText, commandParameters);
+                    cmd.CommandType = cmdType;
                     int val = cmd.ExecuteNonQuery();
                     // Clearing detaches the caller's OracleParameter objects so they can be added
                     // to another command later.
