@@ -43,8 +43,8 @@ namespace OracleDbInfo
         /// <returns>影响的记录数</returns>
         public int ExecuteNonQuery(CommandType cmdType, string cmdText, params OracleParameter[] commandParameters)
         {
-            // Any failure, including a bad connection string or SQL error, is swallowed and
-            // reported as 0 rows affected.
+            // Any failure, including a bad connection string or SQL error, reaches the caller;
+            // 0 means no row was affected.
             try
             {
                 using (OracleConnection connection = new OracleConnection(ConnectionString))
@@ -64,7 +64,7 @@ namespace OracleDbInfo
             }
             catch (Exception ex)
             {
-                return 0;
+                throw;
             }
 
         }
@@ -75,8 +75,8 @@ namespace OracleDbInfo
         /// <returns>DataSet</returns>
         public DataSet Query(string SQLString)
         {
-            // Returns null on any error; callers that index Tables[0] directly will then throw a
-            // NullReferenceException.
+            // Any error reaches the caller, so the result is never null and callers may index
+            // Tables[0] directly.
             try
             {
                 using (OracleConnection connection = new OracleConnection(ConnectionString))
@@ -92,7 +92,7 @@ namespace OracleDbInfo
             }
             catch (Exception E)
             {
-                return null;
+                throw;
             }
 
         }
