@@ -144,6 +144,8 @@ namespace OracleDbInfo
  join all_constraints r on r.owner = c.r_owner and r.constraint_name = c.r_constraint_name
  join all_cons_columns rk on rk.owner = r.owner and rk.constraint_name = r.constraint_name and rk.position = k.position
  where c.owner = :owner and c.constraint_type = 'R'", new OracleParameter("owner", dbName))?.Tables[0] ?? new DataTable();
+            // Keys read by an earlier load are dropped, so a key removed since then is not kept.
+            this.DicSaveForeginKey.Clear();
             foreach (DataRow key in keys.Rows)
             {
                 this.DicSaveForeginKey[dbName + "/" + key["TABLE_NAME"] + "/" + key["COLUMN_NAME"]] = new ForeignKey()
