@@ -101,15 +101,18 @@ namespace DbModels
                 // each one are skipped along with it.
                 foreach (var c in chars)
                 {
+                    if (reLen == str.Length) return string.Empty;
                     if (str[reLen] == '\t') reLen++;    //制表符分隔
+                    if (reLen == str.Length) return string.Empty;
                     if (str[reLen] == ' ') reLen++;     //空格分隔
+                    if (reLen == str.Length) return string.Empty;
                     if (str[reLen] == (int)c) reLen++;  //其他特殊字符指定
                     else
                     {
                         // Everything matched so far is dropped at the first mismatch.
                         return str.Remove(0, reLen);
                     }
-                    if (reLen == str.Length) return str;
+                    if (reLen == str.Length) return string.Empty;
                 }
                 // An empty replaceStr returns str unchanged.
                 if(replaceStr.Length == 0) return str;

@@ -17,6 +17,9 @@ namespace CodeGeneration.Tests.DbModels
             Assert.Equal("get user name", "GetUserName".ToWord());
             Assert.Equal("abc", "// abc".ReplaceFirstRowStr("//"));
             Assert.Equal("abc", "abc".ReplaceFirstRowStr("//"));
+            Assert.Equal("", "//".ReplaceFirstRowStr("//"));
+            Assert.Equal("", "// ".ReplaceFirstRowStr("//"));
+            Assert.Equal("", "".ReplaceFirstRowStr("//"));
         }
     }
 }
