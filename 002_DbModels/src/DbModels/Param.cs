@@ -327,6 +327,7 @@ namespace DbModels
                 if (this.GenerateModel.Documentation.Params == null)
                 {
                     LogHelper.WriteLog("", LogHelper.MessageType.INFO);
+                    this.GenerateModel.Documentation.Params = new Dictionary<string, string>();
                 }
                 if (this.GenerateModel.Documentation.Params.ContainsKey(Title) == true && !string.IsNullOrEmpty(this.GenerateModel.Documentation.Params[Title]))
                 {

@@ -75,5 +75,23 @@ namespace CodeGeneration.Tests.DbModels
                 Param.Dialog = dialog;
             }
         }
+
+        [Fact]
+        public void TemplateParametersAreSavedWhenTheGeneratorHasNoneYet()
+        {
+            var dialog = Param.Dialog;
+            try
+            {
+                var model = new GenerateModel { Identification = "nodoc" };
+                model.Documentation.Params = null;
+                Param.Dialog = p => true;
+                new Param("nodoc", model, new StringParam { ParamTitle = "name", Value = "v" }).ShowDialog("nodoc");
+                Assert.Contains("\"v\"", model.Documentation.Params["nodoc"]);
+            }
+            finally
+            {
+                Param.Dialog = dialog;
+            }
+        }
     }
 }
