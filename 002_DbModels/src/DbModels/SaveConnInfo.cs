@@ -131,6 +131,8 @@ namespace DbModels
             {
                 outConnectionInfos.LisAdpaters.Add(item);
             }
+            // Without connections only the dictionaries are written.
+            if (!isSaveConnectoion) outConnectionInfos.LisAdpaters.Clear();
             foreach (var adapter in lisAdapter)
             {
                 // One query per adapter; the dictionaries are matched by ConnsUid equal to the
