@@ -126,6 +126,8 @@ namespace DbModels
             // The first database is loaded synchronously on the calling thread; the rest are
             // loaded in the background only when reading all databases is enabled.
             IsBusyInitDb = true;
+            // Without a callback the wait below still runs, so the busy flag is cleared too.
+            InitDbAfter = InitDbAfter ?? (() => { });
             InitTableInfo(dbs[0]);
             AddDbToAdapter(AdapterInfoMation.DatabaseInfo);
             Progress<object> progress = null;
