@@ -136,9 +136,9 @@ namespace SaveData
                 }
                 else
                 {
-                    // The value is converted to its own runtime type, not to the property's
-                    // underlying type. A long cell therefore still fails to set an int? property.
-                    Type listType = row[property.Name].GetType();
+                    // The value is converted to the property's underlying type, so a long cell
+                    // sets an int? property.
+                    Type listType = Nullable.GetUnderlyingType(PropertyType);
                     var value = Convert.ChangeType(row[property.Name], listType, null);
                     property.SetValue(model, value, null);
                     return;
@@ -162,9 +162,9 @@ namespace SaveData
                 property.SetValue(model, null, null);
                 return;
             }
-            // No conversion is done, so the cell's runtime type must be assignable to the property
-            // type. Otherwise SetValue throws ArgumentException.
-            property.SetValue(model, row[property.Name], null);
+            // A cell on a primitive property is converted to the property type, so a long cell
+            // sets an int property. Other cells must be assignable to the property type.
+            property.SetValue(model, PropertyType.IsPrimitive ? Convert.ChangeType(row[property.Name], PropertyType) : row[property.Name], null);
         }
 
         /// <summary>

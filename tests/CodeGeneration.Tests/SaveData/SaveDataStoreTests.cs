@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using SaveData.BaseDatas;
 using SaveData.BLL;
 using SaveData.Helpers;
 using SaveData.Model;
@@ -24,6 +25,19 @@ namespace CodeGeneration.Tests.SaveData
             Assert.True(bll.dal.UpdateOrAddBySaveName(new DicsModel { ConnsUid = conn, SaveName = conn + "layout", SaveContent = "2" }));
             Assert.Single(bll.GetModelList("SaveName = ?", new[] { conn + "layout" }));
             Assert.Equal("2", bll.GetModel(conn + "layout").SaveContent);
+        }
+
+        public class Counted
+        {
+            public int? Count { get; set; }
+        }
+
+        [Fact]
+        public void WholeNumbersReadAsLongFillIntProperties()
+        {
+            // SQLite gives an untyped whole number as a long.
+            Assert.Equal(7, SaveLastModel.SystemData.Query<DicsModel>("select 7 as Id")[0].Id);
+            Assert.Equal(3, SaveLastModel.SystemData.Query<Counted>("select 3 as Count")[0].Count);
         }
 
         [Fact]
