@@ -63,6 +63,7 @@ namespace CodeGeneration.ViewModels.Yun
                         {
                             this.ShowErrorNotification(ex);
                         }
+                        this.SetBusy(false);
                     }), e);
                 }, null);
             }

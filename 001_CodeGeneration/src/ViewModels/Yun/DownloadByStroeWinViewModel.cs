@@ -91,6 +91,7 @@ namespace CodeGeneration.ViewModels.Yun
                         {
                             this.ShowErrorNotification(ex);
                         }
+                        this.SetBusy(false);
                     }), e);
                 }, null);
             }
