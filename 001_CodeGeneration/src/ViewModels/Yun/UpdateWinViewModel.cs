@@ -361,7 +361,7 @@ namespace CodeGeneration.ViewModels.Yun
                                      new LogerModel(){ Ver=update.OrderByDescending(e=>e.AddTime).First().Ver, LogInfo="InitContent成功",LType=LogType.Other.ToString()}
                 });
 
-                checkStr = $"{GalveLor.OLangControlLib.StringResource.Get(nameof(CodeGeneration.Properties.Langs.Lang.TisOfUpdate1))} {update.OrderByDescending(e => e.AddTime).First().Ver}，{GalveLor.OLangControlLib.StringResource.Get(nameof(CodeGeneration.Properties.Langs.Lang.TisOfUpdate2))}";
+                CheckStr = $"{GalveLor.OLangControlLib.StringResource.Get(nameof(CodeGeneration.Properties.Langs.Lang.TisOfUpdate1))} {update.OrderByDescending(e => e.AddTime).First().Ver}，{GalveLor.OLangControlLib.StringResource.Get(nameof(CodeGeneration.Properties.Langs.Lang.TisOfUpdate2))}";
 
                 var sb = new StringBuilder();
 
