@@ -920,6 +920,10 @@ namespace CodeGeneration.ViewModels.Yun
             else
             {   // 再未同步情况下 可以使用这种方式 改发布目录到 发布目录
                 DirUtils.CreateByWindwosFileSystem(match);
+                // The window's defaultTemplateDir is the template root: this branch stages in a folder of its own,
+                // which starts with what was just written, so rootpath gets back the download with the kept Guid.txt files.
+                var defaultTemplateDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                DirUtils.CopyFolder(rootpath, defaultTemplateDir, true);
                 //保存要保留guid文件
                 IEnumerable<string> filePaths = DirUtils.GetFileList(dir, (dirInfo) =>
                 {
@@ -983,7 +987,7 @@ namespace CodeGeneration.ViewModels.Yun
                 return yang;
             }
             // 部分
-            string path = serviceFileinfo.TemplateDir.Path.Substring(rootPath.Length);
+            string path = serviceFileinfo.TemplateDir.Path;
 
             // 更新数据库的目录 以及url
             List<string> lisChildrenPath = new List<string>();
