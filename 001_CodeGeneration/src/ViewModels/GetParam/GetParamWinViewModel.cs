@@ -127,7 +127,7 @@ namespace CodeGeneration.ViewModels.GetParam
                 string file = "";
                 while (true)
                 {
-                    if (dir.Exists)
+                    if (dir != null && dir.Exists)
                     {
                         // Walks up from the application base directory, comparing only the last
                         // path segment; if no such folder exists before the root, file stays
@@ -174,7 +174,9 @@ namespace CodeGeneration.ViewModels.GetParam
         public DelegateCommand CmdDefault => _CmdDefault ?? (_CmdDefault = new DelegateCommand(ExecuteCmdDefault, delegate { return true; }));
         private void ExecuteCmdDefault()
         {
-            // Requires a selected item; with nothing selected SelectModel is null and this throws.
+            // 没有选中的项时不做什么
+            if (SelectModel == null)
+                return;
             SelectModel.SetParam(SelectModel.Default, Param.Used, true);
         }
         #endregion
