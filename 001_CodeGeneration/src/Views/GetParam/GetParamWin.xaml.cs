@@ -61,17 +61,16 @@ namespace CodeGeneration.Views.GetParam
 
         private void MetroWindow_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            // Widths follow the window by a fixed 30 per event, not by the real size change, so
-            // many small resize events can push the boxes away from the window width.
+            // Widths follow the window: 60 narrower than it, as the 560 and 500 in the XAML.
             if (e.PreviousSize.Width < e.NewSize.Width)
             {
-                this.tbTitle.Width+=30;
-                this.tbDescription.Width+=30;
+                this.tbTitle.Width = e.NewSize.Width - 60;
+                this.tbDescription.Width = e.NewSize.Width - 60;
             }
             else if (e.PreviousSize.Width > e.NewSize.Width)
             {
-                this.tbTitle.Width-=30;
-                this.tbDescription.Width-=30;
+                this.tbTitle.Width = e.NewSize.Width - 60;
+                this.tbDescription.Width = e.NewSize.Width - 60;
             }
         }
     }
