@@ -725,6 +725,8 @@ namespace CodeGeneration.ViewModels
                 {
                     item.Close();
                     doclayouts.CloseAllDockableLayout();
+                    // 文档都已关闭，它们的集合已变，不再枚举
+                    break;
                 }
             }
         }
