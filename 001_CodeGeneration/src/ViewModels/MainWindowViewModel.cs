@@ -1080,6 +1080,9 @@ namespace CodeGeneration.ViewModels
                     {
                         FileName = Path.Combine(path, $"{filename2}.{format}");
                     }
+                    // 已有同名文件时加序号，不覆盖它
+                    for (var i = 1; File.Exists(FileName); i++)
+                        FileName = Path.Combine(path, $"{filename2}{i}.{format}");
                     fileinfo.File = FileName;
                     fileinfo.FilePath = path;
                     fileinfo.FileName = Path.GetFileName(FileName);
