@@ -336,9 +336,9 @@ namespace CodeGeneration.Views
                 gridEditor.Txb_XmlString.Text = "";
                 foreach (string lines in lineList)
                 {
-                    // Every line is inserted at the same caret offset with no line break, so the
+                    // Every line is put after the text so far with no line break, so the
                     // lines are joined without separators.
-                    gridEditor.Txb_XmlString.Text = gridEditor.Txb_XmlString.Text.Insert(gridEditor.Txb_XmlString.CaretOffset, lines);
+                    gridEditor.Txb_XmlString.Text = gridEditor.Txb_XmlString.Text.Insert(gridEditor.Txb_XmlString.Text.Length, lines);
                 }
             }
         }
