@@ -419,8 +419,9 @@ namespace CodeGeneration.Views
                     // leaves it set.
                     gridEditor.IsNotModified = true;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MsgBox.Error("保存失败：" + ex.Message);
                 }
             }
         }
