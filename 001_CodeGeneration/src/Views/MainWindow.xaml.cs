@@ -542,6 +542,9 @@ namespace CodeGeneration.Views
                 // the pattern check below.
                 FileInfomation tomodel = (treeViewFiles.SelectedItem as FileInfomation).ParentItem;
                 var fromParent = CutFileinfomation.ParentItem;
+                // 剪切的是树的根目录：它没有上级，移不到别处
+                if (fromParent == null)
+                    return;
 
                 // A file's parent may itself be a file node, so step up once more to reach the
                 // folder it came from.
