@@ -219,6 +219,9 @@ namespace CodeGeneration.ViewModels
                 case true:
                     if (this.Title.Equals("复制文件或项目") && this.IsFile)
                     {
+                        // 已有的文件不被复制的文件覆盖
+                        if (CheckExits(basepath))
+                            return;
                         WriteFileByBytes(basepath, FileInfo.Bytes);
                     }
                     else if (this.Title.Equals("复制文件或项目"))
@@ -230,13 +233,13 @@ namespace CodeGeneration.ViewModels
                             bool suc= Directory.Exists(fileInfo.appendPath);
                             if (suc)
                                 throw new Exception("项目已存在!");
+                            FileInfoHelper.DirectoryCopy(FileInfo.GetFullDirName(), fileInfo.GetFullDirName(), FileInfo.GetFileName());
                         }
                         catch(Exception e)
                         {
                             System.Windows.MessageBox.Show(e.Message);
                             return;
                         }
-                        FileInfoHelper.DirectoryCopy(FileInfo.GetFullDirName(), fileInfo.GetFullDirName(), FileInfo.GetFileName());
                     }
                     else if (this.IsFile)
                     {
@@ -263,7 +266,9 @@ namespace CodeGeneration.ViewModels
                     break;
             }
             // Every branch that does not return here reports success and closes, including the
-            // create path whose errors were already shown.
+            // create path, unless its error (already shown) left no file or folder there.
+            if (!File.Exists(basepath) && !Directory.Exists(basepath))
+                return;
             System.Windows.MessageBox.Show("执行成功!");
             this.Close();
         }
