@@ -573,6 +573,8 @@ namespace CodeGeneration.ViewModels
                                                                                                 string.Format("\t//[非公共窗体]PORT#结束\r\n") +
                                                                                                 string.Format("\r\n") +
                                                                                                 string.Format("/***最好保证两个function都是void：不能有参数，function前的static要保持***/\r\n") +
+                                                                                                // 勾选项生成的声明、分支和处理函数（xianfuserb、xianfuserERRb 的函数 ew45 里已有）
+                                                                                                stPrp.ToString() + stPrg.ToString() + stPrgShareinit.ToString() + proeither.ToString() + string.Format("\r\n") + ew45.ToString() + ew1.ToString() + ew2.ToString() + jiekou1.ToString() + jiekou45Verify.ToString() + jiekoubuildersb.ToString() + string.Format("\r\n") + proOD.ToString() + shareEither.ToString() + propgEither.ToString() + propgEitherEidt.ToString() + proPgEitherDel.ToString() +
                                                                                                 string.Format("\r\n") +
                                                                                                 string.Format("//Begin-DoProcess-(文档配置不是公共窗体，从LJTFormtype中选择，保持选项和这里的一样，勿删则删)\r\n") +
                                                                                                 string.Format("#define sa205LJT \"sa205LJTsa205\"\r\n") +
