@@ -725,6 +725,8 @@ namespace CodeGeneration.ViewModels
                 {
                     item.Close();
                     doclayouts.CloseAllDockableLayout();
+                    // 文档都已关闭，它们的集合已变，不再枚举
+                    break;
                 }
             }
         }
@@ -1078,6 +1080,9 @@ namespace CodeGeneration.ViewModels
                     {
                         FileName = Path.Combine(path, $"{filename2}.{format}");
                     }
+                    // 已有同名文件时加序号，不覆盖它
+                    for (var i = 1; File.Exists(FileName); i++)
+                        FileName = Path.Combine(path, $"{filename2}{i}.{format}");
                     fileinfo.File = FileName;
                     fileinfo.FilePath = path;
                     fileinfo.FileName = Path.GetFileName(FileName);

@@ -336,9 +336,9 @@ namespace CodeGeneration.Views
                 gridEditor.Txb_XmlString.Text = "";
                 foreach (string lines in lineList)
                 {
-                    // Every line is inserted at the same caret offset with no line break, so the
+                    // Every line is put after the text so far with no line break, so the
                     // lines are joined without separators.
-                    gridEditor.Txb_XmlString.Text = gridEditor.Txb_XmlString.Text.Insert(gridEditor.Txb_XmlString.CaretOffset, lines);
+                    gridEditor.Txb_XmlString.Text = gridEditor.Txb_XmlString.Text.Insert(gridEditor.Txb_XmlString.Text.Length, lines);
                 }
             }
         }
@@ -419,8 +419,9 @@ namespace CodeGeneration.Views
                     // leaves it set.
                     gridEditor.IsNotModified = true;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MsgBox.Error("保存失败：" + ex.Message);
                 }
             }
         }
@@ -541,6 +542,9 @@ namespace CodeGeneration.Views
                 // the pattern check below.
                 FileInfomation tomodel = (treeViewFiles.SelectedItem as FileInfomation).ParentItem;
                 var fromParent = CutFileinfomation.ParentItem;
+                // 剪切的是树的根目录：它没有上级，移不到别处
+                if (fromParent == null)
+                    return;
 
                 // A file's parent may itself be a file node, so step up once more to reach the
                 // folder it came from.
