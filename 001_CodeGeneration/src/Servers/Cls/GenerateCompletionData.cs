@@ -130,13 +130,13 @@ namespace CodeGeneration.Servers.Cls
                 textArea.Document.Replace(completionSegment, this.Text);
                 // Drops an indexer "[...]" that follows the last '@', so the split below sees only
                 // the name before the bracket.
-                if (textString.Contains("@") && textString.Contains("]"))
+                if (kgds.Contains("[") && kgds.Contains("]"))
                 {
                     var a1 = kgds.Substring(0, kgds.IndexOf("["));
                     var a3 = kgds.Substring(kgds.IndexOf("]"));
                     if (a3 != textString)
                     {
-                        textString = textString.Replace(kgds, a1);
+                        textString = textString.Substring(0, textString.Length - kgds.Length) + a1;
                     }
                 }
                 return textString.Split(new[] { qu }, StringSplitOptions.RemoveEmptyEntries);
