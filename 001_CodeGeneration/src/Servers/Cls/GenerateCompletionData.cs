@@ -159,11 +159,11 @@ namespace CodeGeneration.Servers.Cls
                 }
                 else
                 {
-                    // Otherwise the method name up to '(' replaces the last dotted segment. The
-                    // entry text must contain '(' or Substring throws.
-                    var jik = this.Text.Substring(0, this.Text.IndexOf('('));
-                    textArea.Document.Text = kds.Replace(cstr, jik) + '(' + qus;
-                    textArea.Caret.Offset = this.Text.IndexOf('(');
+                    // Otherwise the method name up to '(' (or the whole entry text) replaces the
+                    // last dotted segment, and the caret goes just after the name.
+                    var jik = this.Text.Split('(')[0];
+                    textArea.Document.Text = kds.Remove(kds.LastIndexOf(cstr), cstr.Length).Insert(kds.LastIndexOf(cstr), jik) + '(' + qus;
+                    textArea.Caret.Offset = kds.LastIndexOf(cstr) + jik.Length;
 
                 }
             }
