@@ -112,8 +112,8 @@ namespace CodeGeneration.Servers.Cls
         }
 
         /// <summary>
-        /// Applies the completion. Method, Class/Html and Var entries replace the whole document
-        /// text rather than just the segment, and then move the caret.
+        /// Applies the completion. Method, Class/Html and Var entries rewrite the text before the
+        /// caret rather than just the segment, and then move the caret.
         /// </summary>
         public void Complete(TextArea textArea, ISegment completionSegment,
             EventArgs insertionRequestEventArgs)
@@ -224,16 +224,21 @@ namespace CodeGeneration.Servers.Cls
                                 LastStr = nDs + (FieldTypes == CompletionFiledTypes.Class ? (Text + ";") : Text);
                             }
                         }
-                        textArea.Document.Text = textString.Replace(cstr11, "@(" + LastStr);
-                        textArea.Caret.Offset = textArea.Document.Text.Length;
+                        // The text before the caret is rewritten with only its last segment
+                        // replaced; the text after the caret stays, and the caret ends before it.
+                        textArea.Document.Remove(0, textArea.Caret.Offset);
+                        textArea.Document.Insert(0, textString.Remove(textString.LastIndexOf(cstr11), cstr11.Length).Insert(textString.LastIndexOf(cstr11), "@(" + LastStr));
+                        textArea.Caret.Offset = textString.Length - cstr11.Length + ("@(" + LastStr).Length;
                     }
                 }
             }
             else if (FieldTypes == CompletionFiledTypes.Var)
             {
                 var zs = fun_z("@");
-                // Removes the last '@' part and appends the entry text followed by ';'.
-                textArea.Document.Text = textString.Replace(zs[zs.Length - 1], "").Trim() + Text + ";";
+                // Removes the last '@' part before the caret and puts the entry text followed by ';'
+                // there; the text after the caret stays.
+                textArea.Document.Remove(0, textArea.Caret.Offset);
+                textArea.Document.Insert(0, textString.Remove(textString.LastIndexOf(zs[zs.Length - 1]), zs[zs.Length - 1].Length).Trim() + Text + ";");
             }
             else
             {
