@@ -893,11 +893,10 @@ namespace CodeGeneration.UserControls
         /// <returns></returns>
         private Type GetLastType(string[] typeStr, Type fatherType, int start)
         {
-            // The recursion ends after the last segment, so it returns null rather than the type
-            // of the final segment.
+            // The recursion ends after the last segment and returns the type of the final segment.
             if (typeStr.Length == start)
             {
-                return null;
+                return fatherType;
             }
             var name = typeStr[start];
             Type type = null;
