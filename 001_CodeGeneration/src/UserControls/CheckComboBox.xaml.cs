@@ -101,13 +101,16 @@ namespace CodeGeneration.UserControls
             {
                 return;
             }
-            // Only items whose Name equals the whole new value get ticked; a joined "A + B" string
-            // matches no single item. Existing ticks are never cleared here.
-            List<CheckItem> checkItems = (checkComboBox.MyItemsSource ?? new ObservableCollection<CheckItem>()).Where(item => item.Name == (string)e.NewValue).ToList();
+            // The value holds the ticked names joined with " + ", as CbBox_SelectionChanged writes
+            // it; an item is ticked exactly when its Name is one of them.
+            string[] names = ((string)e.NewValue).Split(new[] { " + " }, StringSplitOptions.None);
+            List<CheckItem> checkItems = (checkComboBox.MyItemsSource ?? new ObservableCollection<CheckItem>()).ToList();
             foreach (CheckItem item in checkItems)
             {
-                item.IsChecked = true;
+                item.IsChecked = names.Contains(item.Name);
             }
+            // Ticking here raises CheckBox.Checked, which is no user's tick.
+            checkComboBox.IsSetCheck = false;
             // If the value matched a change already made, WPF raises no change callback, so the
             // loop between the two properties ends.
             checkComboBox.SetValue(TextProperty, e.NewValue);
