@@ -112,8 +112,8 @@ namespace CodeGeneration.Servers.Cls
         }
 
         /// <summary>
-        /// Applies the completion. Method, Class/Html and Var entries replace the whole document
-        /// text rather than just the segment, and then move the caret.
+        /// Applies the completion. Method, Class/Html and Var entries rewrite the text before the
+        /// caret rather than just the segment, and then move the caret.
         /// </summary>
         public void Complete(TextArea textArea, ISegment completionSegment,
             EventArgs insertionRequestEventArgs)
@@ -130,13 +130,13 @@ namespace CodeGeneration.Servers.Cls
                 textArea.Document.Replace(completionSegment, this.Text);
                 // Drops an indexer "[...]" that follows the last '@', so the split below sees only
                 // the name before the bracket.
-                if (textString.Contains("@") && textString.Contains("]"))
+                if (kgds.Contains("[") && kgds.Contains("]"))
                 {
                     var a1 = kgds.Substring(0, kgds.IndexOf("["));
                     var a3 = kgds.Substring(kgds.IndexOf("]"));
                     if (a3 != textString)
                     {
-                        textString = textString.Replace(kgds, a1);
+                        textString = textString.Substring(0, textString.Length - kgds.Length) + a1;
                     }
                 }
                 return textString.Split(new[] { qu }, StringSplitOptions.RemoveEmptyEntries);
@@ -159,11 +159,11 @@ namespace CodeGeneration.Servers.Cls
                 }
                 else
                 {
-                    // Otherwise the method name up to '(' replaces the last dotted segment. The
-                    // entry text must contain '(' or Substring throws.
-                    var jik = this.Text.Substring(0, this.Text.IndexOf('('));
-                    textArea.Document.Text = kds.Replace(cstr, jik) + '(' + qus;
-                    textArea.Caret.Offset = this.Text.IndexOf('(');
+                    // Otherwise the method name up to '(' (or the whole entry text) replaces the
+                    // last dotted segment, and the caret goes just after the name.
+                    var jik = this.Text.Split('(')[0];
+                    textArea.Document.Text = kds.Remove(kds.LastIndexOf(cstr), cstr.Length).Insert(kds.LastIndexOf(cstr), jik) + '(' + qus;
+                    textArea.Caret.Offset = kds.LastIndexOf(cstr) + jik.Length;
 
                 }
             }
@@ -224,16 +224,21 @@ namespace CodeGeneration.Servers.Cls
                                 LastStr = nDs + (FieldTypes == CompletionFiledTypes.Class ? (Text + ";") : Text);
                             }
                         }
-                        textArea.Document.Text = textString.Replace(cstr11, "@(" + LastStr);
-                        textArea.Caret.Offset = textArea.Document.Text.Length;
+                        // The text before the caret is rewritten with only its last segment
+                        // replaced; the text after the caret stays, and the caret ends before it.
+                        textArea.Document.Remove(0, textArea.Caret.Offset);
+                        textArea.Document.Insert(0, textString.Remove(textString.LastIndexOf(cstr11), cstr11.Length).Insert(textString.LastIndexOf(cstr11), "@(" + LastStr));
+                        textArea.Caret.Offset = textString.Length - cstr11.Length + ("@(" + LastStr).Length;
                     }
                 }
             }
             else if (FieldTypes == CompletionFiledTypes.Var)
             {
                 var zs = fun_z("@");
-                // Removes the last '@' part and appends the entry text followed by ';'.
-                textArea.Document.Text = textString.Replace(zs[zs.Length - 1], "").Trim() + Text + ";";
+                // Removes the last '@' part before the caret and puts the entry text followed by ';'
+                // there; the text after the caret stays.
+                textArea.Document.Remove(0, textArea.Caret.Offset);
+                textArea.Document.Insert(0, textString.Remove(textString.LastIndexOf(zs[zs.Length - 1]), zs[zs.Length - 1].Length).Trim() + Text + ";");
             }
             else
             {
