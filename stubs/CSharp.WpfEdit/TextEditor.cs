@@ -109,13 +109,17 @@ namespace CSharp.WpfEdit
         }
 
         /// <summary>
-        /// The selected text, empty when nothing is selected.
+        /// The selected text, empty when nothing is selected; setting it replaces the selection.
         /// </summary>
         public string SelectedText
         {
             get
             {
                 return TextArea.SelectedText;
+            }
+            set
+            {
+                TextArea.SelectedText = value;
             }
         }
 

@@ -361,9 +361,8 @@ namespace CodeGeneration.Views
                 var gridEditor = doc?.Content as GridEditor;
                 if (gridEditor != null && gridEditor.Txb_XmlString != null && !string.IsNullOrEmpty(gridEditor.Txb_XmlString.SelectedText))
                 {
-                    // Replace swaps every occurrence of the selected text in the document, not
-                    // just the selection itself.
-                    gridEditor.Txb_XmlString.Text = gridEditor.Txb_XmlString.Text.Replace(gridEditor.Txb_XmlString.SelectedText, GetFormatedText(gridEditor.Txb_XmlString.SelectedText));
+                    // Only the selection itself is replaced.
+                    gridEditor.Txb_XmlString.SelectedText = GetFormatedText(gridEditor.Txb_XmlString.SelectedText);
                 }
             }
         }

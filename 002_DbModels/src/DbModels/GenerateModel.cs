@@ -396,8 +396,8 @@ namespace DbModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowDialog(string title, string identification, bool IsProject, params ParamBase[] paramBases)
         {
-            // The position resets on every call, so each InitParam call reads the first saved
-            // parameter list.
+            // The position resets on every call; the match below scans every saved parameter
+            // list.
             _CurrentParamsPos = 0;
             List<List<ParamBase>> lisParamsBases = _LisSaveParams;
             bool IsFind = false;

@@ -123,10 +123,10 @@ namespace CodeGeneration.Servers.Cls
             var cstr = "";
             Func<string, string[]> fun_z = (qu) =>
             {
-                // Works on the text before the caret. The caret must be after at least one '@',
-                // otherwise LastIndexOf returns -1 and Substring throws.
+                // Works on the text before the caret, from its last '@' (or from its start when it
+                // holds none).
                 textString = exds.Substring(0, textArea.Caret.Offset);
-                var kgds = textString.Substring(textString.LastIndexOf("@"));
+                var kgds = textString.Substring(Math.Max(0, textString.LastIndexOf("@")));
                 textArea.Document.Replace(completionSegment, this.Text);
                 // Drops an indexer "[...]" that follows the last '@', so the split below sees only
                 // the name before the bracket.
