@@ -89,8 +89,8 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdDelete(DicsModel dicsModel)
         {
-            // Removal only touches the visible list; the change is written on close because the
-            // list then differs from the original.
+            // Removal takes the scheme from the visible and the full list; all schemes are written
+            // on close.
             Remove(dicsModel);
         }
 

@@ -586,8 +586,8 @@ namespace DbModels
         {
             try
             {
-                // The config is captured before rendering, so the caller gets the config as it
-                // stood when rendering began.
+                // The caller gets the config object itself, so what the template sets on it
+                // during rendering is in it.
                 config = Config;
                 return Render(path);
             }

@@ -894,8 +894,8 @@ namespace CodeGeneration.ViewModels.Yun
             if (isSysnc)
             {   // 匹配 sjuhube 更名文件夹
                 DirUtils.CreateByWindwosFileSystem(defaultTemplateDir);
-                //保存要保留guid文件, 选择的文件 而不是根目录
-                var rootDir = dir.Substring(0, dir.LastIndexOf("\\"));
+                //保存要保留guid文件, 选择的文件 而不是根目录（键里的"$"已换成"/"，路径以"/"分隔）
+                var rootDir = dir.Substring(0, dir.LastIndexOf("/"));
                 var lasterDir = dir.Substring(rootDir.Length);
 
                 var templateFileDir = rootpath + lasterDir;
