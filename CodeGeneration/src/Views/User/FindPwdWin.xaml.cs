@@ -1,6 +1,5 @@
 using CodeGeneration.ViewModels.User;
 using MahApps.Metro.Controls;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -15,7 +14,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// Password recovery window.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public FindPwdWin()
         {
             InitializeComponent();
@@ -29,15 +27,13 @@ namespace CodeGeneration.Views.User
         /// </summary>
         private CodeGeneration.ViewModels.User.FindPwdWinViewModel ViewModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
             set;
         }
 
         /// <summary>
         /// Left-button release on an image, caught at the tunnelling stage.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Image_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             ViewModel.InitXYMImg();

@@ -1,7 +1,6 @@
 using CodeGeneration.ViewModels.Config;
 using CodeGeneration.ViewModels.User;
 using MahApps.Metro.Controls;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -16,7 +15,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// Login window.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public LoginWin()
         {
             InitializeComponent();
@@ -42,15 +40,13 @@ namespace CodeGeneration.Views.User
         /// </summary>
         private CodeGeneration.ViewModels.User.LoginWinViewModel ViewModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
             set;
         }
 
         /// <summary>
         /// Left-button release on an image in the login window.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Image_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             ViewModel.InitXYMImg();
@@ -61,7 +57,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// Left-button release on a text block, used as a clickable link.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void TextBlock_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             new FindPwdWin { Owner = this }.ShowDialog();

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -13,7 +12,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// Window for changing the display name.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ModifyShowNameWin()
         {
             InitializeComponent();
@@ -30,7 +28,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// Runs once the window has loaded.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ModifyShowNameWin_Loaded(object sender, RoutedEventArgs e)
         {
             ViewModel.ShowName = LYPrism.VipHelper.User?.ShowName;
@@ -42,16 +39,13 @@ namespace CodeGeneration.Views.User
         /// </summary>
         private ModifyShowNameWinViewModel ViewModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get;
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set;
         }
 
         /// <summary>
         /// Private helper with no callers in this class.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ff()
         {
         }

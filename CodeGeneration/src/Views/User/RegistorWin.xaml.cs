@@ -1,5 +1,4 @@
 using MahApps.Metro.Controls;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -15,7 +14,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// Registration window.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public RegistorWin()
         {
             InitializeComponent();
@@ -44,15 +42,13 @@ namespace CodeGeneration.Views.User
         /// </summary>
         private CodeGeneration.ViewModels.User.RegistorWinViewModel ViewModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
             set;
         }
 
         /// <summary>
         /// Runs when the registration window has loaded.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Registor_Loaded(object sender, RoutedEventArgs e)
         {
             ViewModel.InitXYMImg();
@@ -61,7 +57,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// Left-button release on an image in the registration window.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Image_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             ViewModel.InitXYMImg();
@@ -70,7 +65,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// Private helper with no callers in this class.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void fj()
         {
         }

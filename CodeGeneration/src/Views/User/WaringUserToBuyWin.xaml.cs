@@ -2,7 +2,6 @@ using CodeGeneration.ViewModels.User;
 using GalveLor;
 using LYPUtils;
 using MahApps.Metro.Controls;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -16,7 +15,6 @@ namespace CodeGeneration.Views.User
         /// <summary>
         /// XAML content is loaded before any use of the window.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public WaringUserToBuyWin()
         {
             InitializeComponent();
@@ -26,7 +24,6 @@ namespace CodeGeneration.Views.User
         /// Static entry point that takes an owner window, the prompt text and the target membership
         /// type; after the window closes it opens what was pressed (log in, register, buy).
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ShowBuyDialog(Window win, string TxContent, UserTypes toUserTypes)
         {
             var buyWin = new WaringUserToBuyWin();

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using System.Windows.Data;
 
@@ -10,7 +9,6 @@ namespace CodeGeneration.Views.Yun
     /// </summary>
     public class ConvertColumnsWidth : IValueConverter
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             // 宽度乘以参数给出的比例（默认1），减去滚动条等的边距
@@ -19,7 +17,6 @@ namespace CodeGeneration.Views.Yun
             return Math.Max(20, width * ratio - 10);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             return null;

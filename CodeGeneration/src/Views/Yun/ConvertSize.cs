@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows.Data;
 
 namespace CodeGeneration.Views.Yun
@@ -9,14 +8,12 @@ namespace CodeGeneration.Views.Yun
     /// </summary>
     public class ConvertSize : IValueConverter
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             // 字节数显示为B、KB、MB、GB
             return value == null ? "" : CodeGeneration.FilesOP.FilesOperate.convertFileSize(System.Convert.ToInt64(value));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             return null;

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows.Data;
 
 namespace CodeGeneration.Views.Yun
@@ -9,14 +8,12 @@ namespace CodeGeneration.Views.Yun
     /// </summary>
     public class ConvertStar : IValueConverter
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             // 评分显示为一位小数
             return value == null ? "" : $"{System.Convert.ToDouble(value):0.0}分";
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             return null;

@@ -1,7 +1,6 @@
 using CodeGeneration.ViewModels.FilesManage;
 using CodeGeneration.ViewModels.Yun;
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Data;
 
@@ -19,8 +18,7 @@ namespace CodeGeneration.Views.Yun
         /// </summary>
         public Visibility EqualVisibility
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
             set;
         }
 
@@ -29,8 +27,7 @@ namespace CodeGeneration.Views.Yun
         /// </summary>
         public Visibility NotEqualVisibility
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
             set;
         }
 
@@ -39,15 +36,13 @@ namespace CodeGeneration.Views.Yun
         /// </summary>
         public StartStus EqualStatus
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
             set;
         }
 
         /// <summary>
         /// EqualVisibility when the bound status equals EqualStatus, otherwise NotEqualVisibility.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             return value is StartStus status && status == EqualStatus ? EqualVisibility : NotEqualVisibility;
@@ -56,7 +51,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Returns null, so a two-way binding writes null back to its source.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             return null;

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows.Data;
 
 namespace CodeGeneration.Views.Yun
@@ -9,7 +8,6 @@ namespace CodeGeneration.Views.Yun
     /// </summary>
     public class ConvertSubString : IValueConverter
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // 超过参数给出的长度时截断并加省略号
@@ -18,7 +16,6 @@ namespace CodeGeneration.Views.Yun
             return text.Length > length ? text.Substring(0, length) + "..." : text;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             return null;

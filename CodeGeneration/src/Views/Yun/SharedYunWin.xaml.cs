@@ -3,7 +3,6 @@ using CodeGeneration.ViewModels.FilesManage;
 using CodeGeneration.ViewModels.Yun;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -15,10 +14,8 @@ namespace CodeGeneration.Views.Yun
     public partial class SharedYunWin : MetroWindow
     {
         /// <summary>
-        /// NoInlining keeps this constructor as its own frame in stack traces and reflection-based
-        /// lookups; the same attribute recurs on every member below.
+        /// Builds the template sharing window with its view model.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SharedYunWin()
         {
             InitializeComponent();
@@ -34,7 +31,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Run before a tree item's check takes effect; returning true allows every check.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool SelectFileinfomationTreeViewUserControl_CanCheckRunAfter()
         {
             return true ;
@@ -43,7 +39,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Receives the item that was just checked; it joins the upload list.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SelectFileinfomationTreeViewUserControl_CheckAfter(DbModels.TemplateInfos.FileInfomation obj)
         {
             if (!ViewModel.ObsUploads.Contains(obj))
@@ -54,7 +49,6 @@ namespace CodeGeneration.Views.Yun
         /// Receives the item that was just unchecked; checking and unchecking are handled
         /// separately.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SelectFileinfomationTreeViewUserControl_UnCheckAfter(DbModels.TemplateInfos.FileInfomation obj)
         {
             ViewModel.ObsUploads.Remove(obj);
@@ -63,7 +57,6 @@ namespace CodeGeneration.Views.Yun
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void MetroWindow_Checked(object sender, RoutedEventArgs e)
         {
             // 勾选的文件已加入上传列表后，重新绑定要上传的内容

@@ -1,6 +1,5 @@
 using CodeGeneration.ViewModels.Yun;
 using MahApps.Metro.Controls;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -14,7 +13,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// The XAML-defined content exists only after InitializeComponent has run.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public UpdateWin()
         {
             InitializeComponent();
@@ -31,7 +29,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Closing only hides the window, so the main window can show the same one again.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             // 只隐藏，主窗体再次打开同一个窗体

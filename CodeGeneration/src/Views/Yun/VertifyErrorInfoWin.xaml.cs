@@ -1,6 +1,5 @@
 using CodeGeneration.ViewModels.Yun;
 using MahApps.Metro.Controls;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -14,7 +13,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// The XAML content must exist before the window is used, so this call comes first.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public VertifyErrorInfoWin()
         {
             this.InitializeComponent();

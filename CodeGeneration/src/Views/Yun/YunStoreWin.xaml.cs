@@ -2,7 +2,6 @@ using CodeGeneration.ViewModels.Config;
 using CodeGeneration.ViewModels.Yun;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -17,7 +16,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Builds the cloud template store window with its view model.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public YunStoreWin()
         {
             InitializeComponent();
@@ -30,15 +28,13 @@ namespace CodeGeneration.Views.Yun
         /// </summary>
         private CodeGeneration.ViewModels.Yun.YunStoreWinViewModel ViewModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get; [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
             set;
         }
 
         /// <summary>
         /// Handles Checked events bubbling up from the controls inside the panel.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void StackPanel_Checked(object sender, RoutedEventArgs e)
         {
             // 排序按钮的Tag为排序
@@ -50,7 +46,6 @@ namespace CodeGeneration.Views.Yun
         /// Runs after each key release in the watermark text box, at the tunnelling stage before
         /// the box handles it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void WatermarkTextBox_PreviewKeyUp(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)

@@ -1,6 +1,5 @@
 using CodeGeneration.ViewModels.Yun;
 using MahApps.Metro.Controls;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -15,7 +14,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Builds the template sync window with its view model.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public YunSyncWin()
         {
             InitializeComponent();
@@ -28,15 +26,13 @@ namespace CodeGeneration.Views.Yun
         /// </summary>
         private CodeGeneration.ViewModels.Yun.YunSyncWinViewModel ViewModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            set; [MethodImpl(MethodImplOptions.NoInlining)]
             get;
+            set;
         }
 
         /// <summary>
         /// Hands the service-side tree's selection to the view model.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitSeviceTreeView()
         {
             // 云目录树的选择交给视图模型（TreeView的SelectedItem不能绑定）
@@ -47,7 +43,6 @@ namespace CodeGeneration.Views.Yun
         /// Fires whenever the selected file tree node changes, with e.OldValue and e.NewValue
         /// holding the nodes involved.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void TreeViewFiles_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
             ViewModel.CurrentFileInfomation = e.NewValue as DbModels.TemplateInfos.FileInfomation;
@@ -56,7 +51,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Tunnelling right-button handler, so it runs before the tree's own handling of the press.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void treeViewConns_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             // 右键先选中鼠标下的节点
@@ -70,7 +64,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Key handler on the service file tree, run before the tree reacts to the key.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void TreeViewServiceFiles_PreviewKeyUp(object sender, KeyEventArgs e)
         {
             // F2改名，Delete删除
@@ -84,7 +77,6 @@ namespace CodeGeneration.Views.Yun
         /// <summary>
         /// Double-click on the current directory list.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LisCurrentDir_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             // 双击进入目录
@@ -99,7 +91,6 @@ namespace CodeGeneration.Views.Yun
         /// Right-button release on the current directory list, the usual point to open a context
         /// menu.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LisCurrentDir_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
             var menu = new ContextMenu();
