@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows;
 
 namespace DbModels
@@ -120,7 +119,6 @@ namespace DbModels
         /// 数据库列表初始化
         /// </summary>
         /// <param name="dbs"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void InitDb(string[] dbs, System.Action InitDbAfter)
         {
             // The first database is loaded synchronously on the calling thread; the rest are
@@ -175,7 +173,6 @@ namespace DbModels
         /// 顺序排序
         /// </summary>
         /// <param name="databaseInfo"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Order(DatabaseInfo databaseInfo)
         {
             // Tables are sorted by TableName within each table type only when ordering is
@@ -197,7 +194,6 @@ namespace DbModels
         /// 初始化主键和索引
         /// </summary>
         /// <param name="databaseInfo"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitPrimayKeyAndKeyIndex(DatabaseInfo databaseInfo)
         {
             // Foreign keys are resolved on the UI thread because adapters may touch bound objects.
@@ -216,7 +212,6 @@ namespace DbModels
         /// <summary>
         /// 检查数据库连接
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void CheckIsOpened()
         {
             if (!this.TestConn()) throw new ArgumentException("无法连接不到目标数据库！");
@@ -226,7 +221,6 @@ namespace DbModels
         /// 向列表添加数据表
         /// </summary>
         /// <param name="databaseInfo"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void AddDbToAdapter(DatabaseInfo databaseInfo)
         {
             // The order matters: the database is added, then sorted, then has its foreign keys
@@ -246,7 +240,6 @@ namespace DbModels
         /// 拷贝连接信息
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected ConnectoinBase CopyConnectoinBaseNotDatabase()
         {
             // The copy has its database name cleared so it can connect at server level; the
@@ -347,12 +340,10 @@ namespace DbModels
         /// <returns></returns>
         public AdapterInfo AdapterInfoMation
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _Dbinfo;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _Dbinfo = value;

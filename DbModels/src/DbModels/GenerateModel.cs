@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows;
 
@@ -393,7 +392,6 @@ namespace DbModels
         /// <param name="identification"></param>
         /// <param name="IsProject"></param>
         /// <param name="paramBases"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowDialog(string title, string identification, bool IsProject, params ParamBase[] paramBases)
         {
             // The position resets on every call; the match below scans every saved parameter
@@ -487,7 +485,6 @@ namespace DbModels
         /// Map预处理
         /// </summary>
         /// <param name="callback"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProcessMap(Action<FieldInfo> callback)
         {
             foreach (var item in LisFields)
@@ -512,7 +509,6 @@ namespace DbModels
         /// </summary>
         /// <param name="item"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetParameterField(FieldInfo item)
         {
             // The column name is returned as it stands, with no renaming or casing change.
@@ -531,14 +527,12 @@ namespace DbModels
         /// </summary>
         public static Func<string, GenerateModel, string> RenderFun
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // The renderer is static and shared by every model; if it is unset, Render returns
                 // null.
                 return cr;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 cr = value;
@@ -551,7 +545,6 @@ namespace DbModels
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string Render(string path)
         {
             string code = GetCshtmlContent(path);
@@ -565,7 +558,6 @@ namespace DbModels
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetCshtmlContent(string path)
         {
             // The reader is closed only on the success path; an exception from ReadToEnd leaves it
@@ -581,7 +573,6 @@ namespace DbModels
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string Render(string path, out Config config)
         {
             try
@@ -605,7 +596,6 @@ namespace DbModels
         /// 克隆目标项目
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public GenerateModel _Clone()
         {
             // The copy is a JSON round trip; the members kept out of JSON are carried over by
@@ -625,7 +615,6 @@ namespace DbModels
         /// <summary>
         /// 清除完整缓存
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void _ClearAllMap()
         {
             // The maps read so far and the parameter cache are both cleared.
@@ -636,7 +625,6 @@ namespace DbModels
         /// <summary>
         /// 参数配置的缓存
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void _ClearCahce()
         {
             // The dictionary is replaced rather than emptied, so code still holding the old
@@ -649,7 +637,6 @@ namespace DbModels
         /// </summary>
         /// <param name="identification"></param>
         /// <param name="lisParamBases"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void _AddCache(string identification, List<ParamBase> lisParamBases)
         {
             // Adding an existing key overwrites its entry and never throws.
@@ -657,7 +644,6 @@ namespace DbModels
         }
         #endregion
         #region 存储Map
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Map _GetMap(string mapPath, TemplateInfo templateInfo)
         {
             var realMapPath = GetRealMapPath(mapPath, templateInfo);
@@ -676,7 +662,6 @@ namespace DbModels
         /// <param name="templateInfo"></param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetRealMapPath(string mapPath, TemplateInfo templateInfo)
         {
             if (templateInfo is null) throw new ArgumentNullException(nameof(templateInfo));
