@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using DbModels.Connectoin;
 using DbModels;
 using MySql.Data;
@@ -14,7 +13,6 @@ namespace DbModels.Connectoin
   public class Mysql : ConnectoinBase
   {
     //构造函数中添加注册类型到数据中
-    [MethodImpl(MethodImplOptions.NoInlining)]
     static Mysql()
     {
       // Registration happens only when this static constructor runs, on first use of Mysql; the
@@ -33,7 +31,6 @@ namespace DbModels.Connectoin
     /// 获取连接字符串
     /// 组织连接字符串
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public override string GetConnectoinString()
     {
       MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder();
@@ -51,7 +48,6 @@ namespace DbModels.Connectoin
     /// <summary>
     /// 获取连接字符串
     /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public override string GetConnectoinStringForTemplate()
     {
       return GetConnectoinString();
