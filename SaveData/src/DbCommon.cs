@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace SaveData
@@ -20,7 +19,6 @@ namespace SaveData
         /// <param name="dataTable"></param>
         /// <param name="columns">列表，可以指定列表，这样反射效率高些。</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<T> ToModel<T>(this DataTable dataTable, string[] columns) where T : new()
         {
             // Returns null, not an empty list, when the table is null or has no rows, so callers
@@ -47,7 +45,6 @@ namespace SaveData
         /// <typeparam name="T"></typeparam>
         /// <param name="dataTable"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<T> ToModel<T>(this DataTable dataTable) where T : new()
         {
             // Same contract as the overload above: null for a null or empty table, otherwise one
@@ -71,7 +68,6 @@ namespace SaveData
         /// <typeparam name="T"></typeparam>
         /// <param name="row"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static T ToModel<T>(this DataRow row) where T : new()
         {
             // A null row yields default(T), which is null for reference models.
@@ -116,7 +112,6 @@ namespace SaveData
             return model;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void InitModel<T>(DataRow row, T model, PropertyInfo property) where T : new()
         {
             // 指定类型
@@ -173,7 +168,6 @@ namespace SaveData
         /// <param name="columns">列表</param>
         /// <param name="tableAlias"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static StringBuilder ToOracleColumnBuilder(this string[] columns, string tableAlias = "A")
         {
             // A null or empty column array returns null, not an empty builder.

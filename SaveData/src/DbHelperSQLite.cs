@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace SaveData
 {
@@ -14,23 +13,20 @@ namespace SaveData
     public class DbHelperSQLite
     {
         /// <summary>
-        /// Nothing in this class reads or assigns this backing property. Default is a separate
-        /// get-only auto-property.
+        /// The instance behind Default, made on its first read.
         /// </summary>
-        private static DbHelperSQLite _Default { set; get; }
+        private static DbHelperSQLite _Default { get; set; }
         /// <summary>
         /// 默认实例
         /// </summary>
         public static DbHelperSQLite Default
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _Default ?? (_Default = new Helpers.InitDb().GetConn()); }
         }
         /// <summary>
         /// Stored as given. The constructor performs no validation or connection attempt.
         /// </summary>
-        public string connectionString { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string connectionString { get; set; }
         public DbHelperSQLite(string _connectoinString)
         {
             this.connectionString = _connectoinString;
@@ -44,7 +40,6 @@ namespace SaveData
         /// <param name="FieldName"></param>
         /// <param name="TableName"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetMaxID(string FieldName, string TableName)
         {
             // The summary describes producing the next id as the maximum plus one, in place of
@@ -59,7 +54,6 @@ namespace SaveData
         /// </summary>
         /// <param name="strSql"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Exists(string strSql)
         {
             object obj = GetSingle(strSql);
@@ -69,13 +63,11 @@ namespace SaveData
         /// This overload takes SQLiteParameter values, so values are bound rather than spliced into
         /// the SQL text.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Exists(string strSql, params SQLiteParameter[] cmdParms)
         {
             object obj = GetSingle(strSql, cmdParms);
             return obj != null && Convert.ToInt64(obj) != 0;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool TestConnection()
         {
             using (SQLiteConnection connection = new SQLiteConnection(connectionString))
@@ -91,7 +83,6 @@ namespace SaveData
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSql(string SQLString)
         {
             return ExecuteSql(SQLString, new SQLiteParameter[0]);
@@ -99,12 +90,10 @@ namespace SaveData
         /// <summary>
         /// Takes a list of SQL strings meant to run as a group inside one transaction.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ExecuteSqlTran(ArrayList SQLStringList)
         {
             ExecuteSqlTran(SQLStringList.Cast<string>().Select(sql => new DictionaryEntry(sql, new SQLiteParameter[0])));
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSql(string SQLString, string content)
         {
             return ExecuteSql(SQLString, new SQLiteParameter("@content", DbType.String) { Value = content });
@@ -112,22 +101,18 @@ namespace SaveData
         /// <summary>
         /// The byte array is the payload for the insert, separate from the SQL text.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSqlInsertImg(string strSQL, byte[] fs)
         {
             return ExecuteSql(strSQL, new SQLiteParameter("@fs", DbType.Binary) { Value = fs });
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetSingle(string SQLString)
         {
             return GetSingle(SQLString, new SQLiteParameter[0]);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SQLiteDataReader ExecuteReader(string strSQL)
         {
             return ExecuteReader(strSQL, new SQLiteParameter[0]);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DataSet Query(string SQLString)
         {
             return Query(SQLString, new SQLiteParameter[0]);
@@ -135,7 +120,6 @@ namespace SaveData
         /// <summary>
         /// Parameterized form of ExecuteSql. Values in cmdParms are bound, not concatenated.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSql(string SQLString, params SQLiteParameter[] cmdParms)
         {
             using (SQLiteConnection connection = new SQLiteConnection(connectionString))
@@ -148,7 +132,6 @@ namespace SaveData
         /// <summary>
         /// The Hashtable form pairs each SQL string with its parameters.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ExecuteSqlTran(Hashtable SQLStringList)
         {
             ExecuteSqlTran(SQLStringList.Cast<DictionaryEntry>());
@@ -175,7 +158,6 @@ namespace SaveData
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetSingle(string SQLString, params SQLiteParameter[] cmdParms)
         {
             using (SQLiteConnection connection = new SQLiteConnection(connectionString))
@@ -186,7 +168,6 @@ namespace SaveData
                 return obj == DBNull.Value ? null : obj;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SQLiteDataReader ExecuteReader(string SQLString, params SQLiteParameter[] cmdParms)
         {
             // The connection stays open for the reader and closes with it.
@@ -195,7 +176,6 @@ namespace SaveData
             PrepareCommand(cmd, connection, null, SQLString, cmdParms);
             return cmd.ExecuteReader(CommandBehavior.CloseConnection);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DataSet Query(string SQLString, params SQLiteParameter[] cmdParms)
         {
             using (SQLiteConnection connection = new SQLiteConnection(connectionString))
@@ -210,7 +190,6 @@ namespace SaveData
                 return ds;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareCommand(SQLiteCommand cmd, SQLiteConnection conn, SQLiteTransaction trans, string cmdText, SQLiteParameter[] cmdParms)
         {
             if (conn.State != ConnectionState.Open)

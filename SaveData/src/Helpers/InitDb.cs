@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Data.SQLite;
 using System.IO;
-using System.Runtime.CompilerServices;
 
 namespace SaveData.Helpers
 {
@@ -23,7 +22,6 @@ namespace SaveData.Helpers
         /// Readonly, so it can only be assigned in a constructor or initializer.
         /// </summary>
         readonly DbHelperSQLite dbHelper;
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public InitDb()
         {
             dbFilePath = GetSavePath(SoftName + ".db");
@@ -31,7 +29,6 @@ namespace SaveData.Helpers
             CheckVer();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal DbHelperSQLite GetConn()
         {
             // Gives the data access layer its DbHelperSQLite.
@@ -41,7 +38,6 @@ namespace SaveData.Helpers
         /// <summary>
         /// 检查是否当前版本是否需要更新，如果需要更新，删除原来数据库文件，并执行更新到新的版本r
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckVer()
         {
             if (GetCurrentVer() == Ver)
@@ -61,7 +57,6 @@ namespace SaveData.Helpers
         /// 更新当前版本号
         /// </summary>
         /// <param name="ver"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateCurrentVer(int ver)
         {
             dbHelper.ExecuteSql("delete from DbVersion");
@@ -72,7 +67,6 @@ namespace SaveData.Helpers
         /// 获取当前的版本号
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private int GetCurrentVer()
         {
             // The stored schema version. CheckVer compares it to decide whether the database file
@@ -88,7 +82,6 @@ namespace SaveData.Helpers
         /// <summary>
         /// 初始化默认数据库
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitDefaultDb()
         {
             // Id is a plain INT key: DicsDAL.Add takes its value from GetMaxID.
@@ -102,14 +95,13 @@ namespace SaveData.Helpers
         }
 
         // 数据库文件路径
-        public string DbFilePath { [MethodImpl(MethodImplOptions.NoInlining)] get { return dbFilePath; } }
+        public string DbFilePath { get { return dbFilePath; } }
 
-        public DbHelperSQLite DbHelper { [MethodImpl(MethodImplOptions.NoInlining)] get { return dbHelper; } }
+        public DbHelperSQLite DbHelper { get { return dbHelper; } }
 
         /// <summary>
         /// Builds a path for a file name in the application's save location.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSavePath(string filename)
         {
             string dir = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData, System.Environment.SpecialFolderOption.Create), SoftName);
