@@ -4,7 +4,7 @@ using System.Reflection;
 using CodeGeneration.Enums;
 using CodeGeneration.Servers.Cls;
 using CodeGeneration.UserControls;
-using CSharp.WpfEdit.CodeCompletion;
+using ICSharpCode.AvalonEdit.CodeCompletion;
 using DbModels;
 
 namespace CodeGeneration.Servers

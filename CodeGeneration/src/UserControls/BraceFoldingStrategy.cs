@@ -1,5 +1,5 @@
-using CSharp.WpfEdit.Document;
-using CSharp.WpfEdit.Folding;
+using ICSharpCode.AvalonEdit.Document;
+using ICSharpCode.AvalonEdit.Folding;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-using CSharp.WpfEdit.Highlighting;
+using ICSharpCode.AvalonEdit.Highlighting;
 using DbModels;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
@@ -17,13 +17,13 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using CodeGeneration.Views;
-using CSharp.WpfEdit.CodeCompletion;
-using CSharp.WpfEdit.Folding;
+using ICSharpCode.AvalonEdit.CodeCompletion;
+using ICSharpCode.AvalonEdit.Folding;
 using DbModels.TemplateInfos;
 using System.Threading;
-using CSharp.WpfEdit.Document;
+using ICSharpCode.AvalonEdit.Document;
 using System.Windows.Threading;
-using CSharp.WpfEdit;
+using ICSharpCode.AvalonEdit;
 
 namespace CodeGeneration.UserControls
 {

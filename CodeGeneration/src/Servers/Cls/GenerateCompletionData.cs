@@ -1,6 +1,6 @@
-using CSharp.WpfEdit.CodeCompletion;
-using CSharp.WpfEdit.Document;
-using CSharp.WpfEdit.Editing;
+using ICSharpCode.AvalonEdit.CodeCompletion;
+using ICSharpCode.AvalonEdit.Document;
+using ICSharpCode.AvalonEdit.Editing;
 using DbModels;
 using SOLVARIAPrism.Helpers;
 using System;

@@ -1,4 +1,4 @@
-using CSharp.WpfEdit.Highlighting;
+using ICSharpCode.AvalonEdit.Highlighting;
 using SOLVARIAUtils.Events;
 using System;
 using System.Collections.Generic;

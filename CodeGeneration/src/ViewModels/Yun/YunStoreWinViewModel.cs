@@ -2,7 +2,7 @@ using CodeGeneration.CodeTemplate;
 using CodeGeneration.CodeTemplate.DbManage;
 using CodeGeneration.Helps;
 using CodeGeneration.UserControls.YunShareDirTree;
-using CSharp.WpfEdit.Highlighting;
+using ICSharpCode.AvalonEdit.Highlighting;
 using DbModels;
 using Nav;
 using Notifications.Wpf;

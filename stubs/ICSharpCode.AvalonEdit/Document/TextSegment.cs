@@ -1,5 +1,5 @@
-// Stand-in for the editor's TextSegment (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
-namespace CSharp.WpfEdit.Document
+// Stand-in for AvalonEdit's TextSegment (ICSharpCode.AvalonEdit.Document); not the real library.
+namespace ICSharpCode.AvalonEdit.Document
 {
     /// <summary>
     /// A fixed stretch of text, as handed to completion data.

@@ -1,5 +1,5 @@
-// Stand-in for the editor's IHighlightingDefinition (CSharp.WpfEdit.Highlighting, AvalonEdit's layout); not the real library.
-namespace CSharp.WpfEdit.Highlighting
+// Stand-in for AvalonEdit's IHighlightingDefinition (ICSharpCode.AvalonEdit.Highlighting); not the real library.
+namespace ICSharpCode.AvalonEdit.Highlighting
 {
     /// <summary>
     /// A syntax highlighting, known by its name.

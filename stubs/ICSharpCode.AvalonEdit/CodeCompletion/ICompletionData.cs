@@ -1,10 +1,10 @@
-// Stand-in for the editor's ICompletionData (CSharp.WpfEdit.CodeCompletion, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's ICompletionData (ICSharpCode.AvalonEdit.CodeCompletion); not the real library.
 using System;
 using System.Windows.Media;
-using CSharp.WpfEdit.Document;
-using CSharp.WpfEdit.Editing;
+using ICSharpCode.AvalonEdit.Document;
+using ICSharpCode.AvalonEdit.Editing;
 
-namespace CSharp.WpfEdit.CodeCompletion
+namespace ICSharpCode.AvalonEdit.CodeCompletion
 {
     /// <summary>
     /// One entry of a completion list.

@@ -1,7 +1,7 @@
-// Stand-in for the editor's DocumentChangeEventArgs (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's DocumentChangeEventArgs (ICSharpCode.AvalonEdit.Document); not the real library.
 using System;
 
-namespace CSharp.WpfEdit.Document
+namespace ICSharpCode.AvalonEdit.Document
 {
     /// <summary>
     /// One change of a document: at Offset, RemovalLength characters became InsertionLength characters.

@@ -1,7 +1,7 @@
-// Stand-in for the editor's Caret (CSharp.WpfEdit.Editing, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's Caret (ICSharpCode.AvalonEdit.Editing); not the real library.
 using System;
 
-namespace CSharp.WpfEdit.Editing
+namespace ICSharpCode.AvalonEdit.Editing
 {
     /// <summary>
     /// The insertion point of a text area: the caret of its text box.

@@ -1,8 +1,8 @@
-// Stand-in for the editor's HighlightingManager (CSharp.WpfEdit.Highlighting, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's HighlightingManager (ICSharpCode.AvalonEdit.Highlighting); not the real library.
 using System.Collections.ObjectModel;
 using System.Linq;
 
-namespace CSharp.WpfEdit.Highlighting
+namespace ICSharpCode.AvalonEdit.Highlighting
 {
     /// <summary>
     /// The known syntax highlightings. The stand-in knows the names of the program's

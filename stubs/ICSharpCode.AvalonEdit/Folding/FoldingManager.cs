@@ -1,9 +1,9 @@
-// Stand-in for the editor's FoldingManager (CSharp.WpfEdit.Folding, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's FoldingManager (ICSharpCode.AvalonEdit.Folding); not the real library.
 using System;
 using System.Collections.Generic;
-using CSharp.WpfEdit.Editing;
+using ICSharpCode.AvalonEdit.Editing;
 
-namespace CSharp.WpfEdit.Folding
+namespace ICSharpCode.AvalonEdit.Folding
 {
     /// <summary>
     /// Keeps the foldings of a text area. The stand-in keeps the list; nothing is drawn.

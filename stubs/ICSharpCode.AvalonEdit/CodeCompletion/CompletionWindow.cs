@@ -1,12 +1,12 @@
-// Stand-in for the editor's CompletionWindow (CSharp.WpfEdit.CodeCompletion, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's CompletionWindow (ICSharpCode.AvalonEdit.CodeCompletion); not the real library.
 using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using CSharp.WpfEdit.Document;
-using CSharp.WpfEdit.Editing;
+using ICSharpCode.AvalonEdit.Document;
+using ICSharpCode.AvalonEdit.Editing;
 
-namespace CSharp.WpfEdit.CodeCompletion
+namespace ICSharpCode.AvalonEdit.CodeCompletion
 {
     /// <summary>
     /// A small window just below the caret listing completion entries for a text area. The chosen entry

@@ -1,7 +1,7 @@
-// Stand-in for the editor's NewFolding (CSharp.WpfEdit.Folding, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's NewFolding (ICSharpCode.AvalonEdit.Folding); not the real library.
 using System;
 
-namespace CSharp.WpfEdit.Folding
+namespace ICSharpCode.AvalonEdit.Folding
 {
     /// <summary>
     /// A foldable stretch of text, as made by a folding strategy.

@@ -1,11 +1,11 @@
-// Stand-in for the editor's CompletionList (CSharp.WpfEdit.CodeCompletion, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's CompletionList (ICSharpCode.AvalonEdit.CodeCompletion); not the real library.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace CSharp.WpfEdit.CodeCompletion
+namespace ICSharpCode.AvalonEdit.CodeCompletion
 {
     /// <summary>
     /// The list of a completion window; Enter or a double click asks for the selected entry.

@@ -1,11 +1,11 @@
-// Stand-in for the editor's TextArea (CSharp.WpfEdit.Editing, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's TextArea (ICSharpCode.AvalonEdit.Editing); not the real library.
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CSharp.WpfEdit.Document;
+using ICSharpCode.AvalonEdit.Document;
 
-namespace CSharp.WpfEdit.Editing
+namespace ICSharpCode.AvalonEdit.Editing
 {
     /// <summary>
     /// The editing part of a text editor: a text box showing its document and kept in step with it,

@@ -1,12 +1,12 @@
-// Stand-in for the editor's TextEditor (CSharp.WpfEdit, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's TextEditor (ICSharpCode.AvalonEdit); not the real library.
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using CSharp.WpfEdit.Document;
-using CSharp.WpfEdit.Editing;
-using CSharp.WpfEdit.Highlighting;
+using ICSharpCode.AvalonEdit.Document;
+using ICSharpCode.AvalonEdit.Editing;
+using ICSharpCode.AvalonEdit.Highlighting;
 
-namespace CSharp.WpfEdit
+namespace ICSharpCode.AvalonEdit
 {
     /// <summary>
     /// Code editor control: its TextArea, a text box kept in step with the TextDocument, shows the text

@@ -1,5 +1,5 @@
-// Stand-in for the editor's highlighting definitions (CSharp.WpfEdit.Highlighting, AvalonEdit's layout); not the real library.
-namespace CSharp.WpfEdit.Highlighting
+// Stand-in for AvalonEdit's highlighting definitions (ICSharpCode.AvalonEdit.Highlighting); not the real library.
+namespace ICSharpCode.AvalonEdit.Highlighting
 {
     /// <summary>
     /// A named highlighting with no colouring rules.

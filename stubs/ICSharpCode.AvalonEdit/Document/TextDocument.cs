@@ -1,7 +1,7 @@
-// Stand-in for the editor's TextDocument (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
+// Stand-in for AvalonEdit's TextDocument (ICSharpCode.AvalonEdit.Document); not the real library.
 using System;
 
-namespace CSharp.WpfEdit.Document
+namespace ICSharpCode.AvalonEdit.Document
 {
     /// <summary>
     /// The text an editor shows, with offset-based reading and editing.

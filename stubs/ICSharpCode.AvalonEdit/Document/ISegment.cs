@@ -1,5 +1,5 @@
-// Stand-in for the editor's ISegment (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
-namespace CSharp.WpfEdit.Document
+// Stand-in for AvalonEdit's ISegment (ICSharpCode.AvalonEdit.Document); not the real library.
+namespace ICSharpCode.AvalonEdit.Document
 {
     /// <summary>
     /// A stretch of a document's text.

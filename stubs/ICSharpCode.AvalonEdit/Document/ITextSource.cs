@@ -1,5 +1,5 @@
-// Stand-in for the editor's ITextSource (CSharp.WpfEdit.Document, AvalonEdit's layout); not the real library.
-namespace CSharp.WpfEdit.Document
+// Stand-in for AvalonEdit's ITextSource (ICSharpCode.AvalonEdit.Document); not the real library.
+namespace ICSharpCode.AvalonEdit.Document
 {
     /// <summary>
     /// Read access to a text.
