@@ -1,15 +1,12 @@
 using System.Security.Cryptography;
-using System.Runtime.CompilerServices;
 
-namespace AldeTia.ZipLib.Encryption
+namespace ICSharpCode.SharpZipLib.Encryption
 {
 	internal partial class ZipAESStream : CryptoStream
 	{
 		/// <summary>
-		/// Read is routed through TransformRead rather than the base CryptoStream read path;
-		/// NoInlining keeps this override as its own call frame.
+		/// Read is routed through TransformRead rather than the base CryptoStream read path.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int Read(byte[] outBuffer, int offset, int count)
 		{
 			return TransformRead(outBuffer, offset, count);
@@ -19,7 +16,6 @@ namespace AldeTia.ZipLib.Encryption
 		/// Write likewise goes through TransformWrite, so writes never reach the base CryptoStream
 		/// write directly.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Write(byte[] buffer, int offset, int count)
 		{
 			TransformWrite(buffer, offset, count);
