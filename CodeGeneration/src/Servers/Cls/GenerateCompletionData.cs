@@ -118,42 +118,42 @@ namespace CodeGeneration.Servers.Cls
         public void Complete(TextArea textArea, ISegment completionSegment,
             EventArgs insertionRequestEventArgs)
         {
-            var exds = textArea.Document.Text;
+            var documentText = textArea.Document.Text;
             var textString = textArea.Document.Text;
-            var cstr = "";
-            Func<string, string[]> fun_z = (qu) =>
+            var lastSegment = "";
+            Func<string, string[]> splitBeforeCaret = (separator) =>
             {
                 // Works on the text before the caret, from its last '@' (or from its start when it
                 // holds none).
-                textString = exds.Substring(0, textArea.Caret.Offset);
-                var kgds = textString.Substring(Math.Max(0, textString.LastIndexOf("@")));
+                textString = documentText.Substring(0, textArea.Caret.Offset);
+                var lastAtPart = textString.Substring(Math.Max(0, textString.LastIndexOf("@")));
                 textArea.Document.Replace(completionSegment, this.Text);
                 // Drops an indexer "[...]" that follows the last '@', so the split below sees only
                 // the name before the bracket.
-                if (kgds.Contains("[") && kgds.Contains("]"))
+                if (lastAtPart.Contains("[") && lastAtPart.Contains("]"))
                 {
-                    var a1 = kgds.Substring(0, kgds.IndexOf("["));
-                    var a3 = kgds.Substring(kgds.IndexOf("]"));
-                    if (a3 != textString)
+                    var beforeIndexer = lastAtPart.Substring(0, lastAtPart.IndexOf("["));
+                    var fromIndexerEnd = lastAtPart.Substring(lastAtPart.IndexOf("]"));
+                    if (fromIndexerEnd != textString)
                     {
-                        textString = textString.Substring(0, textString.Length - kgds.Length) + a1;
+                        textString = textString.Substring(0, textString.Length - lastAtPart.Length) + beforeIndexer;
                     }
                 }
-                return textString.Split(new[] { qu }, StringSplitOptions.RemoveEmptyEntries);
+                return textString.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries);
 
             };
             if (FieldTypes == CompletionFiledTypes.Method)
             {
                 // Requires a '.' before the caret. When only one segment precedes the dot, the
                 // document becomes the chosen text plus "." plus whatever followed the caret.
-                var kss = textArea.Document.Text.Substring(0, textArea.Caret.Offset);
-                var kds = kss.Substring(0, kss.LastIndexOf("."));
-                var qus = textArea.Document.Text.Substring(textArea.Caret.Offset);
-                var zs = kds.Split(new[] { "." }, StringSplitOptions.RemoveEmptyEntries);
-                cstr = zs[zs.Length - 1];
-                if (zs.Length == 1)
+                var beforeCaret = textArea.Document.Text.Substring(0, textArea.Caret.Offset);
+                var beforeDot = beforeCaret.Substring(0, beforeCaret.LastIndexOf("."));
+                var afterCaret = textArea.Document.Text.Substring(textArea.Caret.Offset);
+                var parts = beforeDot.Split(new[] { "." }, StringSplitOptions.RemoveEmptyEntries);
+                lastSegment = parts[parts.Length - 1];
+                if (parts.Length == 1)
                 {
-                    textArea.Document.Text = this.Text + '.' + qus;
+                    textArea.Document.Text = this.Text + '.' + afterCaret;
                     textArea.Caret.Offset = this.Text.Length;
 
                 }
@@ -161,34 +161,34 @@ namespace CodeGeneration.Servers.Cls
                 {
                     // Otherwise the method name up to '(' (or the whole entry text) replaces the
                     // last dotted segment, and the caret goes just after the name.
-                    var jik = this.Text.Split('(')[0];
-                    textArea.Document.Text = kds.Remove(kds.LastIndexOf(cstr), cstr.Length).Insert(kds.LastIndexOf(cstr), jik) + '(' + qus;
-                    textArea.Caret.Offset = kds.LastIndexOf(cstr) + jik.Length;
+                    var methodName = this.Text.Split('(')[0];
+                    textArea.Document.Text = beforeDot.Remove(beforeDot.LastIndexOf(lastSegment), lastSegment.Length).Insert(beforeDot.LastIndexOf(lastSegment), methodName) + '(' + afterCaret;
+                    textArea.Caret.Offset = beforeDot.LastIndexOf(lastSegment) + methodName.Length;
 
                 }
             }
             else if (FieldTypes == CompletionFiledTypes.Props)
             {
-                var zs = fun_z(".");
+                splitBeforeCaret(".");
             }
             else if (FieldTypes == CompletionFiledTypes.Class || FieldTypes == CompletionFiledTypes.Html || FieldTypes == CompletionFiledTypes.HtmlGreenAdd)
             {
-                var zs = fun_z("@");
+                var parts = splitBeforeCaret("@");
                 // Only acts when the text before the caret ends with '@' and has at least two
                 // '@'-separated parts.
                 if (textString.LastIndexOf('@') == textString.Length - 1)
                 {
-                    if (zs.Length > 1)
+                    if (parts.Length > 1)
                     {
-                        var cstr11 = zs[zs.Length - 1];
-                        var nDs = LastStr;
+                        var lastPart = parts[parts.Length - 1];
+                        var newLastStr = LastStr;
                         // A LastStr that ends with ')' but has no '(' is wrapped as "Subs(0...)".
                         // For example, ",2)" becomes "Subs(0,2))".
                         if (!LastStr.StartsWith("["))
                         {
                             if (!LastStr.Contains("(") && LastStr.EndsWith(")"))
                             {
-                                nDs = "Subs(0" + LastStr + ")";
+                                newLastStr = "Subs(0" + LastStr + ")";
                             }
                         }
 
@@ -200,13 +200,13 @@ namespace CodeGeneration.Servers.Cls
                             // The remainder of Text after the last segment's length is checked
                             // against the constant names of CodeTemplateLogicKeyValuePair. A match
                             // replaces the chain instead of extending it.
-                            var cg_enm = Text.Substring(cstr11.Length);
+                            var constantName = Text.Substring(lastPart.Length);
                             var has = false;
                             foreach (var item in typeof(Enums.CodeTemplateLogicKeyValuePair).GetFields())
                             {
                                 if (item.IsLiteral && !item.IsInitOnly)
                                 {
-                                    if (item.Name == cg_enm)
+                                    if (item.Name == constantName)
                                     {
                                         has = true;
                                         break;
@@ -221,24 +221,24 @@ namespace CodeGeneration.Servers.Cls
                             {
                                 // Class entries end the appended text with ';', but Html entries
                                 // do not.
-                                LastStr = nDs + (FieldTypes == CompletionFiledTypes.Class ? (Text + ";") : Text);
+                                LastStr = newLastStr + (FieldTypes == CompletionFiledTypes.Class ? (Text + ";") : Text);
                             }
                         }
                         // The text before the caret is rewritten with only its last segment
                         // replaced; the text after the caret stays, and the caret ends before it.
                         textArea.Document.Remove(0, textArea.Caret.Offset);
-                        textArea.Document.Insert(0, textString.Remove(textString.LastIndexOf(cstr11), cstr11.Length).Insert(textString.LastIndexOf(cstr11), "@(" + LastStr));
-                        textArea.Caret.Offset = textString.Length - cstr11.Length + ("@(" + LastStr).Length;
+                        textArea.Document.Insert(0, textString.Remove(textString.LastIndexOf(lastPart), lastPart.Length).Insert(textString.LastIndexOf(lastPart), "@(" + LastStr));
+                        textArea.Caret.Offset = textString.Length - lastPart.Length + ("@(" + LastStr).Length;
                     }
                 }
             }
             else if (FieldTypes == CompletionFiledTypes.Var)
             {
-                var zs = fun_z("@");
+                var parts = splitBeforeCaret("@");
                 // Removes the last '@' part before the caret and puts the entry text followed by ';'
                 // there; the text after the caret stays.
                 textArea.Document.Remove(0, textArea.Caret.Offset);
-                textArea.Document.Insert(0, textString.Remove(textString.LastIndexOf(zs[zs.Length - 1]), zs[zs.Length - 1].Length).Trim() + Text + ";");
+                textArea.Document.Insert(0, textString.Remove(textString.LastIndexOf(parts[parts.Length - 1]), parts[parts.Length - 1].Length).Trim() + Text + ";");
             }
             else
             {
