@@ -5,7 +5,7 @@ using System.Reflection;
 namespace DbModels
 {
     /// <summary>
-    /// 启动时设置的全局信息，原先由配置文件设置
+    /// 启动时设置的全局信息
     /// </summary>
     public static class MysqlExInfos
     {

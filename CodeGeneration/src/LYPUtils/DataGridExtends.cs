@@ -58,7 +58,7 @@ namespace LYPUtils
 
         static Attribute GetAttribute(PropertyInfo property)
         {
-            return (Attribute)property.GetCustomAttribute<DataGridTextAttribute>() ?? (Attribute)property.GetCustomAttribute<DataGridEnumAttribute>() ?? property.GetCustomAttribute<DataGridCheckedAttribute>();
+            return property.GetCustomAttribute<DataGridTextAttribute>() ?? (Attribute)property.GetCustomAttribute<DataGridEnumAttribute>() ?? property.GetCustomAttribute<DataGridCheckedAttribute>();
         }
 
         static DataGridColumn CreateColumn(Window win, PropertyInfo property, string path, XHeaderName[] headers)
