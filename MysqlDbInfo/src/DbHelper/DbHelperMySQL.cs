@@ -52,8 +52,8 @@ namespace DbHelper
                 {
                     DataSet ds = new DataSet();
                     connection.Open();
-                    MySqlDataAdapter command = new MySqlDataAdapter(SQLString, connection);
-                    command.Fill(ds, "ds");
+                    MySqlDataAdapter adapter = new MySqlDataAdapter(SQLString, connection);
+                    adapter.Fill(ds, "ds");
                     return ds;
                 }
             }
@@ -77,9 +77,9 @@ namespace DbHelper
                 {
                     DataSet ds = new DataSet();
                     connection.Open();
-                    MySqlDataAdapter command = new MySqlDataAdapter(SQLString, connection);
-                    command.SelectCommand.Parameters.AddRange(cmdParms);
-                    command.Fill(ds, "ds");
+                    MySqlDataAdapter adapter = new MySqlDataAdapter(SQLString, connection);
+                    adapter.SelectCommand.Parameters.AddRange(cmdParms);
+                    adapter.Fill(ds, "ds");
                     return ds;
                 }
             }

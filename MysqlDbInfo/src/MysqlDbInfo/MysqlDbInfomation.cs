@@ -48,13 +48,13 @@ namespace MysqlDbInfo
             var rs = GetDbhelperMysql().Query("SELECT schema_name FROM information_schema.schemata");
 
             int len = rs.Tables[0].Rows.Count;
-            string[] str = new string[len];
+            string[] dbNames = new string[len];
             for (int i = 0; i < len; i++)
             {
                 string value = rs.Tables[0].Rows[i]["schema_name"].ToString();
-                str[i] = value;
+                dbNames[i] = value;
             }
-            return str;
+            return dbNames;
 
         }
         #endregion
@@ -70,7 +70,7 @@ namespace MysqlDbInfo
             var keySet = GetDbKeys(dbName);
             if (tbs != null && tbs.Tables[0].Rows.Count > 0)
             {
-                var pkinfo = from x in tbs.Tables[0].AsEnumerable()
+                var tablesWithColumns = from x in tbs.Tables[0].AsEnumerable()
                              select new
                              {
                                  row = x,
@@ -81,7 +81,7 @@ namespace MysqlDbInfo
                              };
 
                 #region 表、视图、表索引信息
-                foreach (var item in pkinfo)
+                foreach (var item in tablesWithColumns)
                 {
                     DataRow row = item.row;
                     TableInfo tableInfo = GetTableInfo(databaseinfo, row);
@@ -101,7 +101,7 @@ namespace MysqlDbInfo
         {
             // Views and the server's own system views are filed as views, everything else as tables.
             TableTypes tableTypes = Convert.ToString(row["table_type"]).EndsWith("VIEW") ? TableTypes.View : TableTypes.Table;
-            TableInfo tableInfo = new TableInfo(tableTypes)
+            return new TableInfo(tableTypes)
             {
                 TableName = row.Field<string>("table_name"),
                 Engine = row.Field<string>("engine"),
@@ -109,7 +109,6 @@ namespace MysqlDbInfo
                 Remark = row.Field<string>("table_comment"),
                 Encoding = row.Field<string>("table_collation")
             };
-            return tableInfo;
         }
 
         /// <summary>
@@ -143,9 +142,7 @@ namespace MysqlDbInfo
         {
             // "where 1=1" lets the optional schema filter start with "and". A null or empty dbName
             // returns the columns of every schema.
-            var rs = GetDbhelperMysql().Query("select * from information_schema.Columns where 1=1 " + (((dbName != null && dbName.Length > 0) ? " and TABLE_SCHEMA='" + MySqlHelper.EscapeString(dbName) + "'" : "")));
-
-            return rs;
+            return GetDbhelperMysql().Query("select * from information_schema.Columns where 1=1 " + (((dbName != null && dbName.Length > 0) ? " and TABLE_SCHEMA='" + MySqlHelper.EscapeString(dbName) + "'" : "")));
         }
 
         /// <summary>
@@ -211,7 +208,7 @@ namespace MysqlDbInfo
             {
                // Keeps only rows whose REFERENCED_TABLE_SCHEMA equals one of the names in Dbs; the
                // query itself spans all schemas.
-               var dynamicLinqs = from r1 in rs.Tables[0].AsEnumerable()
+               var references = from r1 in rs.Tables[0].AsEnumerable()
                           where Dbs.Contains((string)r1["REFERENCED_TABLE_SCHEMA"])
                           select new
                           {
@@ -223,7 +220,7 @@ namespace MysqlDbInfo
                               REFERENCED_TABLE_NAME = (string)r1["REFERENCED_TABLE_NAME"],
                               REFERENCED_COLUMN_NAME = (string)r1["REFERENCED_COLUMN_NAME"]
                           };
-                dynamicLinqs.ToList().ForEach((a) =>
+                references.ToList().ForEach((a) =>
                 {
                     var row = foreignDataTable.NewRow();
                     row.SetField("CONSTRAINT_NAME", a.CONSTRAINT_NAME);
@@ -246,19 +243,19 @@ namespace MysqlDbInfo
 
             // Needs foreignDataTable from InitForeignTable. Matches the key row of this column of
             // this table in this database; without one the field keeps no foreign key.
-            var ex1 = foreignDataTable.AsEnumerable().FirstOrDefault((item) =>
+            var foreignRow = foreignDataTable.AsEnumerable().FirstOrDefault((item) =>
             {
                 return item.Field<string>("TABLE_SCHEMA") == databaseInfo.DbName && item.Field<string>("TABLE_NAME") == tableInfo.TableName && item.Field<string>("COLUMN_NAME") == fieldInfo.ColName;
             }
             );
-            if (ex1 != null)
+            if (foreignRow != null)
             {
                 fieldInfo.ForeignKey = new ForeignKey
                 {
-                    ReferencedTableVame = ex1.Field<string>("REFERENCED_TABLE_NAME"),
-                    ColName = ex1.Field<string>("REFERENCED_COLUMN_NAME"),
-                    ID = ex1.Field<string>("CONSTRAINT_NAME"),
-                    SchemaName = ex1.Field<string>("REFERENCED_TABLE_SCHEMA")
+                    ReferencedTableVame = foreignRow.Field<string>("REFERENCED_TABLE_NAME"),
+                    ColName = foreignRow.Field<string>("REFERENCED_COLUMN_NAME"),
+                    ID = foreignRow.Field<string>("CONSTRAINT_NAME"),
+                    SchemaName = foreignRow.Field<string>("REFERENCED_TABLE_SCHEMA")
                 };
             }
         }
@@ -307,14 +304,14 @@ namespace MysqlDbInfo
             { "geometry", Tuple.Create("byte[]", typeof(byte[]), "MySqlDbType.Geometry") }
         };
 
-        public override DbField2CSharpInfo GetFiledType(FieldInfo fileinfo)
+        public override DbField2CSharpInfo GetFiledType(FieldInfo fieldInfo)
         {
 
             // Types the map does not know are read as strings.
             Tuple<string, Type, string> map;
-            if (!TypeMaps.TryGetValue((fileinfo.FieldType ?? string.Empty).ToLower(), out map))
+            if (!TypeMaps.TryGetValue((fieldInfo.FieldType ?? string.Empty).ToLower(), out map))
                 map = Tuple.Create("string", typeof(string), "MySqlDbType.VarChar");
-            return new DbField2CSharpInfo(fileinfo.FieldType, map.Item1, map.Item2, map.Item3);
+            return new DbField2CSharpInfo(fieldInfo.FieldType, map.Item1, map.Item2, map.Item3);
         }
 
         #region mysql连接获取
@@ -329,8 +326,7 @@ namespace MysqlDbInfo
         #region 基本信息
         public override ConnectoinBase GetConnecionInfo()
         {
-            ConnectoinBase connctionMysql = AdapterInfoMation?.Connectoin ?? new Mysql();
-            return connctionMysql;
+            return AdapterInfoMation?.Connectoin ?? new Mysql();
         }
 
         public override FrameworkElement GetEditConnectionElement()
