@@ -83,9 +83,9 @@ namespace OracleDbInfo
                 {
                     DataSet ds = new DataSet();
                     connection.Open();
-                    OracleDataAdapter command = new OracleDataAdapter(SQLString, connection);
+                    OracleDataAdapter adapter = new OracleDataAdapter(SQLString, connection);
                     // The result table is always named "ds", and callers read it as Tables[0].
-                    command.Fill(ds, "ds");
+                    adapter.Fill(ds, "ds");
                     return ds;
                 }
 
@@ -154,8 +154,8 @@ namespace OracleDbInfo
             cmd.CommandType = CommandType.Text;
             // Sets BindByName a second time through reflection; the result is the same as the
             // direct assignment above.
-            object Msx = typeof(OracleCommand).GetProperty("BindByName");
-            if (Msx != null)
+            object bindByNameProperty = typeof(OracleCommand).GetProperty("BindByName");
+            if (bindByNameProperty != null)
                 typeof(OracleCommand).GetProperty("BindByName").SetValue(cmd, true, null);
             if (cmdParms != null)
             {
@@ -332,10 +332,10 @@ namespace OracleDbInfo
         /// <param name="commandType">语言类型</param>  
         /// <param name="commandText">SQL语句</param>  
         /// <param name="commandParameters">参数</param>  
-        public object ExecuteScalar(OracleConnection connectionString, CommandType cmdType, string cmdText, params OracleParameter[] commandParameters)
+        public object ExecuteScalar(OracleConnection connection, CommandType cmdType, string cmdText, params OracleParameter[] commandParameters)
         {
             OracleCommand cmd = new OracleCommand();
-            PrepareCommand(cmd, connectionString, null, cmdType, cmdText, commandParameters);
+            PrepareCommand(cmd, connection, null, cmdType, cmdText, commandParameters);
             object val = cmd.ExecuteScalar();
             cmd.Parameters.Clear();
             return val;

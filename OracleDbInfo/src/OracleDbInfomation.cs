@@ -54,10 +54,7 @@ namespace OracleDbInfo
 
         public override ConnectoinBase GetConnecionInfo()
         {
-            OracleConnectionInfo oracleConnectoinInfo = (AdapterInfoMation?.Connectoin as OracleConnectionInfo) ?? new OracleConnectionInfo();
-
-
-            return oracleConnectoinInfo;
+            return (AdapterInfoMation?.Connectoin as OracleConnectionInfo) ?? new OracleConnectionInfo();
         }
 
         public override string[] GetDbNames(bool IsTestAfter)

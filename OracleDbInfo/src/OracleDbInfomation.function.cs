@@ -28,16 +28,15 @@ namespace OracleDbInfo
             DataTable tables = this.GetDbHelperOracle().Query(@"select t.owner, t.table_name, 'TABLE' table_type, c.comments from all_all_tables t left join all_tab_comments c on c.owner = t.owner and c.table_name = t.table_name where t.owner=:owner
  union all select v.owner, v.view_name, 'VIEW', c.comments from all_views v left join all_tab_comments c on c.owner = v.owner and c.table_name = v.view_name where v.owner=:owner", new OracleParameter("owner", dbName))?.Tables[0] ?? new DataTable();
 
-            foreach (DataRow tabreader in tables.Rows)
+            foreach (DataRow tableRow in tables.Rows)
             {
-                TableInfo table = this.GetTableInfo(databaseInfo, tabreader, tabreader.Field<string>("TABLE_TYPE") == "VIEW" ? TableTypes.View : TableTypes.Table);
+                TableInfo table = this.GetTableInfo(databaseInfo, tableRow, tableRow.Field<string>("TABLE_TYPE") == "VIEW" ? TableTypes.View : TableTypes.Table);
                 databaseInfo.AddTable(table);
 
                 ManyTask.Add(Task.Factory.StartNew(delegate ()
                 {
-                    List<FieldInfo> listfield = this.GetListInfo(databaseInfo, table);
-                    table.LisFields = listfield;
-                })); ;
+                    table.LisFields = this.GetListInfo(databaseInfo, table);
+                }));
             }
             Task.WaitAll(ManyTask.ToArray());
             AdapterInfoMation.DatabaseInfo = databaseInfo;
@@ -162,8 +161,7 @@ namespace OracleDbInfo
         {
             // Creates a new helper on each call; each query then opens and closes its own
             // connection.
-            DbHelperOracle dbHelper = new DbHelperOracle(this.GetConnecionInfo().GetConnectoinString());
-            return dbHelper;
+            return new DbHelperOracle(this.GetConnecionInfo().GetConnectoinString());
         }
 
         /// <summary>
