@@ -133,8 +133,8 @@ namespace SaveData
                 {
                     // The value is converted to the property's underlying type, so a long cell
                     // sets an int? property.
-                    Type listType = Nullable.GetUnderlyingType(PropertyType);
-                    var value = Convert.ChangeType(row[property.Name], listType, null);
+                    Type underlyingType = Nullable.GetUnderlyingType(PropertyType);
+                    var value = Convert.ChangeType(row[property.Name], underlyingType, null);
                     property.SetValue(model, value, null);
                     return;
                 }
