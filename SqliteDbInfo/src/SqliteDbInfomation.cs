@@ -132,8 +132,7 @@ namespace SqliteDbInfo
         private DbHelperSQLite GetDbHelperSQLite()
         {
             var builder = new SQLiteConnectionStringBuilder(GetConnecionInfo().GetConnectoinString()) { FailIfMissing = true };
-            DbHelperSQLite DbHelperSQLite = new DbHelperSQLite(builder.ToString());
-            return DbHelperSQLite;
+            return new DbHelperSQLite(builder.ToString());
         }
 
         /// <summary>
