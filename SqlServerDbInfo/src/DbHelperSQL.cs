@@ -77,8 +77,8 @@ namespace SqlServerDbInfo
                 {
                     DataTable dt = new DataTable("ds");
                     connection.Open();
-                    SqlDataAdapter command = new SqlDataAdapter(SQLString, connection);
-                    command.Fill(dt);
+                    SqlDataAdapter adapter = new SqlDataAdapter(SQLString, connection);
+                    adapter.Fill(dt);
                     return dt;
                 }
             }

@@ -78,19 +78,19 @@ order by o.name, c.column_id";
 
         public override string[] GetDbNames(bool IsTestAfter)
         {
-            string[] temp = null;
+            string[] dbNames = null;
             if (IsTestAfter)
             {
                 if (TestConn())
                 {
-                    temp = GetDbHelperSQL().GetDbNames();
+                    dbNames = GetDbHelperSQL().GetDbNames();
                 }
             }
             else
             {
-                temp = GetDbHelperSQL().GetDbNames();
+                dbNames = GetDbHelperSQL().GetDbNames();
             }
-            return temp;
+            return dbNames;
         }
 
         public override FrameworkElement GetEditConnectionElement()
@@ -104,13 +104,12 @@ order by o.name, c.column_id";
         {
             // The icon is this assembly's own resource, so it does not depend on the application's
             // resources.
-            FrameworkElement element = new System.Windows.Controls.Image { Source = new BitmapImage(new Uri("pack://application:,,,/SqlServerDbInfo;component/img/MssqlIcon.png")) };
-            return element;
+            return new System.Windows.Controls.Image { Source = new BitmapImage(new Uri("pack://application:,,,/SqlServerDbInfo;component/img/MssqlIcon.png")) };
         }
         public override void InitDbs(Action InitDbAfter)
         {
-            string[] tmp = GetDbNames(true);
-            if (tmp == null)
+            string[] dbNames = GetDbNames(true);
+            if (dbNames == null)
             {
                 // InitDbs runs on a worker thread, so the message is shown through the UI
                 // dispatcher.
@@ -119,13 +118,13 @@ order by o.name, c.column_id";
                 InitDbAfter?.Invoke();
                 return;
             }
-            if (tmp.Length == 0)
+            if (dbNames.Length == 0)
             {
                 IsBusyInitDb = false;
                 InitDbAfter?.Invoke();
                 return;
             }
-            InitDb(tmp, InitDbAfter);
+            InitDb(dbNames, InitDbAfter);
         }
         private void InitForeignKey(string[] Dbs)
         {
@@ -170,25 +169,25 @@ INNER JOIN sys.objects AS OBJ
                     try
                     {
                         DataRow dr = ds.Rows[i];
-                        string datas1 = dr["Primary_Constraint"].ToString();
-                        string datas4 = dr["ForeignKeyName"].ToString();
+                        string refColumnName = dr["Primary_Constraint"].ToString();
+                        string foreignKeyName = dr["ForeignKeyName"].ToString();
                         // Rows whose referenced column has the same name as the constraint are
                         // skipped.
-                        if (datas1 == datas4)
+                        if (refColumnName == foreignKeyName)
                             continue;
-                        var datas2 = dr["Pk_TableName"].ToString();
+                        var refTableName = dr["Pk_TableName"].ToString();
                         // Keeps the text after the last dot, so "dbo.Orders" gives "Orders". With
                         // no dot, LastIndexOf is -1 and nothing is removed.
-                        datas2 = datas2.Remove(0, datas2.LastIndexOf(".") + 1);
+                        refTableName = refTableName.Remove(0, refTableName.LastIndexOf(".") + 1);
                         // The grouping key is the table that holds the foreign key column, then
                         // that column.
                         tablename = dr["Fk_TableName"].ToString();
                         string colname = dr["ParentColumn"].ToString();
                         ForeignKey foreignKey = new ForeignKey
                         {
-                            ReferencedTableVame = datas2,
-                            ColName = datas1,
-                            ID = datas4,
+                            ReferencedTableVame = refTableName,
+                            ColName = refColumnName,
+                            ID = foreignKeyName,
                             SchemaName = dr["Pk_Owner"].ToString()
                         };
                         if (!TempDicForeignKey.ContainsKey(tablename))
@@ -215,9 +214,7 @@ INNER JOIN sys.objects AS OBJ
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(GetConnecionInfo().GetConnectoinString());
             builder.InitialCatalog = dbname;
-            var str = builder.ConnectionString;
-            DbHelperSQL dbHelper = DbHelperSQL.CreateDbHelperSQLByConnection(str);
-            return dbHelper;
+            return DbHelperSQL.CreateDbHelperSQLByConnection(builder.ConnectionString);
         }
 
 
@@ -263,36 +260,36 @@ FROM FK as OBJ
                     DicIndex[dbname] = new Dictionary<string, Dictionary<string, int>>();
                     foreach (DataRow dr in dt.Rows)
                     {
-                        var t1 = dr["sTableName"].ToString();
-                        var t2 = dr["sName"].ToString();
-                        var t3 = Convert.ToInt32(dr["Nums"]);
-                        var t4 = Convert.ToInt32(dr["IsP"]);
-                        if (t4 > 0)
+                        var tableName = dr["sTableName"].ToString();
+                        var columnName = dr["sName"].ToString();
+                        var keyPosition = Convert.ToInt32(dr["Nums"]);
+                        var isPrimaryKey = Convert.ToInt32(dr["IsP"]);
+                        if (isPrimaryKey > 0)
                         {
-                            t3 = -t3;
+                            keyPosition = -keyPosition;
                         }
 
 
-                        if (DicIndex[dbname].ContainsKey(t1))
+                        if (DicIndex[dbname].ContainsKey(tableName))
                         {
-                            if (DicIndex[dbname][t1].ContainsKey(t2))
+                            if (DicIndex[dbname][tableName].ContainsKey(columnName))
                             {
 
                                 // A column listed under several indexes keeps the value of the
                                 // last row, but a primary key position is never replaced.
-                                if (DicIndex[dbname][t1][t2] > 0)
+                                if (DicIndex[dbname][tableName][columnName] > 0)
                                 {
-                                    DicIndex[dbname][t1][t2] = t3;
+                                    DicIndex[dbname][tableName][columnName] = keyPosition;
                                 }
                             }
                             else
                             {
-                                DicIndex[dbname][t1].Add(t2, t3);
+                                DicIndex[dbname][tableName].Add(columnName, keyPosition);
                             }
                         }
                         else
                         {
-                            DicIndex[dbname].Add(t1, new Dictionary<string, int>() { { t2, t3 } });
+                            DicIndex[dbname].Add(tableName, new Dictionary<string, int>() { { columnName, keyPosition } });
                         }
                     }
                 }
@@ -387,7 +384,7 @@ FROM FK as OBJ
             // Only field rows of this table (its schema, its name, and type 'U' for a table or
             // 'V' for a view) are used, in column order.
             var drs = dt.Select("owner='" + tableInfo.SchemaName.Replace("'", "''") + "' AND TableName='" + tableInfo.TableName.Replace("'", "''") + "' AND Type='" + (tableInfo.TableTypes == TableTypes.View ? "V" : "U") + "'", "COL_ID");
-            var field = drs.Select(row =>
+            var fields = drs.Select(row =>
                 new FieldInfo
                 {
                     ColName = row["COL_NAME"].ToString(),
@@ -401,24 +398,24 @@ FROM FK as OBJ
                     Remark = row["REMARK"].ToString()
                 }).ToList();
             // The key positions depend on DicIndex already holding this database.
-            field.ForEach(t =>
+            fields.ForEach(t =>
             {
                 t.DbField2CSharp = GetFiledType(t);
                 InitFieldKeyIndex(t, databaseInfo, tableInfo);
             });
-            return field;
+            return fields;
         }
 
         private void InitFieldKeyIndex(FieldInfo fieldInfo, DatabaseInfo databaseInfo, TableInfo tableInfo)
         {
             Dictionary<string, Dictionary<string, int>> tables;
-            Dictionary<string, int> list;
+            Dictionary<string, int> columns;
             int index;
-            if (DicIndex.TryGetValue(databaseInfo.DbName, out tables) && tables.TryGetValue(tableInfo.TableName, out list))
+            if (DicIndex.TryGetValue(databaseInfo.DbName, out tables) && tables.TryGetValue(tableInfo.TableName, out columns))
             {
                 // Only primary key positions are stored negated; they give the field's place in
                 // the key.
-                if (list.TryGetValue(fieldInfo.ColName, out index) && index < 0)
+                if (columns.TryGetValue(fieldInfo.ColName, out index) && index < 0)
                 {
                     fieldInfo.KeyIndex = -index;
                 }
