@@ -9,7 +9,7 @@ namespace DbModels.NetWorks
     public static class Configs
     {
         /// <summary>
-        /// 云服务的地址：本机应用数据目录下的Yun文件夹（服务的替身把数据保存在这里，不联网）
+        /// 云服务的地址：本机应用数据目录下的Yun文件夹
         /// </summary>
         public static string CallWcfMainUrl { get; set; } = InitDb.GetSavePath("Yun") + Path.DirectorySeparatorChar;
 
