@@ -128,14 +128,9 @@ namespace DbModels
             InitDbAfter = InitDbAfter ?? (() => { });
             InitTableInfo(dbs[0]);
             AddDbToAdapter(AdapterInfoMation.DatabaseInfo);
-            Progress<object> progress = null;
-            Action<DatabaseInfo> cls = AddDbToAdapter;
-            if (progress is null)
-            {
-                // The Progress is created on the current thread, so each report is posted back to
-                // that thread's context before AddDbToAdapter runs.
-                progress = new Progress<object>((m) => cls((DatabaseInfo)m));
-            }
+            // The Progress is created on the current thread, so each report is posted back to
+            // that thread's context before AddDbToAdapter runs.
+            var progress = new Progress<object>((m) => AddDbToAdapter((DatabaseInfo)m));
             GlobalContext.GlobalDisPatcher.Invoke(new Action(() =>
             {
                 int dbCount = 1;
