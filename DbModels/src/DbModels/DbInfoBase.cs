@@ -337,14 +337,14 @@ namespace DbModels
         {
             get
             {
-                return _Dbinfo;
+                return _AdapterInfoMation;
             }
             set
             {
-                _Dbinfo = value;
+                _AdapterInfoMation = value;
             }
         }
-        private AdapterInfo _Dbinfo = null;
+        private AdapterInfo _AdapterInfoMation = null;
 
         #endregion
     }

@@ -520,7 +520,7 @@ namespace DbModels
         /// <summary>
         /// Razor引擎服务
         /// </summary>
-        private static Func<string, GenerateModel, string> cr = null;
+        private static Func<string, GenerateModel, string> _RenderFun = null;
 
         /// <summary>
         /// Razor引擎服务
@@ -531,11 +531,11 @@ namespace DbModels
             {
                 // The renderer is static and shared by every model; if it is unset, Render returns
                 // null.
-                return cr;
+                return _RenderFun;
             }
             set
             {
-                cr = value;
+                _RenderFun = value;
             }
         }
 
