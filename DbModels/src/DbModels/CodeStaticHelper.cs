@@ -106,7 +106,7 @@ namespace DbModels
                     if (reLen == str.Length) return string.Empty;
                     if (str[reLen] == ' ') reLen++;     //空格分隔
                     if (reLen == str.Length) return string.Empty;
-                    if (str[reLen] == (int)c) reLen++;  //其他特殊字符指定
+                    if (str[reLen] == c) reLen++;       //其他特殊字符指定
                     else
                     {
                         // Everything matched so far is dropped at the first mismatch.
