@@ -252,7 +252,6 @@ namespace DbModels
             // identity every field becomes a parameter.
             bool IsHasIden = IsHasIdentification();
             List<FieldInfo> fieldInfos = new List<FieldInfo>();
-            string stmp = null;
             foreach (FieldInfo item in LisFields)
             {
                 // Auto-increment fields get no input parameter and no where line, since their
@@ -262,8 +261,7 @@ namespace DbModels
                 string args1 = GetParameterField(item);
                 // Each parameter is emitted as a string array named after the column, for example
                 // column Id gives "string[] Id".
-                stmp = $"string[] {args1}";
-                stringBuilder.Append(stmp);
+                stringBuilder.Append($"string[] {args1}");
                 stringBuilder.Append(",");
                 where += GetLocalSqlField(item);
                 where += "=";
@@ -397,11 +395,10 @@ namespace DbModels
             // The position resets on every call; the match below scans every saved parameter
             // list.
             _CurrentParamsPos = 0;
-            List<List<ParamBase>> lisParamsBases = _LisSaveParams;
             bool IsFind = false;
             // A saved list matches only when it has the same length and every entry matches
             // pairwise by IsSame in the same order.
-            foreach (List<ParamBase> savesParamBases in lisParamsBases)
+            foreach (List<ParamBase> savesParamBases in _LisSaveParams)
             {
                 if (paramBases.Length == savesParamBases.Count)
                 {
