@@ -21,8 +21,7 @@ namespace DbModels
         {
             using (WebClient client = new WebClient())
             {
-                var ret = client.DownloadString(uri);
-                return ret;
+                return client.DownloadString(uri);
             }
         }
 

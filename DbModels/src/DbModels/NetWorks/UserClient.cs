@@ -41,9 +41,7 @@ namespace DbModels.NetWorks
         public static RetCode Login(string loginNameOrEmail, string pwd,  string xym)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var retobj = client.Login(global::Login.ProgrameTypes.CodeGenerate, loginNameOrEmail, pwd, xym);
-
-            return retobj;
+            return client.Login(global::Login.ProgrameTypes.CodeGenerate, loginNameOrEmail, pwd, xym);
         }
 
         /// <summary>
@@ -52,8 +50,7 @@ namespace DbModels.NetWorks
         public static RetCode ThridLogin(string guid, Login.ThirdLoginTypes loginTypes)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var retobj = client.ThridLogin(guid, global::Login.ProgrameTypes.CodeGenerate, loginTypes);
-            return retobj;
+            return client.ThridLogin(guid, global::Login.ProgrameTypes.CodeGenerate, loginTypes);
         }
 
 
@@ -63,17 +60,13 @@ namespace DbModels.NetWorks
         public static RetCode FindPwd(string loginNameOrEmail, string xym)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var retobj = client.FindPwd(loginNameOrEmail, xym);
-
-            return retobj;
+            return client.FindPwd(loginNameOrEmail, xym);
         }
 
         public static RetCode ModifyLoginName(string LoginName)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var retobj = client.ModifyLoginName(LoginName);
-
-            return retobj;
+            return client.ModifyLoginName(LoginName);
         }
 
 
@@ -94,9 +87,7 @@ namespace DbModels.NetWorks
         public static RetCode GetLoginWebUrl()
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var retobj = client.GetLoginWebUrl();
-
-            return retobj;
+            return client.GetLoginWebUrl();
         }
 
         /// <summary>
@@ -106,9 +97,7 @@ namespace DbModels.NetWorks
         public static RetCode GetLoginUrl(Login.ProgrameTypes programeType, Login.ThirdLoginTypes thirdLoginType, Login.ClientTypes clientType)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var retobj = client.GetLoginUrl(programeType, thirdLoginType, clientType);
-
-            return retobj;
+            return client.GetLoginUrl(programeType, thirdLoginType, clientType);
         }
     }
 }

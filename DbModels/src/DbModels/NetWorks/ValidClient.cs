@@ -16,8 +16,7 @@ namespace DbModels.NetWorks
         public static byte[] GetValidImg(Uri httpURL)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            byte[] ret = client.GetValidImg(httpURL);
-            return ret;
+            return client.GetValidImg(httpURL);
         }
     }
 }

@@ -17,8 +17,7 @@ namespace DbModels.NetWorks
         public static GalveLor.RetModels.RetCode GetServieTemplateList()
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.GetServieTemplateList();
-            return ret;
+            return client.GetServieTemplateList();
         }
 
         /// <summary>
@@ -27,8 +26,7 @@ namespace DbModels.NetWorks
         public static GalveLor.RetModels.RetCode Upload(GalveLor.RetTemplateList retTemplateList,int parentId = 0)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.Upload(retTemplateList,parentId);
-            return ret;
+            return client.Upload(retTemplateList,parentId);
         }
 
         /// <summary>
@@ -38,22 +36,19 @@ namespace DbModels.NetWorks
         public static GalveLor.RetModels.RetCode Delete(int parentId, bool IsFile)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.Delete(parentId, IsFile);
-            return ret;
+            return client.Delete(parentId, IsFile);
         }
 
         public static GalveLor.RetModels.RetCode AddDir(int ParentId, string DirName)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.AddDir(ParentId, DirName);
-            return ret;
+            return client.AddDir(ParentId, DirName);
         }
 
         public static GalveLor.RetModels.RetCode ReName(int Id, string DirName)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.ReName(Id, DirName);
-            return ret;
+            return client.ReName(Id, DirName);
         }
 
         /// <summary>
@@ -62,8 +57,7 @@ namespace DbModels.NetWorks
         public static GalveLor.RetModels.RetCode Download(HashSet<string> lisNeedDownloadMd5s)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.Download(lisNeedDownloadMd5s);
-            return ret;
+            return client.Download(lisNeedDownloadMd5s);
         }
     }
 }

@@ -32,8 +32,7 @@ namespace DbModels.NetWorks.Clients
             string JianRon)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl+"Api/");
-            var ret = client.Upload(sharedModels, zipFiles,ProjectName, Description, isUpdateHis, language, sharedEntityId, ver1, ver2, ver3, JianRon);
-            return ret;
+            return client.Upload(sharedModels, zipFiles,ProjectName, Description, isUpdateHis, language, sharedEntityId, ver1, ver2, ver3, JianRon);
         }
 
         /// <summary>
@@ -43,8 +42,7 @@ namespace DbModels.NetWorks.Clients
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl+"Api/");
             
-            var ret = client.YunGetHis();
-            return ret;
+            return client.YunGetHis();
         }
     }
 }

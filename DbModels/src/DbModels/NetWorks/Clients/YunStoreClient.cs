@@ -15,8 +15,7 @@ namespace DbModels.NetWorks.Clients
         public static GalveLor.RetModels.RetCode GetList(string searchText, int currentPage, int orderby, string language)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.YunGetList(searchText, currentPage, orderby, language);
-            return ret;
+            return client.YunGetList(searchText, currentPage, orderby, language);
         }
 
         /// <summary>
@@ -25,9 +24,7 @@ namespace DbModels.NetWorks.Clients
         public static GalveLor.RetModels.RetCode TouPiao(SharesEntity model, int xi)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.YunTouPiao(model, xi);
-
-            return ret;
+            return client.YunTouPiao(model, xi);
         }
 
         /// <summary>
@@ -36,9 +33,7 @@ namespace DbModels.NetWorks.Clients
         public static GalveLor.RetModels.RetCode Download(SharesEntity model)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.YunDownload(model);
-
-            return ret;
+            return client.YunDownload(model);
         }
 
         /// <summary>
@@ -48,9 +43,7 @@ namespace DbModels.NetWorks.Clients
         public static GalveLor.RetModels.RetCode Vertify(SharesEntity model, bool isValid, string sendEmailContent)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.YunVertify(model, isValid, sendEmailContent);
-
-            return ret;
+            return client.YunVertify(model, isValid, sendEmailContent);
         }
 
         /// <summary>
@@ -59,9 +52,7 @@ namespace DbModels.NetWorks.Clients
         public static GalveLor.RetModels.RetCode AskTemplate(string telephone, string description)
         {
             var client = new GalveLor.YunClient.ApiClient(Configs.CallWcfMainUrl + "Api/");
-            var ret = client.AskTemplate(telephone, description);
-
-            return ret;
+            return client.AskTemplate(telephone, description);
         }
     }
 }
