@@ -259,9 +259,7 @@ namespace DbModels
                 return;
             }
 
-            var obsWinLayout = tblWinLayout.GetValue<HashSet<SaveDockMangerInfo>>();
-
-            this.SaveDockManager = obsWinLayout;
+            this.SaveDockManager = tblWinLayout.GetValue<HashSet<SaveDockMangerInfo>>();
         }
 
         public static void AddOrUpdateConnDb(AdapterInfo adapterInfo)

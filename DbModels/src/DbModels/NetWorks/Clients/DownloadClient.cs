@@ -29,8 +29,7 @@ namespace DbModels.NetWorks.Clients
                 // The `as` cast yields null when Data is not a byte array.
                 var zipFileBytes = ret.Data as byte[];
 
-                var tempTplInfoEntitys = GenericZipHelper.UnZip<List<TempTpl_Info_Entity>>(zipFileBytes);
-                ret.Data = tempTplInfoEntitys;
+                ret.Data = GenericZipHelper.UnZip<List<TempTpl_Info_Entity>>(zipFileBytes);
                 return ret;
             }
         }
