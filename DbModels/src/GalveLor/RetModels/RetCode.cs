@@ -233,7 +233,7 @@ namespace GalveLor.RetModels
         {
             // Appending an empty string turns a null msg into an empty Info, so Info is never null
             // here.
-            return new RetCode() { Code = 0, Info = msg + "" };
+            return new RetCode() { Code = RetCode.成功, Info = msg + "" };
         }
         public static RetCode SendEmailError(string msg)
         {
