@@ -184,8 +184,8 @@ namespace CodeGeneration.UserControls
         {
             // Names are trimmed and blank entries dropped, so " a ", "" and "b" give two items,
             // "a" and "b". Duplicates are kept.
-            string[] kk = items.Select(item => item.Trim()).Where(item => !string.IsNullOrEmpty(item)).ToArray();
-            ObservableCollection<CheckItem> checkItems = new ObservableCollection<CheckItem>(kk.Select(item => new CheckItem(item)));
+            string[] names = items.Select(item => item.Trim()).Where(item => !string.IsNullOrEmpty(item)).ToArray();
+            ObservableCollection<CheckItem> checkItems = new ObservableCollection<CheckItem>(names.Select(item => new CheckItem(item)));
             return checkItems;
         }
         #endregion

@@ -755,8 +755,8 @@ namespace CodeGeneration.UserControls
             if (e.Key == Key.Space)
             {
                 // 读光标前的两个字符，加上正在输入的空格
-                var lastFour = GetText((sender as TextEditor), (sender as TextEditor).CaretOffset - 2, 2) + " ";
-                if (lastFour == "<@ ")
+                var lastThree = GetText((sender as TextEditor), (sender as TextEditor).CaretOffset - 2, 2) + " ";
+                if (lastThree == "<@ ")
                 {
                     var start = (sender as TextEditor).CaretOffset;
                     // 空格由这里插入，光标后先放两个空格
@@ -775,7 +775,7 @@ namespace CodeGeneration.UserControls
                     (sender as TextEditor).CaretOffset = start + 1;
                     (sender as TextEditor).SelectionLength = 2;
                 }
-                else if (lastFour.EndsWith("# "))
+                else if (lastThree.EndsWith("# "))
                 {
                     var start = (sender as TextEditor).CaretOffset;
                     (sender as TextEditor).Document.Insert(start, "  ");
@@ -1038,7 +1038,7 @@ namespace CodeGeneration.UserControls
         /// <summary>
         /// 自动合并窗口填写的行数
         /// </summary>
-        public int RowIndex
+        public int RowCount
         {
             get { return dataGrid.RowDefinitions.Count; }
         }

@@ -53,7 +53,7 @@ namespace CodeGeneration.UserControls
             if (treeview!=null)
             {
                 treeview.SelectedItemChanged += TreeViewFiles_SelectedItemChanged;
-                treeview.PreviewMouseRightButtonDown += treeViewConns_PreviewMouseRightButtonDown;
+                treeview.PreviewMouseRightButtonDown += treeViewFiles_PreviewMouseRightButtonDown;
                 treeViewFiles = treeview;
             }
         }
@@ -141,7 +141,7 @@ namespace CodeGeneration.UserControls
         /// <summary>
         /// 右键时打开菜单：有树时用树的菜单，否则用选择菜单
         /// </summary>
-        private void treeViewConns_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
+        private void treeViewFiles_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             var menu = treeViewFiles != null ? _contextMenu : _contextMenuSelectAll;
             if (menu != null)

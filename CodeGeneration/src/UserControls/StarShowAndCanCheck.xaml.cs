@@ -55,12 +55,12 @@ namespace CodeGeneration.UserControls
         #region 被选中   设置选中星级
         void RadioButton_Checked(object sender, RoutedEventArgs e)
         {
-            var aa=sender as RadioButton;
-            if (aa!=null)
+            var radioButton=sender as RadioButton;
+            if (radioButton!=null)
             {
                 // Each button's access key holds its own digit "1"–"5", so CheckStar becomes 1–5.
                 // A button whose access key is not an integer string makes Convert.ToInt32 throw.
-                this.CheckStar =Convert.ToInt32(AutomationProperties.GetAccessKey(aa));
+                this.CheckStar =Convert.ToInt32(AutomationProperties.GetAccessKey(radioButton));
             }
             
         }

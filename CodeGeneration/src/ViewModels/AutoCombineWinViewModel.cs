@@ -91,10 +91,10 @@ namespace CodeGeneration.ViewModels
             StringBuilder jiekou45Verify = new StringBuilder();
             StringBuilder dbclass = new StringBuilder();
             StringBuilder model = new StringBuilder();
-            // Walks rows 0 up to gridEditor.RowIndex. The numbered branches below key on the
+            // Walks rows 0 up to gridEditor.RowCount. The numbered branches below key on the
             // absolute row index, so inserting or deleting a grid row shifts which callback each
             // row produces.
-            for (int i = 0; i < this.gridEditor.RowIndex; i++)
+            for (int i = 0; i < this.gridEditor.RowCount; i++)
             {
                 // A row whose height is null is skipped, so it takes no part in output even when
                 // its cells hold text.

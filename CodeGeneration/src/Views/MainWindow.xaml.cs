@@ -229,11 +229,11 @@ namespace CodeGeneration.Views
         private void treeViewConns_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
 
-            var t2 = GetParentByTraget<TreeViewItem>((DependencyObject)e.OriginalSource);
-            if (t2 != null)
+            var treeViewItem = GetParentByTraget<TreeViewItem>((DependencyObject)e.OriginalSource);
+            if (treeViewItem != null)
             {
-                t2.IsSelected = true;
-                t2.Focus();
+                treeViewItem.IsSelected = true;
+                treeViewItem.Focus();
             }
         }
 
