@@ -185,8 +185,7 @@ namespace CodeGeneration.UserControls
             // Names are trimmed and blank entries dropped, so " a ", "" and "b" give two items,
             // "a" and "b". Duplicates are kept.
             string[] names = items.Select(item => item.Trim()).Where(item => !string.IsNullOrEmpty(item)).ToArray();
-            ObservableCollection<CheckItem> checkItems = new ObservableCollection<CheckItem>(names.Select(item => new CheckItem(item)));
-            return checkItems;
+            return new ObservableCollection<CheckItem>(names.Select(item => new CheckItem(item)));
         }
         #endregion
     }

@@ -333,11 +333,10 @@ namespace CodeGeneration.UserControls
                 return new GenerateModel(needGeneratorTableInfo);
             }
             //都没有可生成的信息了，必然为临时文件，随机生成默认即可
-            var defaltModel = new GenerateModel(defaultTableInfo)
+            return new GenerateModel(defaultTableInfo)
             {
                 TableInfo = new TableInfo(TableTypes.Other) { TableName = templateInfo.DefauleTableName }
             };
-            return defaltModel;
 
         }
         #endregion
@@ -615,8 +614,7 @@ namespace CodeGeneration.UserControls
             {
                 TemplateInfoMation.InitStatusParam(tableinfo, generateModel, result, teTemplate.FontSize);
                 var item = new MetroTabItem() { Header = tableinfo.TableName };
-                var OutTextEditor = new TextBox() { IsReadOnly = true, Text = result };
-                item.Content = OutTextEditor;
+                item.Content = new TextBox() { IsReadOnly = true, Text = result };
                 tabControl.Items.Add(item);
                 tabControl.SelectedIndex = tabControl.Items.Count - 1;
                 // Adds the result in a TextBox, and ClearOtherTab then removes only TextEditor

@@ -223,7 +223,6 @@ namespace CodeGeneration.UserControls
             _contextMenu = new ContextMenu();
             _contextMenu.Opened += (object sender, RoutedEventArgs e) =>
             {
-                var treeviewItemCurrent = treeViewFiles.FindCurrentNode();
                 if (treeViewFiles == null || treeViewFiles.SelectedItem == null)
                 {
                     MenuItem itemExpandAll = new MenuItem();
