@@ -572,7 +572,7 @@ namespace CodeGeneration.Views
                     string target = tomodel.FullPath + "\\" + fromModel.Name;
                     try
                     {
-                        System.IO.FileSystemInfo sourceInfo = fromModel.Type == FileType.Directory ? (System.IO.FileSystemInfo)(new System.IO.DirectoryInfo(source)) : (new System.IO.FileInfo(source));
+                        System.IO.FileSystemInfo sourceInfo = fromModel.Type == FileType.Directory ? (new System.IO.DirectoryInfo(source)) : (new System.IO.FileInfo(source));
                         if (sourceInfo != null && sourceInfo.FullName != target)
                         {
                             sourceInfo.MoveTo(target);
@@ -643,7 +643,7 @@ namespace CodeGeneration.Views
                     string target = tomodel.FullPath + "\\" + indexString;
                     try
                     {
-                        System.IO.FileSystemInfo sourceInfo = fromModel.Type == FileType.Directory ? (System.IO.FileSystemInfo)(new System.IO.DirectoryInfo(source)) : (new System.IO.FileInfo(source));
+                        System.IO.FileSystemInfo sourceInfo = fromModel.Type == FileType.Directory ? (new System.IO.DirectoryInfo(source)) : (new System.IO.FileInfo(source));
                         if (sourceInfo != null && sourceInfo.FullName != target)
                         {
                             if (sourceInfo is FileInfo)
@@ -734,7 +734,7 @@ namespace CodeGeneration.Views
             DataGridRow dataGridRow = value as DataGridRow;
             // Row numbers are shown one-based, so GetIndex 0 displays as 1; a non-row value shows
             // empty.
-            return dataGridRow == null ? "" : ((object)(dataGridRow.GetIndex() + 1));
+            return dataGridRow == null ? "" : (dataGridRow.GetIndex() + 1);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
