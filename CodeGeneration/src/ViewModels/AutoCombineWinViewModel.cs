@@ -811,8 +811,7 @@ xabc|3C9224FA|145|cbb852a9@@012
 ");
         }
         /// <summary>
-        /// Every read of this property builds a new command. Its try block is empty, so executing
-        /// it only clears the busy state.
+        /// Every read of this property builds a new command.
         /// </summary>
         public DelegateCommand CmdFormatClipBoard
         {
