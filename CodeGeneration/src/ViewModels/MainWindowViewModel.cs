@@ -57,10 +57,10 @@ namespace CodeGeneration.ViewModels
             miExpandAll.IsEnabled = SaveInfoMation.DbInfoBases.Count > 0;
             foreach (var item in SaveInfoMation.DbInfoBases)
             {
-                var mmm = GetMenuItem(item);
-                mmm.Command = null;
-                mmm.Click += (s, e) => OpenDb(item);
-                MIConnectors.AddChild(mmm);
+                var mitem = GetMenuItem(item);
+                mitem.Command = null;
+                mitem.Click += (s, e) => OpenDb(item);
+                MIConnectors.AddChild(mitem);
             }
         }
 
@@ -1115,8 +1115,7 @@ namespace CodeGeneration.ViewModels
                     // runs through ThreadHelper.SomeTime rather than directly on the click.
                     ThreadHelper.Send((o) =>
                     {
-                        var mmm = GetFocusTreeBase(Root);
-                        mmm.IsExpanded = true;
+                        GetFocusTreeBase(Root).IsExpanded = true;
                     });
 
                     // After adding the file, the same select-all rule as ExecuteCmdSelectAll is

@@ -50,8 +50,7 @@ namespace CodeGeneration.ViewModels.GetParam
                 // The filter is case-insensitive substring matching on ParamName; a null search
                 // counts as empty, so every parameter is shown. A new collection is assigned each
                 // time, so the setter raises the change.
-                List<ParamBase> qq = OrgParams.Where(p => p.ParamName.ToLower().Contains((SearchText ?? "").ToLower())).ToList();
-                ObsParams = new ObservableCollection<ParamBase>(qq);
+                ObsParams = new ObservableCollection<ParamBase>(OrgParams.Where(p => p.ParamName.ToLower().Contains((SearchText ?? "").ToLower())).ToList());
             }
         }
 

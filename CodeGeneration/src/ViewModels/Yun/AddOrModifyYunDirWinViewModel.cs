@@ -65,7 +65,7 @@ namespace CodeGeneration.ViewModels.Yun
             {
                 Action a = () =>
                 {
-                    RetCode ret1 = this.saveOrUpdateYunUser();
+                    RetCode ret1 = this.saveOrUpdateYunDir();
                     this.dispatcherInUiThread(new Action<RetCode>((retcode) =>
                     {
                         if (retcode.ReturnCode == 0)
@@ -102,7 +102,7 @@ namespace CodeGeneration.ViewModels.Yun
         /// <summary>
         /// 修改云目录的名称，或在上级云目录下新建目录（LastInsertId为新目录的Id）
         /// </summary>
-        private RetCode saveOrUpdateYunUser()
+        private RetCode saveOrUpdateYunDir()
         {
             if (IsModify)
             {

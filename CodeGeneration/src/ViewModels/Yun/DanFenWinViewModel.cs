@@ -38,7 +38,7 @@ namespace CodeGeneration.ViewModels.Yun
             {
                 Action a = () =>
                 {
-                    var ret1 = this.downloadByStoreFun();
+                    var ret1 = this.danFenFun();
                     this.dispatcherInUiThread(new Action<RetCode>((retcode) =>
                     {
                         if (retcode.ReturnCode == 0)
@@ -77,7 +77,7 @@ namespace CodeGeneration.ViewModels.Yun
         /// The chosen star is sent as this user's rating; on success Model takes the entry's new
         /// average.
         /// </summary>
-        private RetCode downloadByStoreFun()
+        private RetCode danFenFun()
         {
             this.Model.Star=this.CheckStar;
             var ret = YunStoreClient.TouPiao(this.Model, this.CheckStar);

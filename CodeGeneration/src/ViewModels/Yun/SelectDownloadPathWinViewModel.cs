@@ -83,11 +83,11 @@ namespace CodeGeneration.ViewModels.Yun
                 // The chosen folder is kept in SelectedPath; the finally block closes the window.
                 Action a = () =>
                 {
-                    ssss();
+                    SetSelectedPath();
                     this.SetBusy(false);
                     this.Close();
                 };
-                ssss();
+                SetSelectedPath();
 
             }
             catch (Yj.BusinessException businessexception)
@@ -108,7 +108,7 @@ namespace CodeGeneration.ViewModels.Yun
         /// <summary>
         /// 选择的下载目录：选中的目录，选中根节点或没有选中时为模板目录
         /// </summary>
-        private void ssss()
+        private void SetSelectedPath()
         {
             SelectedPath = CurrentFileInfomation?.FilePath ?? FilesOP.FilesOperate.FilePathChoose()[1];
         }
