@@ -1028,7 +1028,7 @@ namespace CodeGeneration.ViewModels
             {
                 ThreadHelper.SomeTime(() =>
                 {
-                    var root = treeViewFiles.GetItem() as TreeBase;
+                    var root = treeViewFiles.GetItem();
                     var find = GetSelectItem();
                     var ok = true;
                     // With nothing selected, the new map file goes under the tree root. ok records
@@ -1039,7 +1039,7 @@ namespace CodeGeneration.ViewModels
                         ok = false;
                     }
 
-                    var newfix = (FileBytesFunc as Func<byte[]>)();
+                    var newfix = FileBytesFunc();
                     // The extension defaults to "lmd". It is taken from the name after the last
                     // dot only when a file with that name exists on disk.
                     var format = "lmd";
@@ -1066,7 +1066,7 @@ namespace CodeGeneration.ViewModels
                     // goes into the selected file's directory.
                     if (find is DirectoryInfomation)
                     {
-                        Root = find as DirectoryInfomation;
+                        Root = find;
                     }
                     else
                     {
@@ -1120,9 +1120,8 @@ namespace CodeGeneration.ViewModels
 
                     // After adding the file, the same select-all rule as ExecuteCmdSelectAll is
                     // applied to the nodes matched by the current filter.
-                    SetCallBack(node =>
+                    SetCallBack(b =>
                     {
-                        var b = node as CanCheckTreeBase;
                         if (b is FileInfomation)
                         {
                             var f = b as FileInfomation;
@@ -1270,7 +1269,7 @@ namespace CodeGeneration.ViewModels
         {
             if (callback == null)
                 return;
-            var layoutRootPanel = xLayoutRoot.RootPanel as LayoutPanel;
+            var layoutRootPanel = xLayoutRoot.RootPanel;
             var doclayouts = layoutRootPanel.Descendents().OfType<LayoutDocument>();
             foreach (var layout in doclayouts)
             {
@@ -1296,9 +1295,8 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdSelectAll()
         {
-            SetCallBack(s =>
+            SetCallBack(b =>
             {
-                var b = s as CanCheckTreeBase;
                 if (b is FileInfomation)
                 {
                     var f = b as FileInfomation;
@@ -1322,9 +1320,8 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdSelectNone()
         {
-            SetCallBack(s =>
+            SetCallBack(b =>
             {
-                var b = s as CanCheckTreeBase;
                 if (b is FileInfomation)
                 {
                     var f = b as FileInfomation;
@@ -1352,9 +1349,8 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdSelectInverse()
         {
-            SetCallBack(s =>
+            SetCallBack(b =>
             {
-                var b = s as CanCheckTreeBase;
                 if (b is FileInfomation)
                 {
                     var f = b as FileInfomation;

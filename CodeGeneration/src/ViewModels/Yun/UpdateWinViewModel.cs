@@ -571,7 +571,7 @@ namespace CodeGeneration.ViewModels.Yun
                     DownloadCore.Download(remoteZipUrl, remoteZipPath, () => { App.Current.Shutdown(); Environment.Exit(1); },
                 currentPos =>
                 {
-                    CurrentPecent = (long)((((double)currentPos) / (long)length) * 100);
+                    CurrentPecent = (long)((((double)currentPos) / length) * 100);
                 }, (stream, contentLength) =>
                 {
                     //赋值长度
@@ -609,7 +609,7 @@ namespace CodeGeneration.ViewModels.Yun
                 DownloadCore.Download(remoteZipUrl, remoteZipPath, () => { App.Current.Shutdown(); Environment.Exit(1); },
                 currentPos =>
                 {
-                    CurrentPecent = (long)((((double)currentPos) / (long)length) * 100);
+                    CurrentPecent = (long)((((double)currentPos) / length) * 100);
                 }, (stream, contentLength) =>
                 {
 

@@ -278,7 +278,7 @@ namespace CodeGeneration.ViewModels.Yun
         {
             WinLoading.IsShowLogin = false;
             WinLoading.Show();
-            var result = retTemplateList.SubUploadSyncTemplateDir(StrUtils.GetGuid(), (double)(parentId));
+            var result = retTemplateList.SubUploadSyncTemplateDir(StrUtils.GetGuid(), parentId);
             WinLoading.Close();
             result.HandleRetFailed(retcode => { MessageUtils.ShowDialog("网络问题,上传失败!!!"); });
             result.HandleRetNoAccess(retcode => { MessageUtils.ShowDialog("你没有对发布中心访问的权限"); });
@@ -588,7 +588,7 @@ namespace CodeGeneration.ViewModels.Yun
                 #endregion
                 fileInfomation.ListFileInfomations.ForEach((item) => { item.TemplateType = fileInfomation.TemplateType; });
                 RetTemplateList retTemplateList = SaveYunHandleUtils.InitUploadInfo(fileInfomation);
-                var result = retTemplateList.SubUploadSyncTemplateDir(StrUtils.GetGuid(), (double)(CurrentSeviceDir?.TemplateDir.Id ?? -1));
+                var result = retTemplateList.SubUploadSyncTemplateDir(StrUtils.GetGuid(), CurrentSeviceDir?.TemplateDir.Id ?? -1);
                 result.HandleRetFailed(retcode => { MessageUtils.ShowDialog("网络问题,发布失败!!!"); });
                 result.HandleRetNoAccess(retcode => { MessageUtils.ShowDialog("你没有对发布中心访问的权限"); });
                 result.HandleRetOk(retcode =>
