@@ -47,7 +47,7 @@ namespace CodeGeneration.ViewModels
         {
             // The list is copied before the loop so every adapter gets the flag even while change
             // notifications fire.
-            ObsCons.Where(item=>true).ToList().ForEach(item => item.IsOutPut = true);
+            ObsCons.ToList().ForEach(item => item.IsOutPut = true);
         }
 
         DelegateCommand _CmdSelectAll;
@@ -60,7 +60,7 @@ namespace CodeGeneration.ViewModels
 
         void ExecuteCmdSelectNone()
         {
-            ObsCons.Where(item=>true).ToList().ForEach(item => item.IsOutPut = false);
+            ObsCons.ToList().ForEach(item => item.IsOutPut = false);
         }
 
         DelegateCommand _CmdSelectNone;

@@ -30,7 +30,7 @@ namespace CodeGeneration.ViewModels.User
         }
         public string LoginNameOrEmail { get; set; }
 
-        public Prism.Commands.DelegateCommand CmdConfirm { get => new Lazy<Prism.Commands.DelegateCommand>(() => new Prism.Commands.DelegateCommand(ExecuteCmdConfirm)).Value; }
+        public Prism.Commands.DelegateCommand CmdConfirm { get => new Prism.Commands.DelegateCommand(ExecuteCmdConfirm); }
 
         private void ExecuteCmdConfirm()
         {

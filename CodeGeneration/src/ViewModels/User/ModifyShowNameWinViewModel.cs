@@ -41,7 +41,7 @@ namespace CodeGeneration.ViewModels.User
         }
         public string ShowName { get; set; } = null;
 
-        public Prism.Commands.DelegateCommand CmdConfirm { get => new Lazy<Prism.Commands.DelegateCommand>(() => new Prism.Commands.DelegateCommand(ExecuteCmdConfirm)).Value; }
+        public Prism.Commands.DelegateCommand CmdConfirm { get => new Prism.Commands.DelegateCommand(ExecuteCmdConfirm); }
 
         /// <summary>
         /// Both the login name and the new display name must be 3 to 10 characters long.

@@ -80,13 +80,6 @@ namespace CodeGeneration.ViewModels.Yun
             this.SetBusy(true);
             try
             {
-                // The chosen folder is kept in SelectedPath; the finally block closes the window.
-                Action a = () =>
-                {
-                    SetSelectedPath();
-                    this.SetBusy(false);
-                    this.Close();
-                };
                 SetSelectedPath();
 
             }

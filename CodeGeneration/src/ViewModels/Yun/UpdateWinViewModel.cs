@@ -667,7 +667,7 @@ namespace CodeGeneration.ViewModels.Yun
 
         void ExecuteCmdClosePrograme()
         {
-            var p = Process.Start(GetUpdateBasePath());
+            Process.Start(GetUpdateBasePath());
 
             App.Current.Shutdown();
 

@@ -242,7 +242,6 @@ namespace CodeGeneration.ViewModels.Yun
             IsBusy = true;
             try
             {
-                GalveLorHandle handle = SaveData.Yun.SaveYunHandleUtils.GetHandle();
                 RetTemplateList retTemplateList = SaveYunHandleUtils.InitUploadInfo(CurrentFileInfomation);
                 //如是选择的是文件夹
                 if (CurrentFileInfomation.IsDir)
@@ -816,7 +815,6 @@ namespace CodeGeneration.ViewModels.Yun
             {
                 Download((dicDownloads) =>
                 {
-                    bool isSysnc = CurrentSeviceDir.Status == "有更新";
                     // An empty local path falls back to defaultTemplateDir.
                     string rootpath = string.IsNullOrEmpty(CurrentSeviceDir.TemplateDir.Path) ? defaultTemplateDir : CurrentSeviceDir.TemplateDir.Path;
                     SaveYunHandleUtils.WriteToDisk(CurrentSeviceDir, dicDownloads, rootpath);
