@@ -68,7 +68,7 @@ namespace CodeGeneration.ViewModels.Yun
                     RetCode ret1 = this.saveOrUpdateYunDir();
                     this.dispatcherInUiThread(new Action<RetCode>((retcode) =>
                     {
-                        if (retcode.ReturnCode == 0)
+                        if (retcode.ReturnCode == RetCode.Success)
                         {
                             onthreadend();
                             return;

@@ -41,7 +41,7 @@ namespace CodeGeneration.ViewModels.Yun
                     var ret1 = this.danFenFun();
                     this.dispatcherInUiThread(new Action<RetCode>((retcode) =>
                     {
-                        if (retcode.ReturnCode == 0)
+                        if (retcode.ReturnCode == RetCode.Success)
                         {
                             this.SetBusy(false);
                             this.Close();

@@ -69,7 +69,7 @@ namespace CodeGeneration.ViewModels.Yun
                     DownloadRet = ret1;
              this.dispatcherInUiThread(new Action<RetCode>((retcode) =>
              {
-                 if (retcode.ReturnCode == 0)
+                 if (retcode.ReturnCode == RetCode.Success)
                  {
                      this.SetBusy(false);
                      this.Close();
@@ -160,7 +160,7 @@ namespace CodeGeneration.ViewModels.Yun
             {
                 retcode = DownloadFun.downloadImplementFun(new SharesEntity[] { DowndLoadEntity },DownloadPath,true,true,true,true,true , true,true, enDbType.Shares, enDbType.vipchnageeditdb, enDbType.ss_Date);
                 //看看返回的结果
-                if (retcode.ReturnCode == 0)
+                if (retcode.ReturnCode == RetCode.Success)
                 {
                     SharesEntity[] materialsShares =retcode.ReturnObject as SharesEntity[];
                     var cShares = Ef.PUtils.FindRootDir_HQ.LoadChild();

@@ -109,11 +109,11 @@ namespace CodeGeneration.ViewModels.Yun
                             {
                                 if (SaveYunHandleUtils.CompareRv(item))
                                 {
-                                    item.Status = "有更新";
+                                    item.Status = SaveYunHandleUtils.StatusChanged;
                                 }
                                 else
                                 {
-                                    item.Status = "已发布";
+                                    item.Status = SaveYunHandleUtils.StatusSame;
                                 }
                             }));
                             item.Guid = guids[i];
