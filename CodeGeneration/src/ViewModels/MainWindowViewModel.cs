@@ -566,21 +566,18 @@ namespace CodeGeneration.ViewModels
 
         void SaveOpenHis(string fileName)
         {
-            List<string> hises;
             if (LYPrism.UserSetting.Instance.LastOpenDirHis == null)
             {
                 LYPrism.UserSetting.Instance.LastOpenDirHis = new List<string>();
             }
-            hises = LYPrism.UserSetting.Instance.LastOpenDirHis;
-            SaveOpenHis(hises);
+            SaveOpenHis(LYPrism.UserSetting.Instance.LastOpenDirHis);
         }
 
         void SaveOpenHis(List<string> his)
         {
-            var tolist = his;
             // Its length is capped at the smaller of 15 and his.Count. For example, 20 history
             // entries keep the first 15, and 4 entries keep 4.
-            LYPrism.UserSetting.Instance.LastOpenDirHis = tolist.Take(his.Count > 15 ? 15 : his.Count).ToList();
+            LYPrism.UserSetting.Instance.LastOpenDirHis = his.Take(his.Count > 15 ? 15 : his.Count).ToList();
             UserSetting.Instance.Save();
         }
 
@@ -1466,8 +1463,7 @@ namespace CodeGeneration.ViewModels
                 return;
             }
             var obsfy = treeViewFiles.ItemsSource.GetItemSource();
-            var list = obsfy[0].ToFileInfoList(out _);
-            this.ObsFiles = list;
+            this.ObsFiles = obsfy[0].ToFileInfoList(out _);
         }
 
         /// <summary>

@@ -45,8 +45,7 @@ namespace CodeGeneration.ViewModels.Yun
                                 filesize += file.Length;
                                 return true;
                             });
-                            FileInfomation f = new FileInfomation() { Children = new List<FileInfomation>(), FilePath = d.FullName, FileName = d.Name, FileSize = FilesOP.FilesOperate.convertFileSize(filesize), ChildNodes = new List<FileInfomation>() };
-                            return f;
+                            return new FileInfomation() { Children = new List<FileInfomation>(), FilePath = d.FullName, FileName = d.Name, FileSize = FilesOP.FilesOperate.convertFileSize(filesize), ChildNodes = new List<FileInfomation>() };
                         })
                     );
                 this.initDirs(_obsFiles);

@@ -221,8 +221,6 @@ namespace CodeGeneration.ViewModels.Yun
                 return;
             }
 
-            // Only the compatible databases are shared, never the connection's settings.
-            var dbSerize = CompatibleDbs;
             if (SelectedLanguage == null)
             {
                 TopMsgWarnings("语言必须选择");
@@ -236,7 +234,8 @@ namespace CodeGeneration.ViewModels.Yun
             {
                 IsValid = null,
                 Compress = null,
-                DbSerialize = dbSerize,
+                // Only the compatible databases are shared, never the connection's settings.
+                DbSerialize = CompatibleDbs,
                 DbSerializeShareModel = null,
                 DownLoadResult = "",
                 DownLoads = 0,

@@ -523,8 +523,7 @@ namespace CodeGeneration.ViewModels.Yun
 
         public static string GetUpdateBasePath()
         {
-            string filepath = $@"{Directory.GetCurrentDirectory() }\updateN";
-            return filepath;
+            return $@"{Directory.GetCurrentDirectory() }\updateN";
         }
 
         void UnZipUpdateExe()

@@ -69,8 +69,7 @@ namespace CodeGeneration.ViewModels.Yun
         {
             get
             {
-                var user = BaseWindow.Instance.userInfo;
-                return user;
+                return BaseWindow.Instance.userInfo;
             }
         }
         #endregion
